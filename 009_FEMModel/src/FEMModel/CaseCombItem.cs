@@ -1,0 +1,6 @@
+namespace FEMModel {
+    public class CaseCombItem {
+        public LoadCase Case;
+        public double Coef;
+    }
+}

@@ -1,0 +1,10 @@
+using System.Collections.Generic;
+using MatrixT;
+
+namespace FEMModel {
+    public class Spring {
+        public string Name;
+        public SixDouble Stiffness;
+        public IEnumerable<Node> Positions;
+    }
+}

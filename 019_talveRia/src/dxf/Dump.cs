@@ -1,0 +1,16 @@
+namespace talveRia
+{
+        public static class Dump
+        {
+            public static bool StartUp
+            {
+                get
+                {
+                    return true;
+                }
+                set
+                {
+                }
+            }
+        }
+}

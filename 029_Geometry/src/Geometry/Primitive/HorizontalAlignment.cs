@@ -1,0 +1,9 @@
+namespace Geometry.Primitive
+{
+    public enum HorizontalAlignment
+    {
+        Left,
+        Center,
+        Right
+    }
+}

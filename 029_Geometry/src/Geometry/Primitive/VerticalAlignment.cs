@@ -1,0 +1,9 @@
+namespace Geometry.Primitive
+{
+    public enum VerticalAlignment
+    {
+        Top,
+        Center,
+        Bottom
+    }
+}

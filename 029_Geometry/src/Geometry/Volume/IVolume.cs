@@ -1,0 +1,7 @@
+namespace Geometry.Volume
+{
+    public interface IVolume
+    {
+        Primitive.IPrimitive GetPrimitives();
+    }
+}

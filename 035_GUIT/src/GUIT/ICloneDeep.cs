@@ -1,0 +1,7 @@
+namespace GUIT
+{
+    public interface ICloneDeep<T>
+    {
+        T Clone();
+    }
+}

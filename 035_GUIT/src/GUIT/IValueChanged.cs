@@ -1,0 +1,9 @@
+using System;
+
+namespace GUIT
+{
+    public interface IValueChanged
+    {
+        event Action ValueChanged;
+    }
+}

@@ -1,0 +1,27 @@
+using MiviTro.Professional.Constants;
+
+namespace Renderer
+{
+    internal static class HorAliDimensionExtensions
+    {
+        public static VdConstDimTextHorRot ToVdTextHorRotation(this UIData.HorizontalAlignmentDimension HorAliDimension)
+        {
+            switch (HorAliDimension)
+            {
+                case UIData.HorizontalAlignmentDimension.AlignWithDimensionLine: return VdConstDimTextHorRot.AlignWithDimensionLine;
+                case UIData.HorizontalAlignmentDimension.AlowaysHorizontal: return VdConstDimTextHorRot.AlowaysHorizontal;
+                default: return (VdConstDimTextHorRot)HorAliDimension;
+            }
+        }
+
+        public static UIData.HorizontalAlignmentDimension ToTextHorRotation(this VdConstDimTextHorRot ConstDimTextHorRot)
+        {
+            switch (ConstDimTextHorRot)
+            {
+                case VdConstDimTextHorRot.AlignWithDimensionLine: return UIData.HorizontalAlignmentDimension.AlignWithDimensionLine;
+                case VdConstDimTextHorRot.AlowaysHorizontal: return UIData.HorizontalAlignmentDimension.AlowaysHorizontal;
+                default: return (UIData.HorizontalAlignmentDimension)ConstDimTextHorRot;
+            }
+        }
+    }
+}

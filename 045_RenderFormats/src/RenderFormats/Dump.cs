@@ -1,0 +1,11 @@
+namespace RenderFormats
+{
+    public static class Dump
+    {
+        public static bool StartUp
+        {
+            get { return true; }
+            set { }
+        }
+    }
+}

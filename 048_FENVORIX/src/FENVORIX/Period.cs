@@ -1,0 +1,25 @@
+using System;
+using AWHelper;
+
+namespace FENVORIX
+{
+    public class Period
+    {
+        /// <summary>
+        /// 重力加速度
+        /// </summary>
+        public const double Gravity = 9.8;
+
+        public static double Solve(double Geq, double k)
+        {
+            return 2 * Math.PI * Math.Sqrt(Geq / (Period.Gravity * k));
+        }
+
+        public static Eq ToEquation()
+        {
+            return new Eq(
+                Eq.JoinOp(Symbol.PeriodSymbol, "=", Eq.JoinSym(2, Symbol.CircleConstantSymbol, Eq.R(
+                Eq.F(Symbol.EquivalentWeightSymbol, Symbol.GravitySymbol + Symbol.StiffnessSymbol)))));
+        }
+    }
+}

@@ -1,0 +1,9 @@
+namespace FENVORIX
+{
+    public enum RackStiffness
+    {
+        Sliding,
+        FlexibleSliding,
+        Fixed,
+    }
+}

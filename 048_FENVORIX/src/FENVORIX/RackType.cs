@@ -1,0 +1,8 @@
+namespace FENVORIX
+{
+    public enum RackType
+    {
+        Independent,
+        LongitudeBeam
+    }
+}

@@ -1,0 +1,22 @@
+using System;
+using AWHelper;
+
+namespace FENVORIX
+{
+    public class UltimateLoad
+    {        
+        private const double _E = 2.06e11;
+
+        public static double Solve(double I, double kj, double Delta, double H)
+        {
+            return 6.18e11 * I * kj * Delta / Math.Pow(H, 3);
+        }
+
+        public static Eq ToEquation()
+        {
+            return new Eq(Eq.JoinOp(Symbol.UltimateLoadSymbol, "=", Eq.F(
+                Eq.JoinSym(3, Symbol.ElasticModulusSymbol, Symbol.SecondMomentSymbol, Symbol.SupportFactorSymbol, Symbol.Delta),
+                Symbol.HeightSymbol + Form.Sup(3))));
+        }
+    }
+}

@@ -1,0 +1,10 @@
+using System.Xml.Serialization;
+using GUIT;
+
+namespace UIData
+{
+    public interface IPrimitive
+    {
+        
+    }
+}
