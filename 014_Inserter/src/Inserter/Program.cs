@@ -11,7 +11,7 @@ namespace Inserter
         {
             AutoCADController cadController = AutoCADController.GetDefaultAutoCADController();
             if (cadController == null)
-                System.Windows.MessageBox.Show("找不到正在运行的AutoCAD.");
+                System.Windows.Forms.MessageBox.Show("找不到正在运行的AutoCAD.");
             else
             {
                 String dwgPath = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "InsertCYNEVIK.dwg");

@@ -24,7 +24,7 @@ namespace LibAcadHelper
             int i = 0;
             foreach (var item in value)
             {
-                sw.WriteLine(i);
+                sw.WriteLine(item1.Keys.ElementAt(i));
                 sw.WriteLine(item.Name);
                 sw.WriteLine(item.DisplayName);
                 sw.WriteLine(item.Value);
