@@ -2,11 +2,11 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
 using System.Windows.Media.Media3D;
-using GUIT;
 using MatrixT;
 
 namespace GUITAdapter
 {
+	using GUIT; // inside the namespace, so GUIT.ThreeTuple/SixTuple win over MatrixT's
 	public static class Adapter
 	{
 		public static void Adapt(this TwoTuple<double> pointUI, ref Point point)
