@@ -31,4 +31,16 @@ public class CommonTTests
         Assert.Equal("二", DayOfWeek.Tuesday.Convert(names));
         Assert.Equal(DayOfWeek.Friday, typeof(DayOfWeek).ConvertBack<object>("五", names));
     }
+
+    // like GBLoadCBS.LoadCombinationType: alias members share their value and their name
+    enum Combination { Fundamental, Nominal, QuasiPermanent, ULS = Fundamental, NominalDeformation = Nominal }
+
+    [Fact]
+    public void EnumAliasesCountOnce()
+    {
+        var names = new[] { "基本组合", "标准组合", "准永久组合" };
+        Assert.Equal("标准组合", Combination.NominalDeformation.Convert(names));
+        Assert.Equal("准永久组合", Combination.QuasiPermanent.Convert(names));
+        Assert.Equal(3, typeof(Combination).CountItem());
+    }
 }

@@ -60,7 +60,7 @@ namespace Analysis
 
         private void Solve()
         {
-            this.Value = FENVORIX.Fgk.Solve(this.Factor.Value, this.DeadLoad);
+            this.Value = FENVORIX.FrictionForce.Solve(this.Factor.Value, this.DeadLoad);
         }
     }
 }

@@ -43,7 +43,7 @@ namespace Analysis
                 return;
             }
             var wind = data.Wind;
-            HeightFactor = GBLoadCBS.muz.Solve(layer.ELPipe, wind.TerrainRoughness);
+            HeightFactor = GBLoadCBS.WindHeightFactors.Solve(layer.ELPipe, wind.TerrainRoughness);
             BasePressure = wind.PressureReference * 1000.0;
             Length = Tool.Getld(rack);
             double mm2m = 0.001;
@@ -71,8 +71,8 @@ namespace Analysis
             }
             if (mode != SolveMode.Max)
             {
-                var wnx = new FENVORIX.Wn(HeightFactor, BasePressure, Diameter, Length, PipeCount);
-                SpanFactor = wnx.mus;
+                var wnx = new FENVORIX.DynamicLoad(HeightFactor, BasePressure, Diameter, Length, PipeCount);
+                SpanFactor = wnx.ShapeFactor;
                 Value = wnx.Value;
             }
         }

@@ -17,7 +17,7 @@ namespace Analysis
         {
             this.Geq = Geq;
             this.Coefficient = k;
-            Value = FENVORIX.T1.Solve(Geq, k);
+            Value = FENVORIX.Period.Solve(Geq, k);
         }
 
         public static EquivalentCoefficient Trans(Rack rack, Data data)

@@ -32,6 +32,17 @@ namespace GBLoadCBS {
         /// 准永久组合
         /// </summary>
         QuasiPermanent = 5,
+
+        /// <summary>
+        /// 基本组合(别名：承载能力极限状态、强度组合)
+        /// </summary>
+        ULS = Fundamental,
+        StrengthCombination = Fundamental,
+
+        /// <summary>
+        /// 标准组合(别名：标准变形组合)
+        /// </summary>
+        NominalDeformationCombination = Nominal,
     }
 
     /// <summary>
@@ -52,6 +63,11 @@ namespace GBLoadCBS {
         /// 偶然作用
         /// </summary>
         Accidental = 2,
+
+        /// <summary>
+        /// 永久作用(别名：静态作用)
+        /// </summary>
+        Static = Permanent,
     }
 
     /// <summary>

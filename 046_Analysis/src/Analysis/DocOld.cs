@@ -79,14 +79,14 @@ namespace Analysis
             _doc.Text("道管：");
             _doc.Table(new object[,]
             {
-                {"管道层数","主要管道管座敷设",string.Format("管架主动管道变形值\n{0}({1})",Form.Sym("△", "z"), Unit.mm),"振动管线动力系数"},
+                {"管道层数","主要管道管座敷设",string.Format("管架主动管道变形值\n{0}({1})",Form.Sym("△", "z"), Unit.Millimetre),"振动管线动力系数"},
                 {_data.CountLayers,_data.BearingPipe.Convert(PipeBearingConverter.Names),_data.DeformationPipe,_data.CoefVibrant}
             });
             _doc.IndentParagraph();
-            _doc.Text("上层管道中心标高", _data.LayerInfoList[0].ELPipe, Unit.m);
+            _doc.Text("上层管道中心标高", _data.LayerInfoList[0].ELPipe, Unit.Metre);
             if (_data.Is2Layers)
             {
-                _doc.Text("；下层管道中心标高", _data.LayerInfoList[1].ELPipe, Unit.m);
+                _doc.Text("；下层管道中心标高", _data.LayerInfoList[1].ELPipe, Unit.Metre);
             }
             _doc.NewLine();
         }
@@ -101,10 +101,10 @@ namespace Analysis
                 {_data.TypeRack.Convert(RackTypeConverter.Names),_data.SteelMain,_data.SteelBrace}
             });
             _doc.IndentParagraph();
-            _doc.Text(string.Format("上层梁标高{0}{1}", _data.LayerInfoList[0].ELBeam, Unit.m));
+            _doc.Text(string.Format("上层梁标高{0}{1}", _data.LayerInfoList[0].ELBeam, Unit.Metre));
             if (_data.Is2Layers)
             {
-                _doc.Text(string.Format("；下层梁标高{0}{1}", _data.LayerInfoList[1].ELBeam, Unit.m));
+                _doc.Text(string.Format("；下层梁标高{0}{1}", _data.LayerInfoList[1].ELBeam, Unit.Metre));
             }
             _doc.NewLine();
         }
@@ -123,11 +123,11 @@ namespace Analysis
             object[,] values = new object[pipeList.Count() + 1, 8];
             values[0, 0] = "管号";
             values[0, 1] = "规格";
-            values[0, 2] = string.Format("中心距左端距离\n({0})", Unit.m);
+            values[0, 2] = string.Format("中心距左端距离\n({0})", Unit.Metre);
             values[0, 3] = "管道层";
-            values[0, 4] = string.Format("介质重\n({0})", Unit.kNPm);
-            values[0, 5] = string.Format("保温厚度\n({0})", Unit.mm);
-            values[0, 6] = string.Format("保温材料密度\n({0})", Unit.kgPm3);
+            values[0, 4] = string.Format("介质重\n({0})", Unit.KilonewtonPerMetre);
+            values[0, 5] = string.Format("保温厚度\n({0})", Unit.Millimetre);
+            values[0, 6] = string.Format("保温材料密度\n({0})", Unit.KilogramPerCubicMetre);
             values[0, 7] = "震动管线";
             int j = 1;
             foreach (var pipe in pipeList)
@@ -195,8 +195,8 @@ namespace Analysis
             object[,] table = new object[racklist.Count() + 1, 6];
             table[0, 0] = "编号";
             table[0, 1] = "类型";
-            table[0, 2] = string.Format("跨度\n({0})", Unit.m);
-            table[0, 3] = string.Format("与上一榀距离\n({0})", Unit.m);
+            table[0, 2] = string.Format("跨度\n({0})", Unit.Metre);
+            table[0, 3] = string.Format("与上一榀距离\n({0})", Unit.Metre);
             table[0, 4] = "柱截面";
             table[0, 5] = "支撑截面";
             int row = 1;
@@ -223,7 +223,7 @@ namespace Analysis
             table[0, 0] = "梁号";
             table[0, 1] = "类型";
             table[0, 2] = "截面";
-            table[0, 3] = string.Format("距管架底部高度\n({0})", Unit.m);
+            table[0, 3] = string.Format("距管架底部高度\n({0})", Unit.Metre);
             int row = 1;
             foreach (var beam in beams)
             {
@@ -250,13 +250,13 @@ namespace Analysis
             var foundations = _data.FoundationList;
             object[,] table = new object[foundations.Count() + 1, 8];
             table[0, 0] = "基础";
-            table[0, 1] = string.Format("尺寸\n({0})", Unit.m);
-            table[0, 2] = string.Format("基础底标高\n({0})", Unit.m);
+            table[0, 1] = string.Format("尺寸\n({0})", Unit.Metre);
+            table[0, 2] = string.Format("基础底标高\n({0})", Unit.Metre);
             table[0, 3] = "混凝土等级";
             table[0, 4] = "钢筋等级";
             table[0, 5] = "最小配筋率";
-            table[0, 6] = string.Format("基础及其覆土重度\n({0})", Unit.kNPm3);
-            table[0, 7] = string.Format("fa\n({0})", Unit.kPa);
+            table[0, 6] = string.Format("基础及其覆土重度\n({0})", Unit.KilonewtonPerCubicMetre);
+            table[0, 7] = string.Format("fa\n({0})", Unit.Kilopascal);
             int row = 1;
             foreach (var foundation in foundations)
             {
@@ -301,9 +301,9 @@ namespace Analysis
                 .ToArray();
             object[,] values = new object[loads.Count() + 1, 4];
             values[0, 0] = "名称";
-            values[0, 1] = string.Format("作用位置\n({0})", Unit.m);
-            values[0, 2] = string.Format("F\n({0})", Unit.kN);
-            values[0, 3] = string.Format("M\n({0})", Unit.kNm);
+            values[0, 1] = string.Format("作用位置\n({0})", Unit.Metre);
+            values[0, 2] = string.Format("F\n({0})", Unit.Kilonewton);
+            values[0, 3] = string.Format("M\n({0})", Unit.KilonewtonMetre);
             int row = 1;
             foreach (var load in loads)
             {
@@ -327,12 +327,12 @@ namespace Analysis
                 .ToArray();
             object[,] table = new object[loads.Count() + 1, 7];
             table[0, 0] = "名称";
-            table[0, 1] = string.Format("起点作用位置\n({0})", Unit.m);
-            table[0, 2] = string.Format("起点F\n({0})", Unit.kNPm);
-            table[0, 3] = string.Format("起点M\n({0})", Unit.kNmPm);
-            table[0, 4] = string.Format("终点作用位置\n({0})", Unit.m);
-            table[0, 5] = string.Format("终点F\n({0})", Unit.kNPm);
-            table[0, 6] = string.Format("终点M\n({0})", Unit.kNmPm);
+            table[0, 1] = string.Format("起点作用位置\n({0})", Unit.Metre);
+            table[0, 2] = string.Format("起点F\n({0})", Unit.KilonewtonPerMetre);
+            table[0, 3] = string.Format("起点M\n({0})", Unit.KilonewtonMetrePerMetre);
+            table[0, 4] = string.Format("终点作用位置\n({0})", Unit.Metre);
+            table[0, 5] = string.Format("终点F\n({0})", Unit.KilonewtonPerMetre);
+            table[0, 6] = string.Format("终点M\n({0})", Unit.KilonewtonMetrePerMetre);
             int row = 1;
             foreach (var load in loads)
             {
@@ -455,14 +455,14 @@ namespace Analysis
                 const string flexible = "柔性管架";
                 const string rigid = "刚性管架";
                 _doc.Text(string.Format("若{0}，为{1}；若{2}，为{3}。",
-                    Eq.JoinOp(Symbol.Fuk, "<", Symbol.Fgk), flexible,
-                    Eq.JoinOp(Symbol.Fuk, "≥", Symbol.Fgk), rigid
+                    Equation.JoinOp(Symbol.Fuk, "<", Symbol.Fgk), flexible,
+                    Equation.JoinOp(Symbol.Fuk, "≥", Symbol.Fgk), rigid
                 ));
             }
             _doc.NewParagraph();
-            _doc.Text("刚性管架管道摩擦力：", FENVORIX.Fgk.ToEquation());
+            _doc.Text("刚性管架管道摩擦力：", FENVORIX.FrictionForce.ToEquation());
             _doc.NewParagraph();
-            _doc.Text("柔性管架位移反弹力：", FENVORIX.Fuk.ToEquation());
+            _doc.Text("柔性管架位移反弹力：", FENVORIX.UltimateLoad.ToEquation());
             _doc.NewParagraph();
             _doc.Text(Symbol.kj, _sepNotation, "牵制系数，见规范6.2.3条；按柱计算取值，见规范6.2.2条；");
             _doc.NewParagraph();
@@ -481,13 +481,13 @@ namespace Analysis
             object[,] values = new object[racks.Count() + 1, 10];
             values[0, 0] = "管架";
             values[0, 1] = Symbol.kj;
-            values[0, 2] = string.Format("{0}\n({1})", Symbol.Gk, Unit.kN);
+            values[0, 2] = string.Format("{0}\n({1})", Symbol.Gk, Unit.Kilonewton);
             values[0, 3] = Symbol.muj;
-            values[0, 4] = string.Format("{0}\n({1})", Symbol.I, Unit.m4);
-            values[0, 5] = string.Format("{0}\n({1})", Symbol.Delta, Unit.m);
-            values[0, 6] = string.Format("{0}\n({1})", Symbol.H, Unit.m);
-            values[0, 7] = string.Format("{0}\n({1})", Symbol.Fgk, Unit.kN);
-            values[0, 8] = string.Format("{0}\n({1})", Symbol.Fuk, Unit.kN);
+            values[0, 4] = string.Format("{0}\n({1})", Symbol.I, Unit.MetreToFourth);
+            values[0, 5] = string.Format("{0}\n({1})", Symbol.Delta, Unit.Metre);
+            values[0, 6] = string.Format("{0}\n({1})", Symbol.H, Unit.Metre);
+            values[0, 7] = string.Format("{0}\n({1})", Symbol.Fgk, Unit.Kilonewton);
+            values[0, 8] = string.Format("{0}\n({1})", Symbol.Fuk, Unit.Kilonewton);
             values[0, 9] = "类型";
             int row = 1;
             foreach (var rack in racks)
@@ -521,9 +521,9 @@ namespace Analysis
             values[0, 2] = "管道层";
             values[0, 3] = Form.Sym("a");
             values[0, 4] = Symbol.kj;
-            values[0, 5] = string.Format("{0}\n({1})", Symbol.Gk, Unit.kN);
+            values[0, 5] = string.Format("{0}\n({1})", Symbol.Gk, Unit.Kilonewton);
             values[0, 6] = Symbol.muj;
-            values[0, 7] = string.Format("{0}\n({1})", Symbol.Fgk, Unit.kN);
+            values[0, 7] = string.Format("{0}\n({1})", Symbol.Fgk, Unit.Kilonewton);
             int row=1;
             foreach (var rack in racks)
             {
@@ -558,7 +558,7 @@ namespace Analysis
         private void WindPipe()
         {
             _doc.IndentParagraph();
-            _doc.Text("管道风荷载", FENVORIX.Wn.ToEquation());
+            _doc.Text("管道风荷载", FENVORIX.DynamicLoad.ToEquation());
             _doc.NewParagraph();
             _doc.Text(Symbol.w0, _sepNotation, "基本风压；");
             _doc.NewParagraph();
@@ -566,7 +566,7 @@ namespace Analysis
             _doc.NewParagraph();
             _doc.Text(Symbol.muz, _sepNotation, "风压高度变化系数，按《荷载规范》表7.2.1查询确定；");
             _doc.NewParagraph();
-            _doc.Text(Symbol.ld, _sepNotation, new Eq(Eq.B(Eq.JoinOp(Eq.F(Symbol.L1, 2), "+", Eq.F(Symbol.L2, 2)))),
+            _doc.Text(Symbol.ld, _sepNotation, new Equation(Equation.Bracket(Equation.JoinOp(Equation.Fraction(Symbol.L1, 2), "+", Equation.Fraction(Symbol.L2, 2)))),
                 string.Format("，{0}和{1}分别为该榀管架与前一榀及后一榀管架的距离；", Symbol.L1, Symbol.L2
                 ));
             _doc.NewParagraph();
@@ -592,10 +592,10 @@ namespace Analysis
                 values[0, 0] = "管道";
                 values[0, 1] = Symbol.mus;
                 values[0, 2] = Symbol.muz;
-                values[0, 3] = string.Format("{0}\n({1})", Symbol.w0, Unit.kNPm2);
-                values[0, 4] = string.Format("{0}\n({1})", Symbol.d, Unit.m);
-                values[0, 5] = string.Format("{0}\n({1})", Symbol.ld, Unit.m);
-                values[0, 6] = string.Format("{0}\n({1})", Symbol.Wn, Unit.kN);
+                values[0, 3] = string.Format("{0}\n({1})", Symbol.w0, Unit.KilonewtonPerSquareMetre);
+                values[0, 4] = string.Format("{0}\n({1})", Symbol.d, Unit.Metre);
+                values[0, 5] = string.Format("{0}\n({1})", Symbol.ld, Unit.Metre);
+                values[0, 6] = string.Format("{0}\n({1})", Symbol.Wn, Unit.Kilonewton);
                 int row = 1;
                 foreach (var rack in racks)
                 {
@@ -624,7 +624,7 @@ namespace Analysis
             {
                 object[,] values = new object[racks.Count() * _data.CountLayers + 1, 2];
                 values[0, 0] = "管道";
-                values[0, 1] = string.Format("{0}\n({1})", Symbol.Wn, Unit.kN);
+                values[0, 1] = string.Format("{0}\n({1})", Symbol.Wn, Unit.Kilonewton);
                 int row = 1;
                 foreach (var rack in racks)
                 {
@@ -647,7 +647,7 @@ namespace Analysis
         private void WindRack()
         {
             _doc.IndentParagraph();
-            _doc.Text("管架风荷载", FENVORIX.wk.ToEquation());
+            _doc.Text("管架风荷载", FENVORIX.WindLoad.ToEquation());
             _doc.NewParagraph();
             _doc.Text(Symbol.w0, _sepNotation, "基本风压；");
             _doc.NewParagraph();
@@ -663,9 +663,9 @@ namespace Analysis
             values[0, 1] = "构件";
             values[0, 2] = Symbol.mus;
             values[0, 3] = Symbol.muz;
-            values[0, 4] = string.Format("{0}\n({1})", Symbol.w0, Unit.kNPm2);
-            values[0, 5] = string.Format("{0}\n({1})", Symbol.b, Unit.m);
-            values[0, 6] = string.Format("{0}\n({1})", Symbol.wk, Unit.kNPm);
+            values[0, 4] = string.Format("{0}\n({1})", Symbol.w0, Unit.KilonewtonPerSquareMetre);
+            values[0, 5] = string.Format("{0}\n({1})", Symbol.b, Unit.Metre);
+            values[0, 6] = string.Format("{0}\n({1})", Symbol.wk, Unit.KilonewtonPerMetre);
             int row = 1;
             foreach (var rack in racks)
             {
@@ -708,13 +708,13 @@ namespace Analysis
                                     "包括管材重、介质重、保温层重、横梁重、管架柱重、纵梁在计算单元内的重，梁上活荷载乘以0.5",
                 Report.Symbol.Geq));
             _doc.NewParagraph();
-            _doc.Text("横向计算单元的刚度", FENVORIX.k.ToEquation());
+            _doc.Text("横向计算单元的刚度", FENVORIX.BeamStiffness.ToEquation());
             _doc.NewParagraph();
             _doc.Text(Symbol.H, _sepNotation, "主动管层至基础顶面距离；");
             _doc.NewParagraph();
             _doc.Text(Symbol.I, _sepNotation, "该计算单元内所有柱的横向截面惯性矩；对于一般管架实是两个柱子，对于四柱式固定管架则有四个柱子；");
             _doc.NewParagraph();
-            _doc.Text("横向计算单元的自振周期", FENVORIX.T1.ToEquation());
+            _doc.Text("横向计算单元的自振周期", FENVORIX.Period.ToEquation());
             _doc.NewParagraph();
             _doc.Text(string.Format("水平地震影响系数{0}：根据《抗震规范》（2010）第5.1.5条计算，对于钢结构，根据8.2.2条，取阻尼比{1}为0.04；",
                 Symbol.alpha1, Symbol.zeta));
@@ -722,13 +722,13 @@ namespace Analysis
             object[,] values = new object[racks.Count() * _data.CountLayers + 1, 9];
             values[0, 0] = "管架";
             values[0, 1] = "管道层";
-            values[0, 2] = string.Format("{0}\n({1})", Symbol.H, Unit.m);
-            values[0, 3] = string.Format("{0}\n({1})", "Σ" + Symbol.I, Unit.m4);
-            values[0, 4] = string.Format("{0}\n({1})", Symbol.k, Unit.kNPm);
-            values[0, 5] = string.Format("{0}\n({1})", Symbol.T1, Unit.s);
+            values[0, 2] = string.Format("{0}\n({1})", Symbol.H, Unit.Metre);
+            values[0, 3] = string.Format("{0}\n({1})", "Σ" + Symbol.I, Unit.MetreToFourth);
+            values[0, 4] = string.Format("{0}\n({1})", Symbol.k, Unit.KilonewtonPerMetre);
+            values[0, 5] = string.Format("{0}\n({1})", Symbol.T1, Unit.Second);
             values[0, 6] = Symbol.alpha1;
-            values[0, 7] = string.Format("{0}\n({1})", Report.Symbol.Geq, Unit.kN);
-            values[0, 8] = string.Format("{0}\n({1})", Report.Symbol.FEK, Unit.kN);
+            values[0, 7] = string.Format("{0}\n({1})", Report.Symbol.Geq, Unit.Kilonewton);
+            values[0, 8] = string.Format("{0}\n({1})", Report.Symbol.FEK, Unit.Kilonewton);
             int row = 1;
             foreach (var rack in racks)
             {
@@ -770,14 +770,14 @@ namespace Analysis
                                     "包括管材重、介质重、保温层重、横梁重、管架柱重、纵梁在计算单元内的重，梁上活荷载乘以0.5",
                 Report.Symbol.Geq));
             _doc.NewParagraph();
-            _doc.Text("纵向计算单元的刚度", Eq.JoinOp(Form.Sym("K"), "=", Form.Sym("K", "g"), "+", Form.Sym("K", "h")));
+            _doc.Text("纵向计算单元的刚度", Equation.JoinOp(Form.Sym("K"), "=", Form.Sym("K", "g"), "+", Form.Sym("K", "h")));
             _doc.NewParagraph();
             _doc.Text("固定管架刚度：");
-            _doc.Text(new Eq(Eq.JoinOp(Form.Sym("K", "g"), "=", Eq.F(Eq.JoinSym(3, Symbol.E, "Σ", Symbol.I), Symbol.H + Form.Sup(3)))));
+            _doc.Text(new Equation(Equation.JoinOp(Form.Sym("K", "g"), "=", Equation.Fraction(Equation.JoinSym(3, Symbol.E, "Σ", Symbol.I), Symbol.H + Form.Sup(3)))));
             _doc.Text("（所有固定管架的刚度和）");
             _doc.NewParagraph();
             _doc.Text("活动管架刚度：");
-            _doc.Text(new Eq(Eq.JoinOp(Form.Sym("K", "h"), "=", Eq.F(Eq.JoinSym(3, Symbol.E, "Σ", Symbol.I), Symbol.H + Form.Sup(3)))));
+            _doc.Text(new Equation(Equation.JoinOp(Form.Sym("K", "h"), "=", Equation.Fraction(Equation.JoinSym(3, Symbol.E, "Σ", Symbol.I), Symbol.H + Form.Sup(3)))));
             _doc.Text("（所有活动管架的刚度和，包括半铰接管架）");
             _doc.NewParagraph();
             _doc.Text(Symbol.H, _sepNotation, "主动管层至基础顶面距离；");
@@ -786,18 +786,18 @@ namespace Analysis
                 "计算半铰接管架时，柱截面取1/2高度计算（见《手册》表8-12）");
             _doc.NewParagraph();
 
-            _doc.Text("纵向计算单元的自振周期", FENVORIX.T1.ToEquation());
+            _doc.Text("纵向计算单元的自振周期", FENVORIX.Period.ToEquation());
             _doc.NewParagraph();
             _doc.Text("地震作用分配：");
             _doc.NewParagraph();
             _doc.Text("工作状态判断：根据《手册》P241表8-17的第2项“判别式”判断");
             _doc.NewParagraph();
 
-            _doc.Text("整体工作状态：", HdbkPipeSupports.UnityWork.ToEquation(), Eq.JoinOp("≥", 1));
+            _doc.Text("整体工作状态：", HdbkPipeSupports.UnityWork.ToEquation(), Equation.JoinOp("≥", 1));
             _doc.NewParagraph();
-            _doc.Text("非整体工作状态：", HdbkPipeSupports.UnityWork.ToEquation(), Eq.JoinOp("<", 1));
+            _doc.Text("非整体工作状态：", HdbkPipeSupports.UnityWork.ToEquation(), Equation.JoinOp("<", 1));
             _doc.NewParagraph();
-            _doc.Text(HdbkPipeSupports.lamdaK.ToEquation(), "，", Eq.JoinOp(Form.Sym("n"), "=", Form.Sym("n", "h"), "∕", Form.Sym("n", "总")),
+            _doc.Text(HdbkPipeSupports.lamdaK.ToEquation(), "，", Equation.JoinOp(Form.Sym("n"), "=", Form.Sym("n", "h"), "∕", Form.Sym("n", "总")),
                 "，", Form.Sym("n", "h"), "为活动管架数量，包括半铰接管架");
             _doc.NewParagraph();
             _doc.Text("μ取0.3，α即为水平地震影响系数；");
@@ -805,13 +805,13 @@ namespace Analysis
             _doc.Text("若为整体工作状态：");
             _doc.NewParagraph();
             _doc.Text("第i个固定管架地震作用：");
-            _doc.Text(new Eq(Eq.JoinOp(Form.Sym("F", "GKi"), "=",
-                Eq.F(Form.Sym("K", "gi"), Form.Sym("K", "g")), Form.Sym("λ", "k"), Form.Sym("F", "EK")
+            _doc.Text(new Equation(Equation.JoinOp(Form.Sym("F", "GKi"), "=",
+                Equation.Fraction(Form.Sym("K", "gi"), Form.Sym("K", "g")), Form.Sym("λ", "k"), Form.Sym("F", "EK")
                 )));
             _doc.NewParagraph();
             _doc.Text("第i个活动管架地震作用：");
-            _doc.Text(new Eq(Eq.JoinOp(Form.Sym("F", "ZKi"), "=",
-                Eq.F(Form.Sym("K", "hi"), Form.Sym("K", "h")), Eq.B(Eq.JoinOp(Form.Sym("F", "EK"), "-", Form.Sym("F", "GK")))
+            _doc.Text(new Equation(Equation.JoinOp(Form.Sym("F", "ZKi"), "=",
+                Equation.Fraction(Form.Sym("K", "hi"), Form.Sym("K", "h")), Equation.Bracket(Equation.JoinOp(Form.Sym("F", "EK"), "-", Form.Sym("F", "GK")))
                 )));
             _doc.NewParagraph();
             _doc.Text(Form.Sym("K", "gi"), _sepNotation, "第i个固定管架刚度；");
@@ -823,8 +823,8 @@ namespace Analysis
             _doc.Text("活动管架地震作用：可不计算。");
             _doc.NewParagraph();
             _doc.Text("第i个固定管架地震作用：");
-            _doc.Text(new Eq(Eq.JoinOp(Form.Sym("F", "GKi"), "=",
-                Eq.F(Form.Sym("K", "gi"), Form.Sym("K", "g")),
+            _doc.Text(new Equation(Equation.JoinOp(Form.Sym("F", "GKi"), "=",
+                Equation.Fraction(Form.Sym("K", "gi"), Form.Sym("K", "g")),
                 Form.Sym("η"), Form.Sym("λ", "k"), Form.Sym("F", "EK")
                 )));
             _doc.NewParagraph();
@@ -834,21 +834,21 @@ namespace Analysis
             var FEK = Analysis.FEK.Long(_data);
             var kLong = new kLong(_data);
             object[,] values = new object[2, 8];
-            values[0, 0] = string.Format("{0}\n({1})", Symbol.H, Unit.m);
+            values[0, 0] = string.Format("{0}\n({1})", Symbol.H, Unit.Metre);
             values[1, 0] = _data.LayerInfoList[0].ELBeam;
-            values[0, 1] = string.Format("{0}\n({1})", Symbol.Geq, Unit.kN);
+            values[0, 1] = string.Format("{0}\n({1})", Symbol.Geq, Unit.Kilonewton);
             values[1, 1] = Format(FEK.Geq * _scaleUnit);
-            values[0, 2] = string.Format("{0}\n({1})", Form.Sym("K", "g"), Unit.kNPm);
+            values[0, 2] = string.Format("{0}\n({1})", Form.Sym("K", "g"), Unit.KilonewtonPerMetre);
             values[1, 2] = Format(kLong.kg * _scaleUnit);
-            values[0, 3] = string.Format("{0}\n({1})", Form.Sym("K", "h"), Unit.kNPm);
+            values[0, 3] = string.Format("{0}\n({1})", Form.Sym("K", "h"), Unit.KilonewtonPerMetre);
             values[1, 3] = Format(kLong.kh * _scaleUnit);
-            values[0, 4] = string.Format("{0}\n({1})", Form.Sym("K"), Unit.kNPm);
+            values[0, 4] = string.Format("{0}\n({1})", Form.Sym("K"), Unit.KilonewtonPerMetre);
             values[1, 4] = Format(kLong.Value * _scaleUnit);
-            values[0, 5] = string.Format("{0}\n({1})", Symbol.T1, Unit.s);
+            values[0, 5] = string.Format("{0}\n({1})", Symbol.T1, Unit.Second);
             values[1, 5] = Format(FEK.alpha1.T1.Value);
             values[0, 6] = string.Format(Symbol.alpha1);
             values[1, 6] = Format(FEK.alpha1.Value);
-            values[0, 7] = string.Format("{0}\n({1})", Form.Sym("F", "EK"), Unit.kN);
+            values[0, 7] = string.Format("{0}\n({1})", Form.Sym("F", "EK"), Unit.Kilonewton);
             values[1, 7] = Format(FEK.Value * _scaleUnit);
             _doc.Table(values);
             //工作状态判断
@@ -866,8 +866,8 @@ namespace Analysis
             var racks = _data.RackList;
             object[,] racksValues = new object[racks.Count() + 1, 3];
             racksValues[0, 0] = "管架";
-            racksValues[0, 1] = string.Format("{0}\n({1})", Form.Sym("K", "i"), Unit.kNPm);
-            racksValues[0, 2] = string.Format("{0}\n({1})", Form.Sym("F", "EKi"), Unit.kN);
+            racksValues[0, 1] = string.Format("{0}\n({1})", Form.Sym("K", "i"), Unit.KilonewtonPerMetre);
+            racksValues[0, 2] = string.Format("{0}\n({1})", Form.Sym("F", "EKi"), Unit.Kilonewton);
             int row = 1;
             foreach (var rack in racks)
             {
@@ -890,8 +890,8 @@ namespace Analysis
             object[,] values = new object[racks.Count()*_data.CountLayers + 1, 4];
             values[0, 0] = "管架";
             values[0, 1] = "管层";
-            values[0, 2] = string.Format("{0}\n({1})",Form.Sym("G","eq"),Unit.kN);
-            values[0, 3] = string.Format("{0}\n({1})",Form.Sym("F", "EVK"),Unit.kN);
+            values[0, 2] = string.Format("{0}\n({1})",Form.Sym("G","eq"),Unit.Kilonewton);
+            values[0, 3] = string.Format("{0}\n({1})",Form.Sym("F", "EVK"),Unit.Kilonewton);
             int row = 1;
             foreach (var rack in racks)
             {
@@ -929,21 +929,21 @@ namespace Analysis
             _doc.NewParagraph();
             _doc.Text("根据《钢结构设计规范》式（5.2.1）验算构件强度：");
             _doc.NewParagraph();
-            _doc.Text(new Eq(Eq.JoinOp(Form.Sym("σ"), "=",
-                Eq.F(Form.Sym("N"), Form.Sym("A", "n")), "±",
-                Eq.F(Form.Sym("M", "x"), Form.Sym("γ", "x") + Form.Sym("W", "nx")), "±",
-                Eq.F(Form.Sym("M", "y"), Form.Sym("γ", "y") + Form.Sym("W", "ny")), "≤",
+            _doc.Text(new Equation(Equation.JoinOp(Form.Sym("σ"), "=",
+                Equation.Fraction(Form.Sym("N"), Form.Sym("A", "n")), "±",
+                Equation.Fraction(Form.Sym("M", "x"), Form.Sym("γ", "x") + Form.Sym("W", "nx")), "±",
+                Equation.Fraction(Form.Sym("M", "y"), Form.Sym("γ", "y") + Form.Sym("W", "ny")), "≤",
                 Form.Sym("f")
                 )));
             var beamEffects = CheckOld.Strengths;
             object[,] values = new object[beamEffects.Count() + 1, 8];
             values[0, 0] = "构件";
             values[0, 1] = "控制组合";
-            values[0, 2] = string.Format("{0}\n({1})", Form.Sym("N"), Unit.kN);
-            values[0, 3] = string.Format("{0}\n({1})", Form.Sym("M", "x"), Unit.kNm);
-            values[0, 4] = string.Format("{0}\n({1})", Form.Sym("M", "y"), Unit.kNm);
-            values[0, 5] = string.Format("{0}\n({1})", Form.Sym("σ"), Unit.NPmm2);
-            values[0, 6] = string.Format("{0}\n({1})", Form.Sym("f"), Unit.NPmm2);
+            values[0, 2] = string.Format("{0}\n({1})", Form.Sym("N"), Unit.Kilonewton);
+            values[0, 3] = string.Format("{0}\n({1})", Form.Sym("M", "x"), Unit.KilonewtonMetre);
+            values[0, 4] = string.Format("{0}\n({1})", Form.Sym("M", "y"), Unit.KilonewtonMetre);
+            values[0, 5] = string.Format("{0}\n({1})", Form.Sym("σ"), Unit.NewtonPerSquareMillimetre);
+            values[0, 6] = string.Format("{0}\n({1})", Form.Sym("f"), Unit.NewtonPerSquareMillimetre);
             values[0, 7] = "满足要求";
             int row = 1;
             var beamColumn = Solver.BeamCol;
@@ -971,17 +971,17 @@ namespace Analysis
             _doc.NewParagraph();
             _doc.Text(string.Format("根据《钢结构设计规范》第{0}条验算构件稳定性：", "5.2.5"));
             _doc.NewParagraph();
-            _doc.Text(new Eq(Eq.JoinOp(Form.Sym("σ", "x"), "=", Eq.F(Form.Sym("N"),
-                Form.Sym("ψ", "x") + Form.Sym("A")), "+", Eq.F(Form.Sym("β", "mx") + Form.Sym("M", "x"),
-                Eq.JoinSym(Form.Sym("γ", "x"), Form.Sym("W", "x"), Eq.B(Eq.JoinOp(1, "-", 0.8 + Eq.F(Form.Sym("N"), Form.Sym("N", "x"))))
-                )), "+", Form.Sym("η") + Eq.F(Form.Sym("β", "ty") + Form.Sym("M", "y"),
+            _doc.Text(new Equation(Equation.JoinOp(Form.Sym("σ", "x"), "=", Equation.Fraction(Form.Sym("N"),
+                Form.Sym("ψ", "x") + Form.Sym("A")), "+", Equation.Fraction(Form.Sym("β", "mx") + Form.Sym("M", "x"),
+                Equation.JoinSym(Form.Sym("γ", "x"), Form.Sym("W", "x"), Equation.Bracket(Equation.JoinOp(1, "-", 0.8 + Equation.Fraction(Form.Sym("N"), Form.Sym("N", "x"))))
+                )), "+", Form.Sym("η") + Equation.Fraction(Form.Sym("β", "ty") + Form.Sym("M", "y"),
                 Form.Sym("ψ", "y") + Form.Sym("W", "y")), "≤", Form.Sym("f")
                 )));
             _doc.NewParagraph();
-            _doc.Text(new Eq(Eq.JoinOp(Form.Sym("σ", "y"), "=", Eq.F(Form.Sym("N"),
-                Form.Sym("ψ", "y") + Form.Sym("A")), "+", Form.Sym("η") + Eq.F(Form.Sym("β", "tx") + Form.Sym("M", "x"),
-                Form.Sym("ψ", "x") + Form.Sym("W", "x")), "+", Eq.F(Form.Sym("β", "my") + Form.Sym("M", "y"),
-                Eq.JoinSym(Form.Sym("γ", "y"), Form.Sym("W", "y"), Eq.B(Eq.JoinOp(1, "-", 0.8 + Eq.F(Form.Sym("N"), Form.Sym("N", "y"))))
+            _doc.Text(new Equation(Equation.JoinOp(Form.Sym("σ", "y"), "=", Equation.Fraction(Form.Sym("N"),
+                Form.Sym("ψ", "y") + Form.Sym("A")), "+", Form.Sym("η") + Equation.Fraction(Form.Sym("β", "tx") + Form.Sym("M", "x"),
+                Form.Sym("ψ", "x") + Form.Sym("W", "x")), "+", Equation.Fraction(Form.Sym("β", "my") + Form.Sym("M", "y"),
+                Equation.JoinSym(Form.Sym("γ", "y"), Form.Sym("W", "y"), Equation.Bracket(Equation.JoinOp(1, "-", 0.8 + Equation.Fraction(Form.Sym("N"), Form.Sym("N", "y"))))
                 )), "≤", Form.Sym("f")
                 )));
             var beamColumn = Solver.BeamCol;
@@ -991,11 +991,11 @@ namespace Analysis
             object[,] valuesX = new object[beamEffectsX.Count() + 1, 8];
             valuesX[0, 0] = "构件";
             valuesX[0, 1] = "控制组合";
-            valuesX[0, 2] = string.Format("{0}\n({1})", Form.Sym("N"), Unit.kN);
-            valuesX[0, 3] = string.Format("{0}\n({1})", Form.Sym("M", "x"), Unit.kNm);
-            valuesX[0, 4] = string.Format("{0}\n({1})", Form.Sym("M", "y"), Unit.kNm);
-            valuesX[0, 5] = string.Format("{0}\n({1})", Form.Sym("σ"), Unit.NPmm2);
-            valuesX[0, 6] = string.Format("{0}\n({1})", Form.Sym("f"), Unit.NPmm2);
+            valuesX[0, 2] = string.Format("{0}\n({1})", Form.Sym("N"), Unit.Kilonewton);
+            valuesX[0, 3] = string.Format("{0}\n({1})", Form.Sym("M", "x"), Unit.KilonewtonMetre);
+            valuesX[0, 4] = string.Format("{0}\n({1})", Form.Sym("M", "y"), Unit.KilonewtonMetre);
+            valuesX[0, 5] = string.Format("{0}\n({1})", Form.Sym("σ"), Unit.NewtonPerSquareMillimetre);
+            valuesX[0, 6] = string.Format("{0}\n({1})", Form.Sym("f"), Unit.NewtonPerSquareMillimetre);
             valuesX[0, 7] = "满足要求";
             int row = 1;
             foreach (var beamEffect in beamEffectsX)
@@ -1019,11 +1019,11 @@ namespace Analysis
             object[,] valuesY = new object[beamEffectsY.Count() + 1, 8];
             valuesY[0, 0] = "构件";
             valuesY[0, 1] = "控制组合";
-            valuesY[0, 2] = string.Format("{0}\n({1})", Form.Sym("N"), Unit.kN);
-            valuesY[0, 3] = string.Format("{0}\n({1})", Form.Sym("M", "x"), Unit.kNm);
-            valuesY[0, 4] = string.Format("{0}\n({1})", Form.Sym("M", "y"), Unit.kNm);
-            valuesY[0, 5] = string.Format("{0}\n({1})", Form.Sym("σ"), Unit.NPmm2);
-            valuesY[0, 6] = string.Format("{0}\n({1})", Form.Sym("f"), Unit.NPmm2);
+            valuesY[0, 2] = string.Format("{0}\n({1})", Form.Sym("N"), Unit.Kilonewton);
+            valuesY[0, 3] = string.Format("{0}\n({1})", Form.Sym("M", "x"), Unit.KilonewtonMetre);
+            valuesY[0, 4] = string.Format("{0}\n({1})", Form.Sym("M", "y"), Unit.KilonewtonMetre);
+            valuesY[0, 5] = string.Format("{0}\n({1})", Form.Sym("σ"), Unit.NewtonPerSquareMillimetre);
+            valuesY[0, 6] = string.Format("{0}\n({1})", Form.Sym("f"), Unit.NewtonPerSquareMillimetre);
             valuesY[0, 7] = "满足要求";
             row = 1;
             foreach (var beamEffect in beamEffectsY)
@@ -1102,10 +1102,10 @@ namespace Analysis
             object[,] values = new object[pmins.Count + 1, 8];
             values[0, 0] = "基础";
             values[0, 1] = "控制组合";
-            values[0, 2] = string.Format("{0}\n({1})", Form.Sym("F", "k"), Unit.kN);
-            values[0, 3] = string.Format("{0}\n({1})", Form.Sym("M", "kx"), Unit.kNm);
-            values[0, 4] = string.Format("{0}\n({1})", Form.Sym("M", "ky"), Unit.kNm);
-            values[0, 5] = string.Format("{0}\n({1})", Form.Sym("G", "k"), Unit.kN);
+            values[0, 2] = string.Format("{0}\n({1})", Form.Sym("F", "k"), Unit.Kilonewton);
+            values[0, 3] = string.Format("{0}\n({1})", Form.Sym("M", "kx"), Unit.KilonewtonMetre);
+            values[0, 4] = string.Format("{0}\n({1})", Form.Sym("M", "ky"), Unit.KilonewtonMetre);
+            values[0, 5] = string.Format("{0}\n({1})", Form.Sym("G", "k"), Unit.Kilonewton);
             values[0, 6] = "零应力区面积";
             values[0, 7] = "满足要求";
             int row = 1;
@@ -1133,12 +1133,12 @@ namespace Analysis
             object[,] values = new object[pmaxs.Count + 1, 9];
             values[0, 0] = "基础";
             values[0, 1] = "控制组合";
-            values[0, 2] = string.Format("{0}\n({1})", Form.Sym("F", "k"), Unit.kN);
-            values[0, 3] = string.Format("{0}\n({1})", Form.Sym("M", "kx"), Unit.kNm);
-            values[0, 4] = string.Format("{0}\n({1})", Form.Sym("M", "ky"), Unit.kNm);
-            values[0, 5] = string.Format("{0}\n({1})", Form.Sym("G", "k"), Unit.kN);
-            values[0, 6] = string.Format("{0}({1})\n({2})", Form.Sym("p", "k"), Form.Sym("p", "kmax"), Unit.kPa);
-            values[0, 7] = string.Format("{0}({1})\n({2})", Form.Sym("f", "a"), 1.2+Form.Sym("f", "a"), Unit.kPa);
+            values[0, 2] = string.Format("{0}\n({1})", Form.Sym("F", "k"), Unit.Kilonewton);
+            values[0, 3] = string.Format("{0}\n({1})", Form.Sym("M", "kx"), Unit.KilonewtonMetre);
+            values[0, 4] = string.Format("{0}\n({1})", Form.Sym("M", "ky"), Unit.KilonewtonMetre);
+            values[0, 5] = string.Format("{0}\n({1})", Form.Sym("G", "k"), Unit.Kilonewton);
+            values[0, 6] = string.Format("{0}({1})\n({2})", Form.Sym("p", "k"), Form.Sym("p", "kmax"), Unit.Kilopascal);
+            values[0, 7] = string.Format("{0}({1})\n({2})", Form.Sym("f", "a"), 1.2+Form.Sym("f", "a"), Unit.Kilopascal);
             values[0, 8] = "满足要求";
             int row = 1;
             var effectBase = Solver.Base;
@@ -1202,12 +1202,12 @@ namespace Analysis
                 object[,] valuesX = new object[pnX.Count() + 1, 9];
                 valuesX[0, 0] = "基础";
                 valuesX[0, 1] = "控制组合";
-                valuesX[0, 2] = string.Format("{0}\n({1})", Form.Sym("F"), Unit.kN);
-                valuesX[0, 3] = string.Format("{0}\n({1})", Form.Sym("M", "x"), Unit.kNm);
-                valuesX[0, 4] = string.Format("{0}\n({1})", Form.Sym("M", "y"), Unit.kNm);
+                valuesX[0, 2] = string.Format("{0}\n({1})", Form.Sym("F"), Unit.Kilonewton);
+                valuesX[0, 3] = string.Format("{0}\n({1})", Form.Sym("M", "x"), Unit.KilonewtonMetre);
+                valuesX[0, 4] = string.Format("{0}\n({1})", Form.Sym("M", "y"), Unit.KilonewtonMetre);
                 valuesX[0, 5] = "控制截面";
-                valuesX[0, 6] = string.Format("{0}\n({1})", Form.Sym("F", "l"), Unit.kN);
-                valuesX[0, 7] = string.Format("{0}\n({1})", Form.Sym("F", "c"), Unit.kN);
+                valuesX[0, 6] = string.Format("{0}\n({1})", Form.Sym("F", "l"), Unit.Kilonewton);
+                valuesX[0, 7] = string.Format("{0}\n({1})", Form.Sym("F", "c"), Unit.Kilonewton);
                 valuesX[0, 8] = "满足要求";
                 int row = 1;
                 var effectBase = Solver.Base;
@@ -1255,12 +1255,12 @@ namespace Analysis
                 object[,] valuesY = new object[pnY.Count() + 1, 9];
                 valuesY[0, 0] = "基础";
                 valuesY[0, 1] = "控制组合";
-                valuesY[0, 2] = string.Format("{0}\n({1})", Form.Sym("F"), Unit.kN);
-                valuesY[0, 3] = string.Format("{0}\n({1})", Form.Sym("M", "x"), Unit.kNm);
-                valuesY[0, 4] = string.Format("{0}\n({1})", Form.Sym("M", "y"), Unit.kNm);
+                valuesY[0, 2] = string.Format("{0}\n({1})", Form.Sym("F"), Unit.Kilonewton);
+                valuesY[0, 3] = string.Format("{0}\n({1})", Form.Sym("M", "x"), Unit.KilonewtonMetre);
+                valuesY[0, 4] = string.Format("{0}\n({1})", Form.Sym("M", "y"), Unit.KilonewtonMetre);
                 valuesY[0, 5] = "控制截面";
-                valuesY[0, 6] = string.Format("{0}\n({1})", Form.Sym("F", "l"), Unit.kN);
-                valuesY[0, 7] = string.Format("{0}\n({1})", Form.Sym("F", "c"), Unit.kN);
+                valuesY[0, 6] = string.Format("{0}\n({1})", Form.Sym("F", "l"), Unit.Kilonewton);
+                valuesY[0, 7] = string.Format("{0}\n({1})", Form.Sym("F", "c"), Unit.Kilonewton);
                 valuesY[0, 8] = "满足要求";
                 int row = 1;
                 var effectBase = Solver.Base;
@@ -1315,12 +1315,12 @@ namespace Analysis
                 object[,] valuesX = new object[sXs.Count() + 1, 9];
                 valuesX[0, 0] = "基础";
                 valuesX[0, 1] = "控制组合";
-                valuesX[0, 2] = string.Format("{0}\n({1})", Form.Sym("F"), Unit.kN);
-                valuesX[0, 3] = string.Format("{0}\n({1})", Form.Sym("M", "x"), Unit.kNm);
-                valuesX[0, 4] = string.Format("{0}\n({1})", Form.Sym("M", "y"), Unit.kNm);
+                valuesX[0, 2] = string.Format("{0}\n({1})", Form.Sym("F"), Unit.Kilonewton);
+                valuesX[0, 3] = string.Format("{0}\n({1})", Form.Sym("M", "x"), Unit.KilonewtonMetre);
+                valuesX[0, 4] = string.Format("{0}\n({1})", Form.Sym("M", "y"), Unit.KilonewtonMetre);
                 valuesX[0, 5] = "控制截面";
-                valuesX[0, 6] = string.Format("{0}\n({1})", Form.Sym("V"), Unit.kN);
-                valuesX[0, 7] = string.Format("{0}\n({1})", Form.Sym("V", "c"), Unit.kN);
+                valuesX[0, 6] = string.Format("{0}\n({1})", Form.Sym("V"), Unit.Kilonewton);
+                valuesX[0, 7] = string.Format("{0}\n({1})", Form.Sym("V", "c"), Unit.Kilonewton);
                 valuesX[0, 8] = "满足要求";
                 int row = 1;
                 var effectBase = Solver.Base;
@@ -1368,12 +1368,12 @@ namespace Analysis
                 object[,] valuesY = new object[sYs.Count() + 1, 9];
                 valuesY[0, 0] = "基础";
                 valuesY[0, 1] = "控制组合";
-                valuesY[0, 2] = string.Format("{0}\n({1})", Form.Sym("F"), Unit.kN);
-                valuesY[0, 3] = string.Format("{0}\n({1})", Form.Sym("M", "x"), Unit.kNm);
-                valuesY[0, 4] = string.Format("{0}\n({1})", Form.Sym("M", "y"), Unit.kNm);
+                valuesY[0, 2] = string.Format("{0}\n({1})", Form.Sym("F"), Unit.Kilonewton);
+                valuesY[0, 3] = string.Format("{0}\n({1})", Form.Sym("M", "x"), Unit.KilonewtonMetre);
+                valuesY[0, 4] = string.Format("{0}\n({1})", Form.Sym("M", "y"), Unit.KilonewtonMetre);
                 valuesY[0, 5] = "控制截面";
-                valuesY[0, 6] = string.Format("{0}\n({1})", Form.Sym("V"), Unit.kN);
-                valuesY[0, 7] = string.Format("{0}\n({1})", Form.Sym("V", "c"), Unit.kN);
+                valuesY[0, 6] = string.Format("{0}\n({1})", Form.Sym("V"), Unit.Kilonewton);
+                valuesY[0, 7] = string.Format("{0}\n({1})", Form.Sym("V", "c"), Unit.Kilonewton);
                 valuesY[0, 8] = "满足要求";
                 int row = 1;
                 var effectBase = Solver.Base;
@@ -1425,8 +1425,8 @@ namespace Analysis
             values[0, 0] = "基础";
             values[0, 1] = "控制组合";
             values[0, 2] = string.Format("{0}", Form.Sym("β", "l"));
-            values[0, 3] = string.Format("{0}\n({1})", Form.Sym("F", "l"), Unit.kN);
-            values[0, 4] = string.Format("{0}\n({1})", Form.Sym("F", "c"), Unit.kN);
+            values[0, 3] = string.Format("{0}\n({1})", Form.Sym("F", "l"), Unit.Kilonewton);
+            values[0, 4] = string.Format("{0}\n({1})", Form.Sym("F", "c"), Unit.Kilonewton);
             values[0, 5] = "满足要求";
             int row = 1;
             var effectBase = Solver.Base;
@@ -1465,9 +1465,9 @@ namespace Analysis
             object[,] values = new object[As.Count() + 1, 5];
             values[0, 0] = "基础";
             values[0, 1] = "控制组合";
-            values[0, 2] = string.Format("{0}\n({1})", Form.Sym("M"), Unit.kNm);
+            values[0, 2] = string.Format("{0}\n({1})", Form.Sym("M"), Unit.KilonewtonMetre);
             values[0, 3] = "控制截面";
-            values[0, 4] = string.Format("{0}\n({1})", Form.Sym("A", "s"), Unit.mm2);
+            values[0, 4] = string.Format("{0}\n({1})", Form.Sym("A", "s"), Unit.SquareMillimetre);
             int row = 1;
             var effectBase = Solver.Base;
             foreach (var a in As)
@@ -1500,9 +1500,9 @@ namespace Analysis
             object[,] values2 = new object[Bs.Count() + 1, 5];
             values2[0, 0] = "基础";
             values2[0, 1] = "控制组合";
-            values2[0, 2] = string.Format("{0}\n({1})", Form.Sym("M"), Unit.kNm);
+            values2[0, 2] = string.Format("{0}\n({1})", Form.Sym("M"), Unit.KilonewtonMetre);
             values2[0, 3] = "控制截面";
-            values2[0, 4] = string.Format("{0}\n({1})", Form.Sym("A", "s"), Unit.mm2);
+            values2[0, 4] = string.Format("{0}\n({1})", Form.Sym("A", "s"), Unit.SquareMillimetre);
             row = 1;
             effectBase = Solver.Base;
             foreach (var a in Bs)
@@ -1544,14 +1544,14 @@ namespace Analysis
             var foundations = _data.FoundationList;
             object[,] values = new object[foundations.Count()+ 1, 10];
             values[0, 0] = "基础";
-            values[0, 1] = string.Format("{0}\n({1})","x方向直径",Unit.mm);
-            values[0, 2] = string.Format("{0}\n({1})","x方向间距",Unit.mm);
-            values[0, 3] = string.Format("{0}\n({1})", "x方向实配面积",Unit.mm2);
-            values[0, 4] = string.Format("{0}\n({1})", "x方向计算面积",Unit.mm2);
-            values[0, 5] = string.Format("{0}\n({1})", "y方向直径",Unit.mm);
-            values[0, 6] = string.Format("{0}\n({1})", "y方向间距",Unit.mm);
-            values[0, 7] = string.Format("{0}\n({1})", "y方向实配面积",Unit.mm2);
-            values[0, 8] = string.Format("{0}\n({1})", "y方向计算面积",Unit.mm2);
+            values[0, 1] = string.Format("{0}\n({1})","x方向直径",Unit.Millimetre);
+            values[0, 2] = string.Format("{0}\n({1})","x方向间距",Unit.Millimetre);
+            values[0, 3] = string.Format("{0}\n({1})", "x方向实配面积",Unit.SquareMillimetre);
+            values[0, 4] = string.Format("{0}\n({1})", "x方向计算面积",Unit.SquareMillimetre);
+            values[0, 5] = string.Format("{0}\n({1})", "y方向直径",Unit.Millimetre);
+            values[0, 6] = string.Format("{0}\n({1})", "y方向间距",Unit.Millimetre);
+            values[0, 7] = string.Format("{0}\n({1})", "y方向实配面积",Unit.SquareMillimetre);
+            values[0, 8] = string.Format("{0}\n({1})", "y方向计算面积",Unit.SquareMillimetre);
             values[0, 9] = "满足要求";
             int row = 1;
             foreach (var foundation in foundations)

@@ -27,7 +27,7 @@ namespace Report
         public static string ToDoc(this Wind wind)
         {
             if (wind.HasWind)
-                return string.Format("基本风压为{0}{1}，地面粗糙度为{2}类。", wind.PressureReference, Unit.kNPm2, wind.TerrainRoughness);
+                return string.Format("基本风压为{0}{1}，地面粗糙度为{2}类。", wind.PressureReference, Unit.KilonewtonPerSquareMetre, wind.TerrainRoughness);
             else
                 return "不考虑风荷载。";
         }

@@ -80,7 +80,7 @@ namespace Report
             var routes = _data.Routes;
             var table = new object[routes.Count() + 1, 2];
             table[0, 0] = "名称";
-            table[0, 1] = string.Format("区段\n({0})", Unit.m);
+            table[0, 1] = string.Format("区段\n({0})", Unit.Metre);
 
             var row = 1;
             foreach (var route in routes)
@@ -108,9 +108,9 @@ namespace Report
             var table = new object[pipes.Count() + 1, 6];
             table[0, 0] = "名称";
             table[0, 1] = "规格";
-            table[0, 2] = string.Format("介质重\n({0})", Unit.kNPm);
-            table[0, 3] = string.Format("保温厚度\n({0})", Unit.mm);
-            table[0, 4] = string.Format("保温材料密度\n({0})", Unit.kgPm3);
+            table[0, 2] = string.Format("介质重\n({0})", Unit.KilonewtonPerMetre);
+            table[0, 3] = string.Format("保温厚度\n({0})", Unit.Millimetre);
+            table[0, 4] = string.Format("保温材料密度\n({0})", Unit.KilogramPerCubicMetre);
             table[0, 5] = string.Format("震动管线");
 
             var row = 1;
@@ -140,7 +140,7 @@ namespace Report
             table[0, 0] = "名称";
             table[0, 1] = "管道";
             table[0, 2] = "线路";
-            table[0, 3] = string.Format("起点坐标\n({0})", Unit.m);
+            table[0, 3] = string.Format("起点坐标\n({0})", Unit.Metre);
             var row = 1;
             foreach (var pipeline in pipelines)
             {
@@ -235,7 +235,7 @@ namespace Report
             var joints = frame.Joints;
             var jtable = new object[joints.Count() + 1, 2];
             jtable[0, 0] = "编号";
-            jtable[0, 1] = string.Format("位置坐标\n({0})", Unit.m);
+            jtable[0, 1] = string.Format("位置坐标\n({0})", Unit.Metre);
 
             var row = 1;
             foreach (var joint in joints)
@@ -281,9 +281,9 @@ namespace Report
             var table = new object[racks.Count() + 1, 5];
             table[0, 0] = "名称";
             table[0, 1] = "框架";
-            table[0, 2] = string.Format("架底标高\n({0})", Unit.m);
+            table[0, 2] = string.Format("架底标高\n({0})", Unit.Metre);
             table[0, 3] = string.Format("转角\n({0})", Unit.Degree);
-            table[0, 4] = string.Format("位置坐标\n({0})", Unit.m);
+            table[0, 4] = string.Format("位置坐标\n({0})", Unit.Metre);
 
             var row = 1;
             foreach (var rack in racks)
@@ -307,13 +307,13 @@ namespace Report
             var foundations = _data.Foundations;
             var table = new object[foundations.Count() + 1, 8];
             table[0, 0] = "基础";
-            table[0, 1] = string.Format("尺寸\n({0})", Unit.m);
-            table[0, 2] = string.Format("基础底标高\n({0})", Unit.m);
+            table[0, 1] = string.Format("尺寸\n({0})", Unit.Metre);
+            table[0, 2] = string.Format("基础底标高\n({0})", Unit.Metre);
             table[0, 3] = "混凝土等级";
             table[0, 4] = "钢筋等级";
             table[0, 5] = "最小配筋率";
-            table[0, 6] = string.Format("基础及其覆土重度\n({0})", Unit.kNPm3);
-            table[0, 7] = string.Format("fa\n({0})", Unit.kPa);
+            table[0, 6] = string.Format("基础及其覆土重度\n({0})", Unit.KilonewtonPerCubicMetre);
+            table[0, 7] = string.Format("fa\n({0})", Unit.Kilopascal);
 
             var row = 1;
             foreach (var foundation in foundations)
@@ -368,8 +368,8 @@ namespace Report
             var table = new object[1 + jointLoads.Sum(load => load.Forces.Count), 4];
             table[0, 0] = "名称";
             table[0, 1] = "坐标系";
-            table[0, 2] = string.Format("F\n({0})", Unit.kN);
-            table[0, 3] = string.Format("M\n({0})", Unit.kNm);
+            table[0, 2] = string.Format("F\n({0})", Unit.Kilonewton);
+            table[0, 3] = string.Format("M\n({0})", Unit.KilonewtonMetre);
 
             var row = 1;
             jointLoads.ForAll(load =>
@@ -395,9 +395,9 @@ namespace Report
             var table = new object[1 + loads.Sum(load => load.Forces.Count), 5];
             table[0, 0] = "名称";
             table[0, 1] = "坐标系";
-            table[0, 2] = string.Format("作用位置\n({0})", Unit.m);
-            table[0, 3] = string.Format("F\n({0})", Unit.kN);
-            table[0, 4] = string.Format("M\n({0})", Unit.kNm);
+            table[0, 2] = string.Format("作用位置\n({0})", Unit.Metre);
+            table[0, 3] = string.Format("F\n({0})", Unit.Kilonewton);
+            table[0, 4] = string.Format("M\n({0})", Unit.KilonewtonMetre);
 
             var row = 1;
             loads.ForAll(load =>
@@ -562,11 +562,11 @@ namespace Report
             _doc.Text("根据《钢结构设计规范》式（5.2.1）验算构件强度：");
 
             _doc.NewParagraph();
-            _doc.Text(new Eq(Eq.JoinOp(
+            _doc.Text(new Equation(Equation.JoinOp(
                 Form.Sym("σ"), "=",
-                Eq.F(Form.Sym("N"), Form.Sym("A", "n")), "±",
-                Eq.F(Form.Sym("M", "x"), Form.Sym("γ", "x") + Form.Sym("W", "nx")), "±",
-                Eq.F(Form.Sym("M", "y"), Form.Sym("γ", "y") + Form.Sym("W", "ny")), "≤",
+                Equation.Fraction(Form.Sym("N"), Form.Sym("A", "n")), "±",
+                Equation.Fraction(Form.Sym("M", "x"), Form.Sym("γ", "x") + Form.Sym("W", "nx")), "±",
+                Equation.Fraction(Form.Sym("M", "y"), Form.Sym("γ", "y") + Form.Sym("W", "ny")), "≤",
                 Form.Sym("f"))));
 
             var strengths = Check.Strengths;
@@ -574,11 +574,11 @@ namespace Report
             table[0, 0] = "管架";
             table[0, 1] = "构件";
             table[0, 2] = "控制组合";
-            table[0, 3] = string.Format("{0}\n({1})", Form.Sym("N"), Unit.kN);
-            table[0, 4] = string.Format("{0}\n({1})", Form.Sym("M", "x"), Unit.kNm);
-            table[0, 5] = string.Format("{0}\n({1})", Form.Sym("M", "y"), Unit.kNm);
-            table[0, 6] = string.Format("{0}\n({1})", Form.Sym("σ"), Unit.NPmm2);
-            table[0, 7] = string.Format("{0}\n({1})", Form.Sym("f"), Unit.NPmm2);
+            table[0, 3] = string.Format("{0}\n({1})", Form.Sym("N"), Unit.Kilonewton);
+            table[0, 4] = string.Format("{0}\n({1})", Form.Sym("M", "x"), Unit.KilonewtonMetre);
+            table[0, 5] = string.Format("{0}\n({1})", Form.Sym("M", "y"), Unit.KilonewtonMetre);
+            table[0, 6] = string.Format("{0}\n({1})", Form.Sym("σ"), Unit.NewtonPerSquareMillimetre);
+            table[0, 7] = string.Format("{0}\n({1})", Form.Sym("f"), Unit.NewtonPerSquareMillimetre);
             table[0, 8] = "满足要求";
 
             var row = 1;
@@ -611,21 +611,21 @@ namespace Report
             _doc.Text("根据《钢结构设计规范》第5.2.5条验算构件稳定性：");
 
             _doc.NewParagraph();
-            _doc.Text(new Eq(Eq.JoinOp(
+            _doc.Text(new Equation(Equation.JoinOp(
                 Form.Sym("σ", "x"), "=",
-                Eq.F(Form.Sym("N"), Form.Sym("ψ", "x") + Form.Sym("A")), "+",
-                Eq.F(Form.Sym("β", "mx") + Form.Sym("M", "x"),
-                    Eq.JoinSym(Form.Sym("γ", "x"), Form.Sym("W", "x"), Eq.B(Eq.JoinOp(1, "-", 0.8 + Eq.F(Form.Sym("N"), Form.Sym("N", "x")))))), "+",
-                Form.Sym("η") + Eq.F(Form.Sym("β", "ty") + Form.Sym("M", "y"), Form.Sym("ψ", "y") + Form.Sym("W", "y")), "≤",
+                Equation.Fraction(Form.Sym("N"), Form.Sym("ψ", "x") + Form.Sym("A")), "+",
+                Equation.Fraction(Form.Sym("β", "mx") + Form.Sym("M", "x"),
+                    Equation.JoinSym(Form.Sym("γ", "x"), Form.Sym("W", "x"), Equation.Bracket(Equation.JoinOp(1, "-", 0.8 + Equation.Fraction(Form.Sym("N"), Form.Sym("N", "x")))))), "+",
+                Form.Sym("η") + Equation.Fraction(Form.Sym("β", "ty") + Form.Sym("M", "y"), Form.Sym("ψ", "y") + Form.Sym("W", "y")), "≤",
                 Form.Sym("f"))));
 
             _doc.NewParagraph();
-            _doc.Text(new Eq(Eq.JoinOp(
+            _doc.Text(new Equation(Equation.JoinOp(
                 Form.Sym("σ", "y"), "=",
-                Eq.F(Form.Sym("N"), Form.Sym("ψ", "y") + Form.Sym("A")), "+",
-                Form.Sym("η") + Eq.F(Form.Sym("β", "tx") + Form.Sym("M", "x"), Form.Sym("ψ", "x") + Form.Sym("W", "x")), "+",
-                Eq.F(Form.Sym("β", "my") + Form.Sym("M", "y"),
-                    Eq.JoinSym(Form.Sym("γ", "y"), Form.Sym("W", "y"), Eq.B(Eq.JoinOp(1, "-", 0.8 + Eq.F(Form.Sym("N"), Form.Sym("N", "y")))))), "≤",
+                Equation.Fraction(Form.Sym("N"), Form.Sym("ψ", "y") + Form.Sym("A")), "+",
+                Form.Sym("η") + Equation.Fraction(Form.Sym("β", "tx") + Form.Sym("M", "x"), Form.Sym("ψ", "x") + Form.Sym("W", "x")), "+",
+                Equation.Fraction(Form.Sym("β", "my") + Form.Sym("M", "y"),
+                    Equation.JoinSym(Form.Sym("γ", "y"), Form.Sym("W", "y"), Equation.Bracket(Equation.JoinOp(1, "-", 0.8 + Equation.Fraction(Form.Sym("N"), Form.Sym("N", "y")))))), "≤",
                 Form.Sym("f"))));
 
 
@@ -638,11 +638,11 @@ namespace Report
             table[0, 0] = "管架";
             table[0, 1] = "构件";
             table[0, 2] = "控制组合";
-            table[0, 3] = string.Format("{0}\n({1})", Form.Sym("N"), Unit.kN);
-            table[0, 4] = string.Format("{0}\n({1})", Form.Sym("M", "x"), Unit.kNm);
-            table[0, 5] = string.Format("{0}\n({1})", Form.Sym("M", "y"), Unit.kNm);
-            table[0, 6] = string.Format("{0}\n({1})", Form.Sym("σ"), Unit.NPmm2);
-            table[0, 7] = string.Format("{0}\n({1})", Form.Sym("f"), Unit.NPmm2);
+            table[0, 3] = string.Format("{0}\n({1})", Form.Sym("N"), Unit.Kilonewton);
+            table[0, 4] = string.Format("{0}\n({1})", Form.Sym("M", "x"), Unit.KilonewtonMetre);
+            table[0, 5] = string.Format("{0}\n({1})", Form.Sym("M", "y"), Unit.KilonewtonMetre);
+            table[0, 6] = string.Format("{0}\n({1})", Form.Sym("σ"), Unit.NewtonPerSquareMillimetre);
+            table[0, 7] = string.Format("{0}\n({1})", Form.Sym("f"), Unit.NewtonPerSquareMillimetre);
             table[0, 8] = "满足要求";
 
             var row = 1;
@@ -672,11 +672,11 @@ namespace Report
             table[0, 0] = "管架";
             table[0, 1] = "构件";
             table[0, 2] = "控制组合";
-            table[0, 3] = string.Format("{0}\n({1})", Form.Sym("N"), Unit.kN);
-            table[0, 4] = string.Format("{0}\n({1})", Form.Sym("M", "x"), Unit.kNm);
-            table[0, 5] = string.Format("{0}\n({1})", Form.Sym("M", "y"), Unit.kNm);
-            table[0, 6] = string.Format("{0}\n({1})", Form.Sym("σ"), Unit.NPmm2);
-            table[0, 7] = string.Format("{0}\n({1})", Form.Sym("f"), Unit.NPmm2);
+            table[0, 3] = string.Format("{0}\n({1})", Form.Sym("N"), Unit.Kilonewton);
+            table[0, 4] = string.Format("{0}\n({1})", Form.Sym("M", "x"), Unit.KilonewtonMetre);
+            table[0, 5] = string.Format("{0}\n({1})", Form.Sym("M", "y"), Unit.KilonewtonMetre);
+            table[0, 6] = string.Format("{0}\n({1})", Form.Sym("σ"), Unit.NewtonPerSquareMillimetre);
+            table[0, 7] = string.Format("{0}\n({1})", Form.Sym("f"), Unit.NewtonPerSquareMillimetre);
             table[0, 8] = "满足要求";
 
             row = 1;
@@ -781,10 +781,10 @@ namespace Report
             table[0, 0] = "管架";
             table[0, 1] = "基础";
             table[0, 2] = "控制组合";
-            table[0, 3] = string.Format("{0}\n({1})", Form.Sym("F", "k"), Unit.kN);
-            table[0, 4] = string.Format("{0}\n({1})", Form.Sym("M", "kx"), Unit.kNm);
-            table[0, 5] = string.Format("{0}\n({1})", Form.Sym("M", "ky"), Unit.kNm);
-            table[0, 6] = string.Format("{0}\n({1})", Form.Sym("G", "k"), Unit.kN);
+            table[0, 3] = string.Format("{0}\n({1})", Form.Sym("F", "k"), Unit.Kilonewton);
+            table[0, 4] = string.Format("{0}\n({1})", Form.Sym("M", "kx"), Unit.KilonewtonMetre);
+            table[0, 5] = string.Format("{0}\n({1})", Form.Sym("M", "ky"), Unit.KilonewtonMetre);
+            table[0, 6] = string.Format("{0}\n({1})", Form.Sym("G", "k"), Unit.Kilonewton);
             table[0, 7] = "零应力区面积";
             table[0, 8] = "满足要求";
 
@@ -818,12 +818,12 @@ namespace Report
             table[0, 0] = "管架";
             table[0, 1] = "基础";
             table[0, 2] = "控制组合";
-            table[0, 3] = string.Format("{0}\n({1})", Form.Sym("F", "k"), Unit.kN);
-            table[0, 4] = string.Format("{0}\n({1})", Form.Sym("M", "kx"), Unit.kNm);
-            table[0, 5] = string.Format("{0}\n({1})", Form.Sym("M", "ky"), Unit.kNm);
-            table[0, 6] = string.Format("{0}\n({1})", Form.Sym("G", "k"), Unit.kN);
-            table[0, 7] = string.Format("{0}({1})\n({2})", Form.Sym("p", "k"), Form.Sym("p", "kmax"), Unit.kPa);
-            table[0, 8] = string.Format("{0}({1})\n({2})", Form.Sym("f", "a"), 1.2 + Form.Sym("f", "a"), Unit.kPa);
+            table[0, 3] = string.Format("{0}\n({1})", Form.Sym("F", "k"), Unit.Kilonewton);
+            table[0, 4] = string.Format("{0}\n({1})", Form.Sym("M", "kx"), Unit.KilonewtonMetre);
+            table[0, 5] = string.Format("{0}\n({1})", Form.Sym("M", "ky"), Unit.KilonewtonMetre);
+            table[0, 6] = string.Format("{0}\n({1})", Form.Sym("G", "k"), Unit.Kilonewton);
+            table[0, 7] = string.Format("{0}({1})\n({2})", Form.Sym("p", "k"), Form.Sym("p", "kmax"), Unit.Kilopascal);
+            table[0, 8] = string.Format("{0}({1})\n({2})", Form.Sym("f", "a"), 1.2 + Form.Sym("f", "a"), Unit.Kilopascal);
             table[0, 9] = "满足要求";
 
             var row = 1;
@@ -896,12 +896,12 @@ namespace Report
             table[0, 0] = "管架";
             table[0, 1] = "基础";
             table[0, 2] = "控制组合";
-            table[0, 3] = string.Format("{0}\n({1})", Form.Sym("F"), Unit.kN);
-            table[0, 4] = string.Format("{0}\n({1})", Form.Sym("M", "x"), Unit.kNm);
-            table[0, 5] = string.Format("{0}\n({1})", Form.Sym("M", "y"), Unit.kNm);
+            table[0, 3] = string.Format("{0}\n({1})", Form.Sym("F"), Unit.Kilonewton);
+            table[0, 4] = string.Format("{0}\n({1})", Form.Sym("M", "x"), Unit.KilonewtonMetre);
+            table[0, 5] = string.Format("{0}\n({1})", Form.Sym("M", "y"), Unit.KilonewtonMetre);
             table[0, 6] = "控制截面";
-            table[0, 7] = string.Format("{0}\n({1})", Form.Sym("F", "l"), Unit.kN);
-            table[0, 8] = string.Format("{0}\n({1})", Form.Sym("F", "c"), Unit.kN);
+            table[0, 7] = string.Format("{0}\n({1})", Form.Sym("F", "l"), Unit.Kilonewton);
+            table[0, 8] = string.Format("{0}\n({1})", Form.Sym("F", "c"), Unit.Kilonewton);
             table[0, 9] = "满足要求";
 
             var row = 1;
@@ -947,12 +947,12 @@ namespace Report
             table[0, 0] = "管架";
             table[0, 1] = "基础";
             table[0, 2] = "控制组合";
-            table[0, 3] = string.Format("{0}\n({1})", Form.Sym("F"), Unit.kN);
-            table[0, 4] = string.Format("{0}\n({1})", Form.Sym("M", "x"), Unit.kNm);
-            table[0, 5] = string.Format("{0}\n({1})", Form.Sym("M", "y"), Unit.kNm);
+            table[0, 3] = string.Format("{0}\n({1})", Form.Sym("F"), Unit.Kilonewton);
+            table[0, 4] = string.Format("{0}\n({1})", Form.Sym("M", "x"), Unit.KilonewtonMetre);
+            table[0, 5] = string.Format("{0}\n({1})", Form.Sym("M", "y"), Unit.KilonewtonMetre);
             table[0, 6] = "控制截面";
-            table[0, 7] = string.Format("{0}\n({1})", Form.Sym("F", "l"), Unit.kN);
-            table[0, 8] = string.Format("{0}\n({1})", Form.Sym("F", "c"), Unit.kN);
+            table[0, 7] = string.Format("{0}\n({1})", Form.Sym("F", "l"), Unit.Kilonewton);
+            table[0, 8] = string.Format("{0}\n({1})", Form.Sym("F", "c"), Unit.Kilonewton);
             table[0, 9] = "满足要求";
 
             row = 1;
@@ -1002,12 +1002,12 @@ namespace Report
             table[0, 0] = "管架";
             table[0, 1] = "基础";
             table[0, 2] = "控制组合";
-            table[0, 3] = string.Format("{0}\n({1})", Form.Sym("F"), Unit.kN);
-            table[0, 4] = string.Format("{0}\n({1})", Form.Sym("M", "x"), Unit.kNm);
-            table[0, 5] = string.Format("{0}\n({1})", Form.Sym("M", "y"), Unit.kNm);
+            table[0, 3] = string.Format("{0}\n({1})", Form.Sym("F"), Unit.Kilonewton);
+            table[0, 4] = string.Format("{0}\n({1})", Form.Sym("M", "x"), Unit.KilonewtonMetre);
+            table[0, 5] = string.Format("{0}\n({1})", Form.Sym("M", "y"), Unit.KilonewtonMetre);
             table[0, 6] = "控制截面";
-            table[0, 7] = string.Format("{0}\n({1})", Form.Sym("V"), Unit.kN);
-            table[0, 8] = string.Format("{0}\n({1})", Form.Sym("V", "c"), Unit.kN);
+            table[0, 7] = string.Format("{0}\n({1})", Form.Sym("V"), Unit.Kilonewton);
+            table[0, 8] = string.Format("{0}\n({1})", Form.Sym("V", "c"), Unit.Kilonewton);
             table[0, 9] = "满足要求";
 
             var row = 1;
@@ -1054,12 +1054,12 @@ namespace Report
             table[0, 0] = "管架";
             table[0, 1] = "基础";
             table[0, 2] = "控制组合";
-            table[0, 3] = string.Format("{0}\n({1})", Form.Sym("F"), Unit.kN);
-            table[0, 4] = string.Format("{0}\n({1})", Form.Sym("M", "x"), Unit.kNm);
-            table[0, 5] = string.Format("{0}\n({1})", Form.Sym("M", "y"), Unit.kNm);
+            table[0, 3] = string.Format("{0}\n({1})", Form.Sym("F"), Unit.Kilonewton);
+            table[0, 4] = string.Format("{0}\n({1})", Form.Sym("M", "x"), Unit.KilonewtonMetre);
+            table[0, 5] = string.Format("{0}\n({1})", Form.Sym("M", "y"), Unit.KilonewtonMetre);
             table[0, 6] = "控制截面";
-            table[0, 7] = string.Format("{0}\n({1})", Form.Sym("V"), Unit.kN);
-            table[0, 8] = string.Format("{0}\n({1})", Form.Sym("V", "c"), Unit.kN);
+            table[0, 7] = string.Format("{0}\n({1})", Form.Sym("V"), Unit.Kilonewton);
+            table[0, 8] = string.Format("{0}\n({1})", Form.Sym("V", "c"), Unit.Kilonewton);
             table[0, 9] = "满足要求";
 
             row = 1;
@@ -1109,8 +1109,8 @@ namespace Report
             table[0, 1] = "基础";
             table[0, 2] = "控制组合";
             table[0, 3] = string.Format("{0}", Form.Sym("β", "l"));
-            table[0, 4] = string.Format("{0}\n({1})", Form.Sym("F", "l"), Unit.kN);
-            table[0, 5] = string.Format("{0}\n({1})", Form.Sym("F", "c"), Unit.kN);
+            table[0, 4] = string.Format("{0}\n({1})", Form.Sym("F", "l"), Unit.Kilonewton);
+            table[0, 5] = string.Format("{0}\n({1})", Form.Sym("F", "c"), Unit.Kilonewton);
             table[0, 6] = "满足要求";
 
 
@@ -1157,9 +1157,9 @@ namespace Report
             table[0, 0] = "管架";
             table[0, 1] = "基础";
             table[0, 2] = "控制组合";
-            table[0, 3] = string.Format("{0}\n({1})", Form.Sym("M"), Unit.kNm);
+            table[0, 3] = string.Format("{0}\n({1})", Form.Sym("M"), Unit.KilonewtonMetre);
             table[0, 4] = "控制截面";
-            table[0, 5] = string.Format("{0}\n({1})", Form.Sym("A", "s"), Unit.mm2);
+            table[0, 5] = string.Format("{0}\n({1})", Form.Sym("A", "s"), Unit.SquareMillimetre);
 
             var row = 1;
             var fb = Solver.Base;
@@ -1196,9 +1196,9 @@ namespace Report
             table[0, 0] = "管架";
             table[0, 1] = "基础";
             table[0, 2] = "控制组合";
-            table[0, 3] = string.Format("{0}\n({1})", Form.Sym("M"), Unit.kNm);
+            table[0, 3] = string.Format("{0}\n({1})", Form.Sym("M"), Unit.KilonewtonMetre);
             table[0, 4] = "控制截面";
-            table[0, 5] = string.Format("{0}\n({1})", Form.Sym("A", "s"), Unit.mm2);
+            table[0, 5] = string.Format("{0}\n({1})", Form.Sym("A", "s"), Unit.SquareMillimetre);
 
             row = 1;
             foreach (var fy in fys)
@@ -1234,14 +1234,14 @@ namespace Report
             var foundations = _data.Foundations;
             var table = new object[foundations.Count + 1, 10];
             table[0, 0] = "基础";
-            table[0, 1] = string.Format("{0}\n({1})", "x方向直径", Unit.mm);
-            table[0, 2] = string.Format("{0}\n({1})", "x方向间距", Unit.mm);
-            table[0, 3] = string.Format("{0}\n({1})", "x方向实配面积", Unit.mm2);
-            table[0, 4] = string.Format("{0}\n({1})", "x方向计算面积", Unit.mm2);
-            table[0, 5] = string.Format("{0}\n({1})", "y方向直径", Unit.mm);
-            table[0, 6] = string.Format("{0}\n({1})", "y方向间距", Unit.mm);
-            table[0, 7] = string.Format("{0}\n({1})", "y方向实配面积", Unit.mm2);
-            table[0, 8] = string.Format("{0}\n({1})", "y方向计算面积", Unit.mm2);
+            table[0, 1] = string.Format("{0}\n({1})", "x方向直径", Unit.Millimetre);
+            table[0, 2] = string.Format("{0}\n({1})", "x方向间距", Unit.Millimetre);
+            table[0, 3] = string.Format("{0}\n({1})", "x方向实配面积", Unit.SquareMillimetre);
+            table[0, 4] = string.Format("{0}\n({1})", "x方向计算面积", Unit.SquareMillimetre);
+            table[0, 5] = string.Format("{0}\n({1})", "y方向直径", Unit.Millimetre);
+            table[0, 6] = string.Format("{0}\n({1})", "y方向间距", Unit.Millimetre);
+            table[0, 7] = string.Format("{0}\n({1})", "y方向实配面积", Unit.SquareMillimetre);
+            table[0, 8] = string.Format("{0}\n({1})", "y方向计算面积", Unit.SquareMillimetre);
             table[0, 9] = "满足要求";
 
             var row = 1;

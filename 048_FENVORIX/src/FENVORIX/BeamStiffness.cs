@@ -11,10 +11,10 @@ namespace FENVORIX
         {
             return 6.18e11 * I / Math.Pow(H, 3);
         }
-        public static Eq ToEquation()
+        public static Equation ToEquation()
         {
-            return new Eq(Eq.JoinOp(Symbol.StiffnessSymbol, "=", Eq.F(
-                Eq.JoinSym(3, Symbol.ElasticModulusSymbol, "Σ", Symbol.SecondMomentSymbol), Symbol.HeightSymbol + Form.Sup(3))));
+            return new Equation(Equation.JoinOp(Symbol.StiffnessSymbol, "=", Equation.Fraction(
+                Equation.JoinSym(3, Symbol.ElasticModulusSymbol, "Σ", Symbol.SecondMomentSymbol), Symbol.HeightSymbol + Form.Sup(3))));
         }
     }
 }

@@ -24,8 +24,8 @@ namespace FENVORIX
 
         public static string ToEquation()
         {
-            return Eq.JoinOp(
-                Symbol.DynamicLoadSymbol, "=", Eq.JoinSym(Symbol.ShapeFactorSymbol, Symbol.ZoneFactorSymbol, Symbol.BaseLoadSymbol, Symbol.DiameterSymbol, Symbol.LengthSymbol));
+            return Equation.JoinOp(
+                Symbol.DynamicLoadSymbol, "=", Equation.JoinSym(Symbol.ShapeFactorSymbol, Symbol.ZoneFactorSymbol, Symbol.BaseLoadSymbol, Symbol.DiameterSymbol, Symbol.LengthSymbol));
         }
 
 

@@ -13,7 +13,7 @@ namespace FENVORIX
 
         public static string ToEquation()
         {
-            return Eq.JoinOp(Symbol.PermanentFrictionSymbol, "=", Eq.JoinSym(Symbol.SupportFactorSymbol, Symbol.PermanentLoadSymbol, Symbol.FrictionCoefficientSymbol));
+            return Equation.JoinOp(Symbol.PermanentFrictionSymbol, "=", Equation.JoinSym(Symbol.SupportFactorSymbol, Symbol.PermanentLoadSymbol, Symbol.FrictionCoefficientSymbol));
         }
     }
 }

@@ -15,11 +15,11 @@ namespace FENVORIX
             return 2 * Math.PI * Math.Sqrt(Geq / (Period.Gravity * k));
         }
 
-        public static Eq ToEquation()
+        public static Equation ToEquation()
         {
-            return new Eq(
-                Eq.JoinOp(Symbol.PeriodSymbol, "=", Eq.JoinSym(2, Symbol.CircleConstantSymbol, Eq.R(
-                Eq.F(Symbol.EquivalentWeightSymbol, Symbol.GravitySymbol + Symbol.StiffnessSymbol)))));
+            return new Equation(
+                Equation.JoinOp(Symbol.PeriodSymbol, "=", Equation.JoinSym(2, Symbol.CircleConstantSymbol, Equation.Root(
+                Equation.Fraction(Symbol.EquivalentWeightSymbol, Symbol.GravitySymbol + Symbol.StiffnessSymbol)))));
         }
     }
 }

@@ -12,10 +12,10 @@ namespace FENVORIX
             return 6.18e11 * I * kj * Delta / Math.Pow(H, 3);
         }
 
-        public static Eq ToEquation()
+        public static Equation ToEquation()
         {
-            return new Eq(Eq.JoinOp(Symbol.UltimateLoadSymbol, "=", Eq.F(
-                Eq.JoinSym(3, Symbol.ElasticModulusSymbol, Symbol.SecondMomentSymbol, Symbol.SupportFactorSymbol, Symbol.Delta),
+            return new Equation(Equation.JoinOp(Symbol.UltimateLoadSymbol, "=", Equation.Fraction(
+                Equation.JoinSym(3, Symbol.ElasticModulusSymbol, Symbol.SecondMomentSymbol, Symbol.SupportFactorSymbol, Symbol.Delta),
                 Symbol.HeightSymbol + Form.Sup(3))));
         }
     }

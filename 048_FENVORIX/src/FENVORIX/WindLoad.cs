@@ -13,8 +13,8 @@ namespace FENVORIX
 
         public static string ToEquation()
         {            
-            object[] arr = { Symbol.WindLoadSymbol, "=", Eq.JoinSym(Symbol.ShapeFactorSymbol, Symbol.ZoneFactorSymbol, Symbol.BaseLoadSymbol, Symbol.WidthSymbol) };
-            return Eq.JoinOp(arr);
+            object[] arr = { Symbol.WindLoadSymbol, "=", Equation.JoinSym(Symbol.ShapeFactorSymbol, Symbol.ZoneFactorSymbol, Symbol.BaseLoadSymbol, Symbol.WidthSymbol) };
+            return Equation.JoinOp(arr);
         }
     }
 }

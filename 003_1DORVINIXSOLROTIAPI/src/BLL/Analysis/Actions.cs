@@ -392,13 +392,13 @@ namespace Analysis
             var wind = data.Wind;
 
             MuS = 1.3;
-            HeightCoefficient = GBLoadCBS.muz.Solve(data.LayerInfoList[0].ELBeam, wind.TerrainRoughness);
+            HeightCoefficient = GBLoadCBS.WindHeightFactors.Solve(data.LayerInfoList[0].ELBeam, wind.TerrainRoughness);
             BasePressure = wind.PressureReference * 1e3;
             Width = sect.VertexList
                 .ToPointArray()
                 .GetAABB()
                 .Width;
-            Value = FENVORIX.wk.Solve(HeightCoefficient, BasePressure, Width);
+            Value = FENVORIX.WindLoad.Solve(HeightCoefficient, BasePressure, Width);
         }
 
         #endregion
@@ -506,7 +506,7 @@ namespace Analysis
             Inertia = I;
             Height = data.PipeActive.Layer.ELBeam;
 
-            Value = FENVORIX.k.Solve(I, Height);
+            Value = FENVORIX.BeamStiffness.Solve(I, Height);
         }
 
         public static BeamStiffness Trans(UIData.Rack rack, UIData.Data data)

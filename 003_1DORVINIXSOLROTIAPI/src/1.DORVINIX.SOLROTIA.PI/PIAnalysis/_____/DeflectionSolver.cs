@@ -14,7 +14,7 @@ namespace Analysis
 			Coefficient = new PipeFactor(data);
 			Delta = data.DeformationPipe * 0.001;
 			Height = data.PipeActive.Layer.ELBeam;
-			Value = FENVORIX.Fuk.Solve(Inertia, Coefficient.Value, Delta, Height);
+			Value = FENVORIX.UltimateLoad.Solve(Inertia, Coefficient.Value, Delta, Height);
 		}
 	}
 }

@@ -34,10 +34,10 @@ namespace Analysis.PipeLoad
             var matrixRack = support.Rack.CS.Matrix.ToMatrix();
             var dirBeam = isAxisX ? matrixRack.GetXAxis() : matrixRack.GetZAxis();
 
-            var puW = muz.Solve(journey.CenterLineSegment.Z, wind.TerrainRoughness);
+            var puW = WindHeightFactors.Solve(journey.CenterLineSegment.Z, wind.TerrainRoughness);
             var w0 = wind.PressureReference * 1000;
             var sw = journey.Delta.GetNormComponent(dirBeam).Length;
-            var wn = new Wn(puW, w0, diam, sw, pipeCount);
+            var wn = new DynamicLoad(puW, w0, diam, sw, pipeCount);
             var value = wn.Value;
             return Tuple.Create(dirBeam, value);
         }

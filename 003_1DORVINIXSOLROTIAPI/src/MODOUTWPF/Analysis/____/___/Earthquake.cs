@@ -12,7 +12,7 @@ namespace Analysis
         public alpha1(EquivalentCoefficient T1, Earthquake earthquake)
         {
             this.Period = T1;
-            var tg = Tg.Solve(earthquake.Classification, earthquake.SiteGrade);
+            var tg = CharacteristicPeriod.Solve(earthquake.Classification, earthquake.SiteGrade);
             var amax = alphamax.Solve(earthquake.Intensity, default(DesignGroundMotion));
             this.Value = alpha.Solve(T1.Value, 0.04, amax, tg);
         }

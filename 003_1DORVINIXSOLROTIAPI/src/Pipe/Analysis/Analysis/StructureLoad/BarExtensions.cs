@@ -46,8 +46,8 @@ namespace Analysis.StructureLoad
 
         static SixTuple<double> GetWindLoad(this Bar bar, double h, Wind wind)
         {
-            var muz = GBLoadCBS.muz.Solve(h, wind.TerrainRoughness);
-            var wk = FENVORIX.wk.Solve(muz, wind.PressureReference, bar.Section.Width());
+            var muz = GBLoadCBS.WindHeightFactors.Solve(h, wind.TerrainRoughness);
+            var wk = FENVORIX.WindLoad.Solve(muz, wind.PressureReference, bar.Section.Width());
             var windX = new SixTuple<double>();
             windX.Axial.X = wk;
             return windX;

@@ -32,7 +32,7 @@ namespace Analysis
         }
         private void Solve()
         {
-            Value = FENVORIX.kj.Solve(LengthRatio, PipeCount);
+            Value = FENVORIX.SupportFactor.Solve(LengthRatio, PipeCount);
         }
     }
     public class EquivalentLoad
