@@ -45,9 +45,9 @@ namespace Modeller
             #region Joints
             model.Sections = sectionsUI.Select(sectUI => Converter.ToSection(sectUI)).ToArray();
             model.Sections.SetMaterial(material);
-            model.Vertexes = frameUI.Joints.Select(jointUI => Converter.ToNode(jointUI)).ToArray();
-            model.Vertexes.ForAll(vertex => matrix.Transform(vertex));
-            Dictionary<Guid, Node> jointDict = model.Vertexes.ToDictionary(joint => joint.Id);
+            model.Nodes = frameUI.Joints.Select(jointUI => Converter.ToNode(jointUI)).ToArray();
+            model.Nodes.ForAll(vertex => matrix.Transform(vertex));
+            Dictionary<Guid, Node> jointDict = model.Nodes.ToDictionary(joint => joint.Id);
             #endregion
             #region Supports
             model.Supports = frameUI.Supports.Select(supportUI => Converter.ToSupport(supportUI, jointDict[supportUI.Joint.Id])).ToArray();
@@ -66,7 +66,7 @@ namespace Modeller
             model.Cases = modelUI.LoadCases.Select(caseUI => Converter.ToLoadCase(caseUI)).ToArray();
             model.Cases.ForAll(loadCase =>
             {
-                loadCase.VertexLoads = new LinkedList<NodeLoad>();
+                loadCase.NodeLoads = new LinkedList<NodeLoad>();
                 loadCase.BeamLoadsConc = new LinkedList<BeamLoadConc>();
                 loadCase.BeamLoadsDistr = new LinkedList<BeamLoadDistr>();
             });
@@ -95,7 +95,7 @@ namespace Modeller
                         matrixLoad = GUITAdapter.Converter.ToMatrix(load.CS.Matrix);
                         break;
                 }
-                ICollection<NodeLoad> loadsConc = (ICollection<NodeLoad>)loadCaseDict[loadItemUI.LoadCase.Id].VertexLoads;
+                ICollection<NodeLoad> loadsConc = (ICollection<NodeLoad>)loadCaseDict[loadItemUI.LoadCase.Id].NodeLoads;
                 Converter.ToForces(load, jointDict[loadItemUI.Member.Id]).ForAll(force =>
                 {
                     matrixLoad.TransformLoad(force);
@@ -164,7 +164,7 @@ namespace Modeller
             model.Cases = frameUI.JointStories.Last().Select(joint => new { joint, caseNum = ++index }).Select(g => new FEMModel.LoadCase()
             {
                 Name = g.caseNum.ToString(),
-                VertexLoads = new NodeLoad[] { new NodeLoad() { Name = g.caseNum.ToString(), Node = jointDict[g.joint.Id], Load = load } }
+                NodeLoads = new NodeLoad[] { new NodeLoad() { Name = g.caseNum.ToString(), Node = jointDict[g.joint.Id], Load = load } }
             }).ToArray();
         }
         #endregion

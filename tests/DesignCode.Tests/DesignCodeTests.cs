@@ -42,6 +42,21 @@ public class DesignCodeTests
         Assert.Equal("未通过", new ReinforcementSpacing { DistanceLayout = 1000, AreaRequire = 500, IsValid = true }.Conclusion);
 
     // kj(a = 0.6, 3 pipes) = 0.75; Fgk = kj·Gk·0.3
+    // 9 load cases: 32 fundamental combinations, then 18 nominal ones, named from 1 in each group
+    [Fact]
+    public void CombinationCoefficients()
+    {
+        var list = new GUIT.BusinessCollection<GBModelLoad.CaseComb>();
+        CombCoef.SetCombList(list);
+        Assert.Equal(50, list.Count);
+        Assert.Equal(new[] { 1.35, 1.35, 0, 0.91, 0.91, 0.84, 0, 0, 0 }, list[0].CoefList);
+        Assert.Equal(LoadCombinationType.Fundamental, list[31].Type);
+        Assert.Equal(new[] { 1.0, 1.0, 0, 0, 0, 0, 0.5, 0, -1.3 }, list[31].CoefList);
+        Assert.Equal("1", list[32].Name);
+        Assert.Equal(LoadCombinationType.Nominal, list[32].Type);
+        Assert.Equal(new[] { 1.0, 1.0, 0, 0, 0, 0, 0.4, 0, -1.0 }, list[49].CoefList);
+    }
+
     [Fact]
     public void FrictionForceWithSupportFactor() => Assert.Equal(22.5, FrictionForce.Solve(SupportFactor.Solve(0.6, 3), 100), 9);
 

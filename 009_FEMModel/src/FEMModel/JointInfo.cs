@@ -9,7 +9,7 @@ namespace FEMModel {
         #region 静态方法
 
         public static JointInfo Fixed() {
-            return new JointInfo() { Type = JointType.Fixed, };
+            return new JointInfo() { Type = JointType.Rigid, };
         }
 
         public static JointInfo Free() {

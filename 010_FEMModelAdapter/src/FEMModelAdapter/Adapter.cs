@@ -80,7 +80,7 @@ namespace FEMModelAdapter
             beam.Start = jointDict[barUI.Start.Id];
             beam.End = jointDict[barUI.End.Id];
             beam.Normal = barUI.Normal.ToVector3D();
-            if (barUI.Type == FEMModelUI.BarType.Rigid)
+            if (barUI.Type == FEMModelUI.BarType.Link)
                 beam.SetLinkJoint();
 
             beam.Section = null;

@@ -119,7 +119,7 @@ namespace FEMModelAdapter
 
         private static double PositionScale(this FEMModelUI.BarLoadPoly loadUI, FEMModel.Beam beam)
         {
-            var scalePosition = loadUI.PositionType == FEMModelUI.LoadPositionType.Absolute ? 1 : 1 / beam.Length;
+            var scalePosition = loadUI.PositionType == FEMModelUI.LoadPositionType.Scale ? 1 : 1 / beam.Length;
             return scalePosition;
         }
 
@@ -136,7 +136,7 @@ namespace FEMModelAdapter
             {
                 case FEMModelUI.SupportCondition.Fixed:
                     return FEMModel.SupportCondition.Fixed;
-                case FEMModelUI.SupportCondition.Float:
+                case FEMModelUI.SupportCondition.Free:
                     return FEMModel.SupportCondition.Float;
                 default:
                     throw new ArgumentException();

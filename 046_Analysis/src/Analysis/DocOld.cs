@@ -1146,7 +1146,7 @@ namespace Analysis
             {
                 Solver.SolveBase(pmax);
                 values[row, 0] = GetName(pmax);
-                if (pmax.State == RatingState.OK)
+                if (pmax.State == RatingState.Normal)
                 {
                     values[row, 1] = pmax.Comb.Name;
                     values[row, 2] = Format(effectBase.Fk);
@@ -1215,7 +1215,7 @@ namespace Analysis
                 {
                     var foundation = ModelAdapter.GetFounda(pn.Member);
                     valuesX[row, 0] = GetName(pn);
-                    if (pn.State == RatingState.OK)
+                    if (pn.State == RatingState.Normal)
                     {
                         int indexStep = pn.Step;
                         Solver.SolveBase(pn);
@@ -1268,7 +1268,7 @@ namespace Analysis
                 {
                     var foundation = ModelAdapter.GetFounda(pn.Member);
                     valuesY[row, 0] = GetName(pn);
-                    if (pn.State == RatingState.OK)
+                    if (pn.State == RatingState.Normal)
                     {
                         int indexStep = pn.Step;
                         Solver.SolveBase(pn);
@@ -1328,7 +1328,7 @@ namespace Analysis
                 {
                     var foundation = ModelAdapter.GetFounda(sX.Member);
                     valuesX[row, 0] = GetName(sX);
-                    if (sX.State == RatingState.OK)
+                    if (sX.State == RatingState.Normal)
                     {
                         int indexStep = sX.Step;
                         Solver.SolveBase(sX);
@@ -1381,7 +1381,7 @@ namespace Analysis
                 {
                     var foundation = ModelAdapter.GetFounda(sY.Member);
                     valuesY[row, 0] = GetName(sY);
-                    if (sY.State == RatingState.OK)
+                    if (sY.State == RatingState.Normal)
                     {
                         int indexStep = sY.Step;
                         Solver.SolveBase(sY);
@@ -1434,7 +1434,7 @@ namespace Analysis
             {
                 Solver.SolveBase(lc);
                 values[row, 0] = GetName(lc);
-                if (lc.State == RatingState.OK)
+                if (lc.State == RatingState.Normal)
                 {
                     values[row, 1] = lc.Comb.Name;
                     values[row, 2] = Format(effectBase.betal);
@@ -1474,7 +1474,7 @@ namespace Analysis
             {
                 var foundation = ModelAdapter.GetFounda(a.Member);
                 values[row, 0] = GetName(a);
-                if (a.State == RatingState.OK)
+                if (a.State == RatingState.Normal)
                 {
                     var indexStep = a.Step;
                     Solver.SolveBase(a);
@@ -1509,7 +1509,7 @@ namespace Analysis
             {
                 var foundation = ModelAdapter.GetFounda(a.Member);
                 values2[row, 0] = GetName(a);
-                if (a.State == RatingState.OK)
+                if (a.State == RatingState.Normal)
                 {
                     var indexStep = a.Step;
                     Solver.SolveBase(a);

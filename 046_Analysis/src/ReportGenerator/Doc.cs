@@ -835,7 +835,7 @@ namespace Report
                 table[row, 0] = py.Rack.Name;
                 table[row, 1] = py.Support.Number;
 
-                if (py.State == FEMModel.RatingState.Valid)
+                if (py.State == FEMModel.RatingState.Normal)
                 {
                     table[row, 2] = py.Comb.Name;
                     table[row, 3] = Format(fbase.Fk);
@@ -910,7 +910,7 @@ namespace Report
             {
                 table[row, 0] = patchx.Rack.Name;
                 table[row, 1] = patchx.Support.Number;
-                if (patchx.State == FEMModel.RatingState.Valid)
+                if (patchx.State == FEMModel.RatingState.Normal)
                 {
                     var step = patchx.Step;
                     Solver.SolveBase(patchx);
@@ -960,7 +960,7 @@ namespace Report
             {
                 table[row, 0] = patchy.Rack.Name;
                 table[row, 1] = patchy.Support.Number;
-                if (patchy.State == FEMModel.RatingState.Valid)
+                if (patchy.State == FEMModel.RatingState.Normal)
                 {
                     var step = patchy.Step;
                     Solver.SolveBase(patchy);
@@ -1016,7 +1016,7 @@ namespace Report
             {
                 table[row, 0] = shearX.Rack.Name;
                 table[row, 1] = shearX.Support.Number;
-                if (shearX.State == FEMModel.RatingState.Valid)
+                if (shearX.State == FEMModel.RatingState.Normal)
                 {
                     var step = shearX.Step;
 
@@ -1067,7 +1067,7 @@ namespace Report
             {
                 table[row, 0] = shearY.Rack.Name;
                 table[row, 1] = shearY.Support.Number;
-                if (shearY.State == FEMModel.RatingState.Valid)
+                if (shearY.State == FEMModel.RatingState.Normal)
                 {
                     var step = shearY.Step;
 
@@ -1120,7 +1120,7 @@ namespace Report
             {
                 table[row, 0] = comp.Rack.Name;
                 table[row, 1] = comp.Support.Number;
-                if (comp.State == FEMModel.RatingState.Valid)
+                if (comp.State == FEMModel.RatingState.Normal)
                 {
                     var step = comp.Step;
 
@@ -1167,7 +1167,7 @@ namespace Report
             {
                 table[row, 0] = flx.Rack.Name;
                 table[row, 1] = flx.Support.Number;
-                if (flx.State == FEMModel.RatingState.Valid)
+                if (flx.State == FEMModel.RatingState.Normal)
                 {
                     var step = flx.Step;
 
@@ -1205,7 +1205,7 @@ namespace Report
             {
                 table[row, 0] = fy.Rack.Name;
                 table[row, 1] = fy.Support.Number;
-                if (fy.State == FEMModel.RatingState.Valid)
+                if (fy.State == FEMModel.RatingState.Normal)
                 {
                     var step = fy.Step;
 

@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using CommonT;
-using GUIT;
 using MatrixT;
 using System.Runtime.Serialization;
 using System.Security.Permissions;
@@ -9,6 +8,7 @@ using GeometryUI.Shape;
 
 namespace FEMModelUI
 {
+    using GUIT; // inside the namespace, so GUIT.ThreeTuple/SixTuple win over MatrixT's
     [Serializable]
     public class Support :
         BusinessBase,

@@ -78,7 +78,7 @@ namespace FEMSolver
                     "RZ=" + rotary.Z);
         }
 
-        private static void Import(this Material material)
+        private static void Import(this FEMModel.Material material)
         {
             AddLine("NAME=" + material.Name, "W=" + material.Density * 9.8);
             AddLine("E=" + material.E.ToString("E"),
@@ -355,7 +355,7 @@ namespace FEMSolver
             }
         }
 
-        private static void Import(this IEnumerable<Material> materials)
+        private static void Import(this IEnumerable<FEMModel.Material> materials)
         {
             AddLine("MATERIAL");
             materials.ForAll(item =>

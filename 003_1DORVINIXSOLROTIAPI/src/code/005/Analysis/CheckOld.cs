@@ -135,18 +135,18 @@ namespace Analysis {
             var bas = Solver.Base;
             step = -1;
             rating = bas.pkmin > 0 ? bas.pkmin : -bas.fZeroStressRatio;
-            return RatingState.规定值;
+            return RatingState.Normal;
         }
         private static RatingState RatePmax(SixDouble force, out double rating, out int step) {
             step = -1;
             var bas = Solver.Base;
             if (bas.IsValidSubgrade) {
                 rating = Math.Min((bas.fa - bas.pk) / bas.fa, (bas.famax - bas.pkmax) / bas.famax);
-                return RatingState.规定值;
+                return RatingState.Normal;
             }
             else {
                 rating = 0;
-                return RatingState.算法问题;
+                return RatingState.Error;
             }
         }
         private static RatingState RatePunchingX(SixDouble force, out double rating, out int step) {
@@ -163,10 +163,10 @@ namespace Analysis {
                         isFirst = false;
                     }
                 }
-                return bas.IsIgnorePunching ? RatingState.忽略 : RatingState.规定值;
+                return bas.IsIgnorePunching ? RatingState.Ignore : RatingState.Normal;
             }
             else {
-                return RatingState.算法问题;
+                return RatingState.Error;
             }
         }
         private static RatingState RatePunchingY(SixDouble force, out double rating, out int step) {
@@ -183,10 +183,10 @@ namespace Analysis {
                         isFirst = false;
                     }
                 }
-                return bas.IsIgnorePunching ? RatingState.忽略 : RatingState.规定值;
+                return bas.IsIgnorePunching ? RatingState.Ignore : RatingState.Normal;
             }
             else {
-                return RatingState.算法问题;
+                return RatingState.Error;
             }
         }
         private static RatingState RateShearX(SixDouble force, out double rating, out int step) {
@@ -203,10 +203,10 @@ namespace Analysis {
                         isFirst = false;
                     }
                 }
-                return bas.IsIgnoreShear ? RatingState.忽略 : RatingState.规定值;
+                return bas.IsIgnoreShear ? RatingState.Ignore : RatingState.Normal;
             }
             else {
-                return RatingState.算法问题;
+                return RatingState.Error;
             }
         }
         private static RatingState RateShearY(SixDouble force, out double rating, out int step) {
@@ -223,10 +223,10 @@ namespace Analysis {
                         isFirst = false;
                     }
                 }
-                return bas.IsIgnoreShear ? RatingState.忽略 : RatingState.规定值;
+                return bas.IsIgnoreShear ? RatingState.Ignore : RatingState.Normal;
             }
             else {
-                return RatingState.算法问题;
+                return RatingState.Error;
             }
         }
         private static RatingState RateLocalCompression(SixDouble force, out double rating, out int step) {
@@ -234,11 +234,11 @@ namespace Analysis {
             var bas = Solver.Base;
             if (bas.IsValidPunching) {
                 rating = (bas.Fc - bas.Fl) / bas.Fc;
-                return RatingState.规定值;
+                return RatingState.Normal;
             }
             else {
                 rating = 0;
-                return RatingState.算法问题;
+                return RatingState.Error;
             }
         }
         private static RatingState RateFlexuralX(SixDouble force, out double rating, out int step) {
@@ -255,10 +255,10 @@ namespace Analysis {
                         isFirst = false;
                     }
                 }
-                return RatingState.规定值;
+                return RatingState.Normal;
             }
             else {
-                return RatingState.算法问题;
+                return RatingState.Error;
             }
         }
         private static RatingState RateFlexuralY(SixDouble force, out double rating, out int step) {
@@ -275,10 +275,10 @@ namespace Analysis {
                         isFirst = false;
                     }
                 }
-                return RatingState.规定值;
+                return RatingState.Normal;
             }
             else {
-                return RatingState.算法问题;
+                return RatingState.Error;
             }
         }
         #endregion
@@ -295,7 +295,7 @@ namespace Analysis {
                     Member = beam,
                     Comb = a.forceOfComb.Comb,
                     Effect = force,
-                    State = RatingState.规定值,
+                    State = RatingState.Normal,
                     RF = rate(force, a.forceOfComb.Comb.IsSeismic()),
                 }).ToArray();
             return (BeamEffectRatingOld)ret.GetControlling();
@@ -312,7 +312,7 @@ namespace Analysis {
             if (forceOfComb.Comb.GetCaseComb().Type == rater.Item1)
                 ret.State = rater.Item2(forceOfComb.Effect, out ret.RF, out ret.Step);
             else
-                ret.State = RatingState.忽略;
+                ret.State = RatingState.Ignore;
             return ret;
         }
 

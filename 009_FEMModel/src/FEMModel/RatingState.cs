@@ -1,0 +1,19 @@
+namespace FEMModel {
+    /// <summary>
+    /// 验算结果的状态
+    /// </summary>
+    public enum RatingState {
+        /// <summary>
+        /// 正常：参与控制值比较
+        /// </summary>
+        Normal,
+        /// <summary>
+        /// 不能验算（算法问题）：即为控制值
+        /// </summary>
+        Error,
+        /// <summary>
+        /// 忽略
+        /// </summary>
+        Ignore,
+    }
+}
