@@ -8,7 +8,7 @@ namespace AutoCAD.Tests
     // AMenuDesigner / UnAmenuDesigner run as programs from the test's output folder, where they find the 图库 tree.
     public class AMenuTests
     {
-        static readonly string Bin = AppDomain.CurrentDomain.BaseDirectory;
+        static readonly string Bin = AMenu.Tool.GetAssemblyPath();
         static readonly string Main = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), "VALVIZO");
 
         static void Run(string exe)

@@ -70,7 +70,7 @@ namespace Analysis
             var ScaleModel2 = new Expression<double>
             {
                Value = sc1,
-               ResultState = ExpressionResultState.Imme,
+               ResultState = ExpressionResultState.Valid,
                Content = sc1.ToString(),
             };
 

@@ -67,7 +67,7 @@ namespace Analysis
 
         private static void DecodeBase(this PyModule module, PrimitiveBase item)
         {
-            module.DecodePrimitive(item);
+            module.DecodePrimitive((IPrimitive)item);
             module.DecodeImmediatelyValue(item.LineTypeScale);
         }
 

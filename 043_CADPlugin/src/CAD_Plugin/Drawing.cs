@@ -108,7 +108,7 @@ namespace NPyServer
                 layer.PenColor.ColorIndex = item.Color.ColorIndex;
 
                 layer.LineType.Name = item.LineType.Name;
-                layer.LineWeight = item.LineWeight;
+                layer.LineWeight = (VdConstLineWeight)item.LineWeight;
                 layer.Frozen = item.Frozen;
                 VdDoc.Layers.Add(layer);
             }
@@ -462,7 +462,7 @@ namespace NPyServer
 
                 textStyles.Bold = item.Bold;
                 textStyles.DrawOutline = item.DrawOutline;
-                textStyles.Flag = item.Flag;
+                textStyles.Flag = item.Flag.ToVdFlag();
                 textStyles.IsItalic = item.IsItalic;
                 textStyles.IsOverLine = item.IsOverLine;
                 textStyles.IsStrikeOut = item.IsStrikeOut;
@@ -823,23 +823,23 @@ namespace NPyServer
                 vdDimStyle.DecimalPrecision = Convert.ToInt16(item.DecimalPrecision);
                 vdDimStyle.DiameterSymbol = item.DiameterSymbol;
                 vdDimStyle.DimAdec = Convert.ToInt16(item.DimAdec);
-                vdDimStyle.DimAunit = item.DimAunit;
-                vdDimStyle.DimaZin = item.DimaZin;
+                vdDimStyle.DimAunit = (AUnits.AUnitType)item.DimAunit;
+                vdDimStyle.DimaZin = (AUnits.AZeroSuppression)item.DimaZin;
                 vdDimStyle.DimLineColor.ColorIndex = item.DimLineColor.ColorIndex;
-                vdDimStyle.DimLunit = item.DimLunit;
+                vdDimStyle.DimLunit = (LUnits.LUnitType)item.DimLunit;
                 vdDimStyle.DimTm = item.DimTm;
                 vdDimStyle.DimTol = item.DimTol;
                 vdDimStyle.DimTp = item.DimTp;
-                vdDimStyle.DimZin = item.DimZin;
+                vdDimStyle.DimZin = (LUnits.LZeroSuppression)item.DimZin;
                 vdDimStyle.ExtLineColor.ColorIndex = item.ExtLineColor.ColorIndex;
                 vdDimStyle.ExtLineVisible = item.ExtLineVisible;
                 vdDimStyle.LinearScaleFactor = item.LinearScaleFactor;
                 vdDimStyle.LineIsInvisible = item.LineIsInvisible;
                 vdDimStyle.PostString = item.PostString;
                 vdDimStyle.RadialSymbol = item.RadialSymbol;
-                vdDimStyle.TextHorRotation = item.TextHorRotation;
-                vdDimStyle.TextMovement = item.TextMovement;
-                vdDimStyle.TextVerJust = item.TextVerJust;
+                vdDimStyle.TextHorRotation = (VdConstDimTextHorRot)item.TextHorRotation;
+                vdDimStyle.TextMovement = (VdConstDimTextMovement)item.TextMovement;
+                vdDimStyle.TextVerJust = (VdConstDimTextVerJust)item.TextVerJust;
                 AddEntityItem(vdDimStyle);
 
             }

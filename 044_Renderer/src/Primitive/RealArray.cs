@@ -1,5 +1,6 @@
 using UIData;
 using MiviTro.Render;
+using LineTypeSegment = MiviTro.Render.LineTypeSegment;
 namespace Renderer
 {
     static class LineTypeElementTypeExtensions
@@ -10,11 +11,11 @@ namespace Renderer
             {
                 return LineTypeSegment.LineTypeElementType.DASHED;
             }
-            if (ElementType == LineTypeElementType.SHAPE)
+            if (ElementType == LineTypeElementType.SHX_TEXT)
             {
                 return LineTypeSegment.LineTypeElementType.SHAPE;
             }
-            if (ElementType == LineTypeElementType.TEXT)
+            if (ElementType == LineTypeElementType.TTF_TEXT)
             {
                 return LineTypeSegment.LineTypeElementType.TEXT;
             }
@@ -24,15 +25,15 @@ namespace Renderer
         {
             if (vdElementType == LineTypeSegment.LineTypeElementType.DASHED)
             {
-                return LineTypeElementType.Dash;
+                return LineTypeElementType.Dot;
             }
             if (vdElementType == LineTypeSegment.LineTypeElementType.SHAPE)
             {
-                return LineTypeElementType.SHAPE;
+                return LineTypeElementType.SHX_TEXT;
             }
             if (vdElementType == LineTypeSegment.LineTypeElementType.TEXT)
             {
-                return LineTypeElementType.TEXT;
+                return LineTypeElementType.TTF_TEXT;
             }
             return (LineTypeElementType)vdElementType;
         }

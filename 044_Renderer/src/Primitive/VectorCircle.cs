@@ -16,7 +16,7 @@ namespace Renderer
             vdCircle.HatchProperties = new vdHatchProperties();
             var hatchpro = vdCircle.HatchProperties;
             var hatch = circle.HantchPropertise;
-            if (hatch != null && hatch.FillMode != ConstFill.NoFill)
+            if (hatch != null && hatch.FillMode != ConstFill.FillModeNone)
             {
                 hatchpro.FillMode = hatch.FillMode.ToVdFillMode();
                 hatchpro.FillColor = new MiviTro.Professional.vdObjects.vdColor() { ColorFlag = MiviTro.Professional.vdObjects.vdColor.ColorType.COL_BYENTITY };
@@ -53,10 +53,10 @@ namespace Renderer
 
         public static void Adapt(this vdCircle vdCircle, Circle circle, FromVDAssist context)
         {
-            vdCircle.AdaptFrom(circle, context);
+            circle.AdaptFrom(vdCircle, context);
             circle.Center = context.Model.AddPoint(vdCircle.Center, context.scalePoint);
             circle.Radius = new Expression<double>()
-            { Content = (vdCircle.Radius * context.scaleHeight).ToString(), ResultState = ExpressionResultState.Correct, Value = vdCircle.Radius * context.scaleHeight };
+            { Content = (vdCircle.Radius * context.scaleHeight).ToString(), ResultState = ExpressionResultState.Valid, Value = vdCircle.Radius * context.scaleHeight };
             circle.HantchPropertise = new Hatch();
             var vdhatch = vdCircle.HatchProperties;
             var uhatch = circle.HantchPropertise;

@@ -24,7 +24,7 @@ namespace Renderer
             vdArc.HatchProperties = new vdHatchProperties();
             vdHatchProperties vdHatchProperties = vdArc.HatchProperties;
             Hatch hatch = arc.HantchPropertise;
-            if (hatch != null && hatch.FillMode != ConstFill.None)
+            if (hatch != null && hatch.FillMode != ConstFill.FillModeNone)
             {
                 vdHatchProperties.FillMode = hatch.FillMode.ToVdFillMode();
                 vdHatchProperties.FillColor = new vdColor() { ColorFlag = vdColor.ColorType.ByLayer };
@@ -61,11 +61,11 @@ namespace Renderer
         }
         public static void Adapt(this vdArc vdArc, Arc arc, FromVDAssist context)
         {
-            vdArc.AdaptFrom(arc, context);
+            arc.AdaptFrom(vdArc, context);
             arc.Center = context.Model.AddPoint(vdArc.Center, context.scalePoint);
-            arc.Radius = new Expression<double>() { Content = (vdArc.Radius * context.scaleHeight).ToString(), ResultState = ExpressionResultState.OK, Value = (vdArc.Radius * context.scaleHeight) };
-            arc.StartAngle = new Expression<double>() { Content = (vdArc.StartAngle * 180 / Math.PI).ToString(), ResultState = ExpressionResultState.OK, Value = (vdArc.StartAngle * 180 / Math.PI) };
-            arc.EndAngle = new Expression<double>() { Content = (vdArc.EndAngle * 180 / Math.PI).ToString(), ResultState = ExpressionResultState.OK, Value = (vdArc.EndAngle * 180 / Math.PI) };
+            arc.Radius = new Expression<double>() { Content = (vdArc.Radius * context.scaleHeight).ToString(), ResultState = ExpressionResultState.Valid, Value = (vdArc.Radius * context.scaleHeight) };
+            arc.StartAngle = new Expression<double>() { Content = (vdArc.StartAngle * 180 / Math.PI).ToString(), ResultState = ExpressionResultState.Valid, Value = (vdArc.StartAngle * 180 / Math.PI) };
+            arc.EndAngle = new Expression<double>() { Content = (vdArc.EndAngle * 180 / Math.PI).ToString(), ResultState = ExpressionResultState.Valid, Value = (vdArc.EndAngle * 180 / Math.PI) };
 
             arc.HantchPropertise = new Hatch();
             vdHatchProperties vdHatchProperties = vdArc.HatchProperties;

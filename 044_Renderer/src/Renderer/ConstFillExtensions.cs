@@ -13,31 +13,31 @@ namespace Renderer
             VdConstFill FillMode = new VdConstFill();
             switch (ConstFill)
             {
-                case ConstFill.ArrowHead:
+                case ConstFill.FillModeHatchBlock:
                     return FillMode = VdConstFill.ArrowHead;
-                case ConstFill.Backwardhatch:
+                case ConstFill.FillModeHatchBDiagonal:
                     return FillMode = VdConstFill.BackwardHatch;
-                case ConstFill.Checker:
+                case ConstFill.FillModeHatchCross:
                     return FillMode = VdConstFill.Checker;
-                case ConstFill.CircularGradient:
+                case ConstFill.FillModeHatchDiagCross:
                     return FillMode = VdConstFill.CircularGradient;
-                case ConstFill.Forwardhatch:
+                case ConstFill.FillModeHatchFDiagonal:
                     return FillMode = VdConstFill.ForwardHatch;
-                case ConstFill.Gradient:
+                case ConstFill.FillModeSingleHatch:
                     return FillMode = VdConstFill.Gradient;
-                case ConstFill.HorizontalHatch:
+                case ConstFill.FillModeHatchHorizontal:
                     return FillMode = VdConstFill.HorizontalHatch;
-                case ConstFill.ImageFill:
+                case ConstFill.FillModeImage:
                     return FillMode = VdConstFill.ImageFill;
-                case ConstFill.None:
+                case ConstFill.FillModeNone:
                     return FillMode = VdConstFill.None;
-                case ConstFill.PatternFill:
+                case ConstFill.FillModePattern:
                     return FillMode = VdConstFill.PatternFill;
-                case ConstFill.RectangularGradient:
+                case ConstFill.FillModeDoubleHatch:
                     return FillMode = VdConstFill.RectangularGradient;
-                case ConstFill.Solid:
+                case ConstFill.FillModeSolid:
                     return FillMode = VdConstFill.Solid;
-                case ConstFill.VerticalHatch:
+                case ConstFill.FillModeHatchVertical:
                     return FillMode = VdConstFill.VerticalHatch;
                 default:
                     return FillMode = VdConstFill.None;
@@ -49,33 +49,33 @@ namespace Renderer
             switch (vdConstFill)
             {
                 case VdConstFill.ArrowHead:
-                    return FillMode = ConstFill.ArrowHead;
+                    return FillMode = ConstFill.FillModeHatchBlock;
                 case VdConstFill.BackwardHatch:
-                    return FillMode = ConstFill.Backwardhatch;
+                    return FillMode = ConstFill.FillModeHatchBDiagonal;
                 case VdConstFill.Checker:
-                    return FillMode = ConstFill.Checker;
+                    return FillMode = ConstFill.FillModeHatchCross;
                 case VdConstFill.CircularGradient:
-                    return FillMode = ConstFill.CircularGradient;
+                    return FillMode = ConstFill.FillModeHatchDiagCross;
                 case VdConstFill.ForwardHatch:
-                    return FillMode = ConstFill.Forwardhatch;
+                    return FillMode = ConstFill.FillModeHatchFDiagonal;
                 case VdConstFill.Gradient:
-                    return FillMode = ConstFill.Gradient;
+                    return FillMode = ConstFill.FillModeSingleHatch;
                 case VdConstFill.HorizontalHatch:
-                    return FillMode = ConstFill.HorizontalHatch;
+                    return FillMode = ConstFill.FillModeHatchHorizontal;
                 case VdConstFill.ImageFill:
-                    return FillMode = ConstFill.ImageFill;
+                    return FillMode = ConstFill.FillModeImage;
                 case VdConstFill.None:
-                    return FillMode = ConstFill.None;
+                    return FillMode = ConstFill.FillModeNone;
                 case VdConstFill.PatternFill:
-                    return FillMode = ConstFill.PatternFill;
+                    return FillMode = ConstFill.FillModePattern;
                 case VdConstFill.RectangularGradient:
-                    return FillMode = ConstFill.RectangularGradient;
+                    return FillMode = ConstFill.FillModeDoubleHatch;
                 case VdConstFill.Solid:
-                    return FillMode = ConstFill.Solid;
+                    return FillMode = ConstFill.FillModeSolid;
                 case VdConstFill.VerticalHatch:
-                    return FillMode = ConstFill.VerticalHatch;
+                    return FillMode = ConstFill.FillModeHatchVertical;
                 default :
-                    return FillMode = ConstFill.None;
+                    return FillMode = ConstFill.FillModeNone;
             }
         }
     }

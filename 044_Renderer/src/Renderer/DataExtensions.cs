@@ -15,8 +15,8 @@ using System.Windows;
 using MiviTro.Serialize;
 using MiviTro.Render;
 using MiviTro.Professional.Constants;
-using MiviTro.Geometry.LUnits;
-using MiviTro.Geometry.AUnits;
+using static MiviTro.Geometry.LUnits;
+using static MiviTro.Geometry.AUnits;
 using Point = UIData.Point;
 using Vertex = UIData.Vertex;
 using Matrix = System.Windows.Media.Matrix;
@@ -133,7 +133,7 @@ namespace Renderer
                 }
             }
             
-            primitive.LineTypeScale = new Expression<double>() { Content = vdFigure.LineTypeScale.ToString(), ResultState = ExpressionResultState.Correct, Value = vdFigure.LineTypeScale };
+            primitive.LineTypeScale = new Expression<double>() { Content = vdFigure.LineTypeScale.ToString(), ResultState = ExpressionResultState.Valid, Value = vdFigure.LineTypeScale };
         }
     }
 
@@ -179,17 +179,17 @@ namespace Renderer
         {
             switch (LinearUnit)
             {
-                case LinearUnit.工程单位:
+                case LinearUnit.Engineering:
                     return LUnitType.Engineering;
-                case LinearUnit.分数:
+                case LinearUnit.Fractional:
                     return LUnitType.Fractional;
-                case LinearUnit.建筑单位:
+                case LinearUnit.Architectural:
                     return LUnitType.Architectural;
-                case LinearUnit.科学:
+                case LinearUnit.Scientific:
                     return LUnitType.Scientific;
-                case LinearUnit.小数:
+                case LinearUnit.Decimal:
                     return LUnitType.Decimal;
-                case LinearUnit.MicroStation:
+                case LinearUnit.windesk:
                     return LUnitType.MicroStationDecimal;
                 default:
                     break;
@@ -202,17 +202,17 @@ namespace Renderer
             switch (LunitType)
             {
                 case LUnitType.Engineering:
-                    return LinearUnit.工程单位;
+                    return LinearUnit.Engineering;
                 case LUnitType.Fractional:
-                    return LinearUnit.分数;
+                    return LinearUnit.Fractional;
                 case LUnitType.Architectural:
-                    return LinearUnit.建筑单位;
+                    return LinearUnit.Architectural;
                 case LUnitType.Scientific:
-                    return LinearUnit.科学;
+                    return LinearUnit.Scientific;
                 case LUnitType.Decimal:
-                    return LinearUnit.小数;
+                    return LinearUnit.Decimal;
                 case LUnitType.MicroStationDecimal:
-                    return LinearUnit.MicroStation;
+                    return LinearUnit.windesk;
                 default:
                     break;
             }
@@ -226,15 +226,15 @@ namespace Renderer
         {
             switch (AnglarDimensionUnit)
             {
-                case AnglarDimensionUnit.小数度:
+                case AnglarDimensionUnit.Decdegrees:
                     return AUnitType.DecimalDegree;
-                case AnglarDimensionUnit.度分秒:
+                case AnglarDimensionUnit.Degrees:
                     return AUnitType.DegreesMinutesSeconds;
-                case AnglarDimensionUnit.百分度:
+                case AnglarDimensionUnit.Gradians:
                     return AUnitType.CenTesimalDegree;
-                case AnglarDimensionUnit.弧度:
+                case AnglarDimensionUnit.Radians:
                     return AUnitType.NewGrade;
-                case AnglarDimensionUnit.密位:
+                case AnglarDimensionUnit.Surveyor:
                     return AUnitType.Mill;
                 default:
                     break;
@@ -247,15 +247,15 @@ namespace Renderer
             switch (AunitType)
             {
                 case AUnitType.DecimalDegree:
-                    return AnglarDimensionUnit.小数度;
+                    return AnglarDimensionUnit.Decdegrees;
                 case AUnitType.DegreesMinutesSeconds:
-                    return AnglarDimensionUnit.度分秒;
+                    return AnglarDimensionUnit.Degrees;
                 case AUnitType.CenTesimalDegree:
-                    return AnglarDimensionUnit.百分度;
+                    return AnglarDimensionUnit.Gradians;
                 case AUnitType.NewGrade:
-                    return AnglarDimensionUnit.弧度;
+                    return AnglarDimensionUnit.Radians;
                 case AUnitType.Mill:
-                    return AnglarDimensionUnit.密位;
+                    return AnglarDimensionUnit.Surveyor;
                 default:
                     break;
             }
@@ -343,12 +343,12 @@ namespace Renderer
 
         public static Expression<double> ToExpression(this double value)
         {
-            return new Expression<double> { Content = value.ToString(), ResultState = ExpressionResultState.Correct, Value = value };
+            return new Expression<double> { Content = value.ToString(), ResultState = ExpressionResultState.Valid, Value = value };
         }
 
         private static Expression<double> ToExpression(this Tuple<string, double> xOrY)
         {
-            return new Expression<double> { Content = xOrY.Item1, ResultState = ExpressionResultState.Correct, Value = xOrY.Item2 };
+            return new Expression<double> { Content = xOrY.Item1, ResultState = ExpressionResultState.Valid, Value = xOrY.Item2 };
         }
 
         public static PointEntry AddPoint(this ComplexPrimitive model, Tuple<string, double> x, Tuple<string, double> y)

@@ -8,15 +8,15 @@ namespace Renderer
         public static  VdConstDimType  ToVdDimType(this DimType type)
         {
 		    switch ( type){
-		    case DimType.Angular3P:
+		    case DimType.Aligned:
 			     return VdConstDimType.Angular3P ;
-		    case DimType.Angular2L:
+		    case DimType.Angular:
 			     return VdConstDimType.Angular2L;
-		    case DimType.Diametric:
+		    case DimType.Diameter:
 			     return VdConstDimType.Diametric ;
-		    case DimType.Radius:
+		    case DimType.Radial:
 			     return VdConstDimType.Radius ;
-		    case DimType.Linear:
+		    case DimType.Rotated:
 			     return VdConstDimType.Linear ;
 		    default :
                 return VdConstDimType.Linear ;
@@ -28,17 +28,17 @@ namespace Renderer
 		    switch ( vdType)
             {
 		    case VdConstDimType.Angular3P:
-                return DimType.Angular3P;
+                return DimType.Aligned;
 		    case VdConstDimType.Angular2L:
-                return DimType.Angular2L;
+                return DimType.Angular;
 		    case VdConstDimType.Diametric:
-                return DimType.Diametric;
+                return DimType.Diameter;
 		    case VdConstDimType.Radius:
-                return DimType.Radius;
+                return DimType.Radial;
 		    case VdConstDimType.Linear:
-                return DimType.Linear;
+                return DimType.Rotated;
 		    default :
-                return DimType.Linear;
+                return DimType.Rotated;
 		    }
         }
     }

@@ -1,4 +1,4 @@
-using MiviTro.Geometry.LUnits;
+using static MiviTro.Geometry.LUnits;
 using UIData;
 
 namespace Renderer
@@ -9,17 +9,17 @@ namespace Renderer
         {
             switch (ZeroSupLinear)
             {
-                case ZeroSuppressionLinear.BothNo:
+                case ZeroSuppressionLinear.None:
                     return LZeroSuppression.BothNo;
-                case ZeroSuppressionLinear.FeetZero:
+                case ZeroSuppressionLinear.Feet:
                    return LZeroSuppression.FeetZero;
-                case ZeroSuppressionLinear.InchZero:
+                case ZeroSuppressionLinear.Inches:
                     return LZeroSuppression.InchZero;
-                case ZeroSuppressionLinear.LeadingSurpress:
+                case ZeroSuppressionLinear.DecimalLeading:
                     return LZeroSuppression.LeadingSuppress;
-                case ZeroSuppressionLinear.TrailingSurpress:
+                case ZeroSuppressionLinear.DecimalTrailing:
                     return LZeroSuppression.TrailingSuppress;
-                case ZeroSuppressionLinear.Yes:
+                case ZeroSuppressionLinear.DecimalAll:
                     return LZeroSuppression.Yes;
                 default :
                     return LZeroSuppression.Yes;
@@ -32,19 +32,19 @@ namespace Renderer
             switch (LZeroSuppression)
             {
                 case LZeroSuppression.BothNo:
-                    return ZeroSuppressionLinear.BothNo;
+                    return ZeroSuppressionLinear.None;
                 case LZeroSuppression.FeetZero:
-                    return ZeroSuppressionLinear.FeetZero;
+                    return ZeroSuppressionLinear.Feet;
                 case LZeroSuppression.InchZero:
-                    return ZeroSuppressionLinear.InchZero;
+                    return ZeroSuppressionLinear.Inches;
                 case LZeroSuppression.LeadingSuppress:
-                    return ZeroSuppressionLinear.LeadingSurpress;
+                    return ZeroSuppressionLinear.DecimalLeading;
                 case LZeroSuppression.TrailingSuppress:
-                    return ZeroSuppressionLinear.TrailingSurpress;
+                    return ZeroSuppressionLinear.DecimalTrailing;
                 case LZeroSuppression.Yes :
-                    return ZeroSuppressionLinear.Yes;
+                    return ZeroSuppressionLinear.DecimalAll;
                 default :
-                    return ZeroSuppressionLinear.Yes;
+                    return ZeroSuppressionLinear.DecimalAll;
             }
 
         }

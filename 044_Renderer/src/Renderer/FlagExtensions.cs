@@ -10,13 +10,13 @@ namespace Renderer
             VdConstTextstyleFlag vdTextStyleFlag = new VdConstTextstyleFlag();
             switch (textStyleFlag)
             {
-                case TextStyleFlag.Annotative:
+                case TextStyleFlag.BACKWARD:
                     return vdTextStyleFlag = VdConstTextstyleFlag.Annotative;
-                case TextStyleFlag.AnnotativeIsText:
+                case TextStyleFlag.BACKWARD_UPSIDEDOWN:
                     return vdTextStyleFlag = VdConstTextstyleFlag.AnnotativeAndTextStyle;
-                case TextStyleFlag.Normal:
+                case TextStyleFlag.LEFTTORIGHT:
                     return vdTextStyleFlag = VdConstTextstyleFlag.Normal;
-                case TextStyleFlag.TextStyle:
+                case TextStyleFlag.UPSIDEDOWN:
                     return vdTextStyleFlag = VdConstTextstyleFlag.TextStyle;
                 default:
                     return vdTextStyleFlag = VdConstTextstyleFlag.Normal;
@@ -28,15 +28,15 @@ namespace Renderer
             switch (ConTextStyleFlag)
             {
                 case VdConstTextstyleFlag.Annotative:
-                    return textStyleFlag = TextStyleFlag.Annotative;
+                    return textStyleFlag = TextStyleFlag.BACKWARD;
                 case VdConstTextstyleFlag.AnnotativeAndTextStyle:
-                    return textStyleFlag = TextStyleFlag.AnnotativeIsText;
+                    return textStyleFlag = TextStyleFlag.BACKWARD_UPSIDEDOWN;
                 case VdConstTextstyleFlag.Normal:
-                    return textStyleFlag = TextStyleFlag.Normal;
+                    return textStyleFlag = TextStyleFlag.LEFTTORIGHT;
                 case VdConstTextstyleFlag.TextStyle:
-                    return textStyleFlag = TextStyleFlag.TextStyle;
+                    return textStyleFlag = TextStyleFlag.UPSIDEDOWN;
                 default:
-                    return textStyleFlag = TextStyleFlag.Normal;
+                    return textStyleFlag = TextStyleFlag.LEFTTORIGHT;
             }
         }
     }

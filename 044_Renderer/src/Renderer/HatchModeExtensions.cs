@@ -11,15 +11,15 @@ namespace Renderer
             vdRender.HatchingMethod vdHatchMethod = new vdRender.HatchingMethod();
             switch (HatchMethod)
             {
-                case HatchingMethod.GDIPath:
+                case HatchingMethod.Default:
                     return vdHatchMethod = vdRender.HatchingMethod.GDIPath;
-                case HatchingMethod.GDIPath2:
+                case HatchingMethod.AutoNormal:
                     return vdHatchMethod = vdRender.HatchingMethod.GDIPath2;
-                case HatchingMethod.GDIPolygon:
+                case HatchingMethod.SolidFill2d:
                     return vdHatchMethod = vdRender.HatchingMethod.GDIPolygon;
-                case HatchingMethod.GDIPolygon2:
+                case HatchingMethod.Linear:
                     return vdHatchMethod = vdRender.HatchingMethod.GDIPolygon2;
-                case HatchingMethod.Triangulated:
+                case HatchingMethod.SolidTriangulation:
                     return vdHatchMethod = vdRender.HatchingMethod.Triangulated;
                 default:
                     return vdHatchMethod = vdRender.HatchingMethod.GDIPath;
@@ -32,17 +32,17 @@ namespace Renderer
             switch (HatchMethod)
             {
                 case vdRender.HatchingMethod.GDIPath:
-                    return HatMethodflag = HatchingMethod.GDIPath;
+                    return HatMethodflag = HatchingMethod.Default;
                 case vdRender.HatchingMethod.GDIPath2:
-                    return HatMethodflag = HatchingMethod.GDIPath2;
+                    return HatMethodflag = HatchingMethod.AutoNormal;
                 case vdRender.HatchingMethod.GDIPolygon:
-                    return HatMethodflag = HatchingMethod.GDIPolygon;
+                    return HatMethodflag = HatchingMethod.SolidFill2d;
                 case vdRender.HatchingMethod.GDIPolygon2:
-                    return HatMethodflag = HatchingMethod.GDIPolygon2;
+                    return HatMethodflag = HatchingMethod.Linear;
                 case vdRender.HatchingMethod.Triangulated:
-                    return HatMethodflag = HatchingMethod.Triangulated;
+                    return HatMethodflag = HatchingMethod.SolidTriangulation;
                 default:
-                    return HatMethodflag = HatchingMethod.GDIPath;
+                    return HatMethodflag = HatchingMethod.Default;
             }
         }
     }

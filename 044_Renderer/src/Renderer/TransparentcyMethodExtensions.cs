@@ -16,15 +16,15 @@ namespace Renderer
             switch (vdTranMethodEnum)
             {
                 case vdFigure.TransparencyMethodEnum.Dither:
-                    return TransMethodEnum = TransparentcyMethod.Dither;
+                    return TransMethodEnum = TransparentcyMethod.ByBlock;
                 case vdFigure.TransparencyMethodEnum.None:
-                    return TransMethodEnum = TransparentcyMethod.None;
+                    return TransMethodEnum = TransparentcyMethod.ByLayer;
                 case vdFigure.TransparencyMethodEnum.Real:
-                    return TransMethodEnum = TransparentcyMethod.Real;
+                    return TransMethodEnum = TransparentcyMethod.KeepOwn;
                 case vdFigure.TransparencyMethodEnum.Undefined:
-                    return TransMethodEnum = TransparentcyMethod.Undefined;
+                    return TransMethodEnum = TransparentcyMethod.Default;
                 default:
-                    return TransMethodEnum = TransparentcyMethod.Undefined;
+                    return TransMethodEnum = TransparentcyMethod.Default;
             }
 
         }

@@ -571,7 +571,7 @@ namespace UIData
 
         private void HandleParameterValueChanged()
         {
-            m?.Invoke();
+            _parameterValueChanged?.Invoke();
         }
 
         public bool IsRotate

@@ -21,7 +21,6 @@ namespace UIData
             var connStr = new SQLiteConnectionStringBuilder
                               {
                                   DataSource = databaseFileName, 
-                                  Password = "",
                                   Pooling = true,
                                   FailIfMissing = false
                               };
@@ -217,7 +216,6 @@ namespace UIData
             var connStr = new SQLiteConnectionStringBuilder
             {
                 DataSource = databaseFileName,
-                Password = "",
                 Pooling = true,
                 FailIfMissing = false
             };
@@ -267,6 +265,14 @@ namespace UIData
         public static string path()
         {
             string _path = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "CYNEVIK", Path.GetFileNameWithoutExtension(System.Reflection.Assembly.GetEntryAssembly().Location));
+            if (!Directory.Exists(_path))
+            {
+                // 首次运行: 建立数据目录, 放入随程序发布的配置库
+                Directory.CreateDirectory(_path);
+                string shipped = Path.GetDirectoryName(typeof(ReadDataFromSQLite).Assembly.Location);
+                File.Copy(Path.Combine(shipped, "default.qydb"), Path.Combine(_path, "default.qydb"));
+                File.Copy(Path.Combine(shipped, "conf.qydb"), Path.Combine(_path, "conf.qydb"));
+            }
             return _path;
         }
 
@@ -319,7 +325,6 @@ namespace UIData
             var connStr = new SQLiteConnectionStringBuilder
             {
                 DataSource = databaseFileName,
-                Password = "",
                 Pooling = true,
                 FailIfMissing = false
             };
@@ -385,7 +390,6 @@ namespace UIData
              var connStr = new SQLiteConnectionStringBuilder
              {
                  DataSource = databaseFileName,
-                 Password = "",
                  Pooling = true,
                  FailIfMissing = false
              };
@@ -448,7 +452,6 @@ namespace UIData
              var connStr = new SQLiteConnectionStringBuilder
              {
                  DataSource = databaseFileName,
-                 Password = "",
                  Pooling = true,
                  FailIfMissing = false
              };
@@ -514,7 +517,6 @@ namespace UIData
             var connStr = new SQLiteConnectionStringBuilder
             {
                 DataSource = databaseFileName,
-                Password = "",
                 Pooling = true,
                 FailIfMissing = false
             };

@@ -29,7 +29,15 @@ namespace DAL
                 "Provider=Microsoft.Jet.OLEDB.4.0;Data Source={0};Persist Security Info=True;Jet OLEDB:Database Password=<database-password>",
                 Path.Combine(folderPath, "Para.mdb")
             );
-            InitTypeDict();
+            if (File.Exists(Path.Combine(folderPath, "Para.mdb")))
+            {
+                InitTypeDict();
+            }
+            else
+            {
+                // 无系数数据库时只有基本参数类型
+                _typeDict = new Dictionary<string, Tuple<string, bool>>();
+            }
             _types = _typeDict.Keys.ToArray();
         }
 

@@ -71,7 +71,7 @@ namespace DAL
             var typeName = para.Type;
             if (string.Equals(typeName, _baseType[0]))
             {
-                return ParameterType.Number;
+                return ParameterType.Double;
             }
             if (string.Equals(typeName, _baseType[1]))
             {
@@ -95,11 +95,11 @@ namespace DAL
             }
             if (string.Equals(typeName, _baseType[6]))
             {
-                return ParameterType.Gaps;
+                return ParameterType.RebarLayoutSpacing;
             }
             if (string.Equals(typeName, _baseType[7]))
             {
-                return ParameterType.Numbers;
+                return ParameterType.RebarLayoutCount;
             }
             if (typeName.IsParaDatabaseType())
             {
@@ -118,17 +118,17 @@ namespace DAL
             var cls = para.Class();
             var value = para.Value;
             var paras = para.Subparameters;
-            if (cls != ParameterType.SingleSelection && cls != ParameterType.ExtendedSelection && cls != ParameterType.Numbers && cls != ParameterType.Gaps)
+            if (cls != ParameterType.SingleSelection && cls != ParameterType.ExtendedSelection && cls != ParameterType.RebarLayoutCount && cls != ParameterType.RebarLayoutSpacing)
             {
                 paras.Clear();
             }
             switch (cls)
             {
-                case ParameterType.Number:
+                case ParameterType.Double:
                 case ParameterType.String:
                 case ParameterType.Group:
-                case ParameterType.Gaps:
-                case ParameterType.Numbers:
+                case ParameterType.RebarLayoutSpacing:
+                case ParameterType.RebarLayoutCount:
                     break;
                 case ParameterType.SingleSelection:
                     value.FillSingleSelection(paras);
@@ -152,17 +152,17 @@ namespace DAL
             var paras = para.Subparameters;
             var paras1 = para.SubparametersOne;
             var paras2 = para.SubparametersTwo;
-            if (cls != ParameterType.SingleSelection && cls != ParameterType.ExtendedSelection && cls != ParameterType.Numbers && cls != ParameterType.Gaps)
+            if (cls != ParameterType.SingleSelection && cls != ParameterType.ExtendedSelection && cls != ParameterType.RebarLayoutCount && cls != ParameterType.RebarLayoutSpacing)
             {
                 paras1.Clear();
             }
             switch (cls)
             {
-                case ParameterType.Number:
+                case ParameterType.Double:
                 case ParameterType.String:
                 case ParameterType.Group:
-                case ParameterType.Gaps:
-                case ParameterType.Numbers:
+                case ParameterType.RebarLayoutSpacing:
+                case ParameterType.RebarLayoutCount:
                     break;
                 case ParameterType.SingleSelection:
                     value.FillSingleSelection(paras);
@@ -186,18 +186,18 @@ namespace DAL
             var paras = para.Subparameters;
             var paras1 = para.SubparametersTwo;
             var paras2 = para.SubparametersThree;
-            if (cls != ParameterType.SingleSelection && cls != ParameterType.ExtendedSelection && cls != ParameterType.Numbers && cls != ParameterType.Gaps)
+            if (cls != ParameterType.SingleSelection && cls != ParameterType.ExtendedSelection && cls != ParameterType.RebarLayoutCount && cls != ParameterType.RebarLayoutSpacing)
             {
                 paras1.Clear();
                 paras2.Clear();
             }
             switch (cls)
             {
-                case ParameterType.Number:
+                case ParameterType.Double:
                 case ParameterType.String:
                 case ParameterType.Group:
-                case ParameterType.Gaps:
-                case ParameterType.Numbers:
+                case ParameterType.RebarLayoutSpacing:
+                case ParameterType.RebarLayoutCount:
                     break;
                 case ParameterType.SingleSelection:
                     value.FillSingleSelection(paras);
@@ -223,7 +223,7 @@ namespace DAL
             var paras1 = para.SubparametersFour;
             var paras2 = para.SubparametersFive;
             var paras3 = para.SubparametersSix;
-            if (cls != ParameterType.SingleSelection && cls != ParameterType.ExtendedSelection && cls != ParameterType.Numbers && cls != ParameterType.Gaps)
+            if (cls != ParameterType.SingleSelection && cls != ParameterType.ExtendedSelection && cls != ParameterType.RebarLayoutCount && cls != ParameterType.RebarLayoutSpacing)
             {
                 paras1.Clear();
                 paras2.Clear();
@@ -231,11 +231,11 @@ namespace DAL
             }
             switch (cls)
             {
-                case ParameterType.Number:
+                case ParameterType.Double:
                 case ParameterType.String:
                 case ParameterType.Group:
-                case ParameterType.Gaps:
-                case ParameterType.Numbers:
+                case ParameterType.RebarLayoutSpacing:
+                case ParameterType.RebarLayoutCount:
                     break;
                 case ParameterType.SingleSelection:
                     value.FillSingleSelection(paras);

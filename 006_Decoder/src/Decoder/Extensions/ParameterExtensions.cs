@@ -35,7 +35,7 @@ namespace Analysis
                 #region 参数类型 (！数字)
                 builder.SetVariableStringByValue(name, item);
             
-                if (parameterType == ParameterType.SingleSelectedString)
+                if (parameterType == ParameterType.SingleSelection)
                 {
                     #region 参数类型 (单项选择)
                     module.SetVariableSubparameterSingleSelection(builder, name, item);
@@ -43,11 +43,11 @@ namespace Analysis
                 }
                 else
                 {
-                    if (parameterType == ParameterType.Removal
-                        || parameterType == ParameterType.RemovalOne
-                        || parameterType == ParameterType.RemovalTwo
-                        || parameterType == ParameterType.RemovalThree
-                        || parameterType == ParameterType.RemovalFour)
+                    if (parameterType == ParameterType.ExtendedSelection
+                        || parameterType == ParameterType.SectionSteel
+                        || parameterType == ParameterType.RebarLayoutSpacing
+                        || parameterType == ParameterType.RebarLayoutCount
+                        || parameterType == ParameterType.ParaDatabase)
                     {
                         #region 参数类型 (参数置换)
                         builder.SetVariableSubparameter(name, item);
@@ -91,7 +91,7 @@ namespace Analysis
         static void SetVariableSubparameter(this StringBuilder builder, string name, Parameter item)
         {
             string subName = name;
-            string subState = item.ResultState;
+            string subState = item.ResultState.ToString();
             double result = 0;
             item.Subparameters.ForAll((para,index)=> 
             {    
@@ -106,7 +106,7 @@ namespace Analysis
         static void FirstSetVariableSubparameter(this StringBuilder builder, string name, Parameter item)
         {
             string subName = name;
-            string subState = item.ResultState;
+            string subState = item.ResultState.ToString();
             double result = 0;
             item.SubparametersOne.ForAll((para, index) =>
             {
@@ -129,7 +129,7 @@ namespace Analysis
         static void SecondSetVariableSubparameter(this StringBuilder builder, string name, Parameter item)
         {
             string subName = name;
-            string subState = item.ResultState;
+            string subState = item.ResultState.ToString();
             double result = 0;
             item.SubparametersTwo.ForAll((para, index) =>
             {
@@ -154,7 +154,7 @@ namespace Analysis
         static void ThirdSetVariableSubparameter(this StringBuilder builder, string name, Parameter item)
         {
             string subName = name;
-            string subState = item.ResultState;
+            string subState = item.ResultState.ToString();
             double result = 0;
             item.SubparametersFour.ForAll((para, index) =>
             {

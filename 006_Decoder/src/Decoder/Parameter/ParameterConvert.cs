@@ -283,7 +283,7 @@ namespace Analysis
         /// <param name="item"></param>
         public static void ParameterConvertBase(this PrimitiveBase item)
         {
-            item.ParameterConvertPrimitive();
+            ((IPrimitive)item).ParameterConvertPrimitive();
             item.LineTypeScale.ParameterConvertSome();
         }
 

@@ -104,7 +104,7 @@ namespace Renderer
         public static void Adapt(this MiviTro.Professional.vdFigures.vdDimension vdDimension, UIData.Dimension dimension, FromVDAssist context)
         {
             
-            vdDimension.AdaptFrom(dimension, context);
+            dimension.AdaptFrom(vdDimension, context);
             var model = context.Model;
             if (context.vdDimStyleDict.ContainsKey(vdDimension.Style.Name.ToUpper()))
             {
@@ -124,7 +124,7 @@ namespace Renderer
             dimension.Rotation = new Expression<double>()
             {
                 Content = (vdDimension.Rotation * 180.0 / System.Math.PI).ToString(),
-                ResultState = ExpressionResultState.IsConstant,
+                ResultState = ExpressionResultState.Valid,
                 Value = vdDimension.Rotation * 180.0 / System.Math.PI
             };
             vdDimension.TextColor.Adapt(dimension.TextColor);
@@ -149,7 +149,7 @@ namespace Renderer
                 dimension.DimText = new Expression<string>()
                 {
                     Content = " ",
-                    ResultState = ExpressionResultState.IsConstant,
+                    ResultState = ExpressionResultState.Valid,
                     Value = " "
                 };
 
@@ -161,7 +161,7 @@ namespace Renderer
                 dimension.DimText = new Expression<string>()
                 {
                     Content = "'" + vdDimension.dimText.ToString() + "'",
-                    ResultState = ExpressionResultState.IsConstant,
+                    ResultState = ExpressionResultState.Valid,
                     Value = vdDimension.dimText.ToString()
                 };
                 dimension.Measurement = vdDimension.Measurement;

@@ -25,7 +25,7 @@ namespace Renderer
             vdPolyLine.Flag = polyline.IsClosed ? vdConst.VdConstPlineFlag.VdPline_Closed : vdConst.VdConstPlineFlag.VdPline_Open;
             polyline.HantchPropertise = new Hatch();
             vdPolyLine.HatchProperties = new MiviTro.Professional.vdObjects.vdHatchProperties();
-            if (polyline.IsSelect && polyline.Fillmode != ConstFill.None && polyline.HatchPattern != null)
+            if (polyline.IsSelect && polyline.Fillmode != ConstFill.FillModeNone && polyline.HatchPattern != null)
             {
                 vdPolyLine.HatchProperties.HatchPattern = polyline.HatchPattern.ToVdHatchPattern(context);
                 vdPolyLine.HatchProperties.FillMode = polyline.Fillmode.ToVdFillMode();
@@ -57,12 +57,12 @@ namespace Renderer
         public static void Adapt(this MiviTro.Professional.vdFigures.vdPolyline vdPolyLine, UIData.Polyline polyline, FromVDAssist context)
         {
             polyline.Vertexes.Clear();
-            vdPolyLine.AdaptFrom(polyline, context);
+            polyline.AdaptFrom(vdPolyLine, context);
             polyline.PenWidth = new UIData.Expression<double>()
             {
                 Content = (vdPolyLine.PenWidth * context.scalePenWidth).ToString(),
                 Value = vdPolyLine.PenWidth * context.scalePenWidth,
-                ResultState = ExpressionResultState.IsConstant
+                ResultState = ExpressionResultState.Valid
             };
             foreach (object eachv in vdPolyLine.VertexList)
             {
@@ -95,13 +95,13 @@ namespace Renderer
                 {
                     Content = vdPolyLine.HatchProperties.HatchAngle.ToString(),
                     Value = vdPolyLine.HatchProperties.HatchAngle,
-                    ResultState = ExpressionResultState.IsConstant
+                    ResultState = ExpressionResultState.Valid
                 };
                 polyline.HatchScale = new Expression<double>
                 {
                     Content = vdPolyLine.HatchProperties.HatchScale.ToString(),
                     Value = vdPolyLine.HatchProperties.HatchScale * context.scaleHeight,
-                    ResultState = ExpressionResultState.IsConstant
+                    ResultState = ExpressionResultState.Valid
                 };
                 polyline.DrawBoundary = vdPolyLine.HatchProperties.DrawBoundary;
             }

@@ -32,7 +32,7 @@ namespace Renderer
         public static UIData.Block ToBlock(this vdBlock vdBlock, FromVDAssist context)
         {
             UIData.Block block = new UIData.Block();
-            block.Adapt(vdBlock, context);
+            vdBlock.Adapt(block, context);
             return block;
         }
 

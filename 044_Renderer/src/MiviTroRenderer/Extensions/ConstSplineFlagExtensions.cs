@@ -8,10 +8,10 @@ namespace Renderer
         {
             switch (ConstSplineFlag)
             {
-                case UIData.ConstSplineFlag.CreateSplineFittingPoint: return VdConstSplineFlag.CreateSplineFittingPoint;
-                case UIData.ConstSplineFlag.OriginalFitPointSpline: return VdConstSplineFlag.OriginalFitPointSpline;
-                case UIData.ConstSplineFlag.SplineFrame: return VdConstSplineFlag.SplineFrame;
-                case UIData.ConstSplineFlag.Undefined: return VdConstSplineFlag.Undefined;
+                case UIData.ConstSplineFlag.SFlagFITTING: return VdConstSplineFlag.CreateSplineFittingPoint;
+                case UIData.ConstSplineFlag.SFlagQUADRATIC: return VdConstSplineFlag.OriginalFitPointSpline;
+                case UIData.ConstSplineFlag.SFlagCONTROLPOINTS: return VdConstSplineFlag.SplineFrame;
+                case UIData.ConstSplineFlag.SFlagSTANDARD: return VdConstSplineFlag.Undefined;
                 default: return (VdConstSplineFlag)ConstSplineFlag;
             }
         }
@@ -20,10 +20,10 @@ namespace Renderer
         {
             switch (vdConstSplineFlag)
             {
-                case VdConstSplineFlag.CreateSplineFittingPoint: return UIData.ConstSplineFlag.CreateSplineFittingPoint;
-                case VdConstSplineFlag.OriginalFitPointSpline: return UIData.ConstSplineFlag.OriginalFitPointSpline;
-                case VdConstSplineFlag.SplineFrame: return UIData.ConstSplineFlag.SplineFrame;
-                case VdConstSplineFlag.Undefined: return UIData.ConstSplineFlag.Undefined;
+                case VdConstSplineFlag.CreateSplineFittingPoint: return UIData.ConstSplineFlag.SFlagFITTING;
+                case VdConstSplineFlag.OriginalFitPointSpline: return UIData.ConstSplineFlag.SFlagQUADRATIC;
+                case VdConstSplineFlag.SplineFrame: return UIData.ConstSplineFlag.SFlagCONTROLPOINTS;
+                case VdConstSplineFlag.Undefined: return UIData.ConstSplineFlag.SFlagSTANDARD;
                 default: return (UIData.ConstSplineFlag)vdConstSplineFlag;
             }
         }

@@ -8,8 +8,8 @@ namespace Renderer
         {
             switch (HorAliDimension)
             {
-                case UIData.HorizontalAlignmentDimension.AlignWithDimensionLine: return VdConstDimTextHorRot.AlignWithDimensionLine;
-                case UIData.HorizontalAlignmentDimension.AlowaysHorizontal: return VdConstDimTextHorRot.AlowaysHorizontal;
+                case UIData.HorizontalAlignmentDimension.ALIGN: return VdConstDimTextHorRot.AlignWithDimensionLine;
+                case UIData.HorizontalAlignmentDimension.HORIZONTAL: return VdConstDimTextHorRot.AlowaysHorizontal;
                 default: return (VdConstDimTextHorRot)HorAliDimension;
             }
         }
@@ -18,8 +18,8 @@ namespace Renderer
         {
             switch (ConstDimTextHorRot)
             {
-                case VdConstDimTextHorRot.AlignWithDimensionLine: return UIData.HorizontalAlignmentDimension.AlignWithDimensionLine;
-                case VdConstDimTextHorRot.AlowaysHorizontal: return UIData.HorizontalAlignmentDimension.AlowaysHorizontal;
+                case VdConstDimTextHorRot.AlignWithDimensionLine: return UIData.HorizontalAlignmentDimension.ALIGN;
+                case VdConstDimTextHorRot.AlowaysHorizontal: return UIData.HorizontalAlignmentDimension.HORIZONTAL;
                 default: return (UIData.HorizontalAlignmentDimension)ConstDimTextHorRot;
             }
         }

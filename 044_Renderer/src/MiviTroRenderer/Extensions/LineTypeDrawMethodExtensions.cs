@@ -6,8 +6,8 @@ namespace Renderer
         {
             switch (LineTypeDrawMethod)
             {
-                case UIData.LineTypeDrawMethod.Retain: return MiviTro.Render.LineType.LineTypeDrawMethod.Retain;
-                case UIData.LineTypeDrawMethod.Rebase: return MiviTro.Render.LineType.LineTypeDrawMethod.Rebase;
+                case UIData.LineTypeDrawMethod.Center: return MiviTro.Render.LineType.LineTypeDrawMethod.Retain;
+                case UIData.LineTypeDrawMethod.Start: return MiviTro.Render.LineType.LineTypeDrawMethod.Rebase;
                 default: return (MiviTro.Render.LineType.LineTypeDrawMethod)LineTypeDrawMethod;
             }
         }
@@ -15,8 +15,8 @@ namespace Renderer
         {
             switch (vdLineTypeDrawMethod)
             {
-                case MiviTro.Render.LineType.LineTypeDrawMethod.Retain: return UIData.LineTypeDrawMethod.Retain;
-                case MiviTro.Render.LineType.LineTypeDrawMethod.Rebase: return UIData.LineTypeDrawMethod.Rebase;
+                case MiviTro.Render.LineType.LineTypeDrawMethod.Retain: return UIData.LineTypeDrawMethod.Center;
+                case MiviTro.Render.LineType.LineTypeDrawMethod.Rebase: return UIData.LineTypeDrawMethod.Start;
                 default: return (UIData.LineTypeDrawMethod)vdLineTypeDrawMethod;
             }
         }

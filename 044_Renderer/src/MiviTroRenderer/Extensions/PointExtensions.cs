@@ -46,13 +46,13 @@ namespace Renderer
             {
                 Content = x.ToString(),
                 Value = x,
-                ResultState = UIData.ExpressionResultState.NotEvaluated,
+                ResultState = UIData.ExpressionResultState.New,
             };
             point.Y = new UIData.Expression<double>()
             {
                 Content = y.ToString(),
                 Value = y,
-                ResultState = UIData.ExpressionResultState.NotEvaluated,
+                ResultState = UIData.ExpressionResultState.New,
             };
         }
         public static UIData.Point ToPoint(this gPoint gPoint, FromVDAssist context)

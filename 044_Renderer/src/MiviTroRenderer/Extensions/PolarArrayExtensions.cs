@@ -27,11 +27,11 @@ namespace Renderer
             double a;//angle between items
             switch (polar.Type)
             {
-                case UIData.MethodType.Total:
+                case UIData.MethodType.TotalAndFillAngle:
                     t = (int)total;
                     a = fill / System.Math.Max(1, total - 1);
                     break;
-                case UIData.MethodType.Item:
+                case UIData.MethodType.TotalAndItemAngle:
                     t = (int)total;
                     a = angle;
                     break;

@@ -66,7 +66,7 @@ namespace Renderer
         }
         public static void Adapt(this vdText vdText, UIData.Text text, FromVDAssist context)
         {
-            vdText.AdaptFrom(text, context);
+            text.AdaptFrom(vdText, context);
             var m = context.Model;
             m.AddStringExpression(vdText.TextString);
             if (m.StringExpressions.Count == 0)
@@ -74,7 +74,7 @@ namespace Renderer
                 text.Content = new UIData.Expression<String>()
                 {
                     Content = m.AddStringExpression(vdText.TextString),
-                    ResultState = UIData.ExpressionResultState.NotEvaluated,
+                    ResultState = UIData.ExpressionResultState.New,
                     Value = m.AddStringExpression(vdText.TextString),
                 };
             }
@@ -85,7 +85,7 @@ namespace Renderer
                     text.Content = new UIData.Expression<String>()
                     {
                         Content = "str(" + m.StringExpressions[i].Name + ")",
-                        ResultState = UIData.ExpressionResultState.NotEvaluated,
+                        ResultState = UIData.ExpressionResultState.New,
                         Value = m.AddStringExpression(vdText.TextString),
                     };
                 }
@@ -101,14 +101,14 @@ namespace Renderer
             text.Height = new UIData.Expression<double>()
             {
                 Content = (vdText.Height * context.scaleHeight).ToString(),
-                ResultState = UIData.ExpressionResultState.NotEvaluated,
+                ResultState = UIData.ExpressionResultState.New,
                 Value = vdText.Height * context.scaleHeight
             };
             text.WidthFactor = vdText.WidthFactor.ToExpression();
             text.Rotation = new UIData.Expression<double>()
             {
                 Content = (vdText.Rotation * 180 / Math.PI).ToString(),
-                ResultState = UIData.ExpressionResultState.NotEvaluated,
+                ResultState = UIData.ExpressionResultState.New,
                 Value = vdText.Rotation * 180 / Math.PI
             };
             text.VerticalAlignment = vdText.VerJustify.ToVerAlignment();
@@ -118,7 +118,7 @@ namespace Renderer
         public static UIData.Text ToText(this vdText vdText, FromVDAssist context)
         {
             UIData.Text text = new UIData.Text();
-            text.Adapt(vdText, context);
+            vdText.Adapt(text, context);
             return text;
         }
 

@@ -8,9 +8,9 @@ namespace Renderer
         {
             switch (DimTextMovement)
             {
-                case UIData.DimTextMovement.MoveWithLineNoText: return VdConstDimTextMovement.MoveWithLineNoText;
-                case UIData.DimTextMovement.MoveWithLineOneLeader: return VdConstDimTextMovement.MoveWithLineOneLeader;
-                case UIData.DimTextMovement.MoveWithLineWithText: return VdConstDimTextMovement.MoveWithLineWithText;
+                case UIData.DimTextMovement.MoveNoLeader: return VdConstDimTextMovement.MoveWithLineNoText;
+                case UIData.DimTextMovement.MoveAddLeader: return VdConstDimTextMovement.MoveWithLineOneLeader;
+                case UIData.DimTextMovement.KeepDimLineWithText: return VdConstDimTextMovement.MoveWithLineWithText;
                 default: return (VdConstDimTextMovement)DimTextMovement;
             }
         }
@@ -19,9 +19,9 @@ namespace Renderer
         {
             switch (ConstDimTextMovement)
             {
-                case VdConstDimTextMovement.MoveWithLineNoText: return UIData.DimTextMovement.MoveWithLineNoText;
-                case VdConstDimTextMovement.MoveWithLineOneLeader: return UIData.DimTextMovement.MoveWithLineOneLeader;
-                case VdConstDimTextMovement.MoveWithLineWithText: return UIData.DimTextMovement.MoveWithLineWithText;
+                case VdConstDimTextMovement.MoveWithLineNoText: return UIData.DimTextMovement.MoveNoLeader;
+                case VdConstDimTextMovement.MoveWithLineOneLeader: return UIData.DimTextMovement.MoveAddLeader;
+                case VdConstDimTextMovement.MoveWithLineWithText: return UIData.DimTextMovement.KeepDimLineWithText;
                 default: return (UIData.DimTextMovement)ConstDimTextMovement;
             }
         }

@@ -10,9 +10,9 @@ namespace Renderer
             switch (VerAlignment)
             {
                 case UIData.VerticalAlignment.Top: return VdConstVerJust.VdTextVerTop;
-                case UIData.VerticalAlignment.Middle: return VdConstVerJust.VdTextVerMid;
-                case UIData.VerticalAlignment.Font: return VdConstVerJust.VdTextVerFont;
-                case UIData.VerticalAlignment.Baseline: return VdConstVerJust.VdTextVerBaseline;//0
+                case UIData.VerticalAlignment.Center: return VdConstVerJust.VdTextVerMid;
+                case UIData.VerticalAlignment.Bottom: return VdConstVerJust.VdTextVerFont;
+                case UIData.VerticalAlignment.BaseLine: return VdConstVerJust.VdTextVerBaseline;//0
                 default: return (VdConstVerJust)VerAlignment;
             }
         }
@@ -21,9 +21,9 @@ namespace Renderer
             switch (VdConstVerJust)
             {
                 case VdConstVerJust.VdTextVerTop: return UIData.VerticalAlignment.Top;
-                case VdConstVerJust.VdTextVerMid: return UIData.VerticalAlignment.Middle;
-                case VdConstVerJust.VdTextVerFont: return UIData.VerticalAlignment.Font;
-                case VdConstVerJust.VdTextVerBaseline: return UIData.VerticalAlignment.Baseline;
+                case VdConstVerJust.VdTextVerMid: return UIData.VerticalAlignment.Center;
+                case VdConstVerJust.VdTextVerFont: return UIData.VerticalAlignment.Bottom;
+                case VdConstVerJust.VdTextVerBaseline: return UIData.VerticalAlignment.BaseLine;
                 default: return (UIData.VerticalAlignment)VdConstVerJust;
             }
         }

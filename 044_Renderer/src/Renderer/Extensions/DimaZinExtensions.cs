@@ -4,7 +4,7 @@ namespace Renderer
     {
         public static MiviTro.Geometry.AUnits.AZeroSuppression ToVdDimaZin(this UIData.ZeroSuppressionAngular ZeroSuppressionAngular)
         {
-            if (ZeroSuppressionAngular == UIData.ZeroSuppressionAngular.Feet)
+            if (ZeroSuppressionAngular == UIData.ZeroSuppressionAngular.Leading)
             {
                 return MiviTro.Geometry.AUnits.AZeroSuppression.Feet;
             }
@@ -12,11 +12,11 @@ namespace Renderer
             {
                 return MiviTro.Geometry.AUnits.AZeroSuppression.None;
             }
-            else if (ZeroSuppressionAngular == UIData.ZeroSuppressionAngular.Suppress)
+            else if (ZeroSuppressionAngular == UIData.ZeroSuppressionAngular.All)
             {
                 return MiviTro.Geometry.AUnits.AZeroSuppression.Suppress;
             }
-            else if (ZeroSuppressionAngular == UIData.ZeroSuppressionAngular.Inches)
+            else if (ZeroSuppressionAngular == UIData.ZeroSuppressionAngular.Trailing)
             {
                 return MiviTro.Geometry.AUnits.AZeroSuppression.Inches;
             }
@@ -29,7 +29,7 @@ namespace Renderer
         {
             if (AZeroSuppression == MiviTro.Geometry.AUnits.AZeroSuppression.Feet)
             {
-                return UIData.ZeroSuppressionAngular.Feet;
+                return UIData.ZeroSuppressionAngular.Leading;
             }
             else if (AZeroSuppression == MiviTro.Geometry.AUnits.AZeroSuppression.None)
             {
@@ -37,11 +37,11 @@ namespace Renderer
             }
             else if (AZeroSuppression == MiviTro.Geometry.AUnits.AZeroSuppression.Suppress)
             {
-                return UIData.ZeroSuppressionAngular.Suppress;
+                return UIData.ZeroSuppressionAngular.All;
             }
             else if (AZeroSuppression == MiviTro.Geometry.AUnits.AZeroSuppression.Inches)
             {
-                return UIData.ZeroSuppressionAngular.Inches;
+                return UIData.ZeroSuppressionAngular.Trailing;
             }
             else
             {

@@ -33,31 +33,31 @@ namespace Renderer
             ellipse.StartAngle = new UIData.Expression<double>()
             {
                 Content = (vdEllipse.StartAngle * 180 / System.Math.PI).ToString(),
-                ResultState = UIData.ExpressionResultState.Success,
+                ResultState = UIData.ExpressionResultState.Valid,
                 Value = vdEllipse.StartAngle * 180 / System.Math.PI
             };
             ellipse.EndAngle = new UIData.Expression<double>()
             {
                 Content = (vdEllipse.EndAngle * 180 / System.Math.PI).ToString(),
-                ResultState = UIData.ExpressionResultState.Success,
+                ResultState = UIData.ExpressionResultState.Valid,
                 Value = vdEllipse.EndAngle * 180 / System.Math.PI
             };
             ellipse.MajorAngle = new UIData.Expression<double>()
             {
                 Content = (vdEllipse.MajorAngle * 180 / System.Math.PI).ToString(),
-                ResultState = UIData.ExpressionResultState.Success,
+                ResultState = UIData.ExpressionResultState.Valid,
                 Value = vdEllipse.MajorAngle * 180 / System.Math.PI
             };
             ellipse.MijorLength = new UIData.Expression<double>()
             {
                 Content = (vdEllipse.MinorLength * context.scaleHeight).ToString(),
-                ResultState = UIData.ExpressionResultState.Success,
+                ResultState = UIData.ExpressionResultState.Valid,
                 Value = vdEllipse.MinorLength * context.scaleHeight
             };
             ellipse.MajorLength = new UIData.Expression<double>()
             {
                 Content = (vdEllipse.MajorLength * context.scaleHeight).ToString(),
-                ResultState = UIData.ExpressionResultState.Success,
+                ResultState = UIData.ExpressionResultState.Valid,
                 Value = vdEllipse.MajorLength * context.scaleHeight
             };
         }

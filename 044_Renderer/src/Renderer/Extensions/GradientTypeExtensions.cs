@@ -4,31 +4,31 @@ namespace Renderer
     {
         public static MiviTro.Render.vdGdiPenStyle.GradientType ToVdGradientType(this UIData.GradientType GradientType)
         {
-            if (GradientType == UIData.GradientType.GRADIENT_CURVED)
+            if (GradientType == UIData.GradientType.SphericalInverted)
             {
                 return MiviTro.Render.vdGdiPenStyle.GradientType.GRADIENT_CURVED;
             }
-            else if (GradientType == UIData.GradientType.GRADIENT_CYLINDER_HIGH)
+            else if (GradientType == UIData.GradientType.LinearInverted)
             {
                 return MiviTro.Render.vdGdiPenStyle.GradientType.GRADIENT_CYLINDER_HIGH;
             }
-            else if (GradientType == UIData.GradientType.GRADIENT_HEMISPHERICAL_HIGH)
+            else if (GradientType == UIData.GradientType.HemiSpherical)
             {
                 return MiviTro.Render.vdGdiPenStyle.GradientType.GRADIENT_HEMISPHERICAL_HIGH;
             }
-            else if (GradientType == UIData.GradientType.GRADIENT_HEMISPHERICAL_LOW)
+            else if (GradientType == UIData.GradientType.HemiSphericalInverted)
             {
                 return MiviTro.Render.vdGdiPenStyle.GradientType.GRADIENT_HEMISPHERICAL_LOW;
             }
-            else if (GradientType == UIData.GradientType.GRADIENT_NONE)
+            else if (GradientType == UIData.GradientType.None)
             {
                 return MiviTro.Render.vdGdiPenStyle.GradientType.GRADIENT_NONE;
             }
-            else if (GradientType == UIData.GradientType.GRADIENT_PLANAR)
+            else if (GradientType == UIData.GradientType.Linear)
             {
                 return MiviTro.Render.vdGdiPenStyle.GradientType.GRADIENT_PLANAR;
             }
-            else if (GradientType == UIData.GradientType.GRADIENT_SPHERICAL)
+            else if (GradientType == UIData.GradientType.Spherical)
             {
                 return MiviTro.Render.vdGdiPenStyle.GradientType.GRADIENT_SPHERICAL;
             }
@@ -41,31 +41,31 @@ namespace Renderer
         {
             if (StyGradientType == MiviTro.Render.vdGdiPenStyle.GradientType.GRADIENT_CURVED)
             {
-                return UIData.GradientType.GRADIENT_CURVED;
+                return UIData.GradientType.SphericalInverted;
             }
             else if (StyGradientType == MiviTro.Render.vdGdiPenStyle.GradientType.GRADIENT_CYLINDER_HIGH)
             {
-                return UIData.GradientType.GRADIENT_CYLINDER_HIGH;
+                return UIData.GradientType.LinearInverted;
             }
             else if (StyGradientType == MiviTro.Render.vdGdiPenStyle.GradientType.GRADIENT_HEMISPHERICAL_HIGH)
             {
-                return UIData.GradientType.GRADIENT_HEMISPHERICAL_HIGH;
+                return UIData.GradientType.HemiSpherical;
             }
             else if (StyGradientType == MiviTro.Render.vdGdiPenStyle.GradientType.GRADIENT_HEMISPHERICAL_LOW)
             {
-                return UIData.GradientType.GRADIENT_HEMISPHERICAL_LOW;
+                return UIData.GradientType.HemiSphericalInverted;
             }
             else if (StyGradientType == MiviTro.Render.vdGdiPenStyle.GradientType.GRADIENT_NONE)
             {
-                return UIData.GradientType.GRADIENT_NONE;
+                return UIData.GradientType.None;
             }
             else if (StyGradientType == MiviTro.Render.vdGdiPenStyle.GradientType.GRADIENT_PLANAR)
             {
-                return UIData.GradientType.GRADIENT_PLANAR;
+                return UIData.GradientType.Linear;
             }
             else if (StyGradientType == MiviTro.Render.vdGdiPenStyle.GradientType.GRADIENT_SPHERICAL)
             {
-                return UIData.GradientType.GRADIENT_SPHERICAL;
+                return UIData.GradientType.Spherical;
             }
             else
             {

@@ -4,11 +4,11 @@ namespace Renderer
     {
         public static MiviTro.Professional.Constants.VdConstDimTextVerJust ToVdTextVerJust(this UIData.VerticalAlignmentDimension VerAliDimension)
         {
-            if (VerAliDimension == UIData.VerticalAlignmentDimension.BAC_ABOVE_THE_CENTER)
+            if (VerAliDimension == UIData.VerticalAlignmentDimension.ABOVE)
             {
                 return MiviTro.Professional.Constants.VdConstDimTextVerJust.DIM_ABOVE_LINE_WITH_LEADER;
             }
-            else if (VerAliDimension == UIData.VerticalAlignmentDimension.BAC_CENTERED)
+            else if (VerAliDimension == UIData.VerticalAlignmentDimension.CENTER)
             {
                 return MiviTro.Professional.Constants.VdConstDimTextVerJust.DIM_CENTERED;
             }
@@ -21,11 +21,11 @@ namespace Renderer
         {
             if (ConstDimTextVerJust == MiviTro.Professional.Constants.VdConstDimTextVerJust.DIM_ABOVE_LINE_WITH_LEADER)
             {
-                return UIData.VerticalAlignmentDimension.BAC_ABOVE_THE_CENTER;
+                return UIData.VerticalAlignmentDimension.ABOVE;
             }
             else if (ConstDimTextVerJust == MiviTro.Professional.Constants.VdConstDimTextVerJust.DIM_CENTERED)
             {
-                return UIData.VerticalAlignmentDimension.BAC_CENTERED;
+                return UIData.VerticalAlignmentDimension.CENTER;
             }
             else
             {

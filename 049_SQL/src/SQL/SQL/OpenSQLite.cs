@@ -13,7 +13,7 @@ namespace SQL
         /// <summary>
         /// 转换24号图元
         /// </summary>
-        public static int ConvertFigure3(UIData.ComplexPrimitive readString, string[] stringEmp, int count)
+        public static int ConvertFigure3(this UIData.ComplexPrimitive readString, string[] stringEmp, int count)
         {
             Dictionary<string,PointEntry> points = readString.Points.ToDictionary(item => item.Name);
             int F_Count = Convert.ToInt32(stringEmp[count]);

@@ -5,7 +5,7 @@ using System.Data.Common;
 using System.Data.SQLite;
 
 using GUIT;
-using Decoder;
+using Analysis; // was: using Decoder; (006_Decoder declares namespace Analysis)
 using UIData;
 using CommonT;
 
@@ -14,7 +14,7 @@ namespace SQL
     public static partial class OpenSQLite
     {
 
-        public static int ConvertFigure2(ComplexPrimitive readString, string[] stringEmp, int count)
+        public static int ConvertFigure2(this ComplexPrimitive readString, string[] stringEmp, int count)
         {
             Dictionary<string, PointEntry> points = (readString.Points).ToDictionary(item => item.Name);
             int numFigure = Convert.ToInt32(stringEmp[count]);
@@ -170,7 +170,7 @@ namespace SQL
                     Text temp = new Text();
                     temp.HorizontalAlignment = ConvertHorizontalAlignment(stringEmp[count]);
                     count++;
-                    if (temp.HorizontalAlignment == HorizontalAlignment.中间 || temp.HorizontalAlignment == HorizontalAlignment.重心)
+                    if (temp.HorizontalAlignment == HorizontalAlignment.Left || temp.HorizontalAlignment == HorizontalAlignment.Center)
                     {
                         if (stringEmp[count] == "1")
                         {

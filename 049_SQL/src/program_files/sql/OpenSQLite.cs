@@ -3,13 +3,13 @@ using UIData;
 using CommonT;
 using System;
 using System.Data.SQLite;
-using Decoder;
+using Analysis; // was: using Decoder; (006_Decoder declares namespace Analysis)
 namespace SQL
 {
     public static partial class OpenSQLite
     {
         #region 读图元数据
-        public static int ConvertFigure1(ComplexPrimitive readString, string[] stringEmp, int count)
+        public static int ConvertFigure1(this ComplexPrimitive readString, string[] stringEmp, int count)
         {
             var PointsDictionary = readString.Points.ToDictionary(item => item.Name);
             var count1 = Convert.ToInt32(stringEmp[count]);
@@ -393,7 +393,7 @@ namespace SQL
                             Text text = new Text();
                             text.HorizontalAlignment = ConvertHorizontalAlignment(stringEmp[count]);
                             count++;
-                            if (text.HorizontalAlignment == HorizontalAlignment.Align || text.HorizontalAlignment == HorizontalAlignment.Fit)
+                            if (text.HorizontalAlignment == HorizontalAlignment.Aligned || text.HorizontalAlignment == HorizontalAlignment.Fit)
                             {
                                 if (stringEmp[count] == "!NULL")
                                 {

@@ -1,7 +1,7 @@
 namespace UIData
 {
     using GUIT;
-    using GUIT.DAL;
+    // using GUIT.DAL; (no such namespace: DAL is 005, which builds on this assembly; nothing from it is used)
 
     public partial class ComplexPrimitive
         : BusinessBase, IPrimitive, IDetail

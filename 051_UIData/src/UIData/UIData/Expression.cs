@@ -84,7 +84,7 @@ namespace UIData
             }
         }
 
-        public event Action ValueChanged;
+        public virtual event Action ValueChanged;
 
         ///<summary>表达式内容</summary>
         private string _content;

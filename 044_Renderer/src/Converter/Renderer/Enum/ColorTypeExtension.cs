@@ -13,7 +13,7 @@ namespace Renderer
                 case MiviTro.Professional.vdObjects.vdColor.ColorType.vdcByLayer:
                     return ColorType.ByLayer;
                 default:
-                    return ColorType.ByIndex;
+                    return ColorType.Selected;
             }
         }
 
@@ -25,7 +25,7 @@ namespace Renderer
                     return MiviTro.Professional.vdObjects.vdColor.ColorType.vdcByBlock;
                 case ColorType.ByLayer:
                     return MiviTro.Professional.vdObjects.vdColor.ColorType.vdcByLayer;
-                case ColorType.ByIndex:
+                case ColorType.Selected:
                     return MiviTro.Professional.vdObjects.vdColor.ColorType.vdcByEntity;
                 default:
                     throw new System.ArgumentException();

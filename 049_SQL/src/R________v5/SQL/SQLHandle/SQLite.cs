@@ -2,7 +2,7 @@ using System.Collections;
 using System.Data.SQLite;
 using UIData;
 using GUIT;
-using Decoder;
+using Analysis; // was: using Decoder; (006_Decoder declares namespace Analysis)
 using System.IO.Compression;
 using System;
 using System.IO;
@@ -52,6 +52,7 @@ namespace SQL
                     {
                         using (StreamWriter file = new StreamWriter(zip))
                         {
+                            file.NewLine = "\r\n"; // the readers split on "\r\n" on every platform
                             for (int index = 0; index < newArr.Count; index++)
                             {
                                 file.WriteLine(newArr[index]);
@@ -2146,7 +2147,7 @@ namespace SQL
         {
 
             InsertValue(command, text.HorizontalAlignment);
-            if ((text.HorizontalAlignment == HorizontalAlignment.AlignLeft) || (text.HorizontalAlignment == HorizontalAlignment.AlignCenter))
+            if ((text.HorizontalAlignment == HorizontalAlignment.Left) || (text.HorizontalAlignment == HorizontalAlignment.Center))
             {
                 if (text.AlignmentPoint != null)
                 {
@@ -2182,7 +2183,7 @@ namespace SQL
         public static void ArrText(this Text text, ArrayList newArr)
         {
             newArr.Add(text.HorizontalAlignment);
-            if ((text.HorizontalAlignment == HorizontalAlignment.AlignLeft) || (text.HorizontalAlignment == HorizontalAlignment.AlignCenter))
+            if ((text.HorizontalAlignment == HorizontalAlignment.Left) || (text.HorizontalAlignment == HorizontalAlignment.Center))
             {
                 if (text.AlignmentPoint != null)
                 {

@@ -10,7 +10,7 @@ namespace UIData
     /// 环形阵列
     /// </summary>
     [Serializable]
-    public class PolarArray : BusinessBase, IPrimitive,IDetail, CommonT.IRPArray
+    public class PolarArray : BusinessBase, IPrimitive,IDetail, IRPArray
     {
         const int _version = 1;
 

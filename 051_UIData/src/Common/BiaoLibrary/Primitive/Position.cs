@@ -1,5 +1,6 @@
 using System;
 using GUIT;
+using CommonT;
 using System.Runtime.Serialization;
 
 namespace UIData

@@ -21,7 +21,7 @@ namespace SQL
         /// <param name="stringEmp">string列表</param>
         /// <param name="count">数量</param>
         /// <returns>累加数字</returns>
-        public static int ConvertFigure(ComplexPrimitive readString, string[] stringEmp, int count)
+        public static int ConvertFigure(this ComplexPrimitive readString, string[] stringEmp, int count)
         {
             var dicPoint = readString.Points.ToDictionary(item => item.Name);   //添加字典
 

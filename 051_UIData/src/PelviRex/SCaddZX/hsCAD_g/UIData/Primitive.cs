@@ -836,7 +836,12 @@ namespace UIData
         BACKWARD = 0,
         BACKWARD_UPSIDEDOWN = 1,
         LEFTTORIGHT = 2,
-        UPSIDEDOWN = 3
+        UPSIDEDOWN = 3,
+        // 043 NPyServer 的名称 (其 ToVdFlag 映射到同值的 VdConstTextstyleFlag)
+        None = 0,
+        Bold = 4,
+        Italic = 8,
+        BoldItalic = 12
     }
 
     public enum TransparentcyMethod

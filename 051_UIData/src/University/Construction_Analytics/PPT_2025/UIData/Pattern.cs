@@ -1,6 +1,6 @@
 using GUIT;
 
-using CommonTool;
+using CommonT; // was: using CommonTool; (no such namespace; nothing from it is used)
 
 
 

@@ -1,0 +1,124 @@
+// Stands in for the MiviTro CAD engine: its constant enums. Where two folders of the tree spell one member
+// differently, both names are here with one value.
+namespace MiviTro.Professional.Constants
+{
+    public enum VdConstLineWeight
+    {
+        LineweightByLayer = -1,
+        ByLayer = -1,
+        LineweightByBlock = -2,
+        LineWeightDefault = -3,
+        Lineweight005 = 5,
+        Lineweight009 = 9,
+        Lineweight013 = 13,
+        Lineweight015 = 15,
+        Lineweight018 = 18,
+        Lineweight020 = 20,
+        Lineweight025 = 25,
+        Lineweight030 = 30,
+        Lineweight035 = 35,
+        Lineweight040 = 40,
+        Lineweight050 = 50,
+        Lineweight053 = 53,
+        Lineweight060 = 60,
+        Lineweight070 = 70,
+        Lineweight080 = 80,
+        Lineweight090 = 90,
+        Lineweight100 = 100,
+        Lineweight106 = 106,
+        Lineweight120 = 120
+    }
+
+    public enum VdConstFill
+    {
+        None = 0,
+        Solid = 1,
+        PatternFill = 2,
+        ImageFill = 3,
+        Gradient = 4,
+        CircularGradient = 5,
+        RectangularGradient = 6,
+        Checker = 7,
+        ArrowHead = 8,
+        ForwardHatch = 9,
+        BackwardHatch = 10,
+        HorizontalHatch = 11,
+        VerticalHatch = 12
+    }
+
+    public enum VdConstHorJust
+    {
+        VdTextHorLeft = 0,
+        VdTextHorCenter = 1,
+        VdTextHorRight = 2,
+        VdTextHorAlign = 3,
+        VdTextHorMid = 4
+    }
+
+    public enum VdConstVerJust
+    {
+        VdTextVerBaseline = 0,
+        VdTextVerMid = 2,
+        VdTextVerTop = 3,
+        VdTextVerFont = 4
+    }
+
+    public enum VdConstDimType
+    {
+        Linear = 0,
+        Angular2L = 1,
+        Angular3P = 2,
+        Diametric = 3,
+        Radius = 4
+    }
+
+    public enum VdConstDimTextMovement
+    {
+        MoveWithLineWithText = 0,
+        MoveWithLineOneLeader = 1,
+        MoveWithLineNoText = 2,
+        DimTextMovWithArrowMineLeader = 3,
+        MoveWithOutLeaderAddLeaderWriteAbove = 3
+    }
+
+    public enum VdConstDimTextHorRot
+    {
+        AlignWithDimensionLine = 0,
+        AlowaysHorizontal = 1,
+        Horizontal = 1,
+        DIM_ASIS = 2
+    }
+
+    public enum VdConstDimTextVerJust
+    {
+        DIM_CENTERED = 0,
+        DIM_ABOVE_LINE_WITH_LEADER = 1,
+        JustAbove = 1
+    }
+
+    public enum VdConstSplineFlag
+    {
+        Undefined = 0,
+        SplineFrame = 1,
+        CreateSplineFittingPoint = 2,
+        OriginalFitPointSpline = 3
+    }
+
+    public enum VdConstTextstyleFlag
+    {
+        Normal = 0,
+        HasFlag_None = 0,
+        Annotative = 1,
+        AnnotativeAndTextStyle = 2,
+        TextStyle = 3,
+        HasFlag_Bold = 4,
+        HasFlag_Italic = 8,
+        HasFlag_Italic_Bold = 12
+    }
+
+    public enum VdConstPlineFlag
+    {
+        VdPline_Open = 0,
+        VdPline_Closed = 1
+    }
+}
