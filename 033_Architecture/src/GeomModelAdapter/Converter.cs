@@ -158,7 +158,7 @@ namespace GeomModelAdapter
           break;
         }
 
-      Func<ThreeTuple<double>, double, Vector3D> GetVector = (vectorUI, scale) =>
+      Func<GUIT.ThreeTuple<double>, double, Vector3D> GetVector = (vectorUI, scale) =>
       {
       Vector3D vector = vectorUI.ToVector3D();
       if (transform != null) { vector = transform(vector); }
@@ -170,13 +170,13 @@ namespace GeomModelAdapter
 
       Point3D position = node.Position;
 
-      Func<SixTuple<double>, StructureGeomModel.Force> CreateForce = forceUI => new StructureGeomModel.Force
+      Func<GUIT.SixTuple<double>, StructureGeomModel.Force> CreateForce = forceUI => new StructureGeomModel.Force
         {
         Position = position,
         Vector = GetVector(forceUI.Axial, scaleForce)
         };
 
-      Func<SixTuple<double>, StructureGeomModel.Moment> CreateMoment = forceUI => new StructureGeomModel.Moment
+      Func<GUIT.SixTuple<double>, StructureGeomModel.Moment> CreateMoment = forceUI => new StructureGeomModel.Moment
         {
         Position = position,
         Vector = GetVector(forceUI.Rotary, scaleMoment)
@@ -239,7 +239,7 @@ namespace GeomModelAdapter
         return start + newPos * delta;
         };
 
-      Func<ThreeTuple<double>, double, Vector3D> GetVector = (vectorUI, scale) =>     // func declaration
+      Func<GUIT.ThreeTuple<double>, double, Vector3D> GetVector = (vectorUI, scale) =>     // func declaration
         {
         Vector3D vector = vectorUI.ToVector3D();
         if (transform != null) { vector = transform(vector); }

@@ -1590,7 +1590,7 @@ namespace Analysis
 
         #region Convert
         //三元组的转换
-        private static string Format(ThreeTuple<double> value)
+        private static string Format(GUIT.ThreeTuple<double> value)
         {
             return value.IsZero()
                 ? "0"

@@ -23,13 +23,13 @@ namespace GeomModelAdapter
 			//XYZ_To_Xn_Z_Y!!!
 			matrixRackWCSUI.Prepend(MatrixT.UnitMatrix.XYZToXnZY);
 			//这是放置坐标系的原点，图名标志必须使用变换后的方向.
-			MatrixExtensions.SetOffset(ref matrixRackWCSUI, offsetWCSUI);
+			MatrixT.MatrixExtensions.SetOffset(ref matrixRackWCSUI, offsetWCSUI);
 			return new AxisMark { OToWCS = matrixRackWCSUI, Length = 2, Radius = 0.4, Name = rackUI.Name};
 		}
 
 		private static Tuple<double, double> GetMaxAbsComponent(this IEnumerable<ModelData.LoadItem<Joint, JointLoad>> jointLoadItemsUI, IEnumerable<ModelData.LoadItem<Bar, BarLoad>> barLoadItemsUI)
 		{
-			IEnumerable<SixTuple<double>> forces = null;
+			IEnumerable<GUIT.SixTuple<double>> forces = null;
 			if (jointLoadItemsUI.Count() != 0)
 			{
 				forces =
@@ -38,7 +38,7 @@ namespace GeomModelAdapter
 						.Where(f => f.load != null)
 						.SelectMany(f => f.load.Forces, (f, forceUI) => forceUI);
 			}
-			IEnumerable<SixTuple<double>> momentsOrConcentration = null;
+			IEnumerable<GUIT.SixTuple<double>> momentsOrConcentration = null;
 			if (barLoadItemsUI.Count() != 0)
 			{
 				momentsOrConcentration = 
@@ -51,7 +51,7 @@ namespace GeomModelAdapter
 			{
 				return null;// no load, independ whether have load case.
 			}
-			IEnumerable<SixTuple<double>> all;
+			IEnumerable<GUIT.SixTuple<double>> all;
 			if (forces != null && momentsOrConcentration != null)
 			{
 				all = forces.Concat(momentsOrConcentration);

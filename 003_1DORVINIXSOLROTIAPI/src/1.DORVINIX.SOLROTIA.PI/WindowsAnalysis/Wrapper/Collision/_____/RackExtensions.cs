@@ -33,7 +33,7 @@ namespace Analysis.StructureLoad {
 		}
 
 		public static Tuple<JointLoad, LoadItem<Joint, JointLoad>> GetLoadFEK(this Rack rack, Model data, IEnumerable<LoadItem<Bar, BarLoad>> itemsPipe) {
-			var force = new SixTuple<double>();
+			var force = new GUIT.SixTuple<double>();
 			force.Axial.X = 0.001 * rack.GetFEK(data, itemsPipe).Value;
 			var jLoad = new JointLoad(string.Format("{0}地震荷载", rack.Name)) {
 				Forces = { force },
