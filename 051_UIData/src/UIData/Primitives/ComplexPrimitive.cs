@@ -1,7 +1,7 @@
 namespace UIData
 {
     using GUIT;
-    // using GUIT.DAL; (no such namespace: DAL is 005, which builds on this assembly; nothing from it is used)
+    using GUIT.DAL;
 
     public partial class ComplexPrimitive
         : BusinessBase, IPrimitive, IDetail
