@@ -11,16 +11,4 @@ namespace CommonT
     {
         int Index { get; set; }
     }
-
-    /// <summary>点</summary>
-    public class Point<T>
-    {
-    }
-}
-
-namespace CommonT.Numerically
-{
-    internal static class Numerically
-    {
-    }
 }

@@ -20,7 +20,15 @@ namespace OpenDrawing
         {
             string path = args.Length > 0 ? args[0] : Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Sample.qydb");
 
-            // 设置: conf.qydb 的图层与文字样式 (as the Designer does at start)
+            // 设置: 首次运行时把随程序发布的 default.qydb 放入数据目录, conf.qydb 是它的副本 (as the Designer's MainWindow
+            // does at start); then the layers and text styles of conf.qydb
+            string userDir = ReadDataFromSQLite.path();
+            Directory.CreateDirectory(userDir);
+            foreach (string name in new[] { "default.qydb", "conf.qydb" })
+            {
+                if (!File.Exists(Path.Combine(userDir, name)))
+                    File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "default.qydb"), Path.Combine(userDir, name));
+            }
             LayerDictRead.LayerDictReadNew();
 
             var doc = new vdDocument();

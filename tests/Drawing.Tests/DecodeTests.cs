@@ -9,7 +9,7 @@ using Xunit;
 
 namespace Drawing.Tests
 {
-    /// <summary>Jobs 13 and the error path: a drawing evaluated in Python, its script drawing through NPyServer.Drawing.</summary>
+    /// <summary>Drawing decode and its error path: a drawing evaluated in Python, its script drawing through NPyServer.Drawing.</summary>
     [Collection("Python")]
     public class DecodeTests
     {
@@ -35,7 +35,7 @@ namespace Drawing.Tests
         [Fact]
         public void ParametersFeedExpressionAndScriptDraws()
         {
-            LayerDictRead.LayerDictReadNew();
+            Settings.Install();
             var doc = new vdDocument();
             NPyServer.Drawing.VdDoc = doc;
             var model = Model("L / 4 + 5");

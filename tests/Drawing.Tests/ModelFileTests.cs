@@ -7,7 +7,7 @@ using Xunit;
 
 namespace Drawing.Tests
 {
-    /// <summary>Job 12: a drawing saved as .qydb (gzip text, CRLF lines) and read back fully and as a preview.</summary>
+    /// <summary>Drawing model files: a drawing saved as .qydb (gzip text, CRLF lines) and read back fully and as a preview.</summary>
     [Collection("Python")]
     public class ModelFileTests
     {

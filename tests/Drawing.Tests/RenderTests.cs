@@ -1,5 +1,8 @@
 using System.Linq;
 using Analysis;
+using GUIT;
+using MiviTro.Geometry;
+using MiviTro.Professional.Constants;
 using MiviTro.Professional.vdFigures;
 using MiviTro.Professional.vdObjects;
 using Renderer;
@@ -8,14 +11,14 @@ using Xunit;
 
 namespace Drawing.Tests
 {
-    /// <summary>Job 14: a decoded drawing rendered into a document, on the layers and text styles of the settings.</summary>
+    /// <summary>Rendering: a decoded drawing rendered into a document, on the layers and text styles of the settings.</summary>
     [Collection("Python")]
     public class RenderTests
     {
         [Fact]
         public void DecodedDrawingRendersOnSettingsLayersAndTextStyles()
         {
-            LayerDictRead.LayerDictReadNew();
+            Settings.Install();
             var doc = new vdDocument();
             NPyServer.Drawing.VdDoc = doc;
             var model = new ComplexPrimitive();
@@ -44,6 +47,27 @@ namespace Drawing.Tests
             Assert.Equal(new[] { "STANDARD", "simplex.shx", "gbcbig.shx" }, new[] { text.Style.Name, text.Style.FontFile, text.Style.BigFontFile });
             Assert.Contains(doc.TextStyles, style => style.Name == "STANDARD");
             Assert.Equal(new object[] { line.Handle }, model.Figures[0].Handles);
+        }
+
+        /// <summary>The settings' layers and dimension styles reach the document under the engine's own values.</summary>
+        [Fact]
+        public void SettingsLineWeightAndDimensionUnitsReachTheDocument()
+        {
+            Settings.Install();
+            var doc = new vdDocument();
+            NPyServer.Drawing.VdDoc = doc;
+            LayerDictRead.LayersNew.Single(l => l.Name == "CENTER").LineWeight = LineWeight.W9;
+            LayerDictRead.DimStyles = new BusinessCollection<DimStyle> { new DimStyle { Name = "GB", DimLunit = LinearUnit.Decimal, DimZin = ZeroSuppressionLinear.DecimalTrailing } };
+            var line = new vdLine();
+            var dimension = new vdDimension();
+
+            NPyServer.Drawing.AddLayer(line, "中心线");
+            NPyServer.Drawing.DimStyle(dimension, "GB");
+
+            Assert.Equal("CENTER", line.Layer.Name);
+            Assert.Equal(VdConstLineWeight.Lineweight009, line.Layer.LineWeight);
+            Assert.Equal(LUnits.LUnitType.Decimal, dimension.Style.DimLunit);
+            Assert.Equal(LUnits.LZeroSuppression.TrailingSuppress, dimension.Style.DimZin);
         }
     }
 }

@@ -7,7 +7,7 @@ using GUIT;
 using Xunit;
 using UI = FEMModelUI;
 
-// FEM frame analysis (JOBS.md 7): a frame drawn in FEMModelUI, adapted by FEMModelAdapter as 041 Modeller does,
+// FEM frame analysis: a frame drawn in FEMModelUI, adapted by FEMModelAdapter as 041 Modeller does,
 // meshed, solved by FEMSolver through Solve/FabanCpp.exe and combined; results against hand statics.
 public class FrameTests
 {

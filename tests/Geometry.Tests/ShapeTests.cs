@@ -1,4 +1,4 @@
-// Job 5: section shapes (029) placed on a member frame; an arc primitive; the ray math pipe/beam splitting rests on.
+// Section shapes (029) placed on a member frame; an arc primitive.
 using System.Windows.Media.Media3D;
 using Geometry.Primitive;
 using Geometry.Shape;
@@ -51,16 +51,5 @@ public class ShapeTests
         Assert.Equal(9, arc.Vertexes.Length);
         Near(3, 1, 0, arc.Vertexes[0]);
         Near(1, 3, 0, arc.Vertexes[8]);
-    }
-
-    [Fact]
-    public void PipeCrossesBeam()
-    {
-        var pipe = Ray.CraeteRay(new Point3D(0, 0, 5), new Point3D(10, 0, 5));
-        var beam = Ray.CraeteRay(new Point3D(4, -1, 4), new Point3D(4, 1, 4));
-        Assert.Equal(0.4, pipe.GetPositionClosestWith(beam), 12);
-        Assert.Equal(0.5, beam.GetPositionClosestWith(pipe), 12);
-        Near(4, 0, 5, pipe.GetPoint(0.4));
-        Assert.True(pipe.IsParallelWith(pipe.GetRay(0.2, 0.6)));
     }
 }

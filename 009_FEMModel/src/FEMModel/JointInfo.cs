@@ -9,7 +9,7 @@ namespace FEMModel {
         #region 静态方法
 
         public static JointInfo Fixed() {
-            return new JointInfo() { Type = JointType.Rigid, };
+            return new JointInfo() { Type = JointType.Fixed, };
         }
 
         public static JointInfo Free() {

@@ -11,5 +11,6 @@ namespace FEMModel {
         /// 刚性连结：主从节点该自由度相等
         /// </summary>
         Rigid,
+        Fixed = Rigid,
     }
 }

@@ -48,6 +48,17 @@ namespace NPyServer
             get { return _test; }
             set { _test = value; }
         }
+        //UIData 的线宽按名称对应到 MiviTro 的 (W9 即 0.09mm)
+        static VdConstLineWeight ToVdLineWeight(UIData.LineWeight weight)
+        {
+            switch (weight)
+            {
+                case UIData.LineWeight.ByBlock: return VdConstLineWeight.LineweightByBlock;
+                case UIData.LineWeight.ByLayer: return VdConstLineWeight.LineweightByLayer;
+                case UIData.LineWeight.LW_DOCUMENTDEFAULT: return VdConstLineWeight.LineWeightDefault;
+                default: return (VdConstLineWeight)int.Parse(weight.ToString().Substring(1));
+            }
+        }
         public static vdDocument VdDoc
         {
             get { return _vdDoc; }
@@ -108,7 +119,7 @@ namespace NPyServer
                 layer.PenColor.ColorIndex = item.Color.ColorIndex;
 
                 layer.LineType.Name = item.LineType.Name;
-                layer.LineWeight = (VdConstLineWeight)item.LineWeight;
+                layer.LineWeight = ToVdLineWeight(item.LineWeight);
                 layer.Frozen = item.Frozen;
                 VdDoc.Layers.Add(layer);
             }
@@ -826,11 +837,11 @@ namespace NPyServer
                 vdDimStyle.DimAunit = (AUnits.AUnitType)item.DimAunit;
                 vdDimStyle.DimaZin = (AUnits.AZeroSuppression)item.DimaZin;
                 vdDimStyle.DimLineColor.ColorIndex = item.DimLineColor.ColorIndex;
-                vdDimStyle.DimLunit = (LUnits.LUnitType)item.DimLunit;
+                vdDimStyle.DimLunit = (LUnits.LUnitType)(item.DimLunit + 1); // Scientific ... 从 1 起
                 vdDimStyle.DimTm = item.DimTm;
                 vdDimStyle.DimTol = item.DimTol;
                 vdDimStyle.DimTp = item.DimTp;
-                vdDimStyle.DimZin = (LUnits.LZeroSuppression)item.DimZin;
+                vdDimStyle.DimZin = new[] { LUnits.LZeroSuppression.FeetZero, LUnits.LZeroSuppression.BothNo, LUnits.LZeroSuppression.InchZero, LUnits.LZeroSuppression.LeadingSuppress, LUnits.LZeroSuppression.TrailingSuppress, LUnits.LZeroSuppression.Yes }[(int)item.DimZin];
                 vdDimStyle.ExtLineColor.ColorIndex = item.ExtLineColor.ColorIndex;
                 vdDimStyle.ExtLineVisible = item.ExtLineVisible;
                 vdDimStyle.LinearScaleFactor = item.LinearScaleFactor;
@@ -839,8 +850,8 @@ namespace NPyServer
                 vdDimStyle.RadialSymbol = item.RadialSymbol;
                 vdDimStyle.TextHorRotation = (VdConstDimTextHorRot)item.TextHorRotation;
                 vdDimStyle.TextMovement = (VdConstDimTextMovement)item.TextMovement;
-                vdDimStyle.TextVerJust = (VdConstDimTextVerJust)item.TextVerJust;
-                AddEntityItem(vdDimStyle);
+                vdDimStyle.TextVerJust = item.TextVerJust == UIData.VerticalAlignmentDimension.ABOVE ? VdConstDimTextVerJust.DIM_ABOVE_LINE_WITH_LEADER : VdConstDimTextVerJust.DIM_CENTERED;
+                VdDoc.DimStyles.AddItem(vdDimStyle);
 
             }
             for (int i = 0; i < VdDoc.DimStyles.Count; i++)

@@ -19,11 +19,11 @@ namespace Renderer
                     return FillMode = VdConstFill.BackwardHatch;
                 case ConstFill.FillModeHatchCross:
                     return FillMode = VdConstFill.Checker;
-                case ConstFill.FillModeHatchDiagCross:
+                case ConstFill.CircularGradient:
                     return FillMode = VdConstFill.CircularGradient;
                 case ConstFill.FillModeHatchFDiagonal:
                     return FillMode = VdConstFill.ForwardHatch;
-                case ConstFill.FillModeSingleHatch:
+                case ConstFill.Gradient:
                     return FillMode = VdConstFill.Gradient;
                 case ConstFill.FillModeHatchHorizontal:
                     return FillMode = VdConstFill.HorizontalHatch;
@@ -33,7 +33,7 @@ namespace Renderer
                     return FillMode = VdConstFill.None;
                 case ConstFill.FillModePattern:
                     return FillMode = VdConstFill.PatternFill;
-                case ConstFill.FillModeDoubleHatch:
+                case ConstFill.RectangularGradient:
                     return FillMode = VdConstFill.RectangularGradient;
                 case ConstFill.FillModeSolid:
                     return FillMode = VdConstFill.Solid;
@@ -55,11 +55,11 @@ namespace Renderer
                 case VdConstFill.Checker:
                     return FillMode = ConstFill.FillModeHatchCross;
                 case VdConstFill.CircularGradient:
-                    return FillMode = ConstFill.FillModeHatchDiagCross;
+                    return FillMode = ConstFill.CircularGradient;
                 case VdConstFill.ForwardHatch:
                     return FillMode = ConstFill.FillModeHatchFDiagonal;
                 case VdConstFill.Gradient:
-                    return FillMode = ConstFill.FillModeSingleHatch;
+                    return FillMode = ConstFill.Gradient;
                 case VdConstFill.HorizontalHatch:
                     return FillMode = ConstFill.FillModeHatchHorizontal;
                 case VdConstFill.ImageFill:
@@ -69,7 +69,7 @@ namespace Renderer
                 case VdConstFill.PatternFill:
                     return FillMode = ConstFill.FillModePattern;
                 case VdConstFill.RectangularGradient:
-                    return FillMode = ConstFill.FillModeDoubleHatch;
+                    return FillMode = ConstFill.RectangularGradient;
                 case VdConstFill.Solid:
                     return FillMode = ConstFill.FillModeSolid;
                 case VdConstFill.VerticalHatch:

@@ -8,7 +8,7 @@ namespace Renderer
         public static  VdConstDimType  ToVdDimType(this DimType type)
         {
 		    switch ( type){
-		    case DimType.Aligned:
+		    case DimType.Angular3P:
 			     return VdConstDimType.Angular3P ;
 		    case DimType.Angular:
 			     return VdConstDimType.Angular2L;
@@ -28,7 +28,7 @@ namespace Renderer
 		    switch ( vdType)
             {
 		    case VdConstDimType.Angular3P:
-                return DimType.Aligned;
+                return DimType.Angular3P;
 		    case VdConstDimType.Angular2L:
                 return DimType.Angular;
 		    case VdConstDimType.Diametric:

@@ -10,13 +10,13 @@ namespace Renderer
             VdConstTextstyleFlag vdTextStyleFlag = new VdConstTextstyleFlag();
             switch (textStyleFlag)
             {
-                case TextStyleFlag.BACKWARD:
+                case TextStyleFlag.Annotative:
                     return vdTextStyleFlag = VdConstTextstyleFlag.Annotative;
-                case TextStyleFlag.BACKWARD_UPSIDEDOWN:
+                case TextStyleFlag.AnnotativeIsText:
                     return vdTextStyleFlag = VdConstTextstyleFlag.AnnotativeAndTextStyle;
-                case TextStyleFlag.LEFTTORIGHT:
+                case TextStyleFlag.Normal:
                     return vdTextStyleFlag = VdConstTextstyleFlag.Normal;
-                case TextStyleFlag.UPSIDEDOWN:
+                case TextStyleFlag.TextStyle:
                     return vdTextStyleFlag = VdConstTextstyleFlag.TextStyle;
                 default:
                     return vdTextStyleFlag = VdConstTextstyleFlag.Normal;
@@ -28,15 +28,15 @@ namespace Renderer
             switch (ConTextStyleFlag)
             {
                 case VdConstTextstyleFlag.Annotative:
-                    return textStyleFlag = TextStyleFlag.BACKWARD;
+                    return textStyleFlag = TextStyleFlag.Annotative;
                 case VdConstTextstyleFlag.AnnotativeAndTextStyle:
-                    return textStyleFlag = TextStyleFlag.BACKWARD_UPSIDEDOWN;
+                    return textStyleFlag = TextStyleFlag.AnnotativeIsText;
                 case VdConstTextstyleFlag.Normal:
-                    return textStyleFlag = TextStyleFlag.LEFTTORIGHT;
+                    return textStyleFlag = TextStyleFlag.Normal;
                 case VdConstTextstyleFlag.TextStyle:
-                    return textStyleFlag = TextStyleFlag.UPSIDEDOWN;
+                    return textStyleFlag = TextStyleFlag.TextStyle;
                 default:
-                    return textStyleFlag = TextStyleFlag.LEFTTORIGHT;
+                    return textStyleFlag = TextStyleFlag.Normal;
             }
         }
     }

@@ -265,14 +265,6 @@ namespace UIData
         public static string path()
         {
             string _path = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "CYNEVIK", Path.GetFileNameWithoutExtension(System.Reflection.Assembly.GetEntryAssembly().Location));
-            if (!Directory.Exists(_path))
-            {
-                // 首次运行: 建立数据目录, 放入随程序发布的配置库
-                Directory.CreateDirectory(_path);
-                string shipped = Path.GetDirectoryName(typeof(ReadDataFromSQLite).Assembly.Location);
-                File.Copy(Path.Combine(shipped, "default.qydb"), Path.Combine(_path, "default.qydb"));
-                File.Copy(Path.Combine(shipped, "conf.qydb"), Path.Combine(_path, "conf.qydb"));
-            }
             return _path;
         }
 

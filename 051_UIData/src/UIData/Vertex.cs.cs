@@ -3,7 +3,6 @@ using System.Runtime.Serialization;
 using System.Security.Permissions;
 using CommonT;
 using GUIT;
-using Point_Double = CommonT.Point<double>;
 
 namespace UIData
 {

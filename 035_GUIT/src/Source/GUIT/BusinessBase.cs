@@ -44,24 +44,3 @@ namespace GUIT
         }
     }
 }
-
-namespace GUIT.Attribute
-{
-    internal static class Attribute
-    {
-    }
-}
-
-namespace GUIT.Shell
-{
-    internal static class Shell
-    {
-    }
-}
-
-namespace GUIT.DAL
-{
-    internal static class DAL
-    {
-    }
-}

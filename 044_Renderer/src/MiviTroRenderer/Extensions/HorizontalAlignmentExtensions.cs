@@ -13,7 +13,7 @@ namespace Renderer
                 case UIData.HorizontalAlignment.Center: return VdConstHorJust.VdTextHorCenter;
                 case UIData.HorizontalAlignment.Aligned: return VdConstHorJust.VdTextHorAlign;
                 case UIData.HorizontalAlignment.Left: return VdConstHorJust.VdTextHorLeft;
-                case UIData.HorizontalAlignment.Fit: return VdConstHorJust.VdTextHorMid;
+                case UIData.HorizontalAlignment.Mid: return VdConstHorJust.VdTextHorMid;
                 default: return (VdConstHorJust)hAlignment;
             }
         }
@@ -25,7 +25,7 @@ namespace Renderer
                 case VdConstHorJust.VdTextHorCenter: return UIData.HorizontalAlignment.Center;
                 case VdConstHorJust.VdTextHorAlign: return UIData.HorizontalAlignment.Aligned;
                 case VdConstHorJust.VdTextHorLeft: return UIData.HorizontalAlignment.Left;
-                case VdConstHorJust.VdTextHorMid: return UIData.HorizontalAlignment.Fit;
+                case VdConstHorJust.VdTextHorMid: return UIData.HorizontalAlignment.Mid;
                 default: return (UIData.HorizontalAlignment)vdConstHorJust;
             }
         }

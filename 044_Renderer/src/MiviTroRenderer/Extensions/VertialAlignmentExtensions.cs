@@ -11,7 +11,7 @@ namespace Renderer
             {
                 case UIData.VerticalAlignment.Top: return VdConstVerJust.VdTextVerTop;
                 case UIData.VerticalAlignment.Center: return VdConstVerJust.VdTextVerMid;
-                case UIData.VerticalAlignment.Bottom: return VdConstVerJust.VdTextVerFont;
+                case UIData.VerticalAlignment.Font: return VdConstVerJust.VdTextVerFont;
                 case UIData.VerticalAlignment.BaseLine: return VdConstVerJust.VdTextVerBaseline;//0
                 default: return (VdConstVerJust)VerAlignment;
             }
@@ -22,7 +22,7 @@ namespace Renderer
             {
                 case VdConstVerJust.VdTextVerTop: return UIData.VerticalAlignment.Top;
                 case VdConstVerJust.VdTextVerMid: return UIData.VerticalAlignment.Center;
-                case VdConstVerJust.VdTextVerFont: return UIData.VerticalAlignment.Bottom;
+                case VdConstVerJust.VdTextVerFont: return UIData.VerticalAlignment.Font;
                 case VdConstVerJust.VdTextVerBaseline: return UIData.VerticalAlignment.BaseLine;
                 default: return (UIData.VerticalAlignment)VdConstVerJust;
             }

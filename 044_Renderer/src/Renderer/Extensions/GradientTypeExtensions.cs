@@ -4,11 +4,11 @@ namespace Renderer
     {
         public static MiviTro.Render.vdGdiPenStyle.GradientType ToVdGradientType(this UIData.GradientType GradientType)
         {
-            if (GradientType == UIData.GradientType.SphericalInverted)
+            if (GradientType == UIData.GradientType.GRADIENT_CURVED)
             {
                 return MiviTro.Render.vdGdiPenStyle.GradientType.GRADIENT_CURVED;
             }
-            else if (GradientType == UIData.GradientType.LinearInverted)
+            else if (GradientType == UIData.GradientType.GRADIENT_CYLINDER_HIGH)
             {
                 return MiviTro.Render.vdGdiPenStyle.GradientType.GRADIENT_CYLINDER_HIGH;
             }
@@ -41,11 +41,11 @@ namespace Renderer
         {
             if (StyGradientType == MiviTro.Render.vdGdiPenStyle.GradientType.GRADIENT_CURVED)
             {
-                return UIData.GradientType.SphericalInverted;
+                return UIData.GradientType.GRADIENT_CURVED;
             }
             else if (StyGradientType == MiviTro.Render.vdGdiPenStyle.GradientType.GRADIENT_CYLINDER_HIGH)
             {
-                return UIData.GradientType.LinearInverted;
+                return UIData.GradientType.GRADIENT_CYLINDER_HIGH;
             }
             else if (StyGradientType == MiviTro.Render.vdGdiPenStyle.GradientType.GRADIENT_HEMISPHERICAL_HIGH)
             {

@@ -656,7 +656,11 @@ namespace UIData
         FillModeSingleHatch = 9,
         FillModeDoubleHatch = 10,
         FillModeHatchBlock = 11,
-        FillModePattern = 12
+        FillModePattern = 12,
+        // 044 Renderer 的名称 (渐变填充)
+        CircularGradient = 13,
+        Gradient = 14,
+        RectangularGradient = 15
     }
 
     public enum ConstSplineFlag
@@ -680,7 +684,8 @@ namespace UIData
         Aligned = 1,
         Diameter = 2,
         Radial = 3,
-        Angular = 4
+        Angular = 4,
+        Angular3P = 5
     }
 
     public enum ExpressionResultState
@@ -699,7 +704,9 @@ namespace UIData
         LinearInverted = 3,
         SphericalInverted = 4,
         HemiSpherical = 5,
-        HemiSphericalInverted = 6
+        HemiSphericalInverted = 6,
+        GRADIENT_CURVED = 7,
+        GRADIENT_CYLINDER_HIGH = 8
     }
 
     public enum HatchingMethod
@@ -717,7 +724,8 @@ namespace UIData
         Right = 1,
         Center = 2,
         Aligned = 3,
-        Fit = 4
+        Fit = 4,
+        Mid = 5
     }
 
     public enum HorizontalAlignmentDimension
@@ -841,7 +849,12 @@ namespace UIData
         None = 0,
         Bold = 4,
         Italic = 8,
-        BoldItalic = 12
+        BoldItalic = 12,
+        // 044 Renderer 的名称
+        Annotative = 16,
+        AnnotativeIsText = 17,
+        Normal = 18,
+        TextStyle = 19
     }
 
     public enum TransparentcyMethod
@@ -857,7 +870,8 @@ namespace UIData
         Top = 0,
         Bottom = 1,
         BaseLine = 2,
-        Center = 3
+        Center = 3,
+        Font = 4
     }
 
     public enum VerticalAlignmentDimension
