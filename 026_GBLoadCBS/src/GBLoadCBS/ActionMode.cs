@@ -68,6 +68,17 @@ namespace GBLoadCBS {
         /// 永久作用(别名：静态作用)
         /// </summary>
         Static = Permanent,
+
+        /// <summary>
+        /// 可变作用(别名：临时作用)
+        /// </summary>
+        Temporary = Variable,
+
+        /// <summary>
+        /// 偶然作用(别名：地震作用)
+        /// </summary>
+        Earthquake = Accidental,
+        Seismic = Accidental,
     }
 
     /// <summary>

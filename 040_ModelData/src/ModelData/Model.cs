@@ -17,6 +17,8 @@ using GBLoadCBS;
 namespace ModelData {
 	using LoadItem = LoadItem<FEMModelUI.Joint, JointLoad>;
 	using BarLoadItem = LoadItem<FEMModelUI.Bar, BarLoad>;
+	using LoadCase = GBModelLoad.LoadCase;
+	using CaseComb = GBModelLoad.CaseComb;
 
 	[Serializable]
 	public class Model : BusinessBase {

@@ -10,7 +10,7 @@ namespace ModelData {
     /// <typeparam name="TMember">构件类型</typeparam>
     /// <typeparam name="TLoad">载荷类型</typeparam>
     [Serializable]
-    public class LoadItem<TMember, TLoad> : FEMModelUI.LoadItem<TMember, TLoad> where TMember : Member where TLoad : Load {
+    public class LoadItem<TMember, TLoad> : FEMModelUI.LoadItem<TMember, TLoad> {
         #region 序列化
         private const int _version = 0;
 

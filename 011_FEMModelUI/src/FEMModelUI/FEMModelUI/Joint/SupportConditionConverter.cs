@@ -6,6 +6,11 @@ namespace FEMModelUI
     {
         Free,
         Fixed,
+
+        /// <summary>
+        /// 固接(别名)
+        /// </summary>
+        固定 = Fixed,
     }
 
     public class SupportConditionConverter : EnumConverterBase<SupportCondition>
