@@ -5,5 +5,10 @@ namespace FENVORIX
         Sliding,
         FlexibleSliding,
         Fixed,
+
+        /// <summary>
+        /// 固定(别名：固定管架)
+        /// </summary>
+        FixedFootings = Fixed,
     }
 }

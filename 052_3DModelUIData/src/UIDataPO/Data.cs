@@ -11,6 +11,8 @@ using System.Security.Permissions;
 using System.Runtime.Serialization;
 using System.Collections.Specialized;
 using System.Windows.Data;
+using LoadCase = GBModelLoad.LoadCase;
+using CaseComb = GBModelLoad.CaseComb;
 
 namespace UIData
 {
