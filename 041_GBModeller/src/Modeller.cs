@@ -19,6 +19,7 @@ using Converter = FEMModelAdapter.Converter;
 using LoadCase = FEMModel.LoadCase;
 using Material = FEMModel.Material;
 using Model = FEMModel.Model;
+using BarLoad = ModelData.BarLoad;
 
 namespace Modeller
 {
@@ -200,7 +201,7 @@ namespace Modeller
             int size = deformUnit.Count();
             DenseMatrix matrix = DenseMatrix.OfRows(size, size, deformUnit);
             DenseVector vector = DenseVector.Create(size, item => 1);
-            MathNet.Numerics.LinearAlgebra.Generic.Vector<double> result = matrix.LU().Solve(vector);
+            MathNet.Numerics.LinearAlgebra.Vector<double> result = matrix.LU().Solve(vector);
             return result.Sum();
         }
 

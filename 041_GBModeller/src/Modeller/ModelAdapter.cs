@@ -18,6 +18,10 @@ using GUIT.Shell;
 using GUITAdapter;
 
 using ModelT=FEMModel.Model;
+using Joint = FEMModelUI.Joint;
+using Beam = FEMModel.Beam;
+using Support = FEMModel.Support;
+using SupportCondition = FEMModel.SupportCondition;
 
 namespace Modeller
 {

@@ -764,7 +764,14 @@ namespace UIData
         /// <summary>
         /// 横梁辅助梁
         /// </summary>
-        TransBeam
+        TransBeam,
+
+        /// <summary>
+        /// 别名
+        /// </summary>
+        Beam = PipeBeam,
+        BeamLong = LongBeam,
+        BeamTrans = TransBeam,
     }
     public enum BeamPostion
     {

@@ -138,5 +138,14 @@ namespace FEMModelUI
     {
         Beam,
         Link,
+
+        /// <summary>
+        /// 梁(别名：传递弯矩的构件)
+        /// </summary>
+        Transmissible = Beam,
+        /// <summary>
+        /// 二力杆(别名：支撑)
+        /// </summary>
+        Braceable = Link,
     }
 }

@@ -6,6 +6,12 @@ namespace FEMModelUI
     {
         Concentrated,
         Distributed,
+
+        /// <summary>
+        /// 集中荷载(别名)
+        /// </summary>
+        PointLoad = Concentrated,
+        Conc = Concentrated,
     }
 
     public class LoadDistrModeConverter : EnumConverterBase<LoadDistrMode>

@@ -6,6 +6,11 @@ namespace FEMModelUI
     {
         Scale,
         Actual,
+
+        /// <summary>
+        /// 比例参数(别名：构件局部的相对长度)
+        /// </summary>
+        LocalLength = Scale,
     }
 
     public class LoadPositionTypeConverter : EnumConverterBase<LoadPositionType>
