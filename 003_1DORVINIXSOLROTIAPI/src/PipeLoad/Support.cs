@@ -12,6 +12,8 @@ using ModelData;
 using GBModelLoad;
 using System.Windows.Media.Media3D;
 using F = FEMModelUI;
+using ForceConcLine = FEMModelUI.ForceConcLine;
+using BarLoad = ModelData.BarLoad;
 
 namespace Analysis.PipeLoad
 {

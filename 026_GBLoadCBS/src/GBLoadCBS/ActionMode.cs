@@ -38,11 +38,14 @@ namespace GBLoadCBS {
         /// </summary>
         ULS = Fundamental,
         StrengthCombination = Fundamental,
+        基本组合 = Fundamental,
 
         /// <summary>
-        /// 标准组合(别名：标准变形组合)
+        /// 标准组合(别名：标准变形组合、基础荷载(地基承载力验算))
         /// </summary>
         NominalDeformationCombination = Nominal,
+        NormalCombination = Nominal,
+        基础荷载 = Nominal,
     }
 
     /// <summary>

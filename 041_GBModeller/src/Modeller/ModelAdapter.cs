@@ -47,7 +47,7 @@ namespace Modeller
 		{
 			return  _combUIDict[caseComb.Id];
 		}
-		public static Joint GetJointUI(Support support)
+		public static Joint GetJointUI(this Support support)
 		{
 			return  _jointUIDict[support.Node.Id];
 		}
@@ -55,23 +55,23 @@ namespace Modeller
 		{
 			return  _beamDict[barUI.Id];
 		}
-		public static Bar GetBar(Beam beam)
+		public static Bar GetBar(this Beam beam)
 		{
 			return  _barUIDict[beam.Id];
 		}
-		public static Support GetSupport(Joint joint)
+		public static Support GetSupport(this Joint joint)
 		{
 			return  _supportDict[joint.Id];
 		}
-		public static Foundation GetFounda(Node node)
+		public static Foundation GetFounda(this Node node)
 		{
 			return  _foundaUIDict[node.Id];
 		}
-		public static Foundation GetFounda(Support support)
+		public static Foundation GetFounda(this Support support)
 		{
 			return  GetFounda(support.Node);
 		}
-		public static Foundation GetFounda(Joint joint)
+		public static Foundation GetFounda(this Joint joint)
 		{
 			return  GetFounda(_jointDict[joint.Id]);
 		}

@@ -488,7 +488,7 @@ namespace Analysis
 
         public static void SearchExtremeBase(this FEMModelUI.Support supportUI, Rack rackUI)
         {
-            const LoadCombinationType accidental = LoadCombinationType.Accidental;
+            const LoadCombinationType accidental = LoadCombinationType.Nominal;
             const LoadCombinationType fundamental = LoadCombinationType.Fundamental;
 
             var raters = new Tuple<LoadCombinationType, RateDel>[]
@@ -523,7 +523,7 @@ namespace Analysis
             {
                 Foundation foundationUI = rackUI.Foundation;
 
-                Solver.SolveBase(foundationUI, forceOfComb.Effect, CaseCombUIDict[forceOfComb.Comb.Id].Type == LoadCombinationType.Accidental);
+                Solver.SolveBase(foundationUI, forceOfComb.Effect, CaseCombUIDict[forceOfComb.Comb.Id].Type == LoadCombinationType.Nominal);
 
                 combs.Add(raters.Select(rater => supportUI.GetRating(rackUI, foundationUI, forceOfComb, rater)).ToList());
             });

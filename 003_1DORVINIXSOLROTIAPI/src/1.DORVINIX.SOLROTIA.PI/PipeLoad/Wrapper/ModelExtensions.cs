@@ -15,7 +15,7 @@ namespace Analysis.PipeLoad {
 		/// <param name="model"></param>
 		/// <param name="loadCases">组合以获取反力</param>
 		/// <returns></returns>
-		public static IEnumerable<Tuple<BarLoad, LoadItem<Bar, BarLoad>>> GetReactions(this Model model, IList<LoadCase> loadCases) {
+		public static IEnumerable<Tuple<BarLoad, LoadItem<Bar, BarLoad>>> GetReactions(this Model model, IList<GBModelLoad.LoadCase> loadCases) {
 			var pipe = model.Pipeline.Pipe;
 			return model.Supports.SelectMany(support => support.GetReactions(loadCases, pipe), (support,item) => item).ToArray();
 		}
@@ -37,7 +37,7 @@ namespace Analysis.PipeLoad {
 					where support.support.Rack == rack && beams.Contains(support.support.Beam) select support.support).ToArray();
 		}
 
-		private static Tuple<BarLoad, LoadItem<Bar, BarLoad>> GetReactionWind(this IEnumerable<Model> models, Rack rack, Story story, IList<LoadCase> loadCases, Wind wind) {
+		private static Tuple<BarLoad, LoadItem<Bar, BarLoad>> GetReactionWind(this IEnumerable<Model> models, Rack rack, Story story, IList<GBModelLoad.LoadCase> loadCases, Wind wind) {
 			var pipelineProper = models.GetPipeLinesOn(rack, story);
 			int count = pipelineProper.Count();
 			if(count == 0) {
@@ -52,7 +52,7 @@ namespace Analysis.PipeLoad {
 			return specifySupport.GetReactionWind(loadCases, specifyPipe.Pipe, d, count, wind);
 		}
 
-		public static IEnumerable<Tuple<BarLoad, LoadItem<Bar, BarLoad>>> GetReactionsWind(this IEnumerable<Model> models, IEnumerable<Rack> racks, IList<LoadCase> loadCases, Wind wind) {
+		public static IEnumerable<Tuple<BarLoad, LoadItem<Bar, BarLoad>>> GetReactionsWind(this IEnumerable<Model> models, IEnumerable<Rack> racks, IList<GBModelLoad.LoadCase> loadCases, Wind wind) {
 			return (from a in racks.SelectMany(rack => rack.Frame.Stories, (rack, story) => new { rack, story })
 					let load = models.GetReactionWind(a.rack, a.story, loadCases, wind)
 					where load != null

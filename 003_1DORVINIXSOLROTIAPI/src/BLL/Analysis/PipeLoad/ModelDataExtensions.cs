@@ -10,7 +10,7 @@ namespace Analysis.PipeLoad
 {
     static class ModelDataExtensions
     {
-        public static IEnumerable<LoadItem<Bar, ModelData.BarLoad>> AppendAutoLoadsPipe(this ModelData.Model data)
+        public static IEnumerable<ModelData.LoadItem<Bar, ModelData.BarLoad>> AppendAutoLoadsPipe(this ModelData.Model data)
         {
             var racks = data.Racks;
             var loadCases = data.LoadCases;
@@ -31,7 +31,7 @@ namespace Analysis.PipeLoad
             return reactions.Select(item => item.Item2).ToArray();
         }
 
-        public static void Append(this ModelData.Model data, IEnumerable<Tuple<ModelData.BarLoad, LoadItem<Bar, ModelData.BarLoad>>> items)
+        public static void Append(this ModelData.Model data, IEnumerable<Tuple<ModelData.BarLoad, ModelData.LoadItem<Bar, ModelData.BarLoad>>> items)
         {
             var loads = data.BarLoads;
             var loadItems = data.BarLoadItems;

@@ -9,6 +9,8 @@ using GBLoadCBS;
 using GBModelLoad;
 using GUIT;
 using ModelData;
+using Model = ModelData.Model;
+using BarLoad = ModelData.BarLoad;
 
 namespace Analysis.StructureLoad
 {

@@ -10,6 +10,8 @@ using GUIT;
 using MatrixT;
 using Modeller;
 using UIData;
+using Support = FEMModel.Support;
+using Joint = FEMModelUI.Joint;
 
 using System.Linq;
 

@@ -8,10 +8,18 @@ namespace FEMModelUI
         Distributed,
 
         /// <summary>
-        /// 集中荷载(别名)
+        /// 集中荷载(别名；管道支座反力按点分配到梁上)
         /// </summary>
         PointLoad = Concentrated,
         Conc = Concentrated,
+        Distribute = Concentrated,
+
+        /// <summary>
+        /// 分布荷载(别名：沿构件的折线、梯形分布)
+        /// </summary>
+        PointDistr = Distributed,
+        Trapezium = Distributed,
+        Poly = Distributed,
     }
 
     public class LoadDistrModeConverter : EnumConverterBase<LoadDistrMode>

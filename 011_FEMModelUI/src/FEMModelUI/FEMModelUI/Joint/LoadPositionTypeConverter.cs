@@ -8,9 +8,18 @@ namespace FEMModelUI
         Actual,
 
         /// <summary>
-        /// 比例参数(别名：构件局部的相对长度)
+        /// 比例参数(别名：位置为构件长度的比例 0~1)
         /// </summary>
         LocalLength = Scale,
+        Absolute = Scale,
+        Both = Scale,
+        None = Scale,
+        RelativeForceCount = Scale,
+
+        /// <summary>
+        /// 实际长度(别名：位置为距构件起点的长度)
+        /// </summary>
+        Relative = Actual,
     }
 
     public class LoadPositionTypeConverter : EnumConverterBase<LoadPositionType>

@@ -11,6 +11,8 @@ using GBLoadCBS;
 using Analysis.StructureLoad;
 using FENVORIX;
 using HdbkBoilerRm;
+using Pipe = ModelData.Pipe;
+using BarLoad = ModelData.BarLoad;
 
 namespace Analysis.PipeLoad
 {
@@ -47,7 +49,7 @@ namespace Analysis.PipeLoad
             var r2 = GetReactionWind(support, journey, diamMax, 1, wind);
             return r1.Item2 > r2.Item2 ? r1 : r2;
         }
-        public static IEnumerable<Tuple<BarLoad, LoadItem<Bar, BarLoad>>> GetReactions(this Support support, IList<GBModelLoad.LoadCase> loadCases, Pipe pipe)
+        public static IEnumerable<Tuple<BarLoad, ModelData.LoadItem<Bar, BarLoad>>> GetReactions(this Support support, IList<GBModelLoad.LoadCase> loadCases, Pipe pipe)
         {
             var loadName = pipe.Name;
             return new[]
@@ -60,7 +62,7 @@ namespace Analysis.PipeLoad
                     (pipeSupport,journey)=> GetReactionGrWater(journey,pipe)),
             };
         }
-        public static Tuple<BarLoad, LoadItem<Bar, BarLoad>> GetReactionWind(this Support support, IList<GBModelLoad.LoadCase> loadCases, Pipe pipeMax,  double diamAvg, int pipeCount, Wind wind)
+        public static Tuple<BarLoad, ModelData.LoadItem<Bar, BarLoad>> GetReactionWind(this Support support, IList<GBModelLoad.LoadCase> loadCases, Pipe pipeMax,  double diamAvg, int pipeCount, Wind wind)
         {
             return support.GetLoad(pipeMax.Name + "风荷载", loadCases[(int)LoadCase.Wind],
                     (pipeSupport, journey) => GetReactionWind(pipeSupport, journey, pipeMax.DiamWithInsulating(), diamAvg, pipeCount, wind));

@@ -12,6 +12,7 @@ using System.Collections.Generic;
 using System.Windows.Media.Media3D;
 using Wind = GBLoadCBS.Wind;
 using LoadCase = GBModelLoad.LoadCase;
+using BarLoad = ModelData.BarLoad;
 
 namespace Analysis.StructureLoad
 {
@@ -29,7 +30,7 @@ namespace Analysis.StructureLoad
         public static Ray GetRay(this Bar bar, Matrix3D matrix)
         {
             var ray = Ray.CraeteRay(bar.Start.Position.ToPoint3D(), bar.End.Position.ToPoint3D());
-            matrix.Transform(ray);
+            MatrixT.MatrixExtensions.Transform(matrix, ray);
             return ray;
         }
 
@@ -64,7 +65,7 @@ namespace Analysis.StructureLoad
 
         }
 
-        public static Tuple<BarLoad, ModelData.LoadItem<Bar, BarLoad>> GetWindLoad(this Bar bar, Rack rack, IList<LoadCase> loadCases, Wind wind)
+        public static Tuple<BarLoad, ModelData.LoadItem<Bar, BarLoad>> GetWindLoad(this Bar bar, Rack rack, IList<GBModelLoad.LoadCase> loadCases, Wind wind)
         {
             var loadBar = new BarLoad(string.Format("{0}-{1}风荷载",
                 rack.Name, bar.Number))

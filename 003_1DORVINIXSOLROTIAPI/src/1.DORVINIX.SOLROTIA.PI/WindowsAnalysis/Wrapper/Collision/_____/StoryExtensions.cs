@@ -12,7 +12,7 @@ namespace Analysis.StructureLoad {
 			return item.Load.Forces.Sum(force => -1000 * force.Force.Axial.Z);
 		}
 
-		private static double GetGEPipe(this Story story, Rack rack, IEnumerable<LoadItem<Bar, BarLoad>> itemsPipe, IEnumerable<LoadCase> loadCases) {
+		private static double GetGEPipe(this Story story, Rack rack, IEnumerable<LoadItem<Bar, BarLoad>> itemsPipe, IEnumerable<GBModelLoad.LoadCase> loadCases) {
 			var beams = story.Beams;
 			var items = itemsPipe.Where(item => item.Rack == rack && loadCases.Contains(item.LoadCase) && beams.Contains(item.Member));
 			return items.Sum(item => item.GetGE());

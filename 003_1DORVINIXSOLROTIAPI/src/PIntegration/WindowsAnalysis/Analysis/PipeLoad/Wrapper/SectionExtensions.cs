@@ -3,6 +3,7 @@ using GUIT;
 using GUITAdapter;
 using MatrixT;
 using ModelData;
+using BarLoad = ModelData.BarLoad;
 
 namespace Analysis.StructureLoad {
 	internal static class SectionExtensions {
