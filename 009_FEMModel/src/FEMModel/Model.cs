@@ -26,7 +26,7 @@ namespace FEMModel {
         public IEnumerable<ElementLine> Elements;
         public IEnumerable<Beam> Beams;
         public IEnumerable<LoadCase> Cases;
-        public IEnumerable<CaseComb> CaseCombs;
+        public IEnumerable<CaseComb> CaseCombs = new CaseComb[0];
         #endregion
         #region 方法
         /// <summary>

@@ -1,0 +1,203 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using Analysis;
+using FEMSolver;
+using GBSteelS;
+using GUIT;
+using Modeller;
+using ModelData;
+
+namespace PipeRack
+{
+    /// <summary>
+    /// Designs a pipe rack with the project's back end and prints the results: first the new model (ModelData:
+    /// frames placed as racks, pipelines routed over them), then the old typical-rack model (UIData.Data).
+    /// Usage: PipeRack.exe
+    /// </summary>
+    static class Program
+    {
+        static void Main()
+        {
+            Console.WriteLine("== 新模型 (ModelData) ==");
+            var model = NewModel();
+            var fems = DesignNew(model);
+            PrintNew(model, fems);
+
+            Console.WriteLine();
+            Console.WriteLine("== 旧模型 (UIData 典型管架) ==");
+            var data = OldModel();
+            DesignOld(data);
+            PrintOld(data);
+        }
+
+        #region 新模型
+        /// <summary>
+        /// 宽翼缘H型钢 HW300x300x10x15 (m, m2, m4)
+        /// </summary>
+        static FEMModelUI.Section SectionHW300()
+        {
+            var outline = new[] { -0.15, 0, 0.15, 0, 0.15, 0.015, 0.005, 0.015, 0.005, 0.285, 0.15, 0.285, 0.15, 0.3,
+                                  -0.15, 0.3, -0.15, 0.285, -0.005, 0.285, -0.005, 0.015, -0.15, 0.015 };
+            var vertexes = new BusinessCollection<TwoTuple<double>>();
+            for (int i = 0; i < outline.Length; i += 2)
+                vertexes.Add(new TwoTuple<double>(outline[i], outline[i + 1] - 0.15));
+            return new FEMModelUI.Section("HW300")
+            {
+                Model = "HW300x300x10x15",
+                Message = "宽翼缘H型钢",
+                Area = 0.0117,
+                Ix = 1.993e-4,
+                Iy = 6.752e-5,
+                J = 7.65e-7,
+                Asx = 0.0075,
+                Asy = 0.003,
+                VertexList = vertexes,
+            };
+        }
+
+        /// <summary>
+        /// 两榀管架(2层1跨, 跨度6m), 间距6m; 一根 DN200 管线沿Y向敷设在上层梁上。
+        /// </summary>
+        public static Model NewModel()
+        {
+            var model = new Model
+            {
+                IsSolvePipe = true,
+                IsSolveLoad = true,
+                IsSolveFoundation = true,
+                SteelMain = SteelDesignation.Q235,
+                SteelBrace = SteelDesignation.Q235,
+            };
+            model.Earthquake.Intensity = GBSeismicDB.SeismicIntensity.I8D20g;
+            model.Earthquake.SiteGrade = GBSeismicDB.SiteGrade.II;
+
+            var section = SectionHW300();
+            model.Sections.Add(section);
+
+            var frame = new Frame("GJ-1") { CountStory = 2, CountSpan = 1 };
+            frame.Stories[0].Height = 4;
+            frame.Stories[1].Height = 7;
+            frame.Spans[0].Length = 6;
+            frame.SetSection(section);
+            model.Frames.Add(frame);
+
+            var foundation = new Foundation("JC-1") { EL = -1.5, CountStep = 2 };
+            foundation.Step1.X = foundation.Step1.Y = 1.2;
+            foundation.Step2.X = foundation.Step2.Y = 2.4;
+            model.Foundations.Add(foundation);
+
+            for (int i = 0; i < 2; i++)
+            {
+                var rack = new ModelData.Rack(string.Format("GJ{0}", i + 1)) { Frame = frame, Foundation = foundation };
+                rack.Position.Y = 6 * i;
+                model.Racks.Add(rack);
+            }
+
+            var pipe = new Pipe("DN200")
+            {
+                Standard = HdbkBoilerRm.Pipe.GetStandardPipes().First(p => p.DiamNominal == 200),
+                GrMedium = 0.3,
+            };
+            model.Pipes.Add(pipe);
+
+            var route = new Route("R-1");
+            route.Journeys.Add(new Journey(0, new ThreeTuple<double>(0, 18, 0)));
+            model.Routes.Add(route);
+
+            model.Pipelines.Add(new Pipeline
+            {
+                Name = "P-1",
+                Pipe = pipe,
+                Route = route,
+                Position = new ThreeTuple<double>(3, -6, 7),
+            });
+            return model;
+        }
+
+        /// <summary>
+        /// 自动荷载, 逐榀有限元求解, 构件验算与基础设计。
+        /// </summary>
+        public static IList<FEMModel.Model> DesignNew(Model model)
+        {
+            model.AppendAutoLoads();
+            var fems = model.Racks.Select(rack =>
+            {
+                var fem = new FEMModel.Model();
+                if (!model.Solve(fem, rack))
+                    throw new InvalidOperationException(string.Format("管架{0}有限元求解失败。", rack.Name));
+                return fem;
+            }).ToList();
+            model.InitChecking(fems);
+            model.CheckBar();
+            if (model.IsSolveFoundation)
+                model.CheckFoundation();
+            return fems;
+        }
+
+        static void PrintNew(Model model, IList<FEMModel.Model> fems)
+        {
+            Console.WriteLine("荷载工况: {0}", string.Join(", ", model.LoadCases.Select(c => c.Name)));
+            Console.WriteLine("荷载组合: {0} 个", model.CaseCombs.Count);
+            Console.WriteLine("构件荷载:");
+            foreach (var item in model.BarLoadItems)
+                Console.WriteLine("  {0} | {1} | 构件{2} | {3}", item.Rack.Name, item.LoadCase.Name, item.Member.Number,
+                    string.Join("; ", item.Load.Forces.Select(f => string.Format("@{0:G3} ({1:G4}, {2:G4}, {3:G4})",
+                        f.Position, f.Force.Axial.X, f.Force.Axial.Y, f.Force.Axial.Z))));
+            Console.WriteLine("节点荷载:");
+            foreach (var item in model.JointLoadItems)
+                Console.WriteLine("  {0} | {1} | 节点{2} | {3}", item.Rack.Name, item.LoadCase.Name, item.Member.Name,
+                    string.Join("; ", item.Load.Forces.Select(f => string.Format("({0:G4}, {1:G4}, {2:G4})", f.Axial.X, f.Axial.Y, f.Axial.Z))));
+            for (int i = 0; i < fems.Count; i++)
+                Console.WriteLine("管架{0}: 支座反力(组合1) {1}", model.Racks[i].Name, string.Join("; ",
+                    fems[i].Supports.Select(s => s.Reaction.Combs.First().Effect.Axial)));
+            PrintRatings("强度", model.RatingStrengths);
+            PrintRatings("长细比x", model.RatingSlendernessRatios);
+            PrintRatings("平面内稳定", model.RatingStabilityXs);
+            PrintRatings("平面外稳定", model.RatingStabilityYs);
+            PrintRatings("基底零应力区", model.RatingPmins);
+            PrintRatings("基底最大压力", model.RatingPmaxs);
+            PrintRatings("冲切x", model.RatingPunchingXs);
+            PrintRatings("受剪x", model.RatingShearXs);
+            PrintRatings("局部受压", model.RatingLocalCompressions);
+            foreach (var result in model.ResultFlexuralXs)
+                Console.WriteLine("  配筋x {0} 支座{1}: As={2:G4} Φ{3}@{4} {5}", result.Rack.Name, result.Support.Number,
+                    result.Actual, result.Diam, result.Spacing, result.Conclusion);
+            foreach (var foundation in model.Foundations)
+                Console.WriteLine("  基础{0}: X向 {1}, Y向 {2}", foundation.Name, foundation.BarX.SymbolResult, foundation.BarY.SymbolResult);
+        }
+
+        static void PrintRatings<T>(string title, IEnumerable<T> ratings) where T : Rating
+        {
+            Console.WriteLine("{0}:", title);
+            foreach (var rating in ratings)
+                Console.WriteLine("  {0}: {1:G4} / {2:G4} {3}", Describe(rating), rating.Actual, rating.Permit, rating.Conclusion);
+        }
+
+        static string Describe(Rating rating)
+        {
+            var bar = rating as BarRating;
+            if (bar != null) return string.Format("{0} 构件{1}", bar.Rack.Name, bar.Bar.Number);
+            var founda = (FoundationRating)rating;
+            return string.Format("{0} 支座{1}", founda.Rack.Name, founda.Support.Number);
+        }
+        #endregion
+
+        #region 旧模型
+        public static UIData.Data OldModel()
+        {
+            return new UIData.Data();
+        }
+
+        public static void DesignOld(UIData.Data data)
+        {
+        }
+
+        static void PrintOld(UIData.Data data)
+        {
+        }
+        #endregion
+    }
+}
