@@ -16,7 +16,7 @@ namespace Analysis.StructureLoad {
 		}
 
 		private static EquivalentCoefficient GetT(this Rack rack, Model data, double GE) {
-			return new EquivalentCoefficient(GE, Modeller.Modeller.SolveK(data, rack.Frame));
+			return new EquivalentCoefficient(GE, 1000 * Modeller.Modeller.SolveK(data, rack.Frame)); // kN/m → N/m(GE 以 N 计)
 		}
 
 		private static alpha1 GetAlpha(this Rack rack, Model data, double GE) {
