@@ -4,7 +4,6 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using Analysis;
-using FEMSolver;
 using GBSteelS;
 using GUIT;
 using Modeller;
@@ -186,17 +185,86 @@ namespace PipeRack
         #endregion
 
         #region 旧模型
+        /// <summary>
+        /// 典型管架: 默认的两层管架 J-1 之后再加一榀 J-2, 管道 DN200, 柱、梁、支撑均为 HW300。
+        /// </summary>
         public static UIData.Data OldModel()
         {
-            return new UIData.Data();
+            var data = new UIData.Data();
+            var section = SectionHW300();
+            data.SectionList.Add(section);
+
+            var first = data.RackList[0];
+            var second = new UIData.Rack("J-2")
+            {
+                OwnerList = data.RackList,
+                CountLayers = first.CountLayers,
+                LayerInfoList = first.LayerInfoList,
+                TypeRack = first.TypeRack,
+                Foundation = first.Foundation,
+            };
+            data.RackList.Add(second);
+            foreach (var rack in data.RackList)
+            {
+                rack.Spacing = 6;
+                rack.SectionCol = section;
+                rack.SectionBrace = section;
+                foreach (var beam in rack.BeamList)
+                    beam.Section = section;
+            }
+            foreach (var pipe in data.PipeList)
+                pipe.Standard = HdbkBoilerRm.Pipe.GetStandardPipes().First(p => p.DiamNominal == 200);
+            return data;
         }
 
-        public static void DesignOld(UIData.Data data)
+        /// <summary>
+        /// 建模, 荷载, 有限元求解 (Modeller 的求解步骤), 构件验算与基础设计。
+        /// </summary>
+        public static FEMModel.Model DesignOld(UIData.Data data)
         {
+            UIModel.BuildModel(data.RackList);
+            new Actions(data).Assign();
+
+            var fem = new FEMModel.Model();
+            ModelAdapter.Init(data, fem);
+            ModelAdapter.Adapt(data, fem);
+            fem.Mesh(10);
+            fem.GenerateElementLoad();
+            string directory = Path.Combine(Path.GetDirectoryName(typeof(ModelAdapter).Assembly.Location), "Solve");
+            if (!FEMSolver.Solver.Solve(fem, Path.Combine(directory, "Input.s2k")))
+                throw new InvalidOperationException("有限元求解失败。");
+            fem.CombineCase();
+
+            CheckOld.Bar(data);
+            CheckOld.Foundation(data);
+            return fem;
         }
 
         static void PrintOld(UIData.Data data)
         {
+            Console.WriteLine("管架: {0}", string.Join(", ", data.RackList.Select(r => string.Format("{0}({1}构件)", r.Name, r.BarList.Count))));
+            Console.WriteLine("荷载: {0} 项", data.LoadItemList.Count);
+            foreach (var item in data.LoadItemList.Take(12))
+                Console.WriteLine("  {0} | {1} | {2}", item.LoadCase.Name, item.Bar.Name, item.Load.Name);
+            PrintRatingsOld("强度", data.RatingStrengthList);
+            PrintRatingsOld("平面内稳定", data.RatingStabilityXList);
+            PrintRatingsOld("基底零应力区", data.RatingPminList);
+            PrintRatingsOld("基底最大压力", data.RatingPmaxList);
+            PrintRatingsOld("冲切x", data.RatingPunchingXList);
+            foreach (var foundation in data.FoundationList)
+                Console.WriteLine("  基础{0}: X向 Φ{1}@{2}, Y向 Φ{3}@{4}", foundation.Name, foundation.BarX.Diam, foundation.BarX.Spacing,
+                    foundation.BarY.Diam, foundation.BarY.Spacing);
+        }
+
+        static void PrintRatingsOld<T>(string title, IEnumerable<T> ratings) where T : UIData.Rating
+        {
+            Console.WriteLine("{0}:", title);
+            foreach (var rating in ratings)
+            {
+                var bar = rating as UIData.BarRating;
+                Console.WriteLine("  {0}: {1:G4} / {2:G4} {3}", bar != null ? bar.Bar.Name : ((UIData.FoundationRating)(object)rating).Name,
+                    rating.Actual, rating.Permit, rating.Conclusion);
+            }
         }
         #endregion
     }
