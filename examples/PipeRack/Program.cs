@@ -16,7 +16,7 @@ namespace PipeRack
     /// frames placed as racks, pipelines routed over them), then the old typical-rack model (UIData.Data).
     /// Usage: PipeRack.exe
     /// </summary>
-    static class Program
+    public static class Program
     {
         static void Main()
         {
