@@ -73,7 +73,7 @@ namespace Analysis
             _inputBase.m_fElevGnd = 0;
             _inputBase.m_fElevFnd = founda.EL;
             _inputBase.m_fElevCol = 0;
-            _inputBase.m_idxFndCongrade = (int)founda.ClassConc;
+            _inputBase.m_idxFndCongrade = (int)founda.ClassConc + 2;
             _inputBase.m_idxColCongrade = _inputBase.m_idxFndCongrade;
             _inputBase.m_idxStllevel = (int)founda.ClassBar;
             _inputBase.m_fCoefSeism = 1;
