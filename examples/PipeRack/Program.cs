@@ -186,7 +186,7 @@ namespace PipeRack
 
         #region 旧模型
         /// <summary>
-        /// 典型管架: 默认的两层管架 J-1 之后再加一榀 J-2, 管道 DN200, 柱、梁、支撑均为 HW300。
+        /// 典型管架: 默认的两层管架 J-1 之后再加一榀 J-2, 管道 DN200, 柱、梁、支撑均为 HW300, 基础两阶。
         /// </summary>
         public static UIData.Data OldModel()
         {
@@ -212,6 +212,7 @@ namespace PipeRack
                 foreach (var beam in rack.BeamList)
                     beam.Section = section;
             }
+            first.Foundation.CountStep = 2;
             foreach (var pipe in data.PipeList)
                 pipe.Standard = HdbkBoilerRm.Pipe.GetStandardPipes().First(p => p.DiamNominal == 200);
             return data;
