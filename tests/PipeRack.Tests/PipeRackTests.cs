@@ -58,6 +58,24 @@ public class PipeRackTests
         Assert.All(data.RatingPmaxList, r => Assert.True(r.IsValid && r.Actual > 0));
     }
 
+    // Old model, longitudinal seismic force: with one fixed and one sliding rack of equal stiffness the fixed racks'
+    // share λk is 1/2; the racks work together (μn/((1-λk)α) ≥ 1 for any α ≤ 0.3), so the force is shared by all.
+    [Fact]
+    public void OldModelSharesTheLongitudinalSeismicForceByStiffness()
+    {
+        var data = PipeRack.Program.OldModel();
+        data.RackList[0].Stiffness = FENVORIX.RackStiffness.Fixed;
+
+        var unity = new UnityWork(data);
+
+        Assert.Equal(0.5, unity.lamdaK.EquivalentFactor.Value, 9);
+        Assert.True(unity.alpha.Value <= 0.3);
+        Assert.True(unity.EquivalentWork.Value);
+        var shares = data.RackList.Select(rack => Tool.DistributeFEK(rack, data, unity, 1000)).ToArray();
+        Assert.Equal(new[] { 500.0, 500.0 }, shares.Select(v => System.Math.Round(v, 6)));
+        Assert.False(new HdbkPipeSupports.UnityWork(0.5, 0.5, 0.31).Value);
+    }
+
     // A pipeline routed beside the racks (x = 20 m, beyond every beam) is supported nowhere: it gives no support
     // loads, and the racks still get their own self-weight, wind and seismic loads.
     [Fact]
