@@ -69,6 +69,7 @@ namespace BaseWrapper
         double _lx, _ly;
         double[] _widthX, _widthY, _h;
         int _count;
+        double _gj;     // 基本组合的自重及其上土重(kPa)
 
         public void Link(Input input)
         {
@@ -139,10 +140,12 @@ namespace BaseWrapper
                 }
             }
 
-            // 基础：扣除自重后的基本组合净反力。
+            // 基础：基本组合的基底反力（含 1.35 倍自重及其上土重，不受拉）扣除该自重后的净反力。
             foreach (var list in new[] { FlxList, FcxList, FlyList, FcyList, VxList, VcxList, VyList, VcyList, MxList, MyList, AsxList, AsyList })
                 list.Clear();
-            var net = F > 0 ? Contact(F, My / F, Mx / F) : null;
+            double total = F + 1.35 * Gk;
+            _gj = 1.35 * Gk / area;
+            var net = total > 0 ? Contact(total, My / total, Mx / total) : null;
             double ast = input.m_fAs;
             IsValidPunching = net != null && Enumerable.Range(0, _count).All(k => Height(k) - ast > 0)
                 && input.m_idxFndCongrade >= 0 && input.m_idxFndCongrade < _fc.Length && input.m_idxStllevel >= 0 && input.m_idxStllevel < _fy.Length;
@@ -198,7 +201,7 @@ namespace BaseWrapper
                     // 冲切（8.2.8）。
                     double cu = lu / 2 - tu / 2 - h0, cv = lv / 2 - tv / 2 - h0;
                     double al = cu <= 0 ? 0 : cu * lv - (cv > 0 ? cv * cv : 0);
-                    double pj = Math.Max(0, net[0] + side * bu * lu / 2 + Math.Abs(bv) * lv / 2);
+                    double pj = Math.Max(0, Math.Max(0, net[0] + side * bu * lu / 2 + Math.Abs(bv) * lv / 2) - _gj);
                     double betahp = hmm <= 800 ? 1.0 : hmm >= 2000 ? 0.9 : 1.0 - 0.1 * (hmm - 800) / 1200;
                     double am = (tv + Math.Min(tv + 2 * h0, lv)) / 2;
                     fl.Add(pj * al);
@@ -210,16 +213,16 @@ namespace BaseWrapper
                     {
                         double u = side * (alongX ? x : y), w = Math.Abs(alongX ? y : x);
                         if (u < tu / 2) return;
-                        double p = Pressure(net, x, y) * CellArea;
+                        double p = (Pressure(net, x, y) - _gj) * CellArea;
                         shear += p;
                         if (w <= tv / 2 + (lv - tv) / 2 * (u - tu / 2) / (lu / 2 - tu / 2)) moment += p * (u - tu / 2);
                     });
                     double betahs = Math.Pow(800 / Math.Min(Math.Max(h0 * 1000, 800), 2000), 0.25);
                     double a0 = GrossArea(k, alongX) / 1e6 - lv * ast / 1000;
-                    v.Add(shear);
+                    v.Add(Math.Abs(shear));
                     vc.Add(0.7 * betahs * ft * 1000 * a0);
                     m.Add(moment);
-                    As.Add(moment * 1e6 / (0.9 * fy * (hmm - ast)));
+                    As.Add(Math.Max(0, moment) * 1e6 / (0.9 * fy * (hmm - ast)));
                     needShear |= lv <= tv + 2 * h0;
                 }
             }
