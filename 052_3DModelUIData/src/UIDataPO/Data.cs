@@ -11,6 +11,8 @@ using System.Security.Permissions;
 using System.Runtime.Serialization;
 using System.Collections.Specialized;
 using System.Windows.Data;
+using LoadCase = GBModelLoad.LoadCase;
+using CaseComb = GBModelLoad.CaseComb;
 
 namespace UIData
 {
@@ -762,7 +764,14 @@ namespace UIData
         /// <summary>
         /// 横梁辅助梁
         /// </summary>
-        TransBeam
+        TransBeam,
+
+        /// <summary>
+        /// 别名
+        /// </summary>
+        Beam = PipeBeam,
+        BeamLong = LongBeam,
+        BeamTrans = TransBeam,
     }
     public enum BeamPostion
     {
