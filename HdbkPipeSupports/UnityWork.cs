@@ -18,8 +18,13 @@ namespace HdbkPipeSupports
         /// <param name="alpha">水平地震影响系数 α</param>
         public UnityWork(double rackRatio, double lamdaK, double alpha)
         {
+            _n = rackRatio;
+            _lamdaK = lamdaK;
+            _alpha = alpha;
             Value = _friction * rackRatio / ((1 - lamdaK) * alpha) >= 1;
         }
+
+        readonly double _n, _lamdaK, _alpha;
 
         /// <summary>
         /// 是否为整体工作状态
@@ -30,6 +35,17 @@ namespace HdbkPipeSupports
         {
             return new Equation(Equation.Fraction(Equation.JoinSym(Form.Sym("μ"), Form.Sym("n")),
                 Equation.JoinSym(Equation.Bracket(Equation.JoinOp(1, "-", Form.Sym("λ", "k"))), Form.Sym("α"))));
+        }
+
+        /// <summary>
+        /// 代入数值的判别式
+        /// </summary>
+        public Equation ToDoc()
+        {
+            return new Equation(Equation.JoinOp(ToEquation(), "=",
+                Equation.Fraction(Equation.JoinOp(_friction, "×", _n.ToString("F3")),
+                    Equation.JoinOp(Equation.Bracket(Equation.JoinOp(1, "-", _lamdaK.ToString("F3"))), "×", _alpha.ToString("F4"))),
+                "=", (_friction * _n / ((1 - _lamdaK) * _alpha)).ToString("F3")));
         }
     }
 }

@@ -12,8 +12,12 @@ namespace HdbkPipeSupports
         /// <param name="otherStiffnessSum">活动管架(含半铰接管架)刚度和 Kh</param>
         public lamdaK(double fixedStiffnessSum, double otherStiffnessSum)
         {
+            _kg = fixedStiffnessSum;
+            _kh = otherStiffnessSum;
             Value = fixedStiffnessSum / (fixedStiffnessSum + otherStiffnessSum);
         }
+
+        readonly double _kg, _kh;
 
         public double Value { get; private set; }
 
@@ -21,6 +25,16 @@ namespace HdbkPipeSupports
         {
             return new Equation(Equation.JoinOp(Form.Sym("λ", "k"), "=",
                 Equation.Fraction(Form.Sym("K", "g"), Equation.JoinOp(Form.Sym("K", "g"), "+", Form.Sym("K", "h")))));
+        }
+
+        /// <summary>
+        /// 代入数值(刚度单位 kN/m)的公式
+        /// </summary>
+        public Equation ToDoc()
+        {
+            return new Equation(Equation.JoinOp(ToEquation(), "=",
+                Equation.Fraction((_kg / 1e3).ToString("G4"), Equation.JoinOp((_kg / 1e3).ToString("G4"), "+", (_kh / 1e3).ToString("G4"))),
+                "=", Value.ToString("F3")));
         }
     }
 }

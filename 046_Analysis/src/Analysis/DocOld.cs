@@ -218,7 +218,7 @@ namespace Analysis
             _doc.IndentParagraph();
 
             _doc.Text(rack.Name);
-            Beam[] beams = rack.BeamList.Where(beam => beam.IsValid).ToArray();
+            UIData.Beam[] beams = rack.BeamList.Where(beam => beam.IsValid).ToArray();
             object[,] table = new object[beams.Count() + 1, 4];
             table[0, 0] = "梁号";
             table[0, 1] = "类型";
@@ -387,7 +387,7 @@ namespace Analysis
             int i = 1;
             foreach (var caseComb in caseCombs)
             {
-                values[i, 0] = caseComb.Type.Convert(LoadCombinationTypeConverter.Names) + caseComb.Name;
+                values[i, 0] = caseComb.Type.Convert(GBLoadCBS.LoadCombinationTypeConverter.Names) + caseComb.Name;
                 j = 1;
                 foreach (var comb in caseComb.CoefList)
                 {
@@ -455,8 +455,8 @@ namespace Analysis
                 const string flexible = "柔性管架";
                 const string rigid = "刚性管架";
                 _doc.Text(string.Format("若{0}，为{1}；若{2}，为{3}。",
-                    Equation.JoinOp(Symbol.Fuk, "<", Symbol.Fgk), flexible,
-                    Equation.JoinOp(Symbol.Fuk, "≥", Symbol.Fgk), rigid
+                    Equation.JoinOp(Symbol.UltimateLoadSymbol, "<", Symbol.PermanentFrictionSymbol), flexible,
+                    Equation.JoinOp(Symbol.UltimateLoadSymbol, "≥", Symbol.PermanentFrictionSymbol), rigid
                 ));
             }
             _doc.NewParagraph();
@@ -464,44 +464,44 @@ namespace Analysis
             _doc.NewParagraph();
             _doc.Text("柔性管架位移反弹力：", FENVORIX.UltimateLoad.ToEquation());
             _doc.NewParagraph();
-            _doc.Text(Symbol.kj, _sepNotation, "牵制系数，见规范6.2.3条；按柱计算取值，见规范6.2.2条；");
+            _doc.Text(Symbol.SupportFactorSymbol, _sepNotation, "牵制系数，见规范6.2.3条；按柱计算取值，见规范6.2.2条；");
             _doc.NewParagraph();
-            _doc.Text(Symbol.Gk, _sepNotation, "正常操作时，管道竖向荷载标准值；取管材重、介质重及保温层重，但不包括试压水重；");
+            _doc.Text(Symbol.PermanentLoadSymbol, _sepNotation, "正常操作时，管道竖向荷载标准值；取管材重、介质重及保温层重，但不包括试压水重；");
             _doc.NewParagraph();
-            _doc.Text(Symbol.muj, _sepNotation, "摩擦系数，与钢的摩擦系数取0.3，见规范6.2.1条；");
+            _doc.Text(Symbol.FrictionCoefficientSymbol, _sepNotation, "摩擦系数，与钢的摩擦系数取0.3，见规范6.2.1条；");
             _doc.NewParagraph();
-            _doc.Text(Symbol.I, _sepNotation, "柱惯性矩；");
+            _doc.Text(Symbol.SecondMomentSymbol, _sepNotation, "柱惯性矩；");
             _doc.NewParagraph();
             _doc.Text(Symbol.Delta, _sepNotation, "主动管变形值；");
             _doc.NewParagraph();
-            _doc.Text(Symbol.H, _sepNotation, "管架高度，取主动管所在层至基础顶面距离；");
+            _doc.Text(Symbol.HeightSymbol, _sepNotation, "管架高度，取主动管所在层至基础顶面距离；");
             var racks = _data.RackList
                 .Where(rack => rack.Stiffness == RackStiffness.Rigid)
                 .ToArray();
             object[,] values = new object[racks.Count() + 1, 10];
             values[0, 0] = "管架";
-            values[0, 1] = Symbol.kj;
-            values[0, 2] = string.Format("{0}\n({1})", Symbol.Gk, Unit.Kilonewton);
-            values[0, 3] = Symbol.muj;
-            values[0, 4] = string.Format("{0}\n({1})", Symbol.I, Unit.MetreToFourth);
+            values[0, 1] = Symbol.SupportFactorSymbol;
+            values[0, 2] = string.Format("{0}\n({1})", Symbol.PermanentLoadSymbol, Unit.Kilonewton);
+            values[0, 3] = Symbol.FrictionCoefficientSymbol;
+            values[0, 4] = string.Format("{0}\n({1})", Symbol.SecondMomentSymbol, Unit.MetreToFourth);
             values[0, 5] = string.Format("{0}\n({1})", Symbol.Delta, Unit.Metre);
-            values[0, 6] = string.Format("{0}\n({1})", Symbol.H, Unit.Metre);
-            values[0, 7] = string.Format("{0}\n({1})", Symbol.Fgk, Unit.Kilonewton);
-            values[0, 8] = string.Format("{0}\n({1})", Symbol.Fuk, Unit.Kilonewton);
+            values[0, 6] = string.Format("{0}\n({1})", Symbol.HeightSymbol, Unit.Metre);
+            values[0, 7] = string.Format("{0}\n({1})", Symbol.PermanentFrictionSymbol, Unit.Kilonewton);
+            values[0, 8] = string.Format("{0}\n({1})", Symbol.UltimateLoadSymbol, Unit.Kilonewton);
             values[0, 9] = "类型";
             int row = 1;
             foreach (var rack in racks)
             {
                 var flexible = new Flexible(rack, _data);
-                var fuk = flexible.Fuk;
-                var fgk = flexible.Fgk;
+                var fuk = flexible.UkCheck;
+                var fgk = flexible.GkCheck;
                 values[row, 0] = rack.Name;
-                values[row, 1] = Format(fgk.kj.Value);
-                values[row, 2] = Format(_scaleUnit*fgk.Gk);
+                values[row, 1] = Format(fgk.Factor.Value);
+                values[row, 2] = Format(_scaleUnit*fgk.DeadLoad);
                 values[row, 3] = 0.3;
-                values[row, 4] = Format(fuk.I);
+                values[row, 4] = Format(fuk.Inertia);
                 values[row, 5] = fuk.Delta;
-                values[row, 6] = fuk.H;
+                values[row, 6] = fuk.Height;
                 values[row, 7] = Format(_scaleUnit*fgk.Value);
                 values[row, 8] = Format(_scaleUnit*fuk.Value);
                 values[row, 9] = flexible.Value ? "柔性管架" : "刚性管架";
@@ -520,25 +520,25 @@ namespace Analysis
             values[0, 1] = "管号";
             values[0, 2] = "管道层";
             values[0, 3] = Form.Sym("a");
-            values[0, 4] = Symbol.kj;
-            values[0, 5] = string.Format("{0}\n({1})", Symbol.Gk, Unit.Kilonewton);
-            values[0, 6] = Symbol.muj;
-            values[0, 7] = string.Format("{0}\n({1})", Symbol.Fgk, Unit.Kilonewton);
+            values[0, 4] = Symbol.SupportFactorSymbol;
+            values[0, 5] = string.Format("{0}\n({1})", Symbol.PermanentLoadSymbol, Unit.Kilonewton);
+            values[0, 6] = Symbol.FrictionCoefficientSymbol;
+            values[0, 7] = string.Format("{0}\n({1})", Symbol.PermanentFrictionSymbol, Unit.Kilonewton);
             int row=1;
             foreach (var rack in racks)
             {
                 foreach (var pipe in pipes)
                 {
-                    var fgk = new Fgk(pipe, rack, _data);
-                    var kj = fgk.kj;
+                    var fgk = new DeadLoadForce(pipe, rack, _data);
+                    var kj = fgk.Factor;
                     var l = pipe.Layer;
 
                     values[row, 0] = rack.Name;
                     values[row, 1] = pipe.Name;
                     values[row, 2] = l.Name;
-                    values[row, 3] = Format(kj.a);
+                    values[row, 3] = Format(kj.LengthRatio);
                     values[row, 4] = Format(kj.Value);
-                    values[row, 5] = Format(_scaleUnit* fgk.Gk);
+                    values[row, 5] = Format(_scaleUnit* fgk.DeadLoad);
                     values[row, 6] = 0.3;
                     values[row, 7] = Format(_scaleUnit* fgk.Value);
 
@@ -560,42 +560,42 @@ namespace Analysis
             _doc.IndentParagraph();
             _doc.Text("管道风荷载", FENVORIX.DynamicLoad.ToEquation());
             _doc.NewParagraph();
-            _doc.Text(Symbol.w0, _sepNotation, "基本风压；");
+            _doc.Text(Symbol.BaseLoadSymbol, _sepNotation, "基本风压；");
             _doc.NewParagraph();
-            _doc.Text(Symbol.mus, _sepNotation, "风荷载体型系数，按《规范》表6查询确定；");
+            _doc.Text(Symbol.ShapeFactorSymbol, _sepNotation, "风荷载体型系数，按《规范》表6查询确定；");
             _doc.NewParagraph();
-            _doc.Text(Symbol.muz, _sepNotation, "风压高度变化系数，按《荷载规范》表7.2.1查询确定；");
+            _doc.Text(Symbol.ZoneFactorSymbol, _sepNotation, "风压高度变化系数，按《荷载规范》表7.2.1查询确定；");
             _doc.NewParagraph();
-            _doc.Text(Symbol.ld, _sepNotation, new Equation(Equation.Bracket(Equation.JoinOp(Equation.Fraction(Symbol.L1, 2), "+", Equation.Fraction(Symbol.L2, 2)))),
-                string.Format("，{0}和{1}分别为该榀管架与前一榀及后一榀管架的距离；", Symbol.L1, Symbol.L2
+            _doc.Text(Symbol.LengthSymbol, _sepNotation, new Equation(Equation.Bracket(Equation.JoinOp(Equation.Fraction(Symbol.SpanOneSymbol, 2), "+", Equation.Fraction(Symbol.SpanTwoSymbol, 2)))),
+                string.Format("，{0}和{1}分别为该榀管架与前一榀及后一榀管架的距离；", Symbol.SpanOneSymbol, Symbol.SpanTwoSymbol
                 ));
             _doc.NewParagraph();
-            _doc.Text(Symbol.d, _sepNotation, "管道外径，多根管道取平均外径；");
+            _doc.Text(Symbol.DiameterSymbol, _sepNotation, "管道外径，多根管道取平均外径；");
             var racks = _data.RackList;
             //按单根最粗管道计算 和 按多根管道计算的表格
             _doc.NewLine();
             for (int i = 0; i < 2; i++)
             {
                 _doc.IndentParagraph();
-                Wn.SolveMode mode;
+                Analysis.WindLoad.SolveMode mode;
                 if (i == 0)
                 {
                     _doc.Text("按单根最粗管道计算的风荷载：");
-                    mode = Wn.SolveMode.Coupling;
+                    mode = Analysis.WindLoad.SolveMode.dMax;
                 }
                 else
                 {
                     _doc.Text("按多根管道计算的风荷载：");
-                    mode = Wn.SolveMode.Multi;
+                    mode = Analysis.WindLoad.SolveMode.AvgDiameter;
                 }
                 object[,] values = new object[racks.Count() * _data.CountLayers + 1, 7];
                 values[0, 0] = "管道";
-                values[0, 1] = Symbol.mus;
-                values[0, 2] = Symbol.muz;
-                values[0, 3] = string.Format("{0}\n({1})", Symbol.w0, Unit.KilonewtonPerSquareMetre);
-                values[0, 4] = string.Format("{0}\n({1})", Symbol.d, Unit.Metre);
-                values[0, 5] = string.Format("{0}\n({1})", Symbol.ld, Unit.Metre);
-                values[0, 6] = string.Format("{0}\n({1})", Symbol.Wn, Unit.Kilonewton);
+                values[0, 1] = Symbol.ShapeFactorSymbol;
+                values[0, 2] = Symbol.ZoneFactorSymbol;
+                values[0, 3] = string.Format("{0}\n({1})", Symbol.BaseLoadSymbol, Unit.KilonewtonPerSquareMetre);
+                values[0, 4] = string.Format("{0}\n({1})", Symbol.DiameterSymbol, Unit.Metre);
+                values[0, 5] = string.Format("{0}\n({1})", Symbol.LengthSymbol, Unit.Metre);
+                values[0, 6] = string.Format("{0}\n({1})", Symbol.DynamicLoadSymbol, Unit.Kilonewton);
                 int row = 1;
                 foreach (var rack in racks)
                 {
@@ -605,13 +605,13 @@ namespace Analysis
                         {
                             continue;
                         }
-                        var wn = new Wn(rack, li, mode, _data);
+                        var wn = new Analysis.WindLoad(rack, li, mode, _data);
                         values[row, 0] = rack.Name + li.Name;
-                        values[row, 1] = Format(wn.mus);
-                        values[row, 2] = Format(wn.muz);
-                        values[row, 3] = wn.w0*_scaleUnit;
-                        values[row, 4] = Format(wn.d);
-                        values[row, 5] = Format(wn.ld);
+                        values[row, 1] = Format(wn.SpanFactor);
+                        values[row, 2] = Format(wn.HeightFactor);
+                        values[row, 3] = wn.BasePressure*_scaleUnit;
+                        values[row, 4] = Format(wn.Diameter);
+                        values[row, 5] = Format(wn.Length);
                         values[row, 6] = Format(wn.Value*_scaleUnit);
                         row++;
                     }
@@ -624,7 +624,7 @@ namespace Analysis
             {
                 object[,] values = new object[racks.Count() * _data.CountLayers + 1, 2];
                 values[0, 0] = "管道";
-                values[0, 1] = string.Format("{0}\n({1})", Symbol.Wn, Unit.Kilonewton);
+                values[0, 1] = string.Format("{0}\n({1})", Symbol.DynamicLoadSymbol, Unit.Kilonewton);
                 int row = 1;
                 foreach (var rack in racks)
                 {
@@ -634,7 +634,7 @@ namespace Analysis
                         {
                             continue;
                         }
-                        var wn = new Wn(rack, li, Wn.SolveMode.Max, _data);
+                        var wn = new Analysis.WindLoad(rack, li, Analysis.WindLoad.SolveMode.Max, _data);
                         values[row, 0] = rack.Name + li.Name;
                         values[row, 1] = Format(wn.Value*_scaleUnit);
                         row++;
@@ -649,35 +649,35 @@ namespace Analysis
             _doc.IndentParagraph();
             _doc.Text("管架风荷载", FENVORIX.WindLoad.ToEquation());
             _doc.NewParagraph();
-            _doc.Text(Symbol.w0, _sepNotation, "基本风压；");
+            _doc.Text(Symbol.BaseLoadSymbol, _sepNotation, "基本风压；");
             _doc.NewParagraph();
-            _doc.Text(Symbol.mus, _sepNotation, "风荷载体型系数，按《手册》P152最后一行取1.3；或《荷载规范》P36第31项目；");
+            _doc.Text(Symbol.ShapeFactorSymbol, _sepNotation, "风荷载体型系数，按《手册》P152最后一行取1.3；或《荷载规范》P36第31项目；");
             _doc.NewParagraph();
-            _doc.Text(Symbol.muz, _sepNotation, "风压高度变化系数，根据“管架顶部标高”按《荷载规范》表7.2.1查询确定；");
+            _doc.Text(Symbol.ZoneFactorSymbol, _sepNotation, "风压高度变化系数，根据“管架顶部标高”按《荷载规范》表7.2.1查询确定；");
             _doc.NewParagraph();
-            _doc.Text(Symbol.b, _sepNotation, "迎风面的管架梁高或柱（宽）尺寸；");
+            _doc.Text(Symbol.WidthSymbol, _sepNotation, "迎风面的管架梁高或柱（宽）尺寸；");
             var racks = _data.RackList;
             var count = racks.SelectMany(rack=>rack.BarList).Count();
             object[,] values = new object[count + 1, 7];
             values[0, 0] = "管架";
             values[0, 1] = "构件";
-            values[0, 2] = Symbol.mus;
-            values[0, 3] = Symbol.muz;
-            values[0, 4] = string.Format("{0}\n({1})", Symbol.w0, Unit.KilonewtonPerSquareMetre);
-            values[0, 5] = string.Format("{0}\n({1})", Symbol.b, Unit.Metre);
-            values[0, 6] = string.Format("{0}\n({1})", Symbol.wk, Unit.KilonewtonPerMetre);
+            values[0, 2] = Symbol.ShapeFactorSymbol;
+            values[0, 3] = Symbol.ZoneFactorSymbol;
+            values[0, 4] = string.Format("{0}\n({1})", Symbol.BaseLoadSymbol, Unit.KilonewtonPerSquareMetre);
+            values[0, 5] = string.Format("{0}\n({1})", Symbol.WidthSymbol, Unit.Metre);
+            values[0, 6] = string.Format("{0}\n({1})", Symbol.WindLoadSymbol, Unit.KilonewtonPerMetre);
             int row = 1;
             foreach (var rack in racks)
             {
                 foreach (var bar in rack.BarList)
                 {
-                    var wk = new wk(bar.Section, _data);
+                    var wk = new WindPressure(bar.Section, _data);
                     values[row, 0] = rack.Name;
                     values[row, 1] = bar.NumberAndName;
-                    values[row, 2] = Format(wk.mus);
-                    values[row, 3] = Format(wk.muz);
-                    values[row, 4] = wk.w0*_scaleUnit;
-                    values[row, 5] = Format(wk.b);
+                    values[row, 2] = Format(wk.MuS);
+                    values[row, 3] = Format(wk.HeightCoefficient);
+                    values[row, 4] = wk.BasePressure*_scaleUnit;
+                    values[row, 5] = Format(wk.Width);
                     values[row, 6] = Format(wk.Value*_scaleUnit);
                     row++;
                 }
@@ -710,9 +710,9 @@ namespace Analysis
             _doc.NewParagraph();
             _doc.Text("横向计算单元的刚度", FENVORIX.BeamStiffness.ToEquation());
             _doc.NewParagraph();
-            _doc.Text(Symbol.H, _sepNotation, "主动管层至基础顶面距离；");
+            _doc.Text(Symbol.HeightSymbol, _sepNotation, "主动管层至基础顶面距离；");
             _doc.NewParagraph();
-            _doc.Text(Symbol.I, _sepNotation, "该计算单元内所有柱的横向截面惯性矩；对于一般管架实是两个柱子，对于四柱式固定管架则有四个柱子；");
+            _doc.Text(Symbol.SecondMomentSymbol, _sepNotation, "该计算单元内所有柱的横向截面惯性矩；对于一般管架实是两个柱子，对于四柱式固定管架则有四个柱子；");
             _doc.NewParagraph();
             _doc.Text("横向计算单元的自振周期", FENVORIX.Period.ToEquation());
             _doc.NewParagraph();
@@ -722,34 +722,34 @@ namespace Analysis
             object[,] values = new object[racks.Count() * _data.CountLayers + 1, 9];
             values[0, 0] = "管架";
             values[0, 1] = "管道层";
-            values[0, 2] = string.Format("{0}\n({1})", Symbol.H, Unit.Metre);
-            values[0, 3] = string.Format("{0}\n({1})", "Σ" + Symbol.I, Unit.MetreToFourth);
-            values[0, 4] = string.Format("{0}\n({1})", Symbol.k, Unit.KilonewtonPerMetre);
-            values[0, 5] = string.Format("{0}\n({1})", Symbol.T1, Unit.Second);
+            values[0, 2] = string.Format("{0}\n({1})", Symbol.HeightSymbol, Unit.Metre);
+            values[0, 3] = string.Format("{0}\n({1})", "Σ" + Symbol.SecondMomentSymbol, Unit.MetreToFourth);
+            values[0, 4] = string.Format("{0}\n({1})", Symbol.StiffnessSymbol, Unit.KilonewtonPerMetre);
+            values[0, 5] = string.Format("{0}\n({1})", Symbol.PeriodSymbol, Unit.Second);
             values[0, 6] = Symbol.alpha1;
             values[0, 7] = string.Format("{0}\n({1})", Report.Symbol.Geq, Unit.Kilonewton);
             values[0, 8] = string.Format("{0}\n({1})", Report.Symbol.FEK, Unit.Kilonewton);
             int row = 1;
             foreach (var rack in racks)
             {
-                var ktrans = k.Trans(rack, _data);
+                var ktrans = BeamStiffness.Trans(rack, _data);
                 foreach (var li in rack.LayerInfoList)
                 {
                     if (_data.CountLayers == 1 && li == rack.LayerInfoList[1])
                     {
                         continue;
                     }
-                    var FEK = Analysis.FEK.Trans(rack, li, _data);
+                    var FEK = Analysis.SeismicForce.Trans(rack, li, _data);
                     var a1 = FEK.alpha1;
-                    var t1 = a1.T1;
+                    var t1 = a1.Period;
                     values[row, 0] = rack.Name;
                     values[row, 1] = li.Name;
-                    values[row, 2] = Format(ktrans.H);
-                    values[row, 3] = Format(ktrans.I);
-                    values[row, 4] = Format(t1.k*_scaleUnit);
+                    values[row, 2] = Format(ktrans.Height);
+                    values[row, 3] = Format(ktrans.Inertia);
+                    values[row, 4] = Format(t1.Coefficient*_scaleUnit);
                     values[row, 5] = Format(t1.Value);
                     values[row, 6] = Format(a1.Value);
-                    values[row, 7] = Format(FEK.Geq*_scaleUnit);
+                    values[row, 7] = Format(FEK.EquivalentLoad*_scaleUnit);
                     values[row, 8] = Format(FEK.Value*_scaleUnit);
                     row++;
                 }
@@ -773,16 +773,16 @@ namespace Analysis
             _doc.Text("纵向计算单元的刚度", Equation.JoinOp(Form.Sym("K"), "=", Form.Sym("K", "g"), "+", Form.Sym("K", "h")));
             _doc.NewParagraph();
             _doc.Text("固定管架刚度：");
-            _doc.Text(new Equation(Equation.JoinOp(Form.Sym("K", "g"), "=", Equation.Fraction(Equation.JoinSym(3, Symbol.E, "Σ", Symbol.I), Symbol.H + Form.Sup(3)))));
+            _doc.Text(new Equation(Equation.JoinOp(Form.Sym("K", "g"), "=", Equation.Fraction(Equation.JoinSym(3, Symbol.ElasticModulusSymbol, "Σ", Symbol.SecondMomentSymbol), Symbol.HeightSymbol + Form.Sup(3)))));
             _doc.Text("（所有固定管架的刚度和）");
             _doc.NewParagraph();
             _doc.Text("活动管架刚度：");
-            _doc.Text(new Equation(Equation.JoinOp(Form.Sym("K", "h"), "=", Equation.Fraction(Equation.JoinSym(3, Symbol.E, "Σ", Symbol.I), Symbol.H + Form.Sup(3)))));
+            _doc.Text(new Equation(Equation.JoinOp(Form.Sym("K", "h"), "=", Equation.Fraction(Equation.JoinSym(3, Symbol.ElasticModulusSymbol, "Σ", Symbol.SecondMomentSymbol), Symbol.HeightSymbol + Form.Sup(3)))));
             _doc.Text("（所有活动管架的刚度和，包括半铰接管架）");
             _doc.NewParagraph();
-            _doc.Text(Symbol.H, _sepNotation, "主动管层至基础顶面距离；");
+            _doc.Text(Symbol.HeightSymbol, _sepNotation, "主动管层至基础顶面距离；");
             _doc.NewParagraph();
-            _doc.Text(Symbol.I, _sepNotation, "该计算单元内所有固定或活动管架柱的横向截面惯性矩；对于一般管架实是两个柱子，对于四柱式固定管架则有四个柱子；" +
+            _doc.Text(Symbol.SecondMomentSymbol, _sepNotation, "该计算单元内所有固定或活动管架柱的横向截面惯性矩；对于一般管架实是两个柱子，对于四柱式固定管架则有四个柱子；" +
                 "计算半铰接管架时，柱截面取1/2高度计算（见《手册》表8-12）");
             _doc.NewParagraph();
 
@@ -831,21 +831,21 @@ namespace Analysis
             _doc.Text(Form.Sym("η"), _sepNotation, "地震作用增大系数的取值方法：当主要管道采用滑动管座敷设时，按手册表8-20取；采用铰接管座敷设时，取为1.0");
             _doc.NewParagraph();
             _doc.Text("纵向计算单元总的地震力：");
-            var FEK = Analysis.FEK.Long(_data);
+            var FEK = Analysis.SeismicForce.Long(_data);
             var kLong = new kLong(_data);
             object[,] values = new object[2, 8];
-            values[0, 0] = string.Format("{0}\n({1})", Symbol.H, Unit.Metre);
+            values[0, 0] = string.Format("{0}\n({1})", Symbol.HeightSymbol, Unit.Metre);
             values[1, 0] = _data.LayerInfoList[0].ELBeam;
-            values[0, 1] = string.Format("{0}\n({1})", Symbol.Geq, Unit.Kilonewton);
-            values[1, 1] = Format(FEK.Geq * _scaleUnit);
+            values[0, 1] = string.Format("{0}\n({1})", Symbol.EquivalentWeightSymbol, Unit.Kilonewton);
+            values[1, 1] = Format(FEK.EquivalentLoad * _scaleUnit);
             values[0, 2] = string.Format("{0}\n({1})", Form.Sym("K", "g"), Unit.KilonewtonPerMetre);
-            values[1, 2] = Format(kLong.kg * _scaleUnit);
+            values[1, 2] = Format(kLong.FixedStiffnessSum * _scaleUnit);
             values[0, 3] = string.Format("{0}\n({1})", Form.Sym("K", "h"), Unit.KilonewtonPerMetre);
-            values[1, 3] = Format(kLong.kh * _scaleUnit);
+            values[1, 3] = Format(kLong.OtherStiffnessSum * _scaleUnit);
             values[0, 4] = string.Format("{0}\n({1})", Form.Sym("K"), Unit.KilonewtonPerMetre);
             values[1, 4] = Format(kLong.Value * _scaleUnit);
-            values[0, 5] = string.Format("{0}\n({1})", Symbol.T1, Unit.Second);
-            values[1, 5] = Format(FEK.alpha1.T1.Value);
+            values[0, 5] = string.Format("{0}\n({1})", Symbol.PeriodSymbol, Unit.Second);
+            values[1, 5] = Format(FEK.alpha1.Period.Value);
             values[0, 6] = string.Format(Symbol.alpha1);
             values[1, 6] = Format(FEK.alpha1.Value);
             values[0, 7] = string.Format("{0}\n({1})", Form.Sym("F", "EK"), Unit.Kilonewton);
@@ -855,10 +855,10 @@ namespace Analysis
             _doc.IndentParagraph();
             _doc.Text("工作状态判断：");
             var unity = new UnityWork(_data);
-            var eq = unity.Eq;
+            var eq = unity.EquivalentWork;
             var unityWork = eq.Value;
             _doc.NewParagraph();
-            _doc.Text(unity.lamdaK.Eq.ToDoc());
+            _doc.Text(unity.lamdaK.EquivalentFactor.ToDoc());
             _doc.NewParagraph();
             _doc.Text(eq.ToDoc(), "，", unityWork ? "为整体工作状态" : "为非整体工作状态");
             _doc.NewParagraph();
@@ -872,7 +872,7 @@ namespace Analysis
             foreach (var rack in racks)
             {
                 racksValues[row, 0] = rack.Name;
-                racksValues[row, 1] = Format(Analysis.k.Long(rack, _data).Value);
+                racksValues[row, 1] = Format(BeamStiffness.Long(rack, _data).Value);
                 racksValues[row, 2] = Format(Analysis.Tool.DistributeFEK(rack, _data, unity, FEK.Value));
                 row++;
             }
@@ -905,8 +905,8 @@ namespace Analysis
                     }
                     values[row, 0] = rack.Name;
                     values[row, 1] = li.Name;
-                    values[row, 2] = Format(_scaleUnit*(i == 0 ? vert.Geq.Geq1 : vert.Geq.Geq2));
-                    values[row, 3] = Format(_scaleUnit*(i == 0 ? vert.FEK1 : vert.FEK2));
+                    values[row, 2] = Format(_scaleUnit*(i == 0 ? vert.GeqForces.Layer1Load : vert.GeqForces.Layer2Load));
+                    values[row, 3] = Format(_scaleUnit*(i == 0 ? vert.SeismicForceLayer1 : vert.SeismicForceLayer2));
                     row++;
                     i++;
                 }
