@@ -13,7 +13,8 @@ namespace PipeRack
 {
     /// <summary>
     /// Designs a pipe rack with the project's back end and prints the results: first the new model (ModelData:
-    /// frames placed as racks, pipelines routed over them), then the old typical-rack model (UIData.Data).
+    /// frames placed as racks, pipelines routed over them), then the old typical-rack model (UIData.Data); each
+    /// model's calculation book is written.
     /// Usage: PipeRack.exe
     /// </summary>
     public static class Program
@@ -24,12 +25,25 @@ namespace PipeRack
             var model = NewModel();
             var fems = DesignNew(model);
             PrintNew(model, fems);
+            WriteBook(() => new Report.Doc(model), "计算书(新模型).txt");
 
             Console.WriteLine();
             Console.WriteLine("== 旧模型 (UIData 典型管架) ==");
             var data = OldModel();
             DesignOld(data);
             PrintOld(data);
+            WriteBook(() => new DocOld(data), "计算书(旧模型).txt");
+        }
+
+        /// <summary>
+        /// 写计算书: Word 写入器写到当前目录的 DocWriter.txt, 另存为 name。
+        /// </summary>
+        public static string WriteBook(Action write, string name)
+        {
+            write();
+            File.Copy(DocWriterWrapper.Writer.FileName, name, true);
+            Console.WriteLine("计算书: {0}", name);
+            return File.ReadAllText(name);
         }
 
         #region 新模型

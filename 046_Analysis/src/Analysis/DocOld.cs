@@ -46,6 +46,7 @@ namespace Analysis
             _doc = new Document();
             DesignInfo();
             Standard();
+            LoadDetail();
             CheckSection();
             CheckSubsoil();
             CheckFoundation();
@@ -872,8 +873,8 @@ namespace Analysis
             foreach (var rack in racks)
             {
                 racksValues[row, 0] = rack.Name;
-                racksValues[row, 1] = Format(BeamStiffness.Long(rack, _data).Value);
-                racksValues[row, 2] = Format(Analysis.Tool.DistributeFEK(rack, _data, unity, FEK.Value));
+                racksValues[row, 1] = Format(BeamStiffness.Long(rack, _data).Value * _scaleUnit);
+                racksValues[row, 2] = Format(Analysis.Tool.DistributeFEK(rack, _data, unity, FEK.Value) * _scaleUnit);
                 row++;
             }
             _doc.Table(racksValues);
@@ -920,6 +921,7 @@ namespace Analysis
             _doc.TitleSection("截面承载力验算");
             Strength();
             Stability();
+            SlendernessRatio();
         }
 
         //抗拉强度

@@ -552,6 +552,9 @@ namespace Report
 
             if (Check.StabilityXs != null || Check.StabilityYs != null)
                 Stability();
+
+            if (Check.Strengths != null)
+                SlendernessRatio();
         }
 
         private void Strength()
