@@ -107,7 +107,7 @@ namespace FEMModel {
         /// <returns></returns>
         public static List<ElementLineLoadConc> ToEquivalentConcLoads(this ElementLineLoadDistr distr) {
             return distr.Load.ToEquivalentConcForces()
-                .Select(force => new ElementLineLoadConc { Element = distr.Element, Load = force })
+                .Select(force => new ElementLineLoadConc { Element = distr.Element, Load = new ForceConcLine { Position = force.Position, Force = force.Force * distr.Element.Length } })
                 .ToList();
         }
 

@@ -168,13 +168,13 @@ namespace SAAdapter
             if (load.LoadType == UIData.LoadType.Concentrated)
             {
                 femLoad.DistrMode = FEMModelUI.LoadDistrMode.Uniform;
-                femLoad.PositionType = FEMModelUI.LoadPositionType.Absolute;
+                femLoad.PositionType = FEMModelUI.LoadPositionType.Actual;
                 femLoad.Forces.Add(new FEMModelUI.ForceConcLine() { Position = load.LoadPosition * 1e-3, Force = force });
             }
             else
             {
                 femLoad.DistrMode = FEMModelUI.LoadDistrMode.Oneway;
-                femLoad.PositionType = FEMModelUI.LoadPositionType.Relative;
+                femLoad.PositionType = FEMModelUI.LoadPositionType.Scale;
                 femLoad.Forces.Add(new FEMModelUI.ForceConcLine() { Position = 0, Force = force });
                 femLoad.Forces.Add(new FEMModelUI.ForceConcLine() { Position = 1, Force = force });
             }

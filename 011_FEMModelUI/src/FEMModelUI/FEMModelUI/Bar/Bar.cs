@@ -147,5 +147,9 @@ namespace FEMModelUI
         /// 二力杆(别名：支撑)
         /// </summary>
         Braceable = Link,
+        /// <summary>
+        /// 梁(别名：桁架或框架的构件)
+        /// </summary>
+        TrussOrFrame = Beam,
     }
 }

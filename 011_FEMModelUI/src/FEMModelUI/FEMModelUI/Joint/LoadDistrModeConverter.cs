@@ -13,6 +13,10 @@ namespace FEMModelUI
         PointLoad = Concentrated,
         Conc = Concentrated,
         Distribute = Concentrated,
+        /// <summary>
+        /// 集中荷载(别名：涵洞模型的杆件集中荷载)
+        /// </summary>
+        Uniform = Concentrated,
 
         /// <summary>
         /// 分布荷载(别名：沿构件的折线、梯形分布)
@@ -20,6 +24,10 @@ namespace FEMModelUI
         PointDistr = Distributed,
         Trapezium = Distributed,
         Poly = Distributed,
+        /// <summary>
+        /// 分布荷载(别名：涵洞模型的杆件均布荷载)
+        /// </summary>
+        Oneway = Distributed,
     }
 
     public class LoadDistrModeConverter : EnumConverterBase<LoadDistrMode>
