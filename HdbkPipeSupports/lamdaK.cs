@@ -28,7 +28,7 @@ namespace HdbkPipeSupports
         }
 
         /// <summary>
-        /// 代入数值(刚度单位 kN/m)的公式
+        /// 代入数值的公式(刚度由 N/m 化为 kN/m, 同计算书的表)
         /// </summary>
         public Equation ToDoc()
         {

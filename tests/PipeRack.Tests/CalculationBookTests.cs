@@ -6,12 +6,12 @@ using Xunit;
 // model: DocOld), through AWHelper.Document into the Word writer's stand-in.
 public class CalculationBookTests
 {
-    // Rows of the first table after the title: lines of `cells` cells whose first cell names a rack, member or footing.
+    // Rows of the first table after the title: the lines of `cells` cells below its head.
     static string[][] Rows(string book, string title, int cells)
     {
         return book.Substring(book.IndexOf(title, StringComparison.Ordinal)).Split('\n')
             .Select(line => line.Split('\t'))
-            .SkipWhile(row => row.Length != cells || !(row[0].StartsWith("GJ") || row[0].StartsWith("J-") || row[0].StartsWith("0 ") || row[0].StartsWith("JC")))
+            .SkipWhile(row => row.Length != cells || row[0] == "" || row[cells - 1] == "满足要求")
             .TakeWhile(row => row.Length == cells).ToArray();
     }
 
