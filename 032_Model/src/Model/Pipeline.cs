@@ -69,7 +69,7 @@ namespace GeomModel
             from_0_ToU.Translate(Vertexes[vertexLastIndex] - Vertexes[vertexLastIndex - 1]);
             result[vertexLastIndex] = from_0_ToU;
 
-            var circle = new Circle(Radius);
+            var circle = new Geometry.Shape.Circle(Radius);
             return circle.GetPrimitives(result);
         }
 
