@@ -65,7 +65,7 @@ namespace VDHelper
                 {
                     case VerticalAlignment.Top:
                         return VdConstVerJust.vdAlignmentTop;
-                    case VerticalAlignment.Middle:
+                    case VerticalAlignment.Center:
                         return VdConstVerJust.vdAlignmentMiddle;
                     case VerticalAlignment.Bottom:
                         return VdConstVerJust.vdAlignmentBottom;

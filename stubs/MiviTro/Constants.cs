@@ -52,7 +52,10 @@ namespace MiviTro.Professional.Constants
         VdTextHorCenter = 1,
         VdTextHorRight = 2,
         VdTextHorAlign = 3,
-        VdTextHorMid = 4
+        VdTextHorMid = 4,
+        vdAlignmentLeft = 0,
+        vdAlignmentCenter = 1,
+        vdAlignmentRight = 2
     }
 
     public enum VdConstVerJust
@@ -60,7 +63,10 @@ namespace MiviTro.Professional.Constants
         VdTextVerBaseline = 0,
         VdTextVerMid = 2,
         VdTextVerTop = 3,
-        VdTextVerFont = 4
+        VdTextVerFont = 4,
+        vdAlignmentBottom = 1,
+        vdAlignmentMiddle = 2,
+        vdAlignmentTop = 3
     }
 
     public enum VdConstDimType
