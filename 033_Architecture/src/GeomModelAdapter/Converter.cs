@@ -258,7 +258,7 @@ namespace GeomModelAdapter
         Vector = GetVector(forceUI.Force.Rotary, scaleMoment)
         };
       
-      if (load.DistrMode == FEMModelUI.LoadDistrMode.Expansion)
+      if (load.DistrMode == FEMModelUI.LoadDistrMode.Concentrated)
         {
           return 
           (from f in load.Forces where !f.Force.Axial.IsZero() select CreateForce(f)).Concat<IGeneric>

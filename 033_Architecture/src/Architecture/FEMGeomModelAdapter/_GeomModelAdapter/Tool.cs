@@ -10,6 +10,7 @@ using ModelData;
 using StructureGeomModel;
 using FEMModelUI;
 using Bar = FEMModelUI.Bar;
+using BarLoad = ModelData.BarLoad;
 using Joint = FEMModelUI.Joint;
 
 namespace GeomModelAdapter
