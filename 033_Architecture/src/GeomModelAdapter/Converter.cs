@@ -150,7 +150,7 @@ namespace GeomModelAdapter
         case ModelData.JointLoadDirection.RCS:
           transform = matrixRCS.Transform;
           break;
-        case ModelData.JointLoadDirection.OCS:
+        case ModelData.JointLoadDirection.SpecificRackCS:
           transform = load.CS.Matrix.ToMatrix().Transform;
           break;
         default:
