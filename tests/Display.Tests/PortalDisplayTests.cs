@@ -101,4 +101,33 @@ public class PortalDisplayTests
             new[] { first.StartPoint.x, first.StartPoint.y, first.StartPoint.z, first.EndPoint.x, first.EndPoint.y, first.EndPoint.z });
         Assert.Equal(1.2, diagrams.Max(d => System.Math.Max(System.Math.Abs(d.StartValue), System.Math.Abs(d.EndValue)) * d.Orientation.Length), 9);
     }
+
+    // A rack stands where its CS puts it: its column is moved into the world, and a joint load given in a CS of its
+    // own is drawn along that CS's axes.
+    [Fact]
+    public void RackCSPlacesTheFrameAndAJointLoadFollowsItsOwnCS()
+    {
+        var jointsUI = new[] { new UI.Joint("J0", V(1.0, 0, 0)), new UI.Joint("J1", V(1.0, 3, 0)) };
+        var barsUI = new[] { new UI.Bar("C", UI.BarType.Beam, jointsUI[0], jointsUI[1], V(0.0, 0, 1), null) };
+        var rack = new MD.Rack("A") { Frame = new MD.Frame("F") { IsGerneral = true, GJoints = jointsUI, GBars = barsUI }, EL = 2 };
+        var caseUI = new UI.LoadCase("W");
+        var cs = new UI.CS();
+        GUITAdapter.Adapter.Adapt(MatrixT.MatrixExtensions.NewMatrix(UnitVector.YAxis, UnitVector.XNegAxis, UnitVector.ZAxis, new Point3D()), cs.Matrix);
+        var load = new MD.JointLoad("H") { Direction = MD.JointLoadDirection.SpecificRackCS, CS = cs };
+        load.Forces.Add(new GUIT.SixTuple<double>(V(1000.0, 0, 0), V(0.0, 0, 0)));
+        var modelUI = new MD.Model();
+        modelUI.Racks.Add(rack);
+        modelUI.JointLoadItems.Add(new MD.LoadItem<UI.Joint, MD.JointLoad> { Member = jointsUI[1], LoadCase = caseUI, Load = load, Rack = rack });
+
+        var geom = new GeomModel.Model();
+        modelUI.Adapt(geom);
+        var frame = geom.Racks.Single();
+        // the rack's y is the world's z, its base at EL 2
+        Assert.Equal(new[] { new Point3D(1, 0, 2), new Point3D(1, 0, 5) }, frame.Nodes.Select(n => n.Position));
+        Assert.Equal(new Point3D(1, 0, 2), frame.Bars[0].OToWCS.GetOffset());
+        Assert.Equal(new Vector3D(0, 0, 3), frame.Bars[0].Delta);
+        var force = (Force)modelUI.GetLoads(caseUI, 1).Single();
+        Assert.Equal(new Point3D(1, 0, 5), force.Position);
+        Assert.Equal(new Vector3D(0, 1.6, 0), force.Vector);
+    }
 }
