@@ -5,7 +5,7 @@ using MatrixT;
 namespace StructureGeomModel
 {
     /// <summary>
-    /// 轴线标志：自原点沿 -Y 长 Length 的引线，其端部半径 Radius 的圆，圆内为名称（均在 OToWCS 的 XY 平面内）
+    /// 轴线标志：自原点沿 -X 长 Length 的引线，其端部半径 Radius 的圆，圆内为名称（均在 OToWCS 的 XY 平面内）
     /// </summary>
     public class AxisMark
     {
@@ -20,13 +20,13 @@ namespace StructureGeomModel
         /// <summary> [0] 引线, [1] 圆, [2] 名称 </summary>
         public IPrimitive GetPrimitives()
         {
-            var yAxis = OToWCS.GetYAxis();
-            yAxis.Normalize();
+            var xAxis = OToWCS.GetXAxis();
+            xAxis.Normalize();
             var center = OToWCS;
-            center.TranslatePrepend(new Vector3D(0, -(Length + Radius), 0));
+            center.TranslatePrepend(new Vector3D(-(Length + Radius), 0, 0));
             return new PrimitiveCollection
             {
-                new Line(OToWCS.GetOffset(), -Length * yAxis),
+                new Line(OToWCS.GetOffset(), -Length * xAxis),
                 new Circle(center, Radius),
                 new Text
                 {

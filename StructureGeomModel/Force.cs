@@ -60,7 +60,7 @@ namespace StructureGeomModel
     }
 
     /// <summary>
-    /// 分布力：各点的箭头及箭尾连线
+    /// 分布力：各点的箭头及箭尾连线（全为零时无图形）
     /// </summary>
     public class ForceDistr : IGenericPrimitiveProvider
     {
@@ -68,6 +68,8 @@ namespace StructureGeomModel
 
         public IPrimitive GetPrimitives()
         {
+            if (Forces.All(force => force.Vector.IsZero()))
+                return new PrimitiveCollection();
             var result = new PrimitiveCollection(Forces.Select(force => force.GetPrimitives()));
             result.Add(new Polyline { Vertexes = Forces.Select(force => force.Tail).ToArray() });
             return result;
@@ -75,7 +77,7 @@ namespace StructureGeomModel
     }
 
     /// <summary>
-    /// 分布力矩：各点的双箭头及箭头连线
+    /// 分布力矩：各点的双箭头及箭头连线（全为零时无图形）
     /// </summary>
     public class MomentDistr : IGenericPrimitiveProvider
     {
@@ -83,6 +85,8 @@ namespace StructureGeomModel
 
         public IPrimitive GetPrimitives()
         {
+            if (Moments.All(moment => moment.Vector.IsZero()))
+                return new PrimitiveCollection();
             var result = new PrimitiveCollection(Moments.Select(moment => moment.GetPrimitives()));
             result.Add(new Polyline { Vertexes = Moments.Select(moment => moment.Tip).ToArray() });
             return result;

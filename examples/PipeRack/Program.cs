@@ -30,6 +30,44 @@ namespace PipeRack
             var data = OldModel();
             DesignOld(data);
             PrintOld(data);
+
+            Console.WriteLine();
+            Console.WriteLine("== 显示 (GeomModelAdapter, GeomModelRender, VDHelper) ==");
+            Draw(model, fems);
+        }
+
+        /// <summary>
+        /// 新模型的管架、管线、有荷载的第一个工况的荷载图形及其弯矩图画入 CAD 文档, 并列出文档所含。
+        /// </summary>
+        static void Draw(Model model, IList<FEMModel.Model> fems)
+        {
+            var doc = new MiviTro.Professional.vdObjects.vdDocument();
+            VDHelper.Manager.Doc = doc;
+            var geom = new GeomModel.Model();
+            GeomModelAdapter.Adapter.Adapt(model, geom);
+            var loadCase = model.LoadCases.First(c => model.BarLoadItems.Any(item => item.LoadCase == c));
+            geom.Loads = GeomModelAdapter.Adapter.GetLoads(model, loadCase, 1);
+            geom.IntForceDiagrams = GeomModelAdapter.Adapter.GetIntForceDiagrams(fems, loadCase.Id, MatrixT.SixTupleComponent.Mzy, 1);
+
+            GeomModelRender.Render.SetSimpleProvider(true);
+            foreach (var route in geom.Routes) GeomModelRender.Render.RegRoute(route);
+            foreach (var pipeline in geom.Pipelines) GeomModelRender.Render.RegPipe(pipeline);
+            foreach (var frame in geom.Racks)
+            {
+                GeomModelRender.Render.RegNodes(frame);
+                GeomModelRender.Render.RegFrame(frame);
+                GeomModelRender.Render.RegFrameCS(frame);
+                GeomModelRender.Render.RegAxisMark(frame);
+            }
+            GeomModelRender.Render.RegForce(geom.Loads);
+            GeomModelRender.Render.RegIntForce(geom.IntForceDiagrams);
+
+            Console.WriteLine("荷载工况 {0}: {1} 个荷载图形, {2} 段弯矩图 (最大端弯矩 {3:G4} kN·m)", loadCase.Name, geom.Loads.Count(),
+                geom.IntForceDiagrams.Count(), geom.IntForceDiagrams.Max(d => Math.Max(Math.Abs(d.StartValue), Math.Abs(d.EndValue))));
+            Console.WriteLine("文档: {0} 个实体 ({1})", doc.Model.Entities.Count, string.Join(", ",
+                doc.Model.Entities.GroupBy(e => e.GetType().Name).Select(g => g.Key + " " + g.Count())));
+            Console.WriteLine("文字: {0}", string.Join(", ", doc.Model.Entities.OfType<MiviTro.Professional.vdFigures.vdText>()
+                .Select(t => string.Format("{0}@({1:G3}, {2:G3}, {3:G3})", t.TextString, t.InsertionPoint.x, t.InsertionPoint.y, t.InsertionPoint.z))));
         }
 
         #region 新模型

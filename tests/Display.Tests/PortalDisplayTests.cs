@@ -102,8 +102,8 @@ public class PortalDisplayTests
         Assert.Equal(1.2, diagrams.Max(d => System.Math.Max(System.Math.Abs(d.StartValue), System.Math.Abs(d.EndValue)) * d.Orientation.Length), 9);
     }
 
-    // A rack stands where its CS puts it: its column is moved into the world, and a joint load given in a CS of its
-    // own is drawn along that CS's axes.
+    // A rack stands where its CS puts it: its column is moved into the world, a joint load given in a CS of its own
+    // is drawn along that CS's axes, and a distributed load without moments draws no moment arrows.
     [Fact]
     public void RackCSPlacesTheFrameAndAJointLoadFollowsItsOwnCS()
     {
@@ -118,6 +118,10 @@ public class PortalDisplayTests
         var modelUI = new MD.Model();
         modelUI.Racks.Add(rack);
         modelUI.JointLoadItems.Add(new MD.LoadItem<UI.Joint, MD.JointLoad> { Member = jointsUI[1], LoadCase = caseUI, Load = load, Rack = rack });
+        var wind = new MD.BarLoad("W") { DistrMode = UI.LoadDistrMode.Distributed, PositionType = UI.LoadPositionType.Scale, Direction = MD.BarLoadDirection.RCS };
+        wind.Forces.Add(new UI.ForceConcLine(0, new GUIT.SixTuple<double>(V(500.0, 0, 0), V(0.0, 0, 0))));
+        wind.Forces.Add(new UI.ForceConcLine(1, new GUIT.SixTuple<double>(V(1000.0, 0, 0), V(0.0, 0, 0))));
+        modelUI.BarLoadItems.Add(new MD.LoadItem<UI.Bar, MD.BarLoad> { Member = barsUI[0], LoadCase = caseUI, Load = wind, Rack = rack });
 
         var geom = new GeomModel.Model();
         modelUI.Adapt(geom);
@@ -126,7 +130,11 @@ public class PortalDisplayTests
         Assert.Equal(new[] { new Point3D(1, 0, 2), new Point3D(1, 0, 5) }, frame.Nodes.Select(n => n.Position));
         Assert.Equal(new Point3D(1, 0, 2), frame.Bars[0].OToWCS.GetOffset());
         Assert.Equal(new Vector3D(0, 0, 3), frame.Bars[0].Delta);
-        var force = (Force)modelUI.GetLoads(caseUI, 1).Single();
+        var loads = modelUI.GetLoads(caseUI, 1).ToArray();
+        var tails = ((ForceDistr)loads[0]).Forces.Select(f => f.Tail).ToArray();
+        Assert.Equal(new[] { 0.2, 2, -0.6, 5 }, tails.SelectMany(p => new[] { System.Math.Round(p.X, 12), p.Z }));
+        Assert.Empty((Geometry.Primitive.PrimitiveCollection)loads[1].GetPrimitives());
+        var force = (Force)loads[2];
         Assert.Equal(new Point3D(1, 0, 5), force.Position);
         Assert.Equal(new Vector3D(0, 1.6, 0), force.Vector);
     }

@@ -66,7 +66,7 @@ namespace GeomModelAdapter
 
 		private static double GetScale(this double maxComponent, double lengthBase)
 		{
-			return lengthBase / maxComponent;
+			return maxComponent == 0 ? 0 : lengthBase / maxComponent;
 		}
 
 		/// <summary>
