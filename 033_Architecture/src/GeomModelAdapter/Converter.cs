@@ -150,7 +150,7 @@ namespace GeomModelAdapter
         case ModelData.JointLoadDirection.RCS:
           transform = matrixRCS.Transform;
           break;
-        case ModelData.JointLoadDirection.OCS:
+        case ModelData.JointLoadDirection.SpecificRackCS:
           transform = load.CS.Matrix.ToMatrix().Transform;
           break;
         default:
@@ -258,7 +258,7 @@ namespace GeomModelAdapter
         Vector = GetVector(forceUI.Force.Rotary, scaleMoment)
         };
       
-      if (load.DistrMode == FEMModelUI.LoadDistrMode.Expansion)
+      if (load.DistrMode == FEMModelUI.LoadDistrMode.Concentrated)
         {
           return 
           (from f in load.Forces where !f.Force.Axial.IsZero() select CreateForce(f)).Concat<IGeneric>

@@ -10,6 +10,7 @@ using ModelData;
 using StructureGeomModel;
 using FEMModelUI;
 using Bar = FEMModelUI.Bar;
+using BarLoad = ModelData.BarLoad;
 using Joint = FEMModelUI.Joint;
 
 namespace GeomModelAdapter
@@ -65,7 +66,7 @@ namespace GeomModelAdapter
 
 		private static double GetScale(this double maxComponent, double lengthBase)
 		{
-			return lengthBase / maxComponent;
+			return maxComponent == 0 ? 0 : lengthBase / maxComponent;
 		}
 
 		/// <summary>
