@@ -26,7 +26,8 @@ namespace MiviTro.Professional.Constants
         Lineweight090 = 90,
         Lineweight100 = 100,
         Lineweight106 = 106,
-        Lineweight120 = 120
+        Lineweight120 = 120,
+        lw_ByBlock = -2
     }
 
     public enum VdConstFill
@@ -43,7 +44,12 @@ namespace MiviTro.Professional.Constants
         ForwardHatch = 9,
         BackwardHatch = 10,
         HorizontalHatch = 11,
-        VerticalHatch = 12
+        VerticalHatch = 12,
+        vdFillModeNone = 0,
+        vdFillModeSolid = 1,
+        VdFillModePattern = 2,
+        VdFillModeImage = 3,
+        VdFillModeHatchBlock = 13
     }
 
     public enum VdConstHorJust
@@ -69,7 +75,12 @@ namespace MiviTro.Professional.Constants
         Angular2L = 1,
         Angular3P = 2,
         Diametric = 3,
-        Radius = 4
+        Radius = 4,
+        dimRotated = 0,
+        dimAngular3P = 2,
+        dimDiameter = 3,
+        dimRadial = 4,
+        dimAligned = 5
     }
 
     public enum VdConstDimTextMovement
@@ -101,7 +112,8 @@ namespace MiviTro.Professional.Constants
         Undefined = 0,
         SplineFrame = 1,
         CreateSplineFittingPoint = 2,
-        OriginalFitPointSpline = 3
+        OriginalFitPointSpline = 3,
+        vdSplineFlagNone = 0
     }
 
     public enum VdConstTextstyleFlag

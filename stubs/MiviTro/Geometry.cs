@@ -92,7 +92,7 @@ namespace MiviTro.Geometry
         }
     }
 
-    public static partial class LUnits
+    public partial class LUnits
     {
         public enum LUnitType
         {
@@ -113,11 +113,12 @@ namespace MiviTro.Geometry
             LeadingSuppress = 4,
             TrailingSuppress = 8,
             SuppressTrailingZeros = 8,
-            Suppress = 8
+            Suppress = 8,
+            SuppressLeadingZeros = 4
         }
     }
 
-    public static partial class AUnits
+    public partial class AUnits
     {
         public enum AUnitType
         {
@@ -135,7 +136,8 @@ namespace MiviTro.Geometry
             Feet = 1,
             Inches = 2,
             Suppress = 3,
-            Suppress0 = 3
+            Suppress0 = 3,
+            SuppressLeadingZeros = 3
         }
     }
 }

@@ -60,7 +60,7 @@ namespace MiviTro.Render
         }
     }
 
-    public static partial class vdRender
+    public partial class vdRender
     {
         public enum HatchingMethod
         {
@@ -72,7 +72,7 @@ namespace MiviTro.Render
         }
     }
 
-    public static partial class vdGdiPenStyle
+    public partial class vdGdiPenStyle
     {
         public enum GradientType
         {

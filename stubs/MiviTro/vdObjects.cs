@@ -41,6 +41,7 @@ namespace MiviTro.Professional.vdObjects
             DimStyles = new vdDimstyles();
             LineTypes = new vdLineTypes();
             Blocks = new vdBlocks();
+            OnCreated();
         }
 
         public vdLayout Model { get; private set; }
@@ -62,7 +63,8 @@ namespace MiviTro.Professional.vdObjects
             byBlock = 1,
             vdcByBlock = 1,
             vdcByEntity = 2,
-            COL_BYENTITY = 2
+            COL_BYENTITY = 2,
+            ByColor = 2
         }
 
         public vdColor() { }

@@ -6,7 +6,7 @@ using MiviTro.Professional.vdCollections;
 using MiviTro.Professional.vdObjects;
 using MiviTro.Render;
 
-namespace MiviTro.Professional.vdPrimaries
+namespace MiviTro.Professional.vdObjects
 {
     public partial class vdPrimary : vdObject
     {
@@ -23,8 +23,11 @@ namespace MiviTro.Professional.vdPrimaries
         {
         }
 
-        public bool Deleted { get; set; }
     }
+}
+
+namespace MiviTro.Professional.vdPrimaries
+{
 
     public partial class vdLayout : vdPrimary
     {
@@ -96,7 +99,7 @@ namespace MiviTro.Professional.vdPrimaries
     {
         public string Name { get; set; }
         public string Comment { get; set; }
-        public vdLinetypeSegments Segments { get; } = new vdLinetypeSegments();
+        public vdLinetypeSegments Segments { get; set; } = new vdLinetypeSegments();
         public LineType.LineTypeDrawMethod DrawMethod { get; set; }
         public bool IsDPIScale { get; set; }
     }

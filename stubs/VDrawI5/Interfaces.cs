@@ -96,6 +96,7 @@ namespace VDrawI5
 
     public interface vdInsert
     {
+        vdAttrib get_Attribute(int i);
     }
 
     public interface vdLayer

@@ -407,7 +407,7 @@ namespace IxreNia
       bool IsBeginDrawed = doc.ActiveActionRender.Started;
       if (!IsBeginDrawed)
         doc.ActiveActionRender.StartDraw(true);
-      GDIDraw.drawingMode dmode = doc.ActiveActionRender.SetMixMode(GDIDraw.drawingMode.R2_COPYPEN);
+      MiviTro.Render.GDIDraw.drawingMode dmode = doc.ActiveActionRender.SetMixMode(MiviTro.Render.GDIDraw.drawingMode.R2_COPYPEN);
       doc.ActiveActionRender.PushPenstyle(doc.ActiveActionRender.GlobalProperties.GripColor, 0, null);
       doc.ActiveActionRender.PushClipPerigram(new Matrix(), null, MiviTro.Geometry.GpcWrapper.ClippingOperation.GPC_UNION);
       Wrapper.DrawGrips(doc.ActiveActionRender);
@@ -488,8 +488,8 @@ namespace IxreNia
 
     public VDrawI5.VdConstLineWeight LineWeight
     {
-      get { return Wrapper.LineWeight; }
-      set { Wrapper.LineWeight = value ; }
+      get { return (VDrawI5.VdConstLineWeight)Wrapper.LineWeight; }
+      set { Wrapper.LineWeight = (MiviTro.Professional.Constants.VdConstLineWeight)value ; }
     }
 
     virtual public object ExtrusionVector
@@ -604,14 +604,14 @@ namespace IxreNia
     {
       get
       {
-        return getHatchProperties(true).FillMode;
+        return (VDrawI5.VdConstFill)getHatchProperties(true).FillMode;
       }
       set
       {
         vdHatchProperties hp = getHatchProperties(false);
         if (hp == null)
           return;
-        hp.FillMode = value;
+        hp.FillMode = (MiviTro.Professional.Constants.VdConstFill)value;
       }
     }
 

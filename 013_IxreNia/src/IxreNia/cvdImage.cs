@@ -56,11 +56,11 @@ namespace IxreNia
             
             get
             {
-                return this.Wrapper .Display ;
+                return (VDrawI5.VdConstImg)this.Wrapper .Display ;
             }
             set 
             {
-                this.Wrapper.Display = value;
+                this.Wrapper.Display = (MiviTro.Professional.Constants.VdConstImg)value;
             }
         }
         public double ImageScale

@@ -111,22 +111,22 @@ namespace IxreNia
         {
             get
             {
-                return this.Wrapper.TextVerJust;
+                return (VDrawI5.VdConstDimTextVerJust)this.Wrapper.TextVerJust;
             }
             set
             {
-                this.Wrapper.TextVerJust = value;
+                this.Wrapper.TextVerJust = (MiviTro.Professional.Constants.VdConstDimTextVerJust)value;
             }
         }
         public VdConstDimTextHorRot TextHorRotation
         {
             get
             {
-                return this.Wrapper.TextHorRotation;
+                return (VDrawI5.VdConstDimTextHorRot)this.Wrapper.TextHorRotation;
             }
             set
             {
-                this.Wrapper.TextHorRotation = value;
+                this.Wrapper.TextHorRotation = (MiviTro.Professional.Constants.VdConstDimTextHorRot)value;
             }
         }
         public vdColor TextColor
@@ -224,11 +224,11 @@ namespace IxreNia
         {
             get
             {
-                return this.Wrapper.DimAunit;
+                return (VDrawI5.VdConstAunits)this.Wrapper.DimAunit;
             }
             set
             {
-                this.Wrapper.DimAunit = value;
+                this.Wrapper.DimAunit = (MiviTro.Geometry.AUnits.AUnitType)value;
             }
         }
         public short DimAdec
@@ -246,11 +246,11 @@ namespace IxreNia
         {
             get
             {
-                return this.Wrapper.DimLunit;
+                return (VDrawI5.VdConstLunits)this.Wrapper.DimLunit;
             }
             set
             {
-                this.Wrapper.DimLunit = value;
+                this.Wrapper.DimLunit = (MiviTro.Geometry.LUnits.LUnitType)value;
             }
         }
         public bool DimTol
@@ -279,22 +279,22 @@ namespace IxreNia
         {
             get
             {
-                return this.Wrapper.DimZin;
+                return (VDrawI5.VdConstDimZin)this.Wrapper.DimZin;
             }
             set
             {
-                this.Wrapper.DimZin = value;
+                this.Wrapper.DimZin = (MiviTro.Geometry.LUnits.LZeroSuppression)value;
             }
         }
         public VdConstDimAZin DimaZin
         {
             get
             {
-                return this.Wrapper.DimaZin;
+                return (VDrawI5.VdConstDimAZin)this.Wrapper.DimaZin;
             }
             set
             {
-                this.Wrapper.DimaZin = value;
+                this.Wrapper.DimaZin = (MiviTro.Geometry.AUnits.AZeroSuppression)value;
             }
         }
         public double DimTm

@@ -110,22 +110,22 @@ namespace IxreNia
         {
             get
             {
-                return this.Wrapper.VerJustify;
+                return (VDrawI5.VdConstVerJust)this.Wrapper.VerJustify;
             }
             set
             {
-                this.Wrapper.VerJustify = value;
+                this.Wrapper.VerJustify = (MiviTro.Professional.Constants.VdConstVerJust)value;
             }
         }
         public VdConstHorJust HorJustify
         {
             get
             {
-                return this.Wrapper.HorJustify;
+                return (VDrawI5.VdConstHorJust)this.Wrapper.HorJustify;
             }
             set
             {
-                this.Wrapper.HorJustify = value;
+                this.Wrapper.HorJustify = (MiviTro.Professional.Constants.VdConstHorJust)value;
             }
         }
         public object GetTextBox()
@@ -165,11 +165,11 @@ namespace IxreNia
         {
             get
             {
-                return Wrapper.Flag;
+                return (VDrawI5.VdConstTextstyleFlag)Wrapper.Flag;
             }
             set
             {
-                Wrapper.Flag = value;
+                Wrapper.Flag = (MiviTro.Professional.Constants.VdConstTextstyleFlag)value;
             }
         }
         public double WidthFactor

@@ -3,8 +3,6 @@ using MiviTro.Geometry;
 using MiviTro.Professional.vdPrimaries;
 using MiviTro.Render;
 
-using Com=MiviTro.Professional.Component;
-using vdl=MiviTro.Professional.vdLine;
 using VDrawI5;
 using System.Collections;
 using System.Runtime.InteropServices;

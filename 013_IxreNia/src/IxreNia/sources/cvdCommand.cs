@@ -11,8 +11,6 @@ using MiviTro.Professional.vdCollections;
 using MiviTro.Professional.vdObjects;
 using MiviTro.Professional.vdPrimaries;
 using MiviTro.Serialize;
-using vdl = MiviTro.Professional.vdLine;
-using Com=MiviTro.Professional.Component;
 namespace IxreNia
 {
 	/// <summary>

@@ -1,7 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Com = MiviTro.Professional.Component;
-using vdl = MiviTro.Professional.vdLine;
 using VDrawI5;
 using System.Collections;
 using System.Runtime.InteropServices;

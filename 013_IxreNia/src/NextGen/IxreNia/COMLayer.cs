@@ -107,11 +107,11 @@ namespace IxreNia
 		{
 			get
 			{
-				return Wrapper.LineWeight;
+				return (VDrawI5.VdConstLineWeight)Wrapper.LineWeight;
 			}
 			set
 			{
-				Wrapper.LineWeight = value;
+				Wrapper.LineWeight = (MiviTro.Professional.Constants.VdConstLineWeight)value;
 			}
 		}
 		#endregion

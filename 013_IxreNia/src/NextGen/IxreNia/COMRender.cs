@@ -7,7 +7,6 @@ using MiviTro.Actions;
 using System.Drawing;
 using VDrawI5;
 using IxreNia.STDOLE;
-using IxreNia.ColorSystem;
 using OpenVDF;
 using MiviTro.Professional.vdFigures;
 using MiviTro.Render.GDIDraw;
@@ -497,7 +496,7 @@ namespace IxreNia
 		public void Drawtext(string TextString, Double x1, Double y1, Double z1, vdTextstyle Style, Double Height, Double Rotation, VDrawI5.VdConstHorJust horjust, VDrawI5.VdConstVerJust verjust)
 		{
 			TestValid();
-			vdText txt = new vdText();
+			MiviTro.Professional.vdFigures.vdText txt = new MiviTro.Professional.vdFigures.vdText();
 			txt.SetUnRegisterDocument(mDocumet);
 			txt.setDocumentDefaults();
 			if (Style != null)
@@ -506,8 +505,8 @@ namespace IxreNia
 			txt.InsertionPoint = new gPoint(x1, y1, z1);
 			txt.Height = Height;
 			txt.Rotation = Rotation;
-			txt.HorJustify = horjust;
-			txt.VerJustify = verjust;
+			txt.HorJustify = (MiviTro.Professional.Constants.VdConstHorJust)horjust;
+			txt.VerJustify = (MiviTro.Professional.Constants.VdConstVerJust)verjust;
 
 			txt.PenColor.ByBlock = true;
 			txt.PenWidth = 0d;
@@ -518,7 +517,7 @@ namespace IxreNia
 		public Boolean GetTextSize(string TextString, vdTextstyle tstyle, double Height, ref double duWidth, ref double duHeight)
 		{
 			TestValid();
-			vdText txt = new vdText();
+			MiviTro.Professional.vdFigures.vdText txt = new MiviTro.Professional.vdFigures.vdText();
 			txt.SetUnRegisterDocument(mDocumet);
 			txt.setDocumentDefaults();
 			if (tstyle != null)

@@ -452,11 +452,11 @@ namespace IxreNia
         {
             get
             {
-                return Wrapper.SpaceMode;
+                return (VDrawI5.VdConstSpaceMode)Wrapper.SpaceMode;
             }
             set
             {
-                Wrapper.SpaceMode = value;
+                Wrapper.SpaceMode = (MiviTro.Professional.vdPrimaries.vdLayout.SpaceModeEnum)value;
             }
         }
 
@@ -631,11 +631,11 @@ namespace IxreNia
         {
             get 
             {
-                return Wrapper.PerspectiveMod;
+                return (VDrawI5.VdConstPerspectiveMod)Wrapper.PerspectiveMod;
             }
             set 
             {
-                Wrapper.PerspectiveMod = value;
+                Wrapper.PerspectiveMod = (MiviTro.Render.vdRender.VdConstPerspectiveMod)value;
             }
         }
 

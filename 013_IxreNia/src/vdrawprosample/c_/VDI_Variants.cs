@@ -2,7 +2,7 @@ using System;
 
 namespace IxreNia
 {
-    public class Variants
+    public static class Variants
     {
         #region vertexes
         /// <summary>
@@ -175,7 +175,7 @@ namespace IxreNia
         /// </summary>
         /// <param name="value">variant value to convert to gPoints type</param>
         /// <returns>output value of variant value converted to gPoints type</returns>
-        public static MiviTro.Geometry.gPoints Variant2GPoints(object value)
+        public static MiviTro.Geometry.gPoints Variant2GPoints(this object value)
         {
             MiviTro.Geometry.gPoints retPoints = new MiviTro.Geometry.gPoints();
             if (value == null)
@@ -236,7 +236,7 @@ namespace IxreNia
         /// </summary>
         /// <param name="pt">point</param>
         /// <returns>output value of points converted to a variant type</returns>
-        public static object GPoint2Variant(MiviTro.Geometry.gPoint pt)
+        public static object GPoint2Variant(this MiviTro.Geometry.gPoint pt)
         {
             if (pt == null)
                 return null;
@@ -253,7 +253,7 @@ namespace IxreNia
         /// </summary>
         /// <param name="value">variant value to convert to gPoint type</param>
         /// <returns>output value of variant value converted to gPoint type</returns>
-        public static MiviTro.Geometry.gPoint Variant2GPoint(object value)
+        public static MiviTro.Geometry.gPoint Variant2GPoint(this object value)
         {
             if (value == null) return null;
             MiviTro.Geometry.gPoint retPoint = new MiviTro.Geometry.gPoint();
@@ -478,7 +478,7 @@ namespace IxreNia
 
         #region Int32Array
 
-        public static object Int32Array2Variant(MiviTro.Geometry.Int32Array ints)
+        public static object Int32Array2Variant(this MiviTro.Geometry.Int32Array ints)
         {
             if (ints == null || ints.Count == 0)
                 return null;
@@ -492,7 +492,7 @@ namespace IxreNia
             return arr;
         }
 
-        public static MiviTro.Geometry.Int32Array Variant2Int32Array(object value)
+        public static MiviTro.Geometry.Int32Array Variant2Int32Array(this object value)
         {
             MiviTro.Geometry.Int32Array ints = new MiviTro.Geometry.Int32Array();
             if (value == null) return ints;

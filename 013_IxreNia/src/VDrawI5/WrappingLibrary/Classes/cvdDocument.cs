@@ -315,11 +315,11 @@ namespace IxreNia
 		public VDrawI5.vdTextstyles TextStyles{get { return new cvdTextstyles(Wrapper.TextStyles); } }
 		public double ActivePenWidth { get { return Wrapper.ActivePenWidth; } set { Wrapper.ActivePenWidth = value; } }
         public double ActiveTextHeight { get { return Wrapper.ActiveTextStyle.Height; } set { Wrapper.ActiveTextStyle.Height = value; } }
-		public VDrawI5.VdConstFill ActiveFillMode { get { return Wrapper.ActiveHatchProperties.FillMode; } set { Wrapper.ActiveHatchProperties.FillMode = value; } }
+		public VDrawI5.VdConstFill ActiveFillMode { get { return (VDrawI5.VdConstFill)Wrapper.ActiveHatchProperties.FillMode; } set { Wrapper.ActiveHatchProperties.FillMode = (MiviTro.Professional.Constants.VdConstFill)value; } }
         public VDrawI5.vdColor ActiveFillColor { get { return new cvdColor(Wrapper.ActiveHatchProperties.FillColor); } }
         public VDrawI5.vdColor ActiveFillBkColor { get { return new cvdColor(Wrapper.ActiveHatchProperties.FillBkColor); } }
-		public VDrawI5.VdConstHorJust ActiveTextHorJustify { get { return Wrapper.ActiveTextHorJustify; } set { Wrapper.ActiveTextHorJustify = value; } }
-		public VDrawI5.VdConstVerJust ActiveTextVerJustify { get { return Wrapper.ActiveTextVerJustify; } set { Wrapper.ActiveTextVerJustify = value; } }
+		public VDrawI5.VdConstHorJust ActiveTextHorJustify { get { return (VDrawI5.VdConstHorJust)Wrapper.ActiveTextHorJustify; } set { Wrapper.ActiveTextHorJustify = (MiviTro.Professional.Constants.VdConstHorJust)value; } }
+		public VDrawI5.VdConstVerJust ActiveTextVerJustify { get { return (VDrawI5.VdConstVerJust)Wrapper.ActiveTextVerJustify; } set { Wrapper.ActiveTextVerJustify = (MiviTro.Professional.Constants.VdConstVerJust)value; } }
 		public double LineTypeScale { get { return Wrapper.LineTypeScale; } set { Wrapper.LineTypeScale = value; } }
 		public double ViewWidth { get { return Wrapper.ActiveActionRender.PixelSize * Wrapper.ActiveActionRender.Width; } }
 		public object GetBoundExtends() { return this.ActiveLayOut.GetBoundingBox(); }
@@ -524,8 +524,8 @@ namespace IxreNia
         }
         public VDrawI5.VdConstPerspectiveMod PerspectiveMod
         {
-            get { return Wrapper.ActionLayout.PerspectiveMod; } 
-            set { Wrapper.ActionLayout.PerspectiveMod = value; }
+            get { return (VDrawI5.VdConstPerspectiveMod)Wrapper.ActionLayout.PerspectiveMod; } 
+            set { Wrapper.ActionLayout.PerspectiveMod = (MiviTro.Render.vdRender.VdConstPerspectiveMod)value; }
         }        
 		#endregion
 
@@ -851,7 +851,7 @@ namespace IxreNia
 
         public double SnapAngle { get { return Wrapper.SnapAngle; } set { Wrapper.SnapAngle = value; } }
         public VDrawI5.VdConstSnapStyle SnapStyle { get { return (VDrawI5.VdConstSnapStyle)Wrapper.SnapStyle; } set { Wrapper.SnapStyle = (vdDocument.SnapStyleEnum)value; } }
-        public VDrawI5.VdConstSnapIso SnapIso { get { return Wrapper.SnapIso; } set { Wrapper.SnapIso = value; } }
+        public VDrawI5.VdConstSnapIso SnapIso { get { return (VDrawI5.VdConstSnapIso)Wrapper.SnapIso; } set { Wrapper.SnapIso = (MiviTro.Render.vdRender.VdConstSnapIso)value; } }
         public object SnapBase { get { return Variants.GPoint2Variant(Wrapper.SnapBase); } set { Wrapper.SnapBase = Variants.Variant2GPoint(value); } }
         public VDrawI5.vdFigure GetEntityFromPointEx(object point, ref VDrawI5.vdmatrix mat)
         {

@@ -1,0 +1,708 @@
+// Stands in for the MiviTro CAD engine: the types and members that 013 (the ActiveX object model, the cvd*
+// wrappers) calls. A plain stand-in: each object holds what it is given and hands it back; nothing is drawn,
+// measured or computed for display; interactive input and dialogs are not there (they report no input).
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using MiviTro.Geometry;
+using MiviTro.Professional.Constants;
+using MiviTro.Professional.vdCollections;
+using MiviTro.Professional.vdCollections.vdLightsClasses;
+using MiviTro.Professional.vdFigures;
+using MiviTro.Professional.vdObjects;
+using MiviTro.Professional.vdPrimaries;
+using MiviTro.Render;
+
+namespace MiviTro.Professional.vdObjects
+{
+    /// <summary>Base of the engine objects: the document an object belongs to.</summary>
+    public partial class vdBaseObject
+    {
+        private vdDocument mDocument;
+
+        public vdDocument Document
+        {
+            get { return this is vdPrimary ? ((vdPrimary)this).PrimaryDocument : mDocument; }
+        }
+
+        public void SetUnRegisterDocument(vdDocument document)
+        {
+            if (this is vdPrimary)
+                ((vdPrimary)this).SetUnRegisterDocument(document);
+            else
+                mDocument = document;
+        }
+    }
+
+    public partial class vdObject : vdBaseObject
+    {
+        public bool Deleted { get; set; }
+    }
+
+    public partial class vdHandle
+    {
+        public vdHandle(ulong value)
+        {
+            Value = value;
+        }
+
+        public vdHandle(string value)
+        {
+            SetValueFromString(value);
+        }
+
+        public string ToStringValue() { return Value.ToString("X"); }
+
+        public void SetValueFromString(string value) { Value = Convert.ToUInt64(value, 16); }
+    }
+
+    public partial class vdPrimary
+    {
+        internal vdDocument PrimaryDocument { get { return _document; } }
+
+        public string Label { get; set; }
+        public vdXProperties XProperties { get; } = new vdXProperties();
+        public object Owner { get; set; }
+
+        public void Update() { }
+
+        /// <summary>Gives the object a new handle; the stand-in document looks objects up by walking its tables.</summary>
+        public void ModifyHandle(vdHandle handle, vdDocument document) { }
+
+        /// <summary>A member-wise copy tied to <paramref name="document"/> (collections are shared).</summary>
+        public vdPrimary Clone(vdDocument document)
+        {
+            vdPrimary copy = (vdPrimary)MemberwiseClone();
+            copy.SetUnRegisterDocument(document);
+            return copy;
+        }
+    }
+
+    public interface IWrapperObjectPtr
+    {
+    }
+
+    public interface IvdHatchFigure
+    {
+        vdHatchProperties HatchProperties { get; set; }
+    }
+
+    public partial class vdColor : vdBaseObject
+    {
+        public vdColor(Color color)
+        {
+            FromSystemColor(color);
+        }
+
+        public vdPalette Palette { get; set; }
+        public short OldColorIndex { get; set; }
+
+        public bool ByLayer
+        {
+            get { return ColorFlag == ColorType.ByLayer; }
+            set { ColorFlag = value ? ColorType.ByLayer : ColorType.vdcByEntity; }
+        }
+        public bool IsColorIndexOrTrueColor { get { return ColorFlag == ColorType.vdcByEntity; } }
+
+        public Color SystemColor
+        {
+            get { return Color.FromArgb(AlphaBlending, Red, Green, Blue); }
+            set { FromSystemColor(value); }
+        }
+
+        public int TrueColor
+        {
+            get { return RGBFromSystem(SystemColor); }
+            set { FromInt32(value); }
+        }
+
+        public Color AsSystemColor() { return SystemColor; }
+
+        public void FromSystemColor(Color color)
+        {
+            ColorFlag = ColorType.vdcByEntity;
+            ByColorIndex = false;
+            AlphaBlending = color.A;
+            Red = color.R;
+            Green = color.G;
+            Blue = color.B;
+        }
+
+        public void FromRGB(byte red, byte green, byte blue)
+        {
+            FromSystemColor(Color.FromArgb(red, green, blue));
+        }
+
+        /// <summary>Reads "(r,g,b)" or a colour name.</summary>
+        public void FromString(string value)
+        {
+            string[] parts = value.Trim('(', ')', ' ').Split(',');
+            if (parts.Length == 3)
+                FromRGB(byte.Parse(parts[0]), byte.Parse(parts[1]), byte.Parse(parts[2]));
+            else
+                FromSystemColor(Color.FromName(value));
+        }
+
+        /// <summary>The colour as a Windows COLORREF (0x00BBGGRR).</summary>
+        public static int RGBFromSystem(Color color) { return color.R | color.G << 8 | color.B << 16; }
+
+        public int ToInt32() { return RGBFromSystem(SystemColor); }
+
+        public void FromInt32(int value) { FromRGB((byte)(value & 255), (byte)(value >> 8 & 255), (byte)(value >> 16 & 255)); }
+
+        public void CopyFrom(vdColor color)
+        {
+            ColorFlag = color.ColorFlag;
+            ByColorIndex = color.ByColorIndex;
+            ColorIndex = color.ColorIndex;
+            AlphaBlending = color.AlphaBlending;
+            Red = color.Red;
+            Green = color.Green;
+            Blue = color.Blue;
+        }
+
+        public object Clone()
+        {
+            vdColor color = new vdColor();
+            color.CopyFrom(this);
+            color.Palette = Palette;
+            return color;
+        }
+    }
+
+    public partial class vdPalette
+    {
+        public vdDocument Document { get; set; }
+        public Color Background { get; set; } = Color.Black;
+
+        /// <summary>The stand-in has no default colour table: the palette is left empty.</summary>
+        public void SetDefault() { Clear(); }
+    }
+
+    public partial class vdHatchProperties
+    {
+        public vdBlock HatchBlock { get; set; }
+        public vdImageDef HatchImage { get; set; }
+    }
+
+    public partial class vdXProperty : vdObject
+    {
+        public enum TransformationType
+        {
+            Standart, Point, Vector, Distance, Angle, Size, Rotation, Absolute, Polar, Relative
+        }
+
+        public string Name { get; set; }
+        public object PropValue { get; set; }
+        public TransformationType TransformID { get; set; }
+    }
+
+    public partial class vdSectionClip
+    {
+        public string Name { get; set; }
+        public gPoint OriginPoint { get; set; } = new gPoint();
+        public Vector Direction { get; set; } = new Vector(0, 0, 1);
+    }
+
+    public partial class vdPrint
+    {
+    }
+
+    public partial class vdFilterObject
+    {
+        public StringArray Types { get; set; } = new StringArray();
+        public StringArray Layers { get; set; } = new StringArray();
+        public StringArray Labels { get; set; } = new StringArray();
+        public StringArray LayOuts { get; set; } = new StringArray();
+        public StringArray TextStyles { get; set; } = new StringArray();
+        public StringArray DimStyles { get; set; } = new StringArray();
+        public StringArray Blocks { get; set; } = new StringArray();
+        public StringArray PenColors { get; set; } = new StringArray();
+        public StringArray PenStyles { get; set; } = new StringArray();
+        public StringArray XProperties { get; set; } = new StringArray();
+        public short NestedObjects { get; set; }
+        public short Visible { get; set; }
+    }
+
+    public partial class vdFileProperties
+    {
+        public StringArray CustomProperties { get; } = new StringArray();
+        public bool SaveImagePreview { get; set; } = true;
+        public string ExternalFileVersion { get; set; }
+    }
+
+    public class vdTableDependeciesArgs : EventArgs
+    {
+        public enum TableTypes
+        {
+            vdLayer,
+            vdTextstyle,
+            vdDimstyle,
+            vdBlock
+        }
+
+        public vdTableDependeciesArgs(vdPrimary table, TableTypes tableType)
+        {
+            TableType = tableType;
+        }
+
+        public TableTypes TableType { get; private set; }
+        public List<vdLayer> Layers { get; } = new List<vdLayer>();
+        public List<vdTextstyle> TextStyles { get; } = new List<vdTextstyle>();
+        public List<vdDimstyle> DimStyles { get; } = new List<vdDimstyle>();
+        public List<vdBlock> Blocks { get; } = new List<vdBlock>();
+    }
+
+    public partial class vdUnits
+    {
+        public enum AngDir
+        {
+            CounterClockWise = 0,
+            ClockWise = 1
+        }
+    }
+
+    public partial class vdPrimaryUnits
+    {
+        public enum AngleUnits
+        {
+            DecimalDegrees = 0,
+            DegreesMinutesSeconds = 1,
+            Grads = 2,
+            Radians = 3
+        }
+
+        public enum LinearUnits
+        {
+            Scientific = 1,
+            Decimal = 2,
+            Engineering = 3,
+            Architectural = 4,
+            Fractional = 5
+        }
+    }
+
+    public class vdDocumentUnits<T>
+    {
+        public T UType { get; set; }
+        public short Precision { get; set; }
+    }
+
+    /// <summary>Walks every object of a document and keeps those the filter event accepts.</summary>
+    public class ObjectWalker
+    {
+        public delegate void FilterObjectEventHandler(object sender, vdBaseObject obj, ref bool accept);
+
+        private readonly vdDocument mDocument;
+
+        public object mEventContextObject;
+
+        public ObjectWalker(vdDocument document)
+        {
+            mDocument = document;
+        }
+
+        public event FilterObjectEventHandler FilterObject;
+
+        public MiviTro.Generics.vdArray<vdBaseObject> FilterObjects()
+        {
+            var result = new MiviTro.Generics.vdArray<vdBaseObject>();
+            var objects = new List<vdBaseObject>();
+            foreach (vdLayout layout in mDocument.LayOuts)
+                objects.AddRange(layout.Entities);
+            foreach (vdBlock block in mDocument.Blocks)
+                objects.AddRange(block.Entities);
+            objects.AddRange(mDocument.Model.Entities);
+            foreach (vdBaseObject obj in objects)
+            {
+                bool accept = true;
+                if (FilterObject != null)
+                    FilterObject(this, obj, ref accept);
+                if (accept)
+                    result.Add(obj);
+            }
+            return result;
+        }
+    }
+
+    /// <summary>The undo history: the stand-in records nothing, it only keeps the enable stack.</summary>
+    public class vdUndoHistory
+    {
+        private readonly Stack<bool> mEnable = new Stack<bool>();
+
+        public bool Enable { get; set; } = true;
+
+        public void PushEnable(bool enable)
+        {
+            mEnable.Push(Enable);
+            Enable = enable;
+        }
+
+        public void PopEnable()
+        {
+            if (mEnable.Count > 0)
+                Enable = mEnable.Pop();
+        }
+
+        public void StoreUndoGroup(bool begin) { }
+
+        public void Clear() { }
+    }
+
+    public class vdValueStack<T> where T : struct
+    {
+        private readonly Stack<T> mValues = new Stack<T>();
+        private readonly Func<T> mGet;
+        private readonly Action<T> mSet;
+
+        public vdValueStack(Func<T> get, Action<T> set)
+        {
+            mGet = get;
+            mSet = set;
+        }
+
+        public void Push(T value)
+        {
+            mValues.Push(mGet());
+            mSet(value);
+        }
+
+        public void Pop()
+        {
+            if (mValues.Count > 0)
+                mSet(mValues.Pop());
+        }
+    }
+
+    /// <summary>The classes of custom (proxy) figures a document was told about.</summary>
+    public class vdProxyClasses : List<object>
+    {
+        public void Add(int version, string name, string dll, string type, string progId)
+        {
+            Add((object)(name + "#" + dll + "#" + type + "#" + progId));
+        }
+    }
+
+    /// <summary>Interactive input from the user: the stand-in has no view to take input from, so every request reports no input.</summary>
+    public class vdActionUtility
+    {
+        public object getUserPoint() { return null; }
+        public object getUserRefPoint(gPoint reference) { return null; }
+        public object getUserRect(gPoint reference) { return null; }
+        public object getUserAngle(gPoint reference) { return null; }
+        public object getUserDist(gPoint reference) { return null; }
+        public string getUserString() { return null; }
+
+        public MiviTro.Actions.StatusCode getUserPointDCS(out gPoint point)
+        {
+            point = null;
+            return MiviTro.Actions.StatusCode.Cancel;
+        }
+
+        public MiviTro.Actions.StatusCode getUserEntity(out vdFigure entity, out gPoint point)
+        {
+            entity = null;
+            point = null;
+            return MiviTro.Actions.StatusCode.Cancel;
+        }
+
+        public MiviTro.Actions.StatusCode getUserInt(out int value)
+        {
+            value = 0;
+            return MiviTro.Actions.StatusCode.Cancel;
+        }
+
+        public MiviTro.Actions.StatusCode getUserDouble(out double value)
+        {
+            value = 0;
+            return MiviTro.Actions.StatusCode.Cancel;
+        }
+
+        public MiviTro.Actions.StatusCode getUserStartWindowSelection(gPoint point, out vdSelection selection)
+        {
+            selection = null;
+            return MiviTro.Actions.StatusCode.Cancel;
+        }
+    }
+
+    public class vdMeterProgress
+    {
+        public bool Running { get; private set; }
+        public double Percent { get; private set; }
+
+        public void start(string message) { Running = true; }
+        public void stop() { Running = false; }
+        public void SetProgressBarPercent(double percent) { Percent = percent; }
+    }
+
+    public partial class vdDocument
+    {
+        public delegate void GenericErrorEventHandler(object sender, string membername, string errormessage);
+
+        [Flags]
+        public enum LockLayerMethodEnum
+        {
+            Default = 0, DoNotFreezeLocked = 1, DoNotLockFrozen = 2, LockReference = 4, FreezeReference = 8, LockOffMode = 16,
+            FreezeOffMode = 32, UnlockSelAble = 64, DONTLOCKPLOTS = 128, EnableGetObjects = 256, lmDocNoSelect = 512, lmDocSnap = 1024,
+            lmDocOffNoFade = 2048, lmDocFade = 4096, lmDocOff = 8192, All = 16383, EnableAll = 16383
+        }
+
+        public enum BlockColorOperEnum
+        {
+            Normal = 0,
+            FromInsert = 1
+        }
+
+        public enum SnapStyleEnum
+        {
+            Standard = 0,
+            Isometric = 1
+        }
+
+        public const string ClipboardVDMLFormat = "VDML";
+        public const string ClipboardVDMLBytesFormat = "VDMLBytes";
+
+        public event GenericErrorEventHandler GenericError;
+
+        private vdLayout mActiveLayOut;
+
+        partial void OnCreated();
+
+        partial void OnCreated()
+        {
+            Model.SetUnRegisterDocument(this);
+            Model.Name = "Model";
+            LockLayerMethodStack = new vdValueStack<LockLayerMethodEnum>(() => LockLayerMethod, v => LockLayerMethod = v);
+            foreach (IvdDocumentCollection collection in new IvdDocumentCollection[] { Layers, TextStyles, DimStyles, LineTypes, Blocks, LayOuts, Selections, Images, HatchPatterns, Lights, Model.Entities })
+                collection.Document = this;
+            Palette.Document = this;
+            CommandAction = new MiviTro.Professional.ActionUtilities.vdCommandAction(this);
+        }
+
+        public vdDocument Document { get { return this; } }
+        public bool IsModified { get; set; }
+
+        public vdLayout ActiveLayOut
+        {
+            get { return mActiveLayOut ?? Model; }
+            set { mActiveLayOut = value; }
+        }
+
+        public vdLayout ActionLayout { get { return ActiveLayOut; } }
+        public vdRender ActiveRender { get { return ActiveLayOut.Render; } }
+        public vdRender ActiveActionRender { get { return ActiveLayOut.Render; } }
+        public System.Windows.Forms.Control ActionControl { get; set; }
+        public vdActionUtility ActionUtility { get; } = new vdActionUtility();
+        public vdUndoHistory UndoHistory { get; } = new vdUndoHistory();
+        public vdMeterProgress MeterProgress { get; } = new vdMeterProgress();
+        public vdValueStack<LockLayerMethodEnum> LockLayerMethodStack { get; private set; }
+        public LockLayerMethodEnum LockLayerMethod { get; set; }
+        public vdProxyClasses ProxyClasses { get; } = new vdProxyClasses();
+        public MiviTro.Serialize.Activator Activator { get; } = new MiviTro.Serialize.Activator();
+        public MiviTro.Professional.ActionUtilities.vdCommandAction CommandAction { get; private set; }
+        public vdFileProperties FileProperties { get; } = new vdFileProperties();
+
+        public vdLayouts LayOuts { get; } = new vdLayouts();
+        public vdSelections Selections { get; } = new vdSelections();
+        public vdImages Images { get; } = new vdImages();
+        public vdHatchPatterns HatchPatterns { get; } = new vdHatchPatterns();
+        public vdLights Lights { get; } = new vdLights();
+        public vdPalette Palette { get; } = new vdPalette();
+
+        public Matrix World2ViewMatrix { get { return ActiveLayOut.World2ViewMatrix; } }
+        public Matrix View2WorldMatrix { get { return ActiveLayOut.World2ViewMatrix.GetInvertion(); } }
+        public Matrix World2UserMatrix { get { return ActiveLayOut.World2UserMatrix; } }
+        public Matrix User2WorldMatrix { get { return ActiveLayOut.User2WorldMatrix; } }
+        public Matrix World2PixelMatrix { get { return ActiveLayOut.World2ViewMatrix; } }
+
+        public string FileName { get; set; } = "";
+        public string Version { get; set; } = "";
+        public string SupportPath { get; set; } = "";
+        public bool PolarTrack { get; set; }
+        public double PolarTrackAngle { get; set; }
+        public bool MirrorText { get; set; }
+        public BlockColorOperEnum BlockColorOper { get; set; }
+        public bool OrthoMode { get; set; }
+        public bool GridMode { get; set; }
+        public double GridSpaceX { get; set; }
+        public double GridSpaceY { get; set; }
+        public bool SnapMode { get; set; }
+        public double SnapSpaceX { get; set; }
+        public double SnapSpaceY { get; set; }
+        public double SnapAngle { get; set; }
+        public SnapStyleEnum SnapStyle { get; set; }
+        public vdRender.VdConstSnapIso SnapIso { get; set; }
+        public gPoint SnapBase { get; set; } = new gPoint();
+        public bool GripBlock { get; set; }
+        public bool GripSnap { get; set; }
+        public bool KeepAttributeHeight { get; set; }
+        public OsnapMode osnapMode { get; set; }
+        public gPoint BasePoint { get; set; } = new gPoint();
+        public gPoint LastPoint { get; set; } = new gPoint();
+        public double AngBase { get; set; }
+        public vdUnits.AngDir Angdir { get; set; }
+        public vdDocumentUnits<vdPrimaryUnits.AngleUnits> aunits { get; } = new vdDocumentUnits<vdPrimaryUnits.AngleUnits>();
+        public vdDocumentUnits<vdPrimaryUnits.LinearUnits> lunits { get; } = new vdDocumentUnits<vdPrimaryUnits.LinearUnits>();
+        public vdLayer ActiveLayer { get; set; }
+        public vdTextstyle ActiveTextStyle { get; set; }
+        public vdDimstyle ActiveDimStyle { get; set; }
+        public vdLineType ActiveLineType { get; set; }
+        public vdColor ActivePenColor { get; set; } = new vdColor();
+        public double ActivePenWidth { get; set; }
+        public short ActiveLineWeight { get; set; } = -1;
+        public vdHatchProperties ActiveHatchProperties { get; set; } = new vdHatchProperties();
+        public VdConstHorJust ActiveTextHorJustify { get; set; }
+        public VdConstVerJust ActiveTextVerJustify { get; set; }
+        public double LineTypeScale { get; set; } = 1;
+        public bool LineWeightDisplay { get; set; }
+        public double PointStyleSize { get; set; }
+        public int PointStyleMode { get; set; }
+        public bool ExtendedDeletedCheck { get; set; }
+        public int ImageSaveSize { get; set; }
+        public System.Windows.Forms.Keys OsnapDialogKey { get; set; }
+        public bool DisableRedraw { get; set; }
+        public bool EnableAutoFocus { get; set; }
+        public bool DisableXrefToolTips { get; set; }
+        public bool DisableShowPrinterPaper { get; set; }
+        public bool EnableFullCircleArc { get; set; }
+        public bool DisableZoomOnResize { get; set; }
+
+        /// <summary>Count of the objects the document holds in its tables and layouts.</summary>
+        public int PrimaryCount
+        {
+            get { return Layers.Count + TextStyles.Count + DimStyles.Count + LineTypes.Count + Blocks.Count + LayOuts.Count + Model.Entities.Count; }
+        }
+
+        protected void RaiseGenericError(string membername, string message)
+        {
+            if (GenericError != null)
+                GenericError(this, membername, message);
+        }
+
+        /// <summary>Empties the document.</summary>
+        public void New()
+        {
+            Model.Entities.Clear();
+            foreach (vdLayout layout in LayOuts)
+                layout.Entities.Clear();
+            LayOuts.Clear();
+            Blocks.Clear();
+            Selections.Clear();
+            FileName = "";
+        }
+
+        /// <summary>The stand-in reads no drawing file: it reports the error and keeps the document as it is.</summary>
+        public bool Open(string fileName)
+        {
+            RaiseGenericError("Open", "The engine stand-in reads no drawing files: " + fileName);
+            return false;
+        }
+
+        /// <summary>The stand-in writes no drawing file: it reports the error.</summary>
+        public bool SaveAs(string fileName)
+        {
+            RaiseGenericError("SaveAs", "The engine stand-in writes no drawing files: " + fileName);
+            return false;
+        }
+
+        public bool ExportToFile(string fileName) { return SaveAs(fileName); }
+
+        public void ExportDistributionFiles(ref StringArray files, string folder, string extension, string version, bool overwrite)
+        {
+            RaiseGenericError("ExportDistributionFiles", "The engine stand-in writes no drawing files.");
+        }
+
+        public System.IO.MemoryStream ToStream() { return ToStream(false); }
+
+        /// <summary>The stand-in has no file format of its own: a document goes to memory as no bytes.</summary>
+        public System.IO.MemoryStream ToStream(bool compressed)
+        {
+            RaiseGenericError("ToStream", "The engine stand-in has no file format.");
+            return null;
+        }
+
+        public bool LoadFromMemory(System.IO.MemoryStream stream) { return LoadFromMemory(stream, false); }
+
+        public bool LoadFromMemory(System.IO.MemoryStream stream, bool compressed)
+        {
+            RaiseGenericError("LoadFromMemory", "The engine stand-in has no file format.");
+            return false;
+        }
+
+        public bool IsvalidOpenFormat(string fileName) { return false; }
+
+        public static vdFileProperties GetFileProperties(string fileName) { return null; }
+
+        public void Redraw(bool force) { }
+
+        public void GarbageCollector() { }
+
+        /// <summary>Removes the tables no object refers to; the stand-in keeps no references, so it removes nothing.</summary>
+        public int Purge() { return 0; }
+
+        public void GetUnUsedTables(vdTableDependeciesArgs args) { }
+
+        public void ActionAdd(object action) { }
+
+        /// <summary>The object with the handle, searched in the document's tables and layouts.</summary>
+        public vdObject FindFromHandle(vdHandle handle, Type type)
+        {
+            var all = new List<vdObject>();
+            all.AddRange(Layers);
+            all.AddRange(TextStyles);
+            all.AddRange(DimStyles);
+            all.AddRange(LineTypes);
+            all.AddRange(Blocks);
+            all.AddRange(LayOuts);
+            all.AddRange(Model.Entities);
+            foreach (vdLayout layout in LayOuts)
+                all.AddRange(layout.Entities);
+            foreach (vdBlock block in Blocks)
+                all.AddRange(block.Entities);
+            return all.Find(o => o.Handle.Value == handle.Value && type.IsInstanceOfType(o));
+        }
+
+        public vdFigure GetGripFromPoint(gPoint point, ref int index) { return null; }
+
+        public vdEntities Select3d(Point point, int pickSize) { return new vdEntities(); }
+
+        /// <summary>Looks for the file as given, then in the support path.</summary>
+        public bool FindFile(string fileName, out string fullPath)
+        {
+            fullPath = fileName;
+            if (System.IO.File.Exists(fileName))
+                return true;
+            foreach (string folder in SupportPath.Split(';'))
+            {
+                if (folder.Length == 0)
+                    continue;
+                fullPath = System.IO.Path.Combine(folder, fileName);
+                if (System.IO.File.Exists(fullPath))
+                    return true;
+            }
+            fullPath = "";
+            return false;
+        }
+
+        public string GetEnvironmentVariable(string variable) { return Environment.GetEnvironmentVariable(variable); }
+
+        public Image GetImageFromFile(string fileName)
+        {
+            string path;
+            return FindFile(fileName, out path) ? Image.FromFile(path) : null;
+        }
+
+        /// <summary>No dialogs in the stand-in: no file is chosen.</summary>
+        public object GetOpenFileNameDlg(short defExt, string fileName, short multiSelect) { return null; }
+
+        public string GetSaveFileNameDlg(string fileName, out string version)
+        {
+            version = "";
+            return null;
+        }
+
+        public StringArray GetTTFFonts() { return new StringArray(); }
+        public StringArray GetSHXFonts() { return new StringArray(); }
+        public StringArray GetBigSHXFonts() { return new StringArray(); }
+    }
+}

@@ -1,0 +1,566 @@
+// Stands in for the MiviTro CAD engine: the geometry members that 013 (the ActiveX object model) calls. Points,
+// vectors, matrices and boxes do their plain math; nothing here is computed for display.
+using System;
+using System.Collections.Generic;
+
+namespace MiviTro.Geometry
+{
+    public partial class gPoint
+    {
+        public gPoint(gPoint point) : this(point.x, point.y, point.z) { }
+
+        public void CopyFrom(gPoint point)
+        {
+            x = point.x;
+            y = point.y;
+            z = point.z;
+        }
+
+        /// <summary>The point at <paramref name="distance"/> from this one in the direction <paramref name="angle"/> (XY plane).</summary>
+        public gPoint Polar(double angle, double distance)
+        {
+            return new gPoint(x + distance * Math.Cos(angle), y + distance * Math.Sin(angle), z);
+        }
+
+        public static gPoint Polar(gPoint point, double angle, double distance) { return point.Polar(angle, distance); }
+
+        public static gPoint operator +(gPoint a, gPoint b) { return new gPoint(a.x + b.x, a.y + b.y, a.z + b.z); }
+
+        public static gPoint operator -(gPoint a, gPoint b) { return new gPoint(a.x - b.x, a.y - b.y, a.z - b.z); }
+
+        public static double Distance3D(gPoint p1, gPoint p2)
+        {
+            return Math.Sqrt((p2.x - p1.x) * (p2.x - p1.x) + (p2.y - p1.y) * (p2.y - p1.y) + (p2.z - p1.z) * (p2.z - p1.z));
+        }
+
+        public static gPoint MidPoint(gPoint p1, gPoint p2)
+        {
+            return new gPoint((p1.x + p2.x) / 2, (p1.y + p2.y) / 2, (p1.z + p2.z) / 2);
+        }
+    }
+
+    public partial class Vector : gPoint
+    {
+        public Vector() { }
+
+        public Vector(double x, double y, double z) : base(x, y, z) { }
+
+        public Vector(gPoint point) : base(point) { }
+
+        public bool Is001() { return x == 0 && y == 0 && z == 1; }
+
+        public void Normalize()
+        {
+            double length = Math.Sqrt(x * x + y * y + z * z);
+            if (length == 0)
+                return;
+            x /= length;
+            y /= length;
+            z /= length;
+        }
+
+        /// <summary>The unit normal of the plane through three points; false if they are on one line.</summary>
+        public static bool CalculateNormal3P(gPoint p1, gPoint p2, gPoint p3, out Vector normal)
+        {
+            gPoint a = p2 - p1, b = p3 - p1;
+            normal = new Vector(a.y * b.z - a.z * b.y, a.z * b.x - a.x * b.z, a.x * b.y - a.y * b.x);
+            if (normal.x == 0 && normal.y == 0 && normal.z == 0)
+                return false;
+            normal.Normalize();
+            return true;
+        }
+    }
+
+    public partial class Vertex
+    {
+        public Vertex(gPoint point) : base(point) { }
+
+        public Vertex(double x, double y, double z) : base(x, y, z) { }
+    }
+
+    public partial class Vertexes
+    {
+        public Vertexes() { }
+
+        public Vertexes(IEnumerable<gPoint> points)
+        {
+            AddRange(points);
+        }
+
+        public void AddRange(IEnumerable<gPoint> points)
+        {
+            foreach (gPoint point in points)
+                Add(point);
+        }
+    }
+
+    public partial class gPoints
+    {
+        public gPoints() { }
+
+        public gPoints(IEnumerable<gPoint> points) : base(points) { }
+
+        public void RemoveAll() { Clear(); }
+
+        public void RemoveLast() { RemoveAt(Count - 1); }
+
+        public gPoint Last() { return this[Count - 1]; }
+
+        /// <summary>Signed area of the closed polygon through the points (XY plane).</summary>
+        public double Area()
+        {
+            double area = 0;
+            for (int i = 0; i < Count; i++)
+            {
+                gPoint a = this[i], b = this[(i + 1) % Count];
+                area += a.x * b.y - b.x * a.y;
+            }
+            return area / 2;
+        }
+    }
+
+    public partial class DoubleArray
+    {
+        public DoubleArray() { }
+
+        public DoubleArray(int capacity) : base(capacity) { }
+
+        public void AddItem(double value) { Add(value); }
+    }
+
+    public partial class Int32Array
+    {
+        public void AddItem(int value) { Add(value); }
+    }
+
+    public partial class ByteArray
+    {
+        public void AddItem(byte value) { Add(value); }
+
+        public byte[] ToByteArray() { return ToArray(); }
+    }
+
+    public partial class Box
+    {
+        public gPoint Min;
+        public gPoint Max;
+
+        public Box(gPoint p1, gPoint p2)
+        {
+            AddPoint(p1);
+            AddPoint(p2);
+        }
+
+        public Box(Box box)
+        {
+            if (box != null && !box.IsEmpty)
+                AddBox(box);
+        }
+
+        public bool IsEmpty { get { return Min == null; } }
+        public double Width { get { return IsEmpty ? 0 : Max.x - Min.x; } }
+        public double Height { get { return IsEmpty ? 0 : Max.y - Min.y; } }
+        public double Left { get { return Min.x; } }
+        public double Bottom { get { return Min.y; } }
+        public double ZMin { get { return Min.z; } }
+        public double Right { get { return Max.x; } }
+        public double Top { get { return Max.y; } }
+        public double ZMax { get { return Max.z; } }
+
+        public void AddPoint(gPoint p)
+        {
+            if (Min == null)
+            {
+                Min = new gPoint(p);
+                Max = new gPoint(p);
+                return;
+            }
+            Min = new gPoint(Math.Min(Min.x, p.x), Math.Min(Min.y, p.y), Math.Min(Min.z, p.z));
+            Max = new gPoint(Math.Max(Max.x, p.x), Math.Max(Max.y, p.y), Math.Max(Max.z, p.z));
+        }
+
+        public void AddBox(Box box)
+        {
+            if (box == null || box.IsEmpty)
+                return;
+            AddPoint(box.Min);
+            AddPoint(box.Max);
+        }
+
+        public void TransformBy(Matrix matrix)
+        {
+            if (IsEmpty)
+                return;
+            gPoint min = Min, max = Max;
+            Min = Max = null;
+            foreach (double px in new[] { min.x, max.x })
+                foreach (double py in new[] { min.y, max.y })
+                    foreach (double pz in new[] { min.z, max.z })
+                        AddPoint(matrix.Transform(new gPoint(px, py, pz)));
+        }
+
+        public bool Contains(gPoint p)
+        {
+            return !IsEmpty && p.x >= Min.x && p.x <= Max.x && p.y >= Min.y && p.y <= Max.y;
+        }
+
+        public Box ToBox() { return this; }
+    }
+
+    public partial class Matrix
+    {
+        public Matrix(Matrix matrix)
+        {
+            CopyFrom(matrix);
+        }
+
+        private double[,] ToArray()
+        {
+            return new[,] { { A00, A01, A02, A03 }, { A10, A11, A12, A13 }, { A20, A21, A22, A23 }, { A30, A31, A32, A33 } };
+        }
+
+        private void FromArray(double[,] a)
+        {
+            A00 = a[0, 0]; A01 = a[0, 1]; A02 = a[0, 2]; A03 = a[0, 3];
+            A10 = a[1, 0]; A11 = a[1, 1]; A12 = a[1, 2]; A13 = a[1, 3];
+            A20 = a[2, 0]; A21 = a[2, 1]; A22 = a[2, 2]; A23 = a[2, 3];
+            A30 = a[3, 0]; A31 = a[3, 1]; A32 = a[3, 2]; A33 = a[3, 3];
+        }
+
+        public void CopyFrom(Matrix matrix) { FromArray(matrix.ToArray()); }
+
+        public gPoint Transform(gPoint point)
+        {
+            gPoint result = new gPoint();
+            TransformPt(point, result);
+            return result;
+        }
+
+        public void Transform(gPoints points)
+        {
+            foreach (gPoint point in points)
+                TransformPt(point, point);
+        }
+
+        public gPoint Offset
+        {
+            get { return new gPoint(A03, A13, A23); }
+            set { A03 = value.x; A13 = value.y; A23 = value.z; }
+        }
+
+        /// <summary>The direction the matrix maps the Z axis to.</summary>
+        public Vector Zdir
+        {
+            get
+            {
+                Vector v = new Vector(A02, A12, A22);
+                v.Normalize();
+                return v;
+            }
+        }
+
+        public System.Drawing.Point Transform2GDIPoint(gPoint point)
+        {
+            gPoint p = Transform(point);
+            return new System.Drawing.Point((int)Math.Round(p.x), (int)Math.Round(p.y));
+        }
+
+        public static Matrix operator *(Matrix a, Matrix b)
+        {
+            Matrix m = new Matrix(b);
+            m.Multiply(a);
+            return m;
+        }
+
+        public void TranslateMatrix(gPoint offset) { TranslateMatrix(offset.x, offset.y, offset.z); }
+
+        public MatrixProperties Properties { get { return new MatrixProperties(this); } }
+
+        /// <summary>Applies <paramref name="matrix"/> after this one.</summary>
+        public void Multiply(Matrix matrix)
+        {
+            double[,] a = matrix.ToArray(), b = ToArray(), r = new double[4, 4];
+            for (int i = 0; i < 4; i++)
+                for (int j = 0; j < 4; j++)
+                    for (int k = 0; k < 4; k++)
+                        r[i, j] += a[i, k] * b[k, j];
+            FromArray(r);
+        }
+
+        public Matrix GetInvertion()
+        {
+            double[,] a = ToArray(), inv = new double[4, 4];
+            for (int i = 0; i < 4; i++)
+                inv[i, i] = 1;
+            for (int c = 0; c < 4; c++)
+            {
+                int p = c;
+                for (int r = c + 1; r < 4; r++)
+                    if (Math.Abs(a[r, c]) > Math.Abs(a[p, c]))
+                        p = r;
+                for (int k = 0; k < 4; k++)
+                {
+                    double t = a[c, k]; a[c, k] = a[p, k]; a[p, k] = t;
+                    t = inv[c, k]; inv[c, k] = inv[p, k]; inv[p, k] = t;
+                }
+                double d = a[c, c];
+                for (int k = 0; k < 4; k++)
+                {
+                    a[c, k] /= d;
+                    inv[c, k] /= d;
+                }
+                for (int r = 0; r < 4; r++)
+                    if (r != c)
+                    {
+                        double f = a[r, c];
+                        for (int k = 0; k < 4; k++)
+                        {
+                            a[r, k] -= f * a[c, k];
+                            inv[r, k] -= f * inv[c, k];
+                        }
+                    }
+            }
+            Matrix m = new Matrix();
+            m.FromArray(inv);
+            return m;
+        }
+
+        public void Invert() { CopyFrom(GetInvertion()); }
+
+        public void TranslateMatrix(double dx, double dy, double dz)
+        {
+            Matrix m = new Matrix { A03 = dx, A13 = dy, A23 = dz };
+            Multiply(m);
+        }
+
+        public void ScaleMatrix(double sx, double sy, double sz)
+        {
+            Matrix m = new Matrix { A00 = sx, A11 = sy, A22 = sz };
+            Multiply(m);
+        }
+
+        public void RotateXMatrix(double angle)
+        {
+            double c = Math.Cos(angle), s = Math.Sin(angle);
+            Multiply(new Matrix { A11 = c, A12 = -s, A21 = s, A22 = c });
+        }
+
+        public void RotateYMatrix(double angle)
+        {
+            double c = Math.Cos(angle), s = Math.Sin(angle);
+            Multiply(new Matrix { A00 = c, A02 = s, A20 = -s, A22 = c });
+        }
+
+        public void RotateZMatrix(double angle)
+        {
+            double c = Math.Cos(angle), s = Math.Sin(angle);
+            Multiply(new Matrix { A00 = c, A01 = -s, A10 = s, A11 = c });
+        }
+
+        /// <summary>Applies the arbitrary-axis rotation that maps the Z axis onto <paramref name="extrusion"/>.</summary>
+        public void ApplyECS2WCS(Vector extrusion)
+        {
+            double len = Math.Sqrt(extrusion.x * extrusion.x + extrusion.y * extrusion.y + extrusion.z * extrusion.z);
+            double[] nz = { extrusion.x / len, extrusion.y / len, extrusion.z / len };
+            double[] w = Math.Abs(nz[0]) < 1.0 / 64 && Math.Abs(nz[1]) < 1.0 / 64 ? new double[] { 0, 1, 0 } : new double[] { 0, 0, 1 };
+            double[] nx = Cross(w, nz), ny;
+            double lx = Math.Sqrt(nx[0] * nx[0] + nx[1] * nx[1] + nx[2] * nx[2]);
+            nx = new[] { nx[0] / lx, nx[1] / lx, nx[2] / lx };
+            ny = Cross(nz, nx);
+            Multiply(new Matrix { A00 = nx[0], A01 = ny[0], A02 = nz[0], A10 = nx[1], A11 = ny[1], A12 = nz[1], A20 = nx[2], A21 = ny[2], A22 = nz[2] });
+        }
+
+        private static double[] Cross(double[] a, double[] b)
+        {
+            return new[] { a[1] * b[2] - a[2] * b[1], a[2] * b[0] - a[0] * b[2], a[0] * b[1] - a[1] * b[0] };
+        }
+    }
+
+    /// <summary>Scales and rotations read off a matrix.</summary>
+    public partial class MatrixProperties
+    {
+        public MatrixProperties(Matrix matrix)
+        {
+            Scales = new gPoint(Math.Sqrt(matrix.A00 * matrix.A00 + matrix.A10 * matrix.A10 + matrix.A20 * matrix.A20),
+                Math.Sqrt(matrix.A01 * matrix.A01 + matrix.A11 * matrix.A11 + matrix.A21 * matrix.A21),
+                Math.Sqrt(matrix.A02 * matrix.A02 + matrix.A12 * matrix.A12 + matrix.A22 * matrix.A22));
+            getRotations(matrix, out double rx, out double ry, out double rz);
+            Rotations = new gPoint(rx, ry, rz);
+            Zangle = rz;
+            Zdir = matrix.Zdir;
+            Offset = matrix.Offset;
+        }
+
+        public double Zangle { get; private set; }
+        public Vector Zdir { get; private set; }
+        public gPoint Offset { get; private set; }
+        public gPoint Scales { get; private set; }
+        public gPoint Rotations { get; private set; }
+
+        /// <summary>The X, Y, Z rotation angles (applied in that order) of the matrix's rotation part.</summary>
+        public static void getRotations(Matrix m, out double x, out double y, out double z)
+        {
+            double sx = Math.Sqrt(m.A00 * m.A00 + m.A10 * m.A10 + m.A20 * m.A20);
+            double sz = Math.Sqrt(m.A02 * m.A02 + m.A12 * m.A12 + m.A22 * m.A22);
+            y = Math.Asin(Math.Max(-1, Math.Min(1, -m.A20 / sx)));
+            x = Math.Atan2(m.A21, m.A22 * sx / sz);
+            z = Math.Atan2(m.A10, m.A00);
+        }
+    }
+
+    [Flags]
+    public enum OsnapMode
+    {
+        NONE = 0,
+        END = 1,
+        MID = 2,
+        CEN = 4,
+        NODE = 8,
+        QUA = 16,
+        INTERS = 32,
+        INS = 64,
+        PER = 128,
+        TANG = 256,
+        NEA = 512,
+        APPARENTINT = 1024,
+        EXT = 2048,
+        PAR = 4096,
+        Base = 8192,
+        BasePoint = 8192
+    }
+
+    public partial class OsnapPoints : gPoints
+    {
+    }
+
+    public partial class gPoly
+    {
+    }
+
+    public partial class GpcWrapper
+    {
+        public enum ClippingOperation
+        {
+            DIFFERENCE = 0,
+            INTERSECTION = 1,
+            XOR = 2,
+            UNION = 3,
+            GPC_UNION = 3
+        }
+    }
+
+    public partial class LUnits
+    {
+        public LUnits(LUnitType unitType, short precision, LZeroSuppression zeroSuppression)
+        {
+            UType = unitType;
+            Precision = precision;
+        }
+
+        public LUnitType UType { get; set; }
+        public short Precision { get; set; }
+
+        public string FormatLength(double value)
+        {
+            return value.ToString("F" + Precision, System.Globalization.CultureInfo.InvariantCulture);
+        }
+
+        public double LengthFromString(string value)
+        {
+            return double.Parse(value, System.Globalization.CultureInfo.InvariantCulture);
+        }
+    }
+
+    public partial class AUnits
+    {
+        public AUnits(AUnitType unitType, short precision, AZeroSuppression zeroSuppression)
+        {
+            UType = unitType;
+            Precision = precision;
+        }
+
+        public AUnitType UType { get; set; }
+        public short Precision { get; set; }
+
+        /// <summary>Formats an angle given in radians as decimal degrees.</summary>
+        public string FormatAngle(double value)
+        {
+            return Globals.RadiansToDegrees(value).ToString("F" + Precision, System.Globalization.CultureInfo.InvariantCulture);
+        }
+
+        public double AngleFromString(string value)
+        {
+            return Globals.DegreesToRadians(double.Parse(value, System.Globalization.CultureInfo.InvariantCulture));
+        }
+    }
+
+    public static partial class Globals
+    {
+        public const double VD_TWOPI = 2 * Math.PI;
+
+        public static double DegreesToRadians(double degrees) { return degrees * Math.PI / 180; }
+
+        public static double RadiansToDegrees(double radians) { return radians * 180 / Math.PI; }
+
+        /// <summary>The angle in [0, 2pi).</summary>
+        public static double FixAngle(double angle)
+        {
+            angle %= VD_TWOPI;
+            return angle < 0 ? angle + VD_TWOPI : angle;
+        }
+
+        public static double GetAngle(gPoint p1, gPoint p2)
+        {
+            return FixAngle(Math.Atan2(p2.y - p1.y, p2.x - p1.x));
+        }
+
+        public static bool PointOnLine3d(gPoint p1, gPoint p2, gPoint p)
+        {
+            double len = gPoint.Distance3D(p1, p2);
+            return Math.Abs(gPoint.Distance3D(p1, p) + gPoint.Distance3D(p, p2) - len) <= 1e-9 * Math.Max(1, len);
+        }
+
+        /// <summary>Intersection of the lines p1-p2 and p3-p4 in the XY plane into <paramref name="result"/>: 1 if they meet, 0 if parallel.</summary>
+        public static int IntersectionLL3D(gPoint p1, gPoint p2, gPoint p3, gPoint p4, gPoint result)
+        {
+            double d = (p2.x - p1.x) * (p4.y - p3.y) - (p2.y - p1.y) * (p4.x - p3.x);
+            if (Math.Abs(d) < 1e-12)
+                return 0;
+            double t = ((p3.x - p1.x) * (p4.y - p3.y) - (p3.y - p1.y) * (p4.x - p3.x)) / d;
+            result.CopyFrom(new gPoint(p1.x + t * (p2.x - p1.x), p1.y + t * (p2.y - p1.y), p1.z + t * (p2.z - p1.z)));
+            return 1;
+        }
+
+        /// <summary>Centre of the circle through three points (XY plane); null if they are on one line.</summary>
+        public static gPoint getCircleCenFrom3Pts(gPoint a, gPoint b, gPoint c)
+        {
+            double d = 2 * (a.x * (b.y - c.y) + b.x * (c.y - a.y) + c.x * (a.y - b.y));
+            if (Math.Abs(d) < 1e-12)
+                return null;
+            double a2 = a.x * a.x + a.y * a.y, b2 = b.x * b.x + b.y * b.y, c2 = c.x * c.x + c.y * c.y;
+            return new gPoint((a2 * (b.y - c.y) + b2 * (c.y - a.y) + c2 * (a.y - b.y)) / d,
+                (a2 * (c.x - b.x) + b2 * (a.x - c.x) + c2 * (b.x - a.x)) / d, a.z);
+        }
+
+        /// <summary>Segments for an arc of the radius so that each chord deviates at most <paramref name="pixelSize"/> (at least <paramref name="resolution"/> on a full circle).</summary>
+        public static int getArcNumSegments(int resolution, double pixelSize, double radius, double angle)
+        {
+            double sweep = angle <= 0 ? VD_TWOPI : angle;
+            int n = resolution;
+            if (pixelSize > 0 && radius > pixelSize)
+                n = Math.Max(n, (int)Math.Ceiling(VD_TWOPI / (2 * Math.Acos(1 - pixelSize / radius))));
+            return Math.Max(1, (int)Math.Ceiling(n * sweep / VD_TWOPI));
+        }
+
+        public static gPoints GetArcSamplePoints(int segments, double radius, double startAngle, double endAngle)
+        {
+            double sweep = FixAngle(endAngle - startAngle);
+            if (sweep == 0)
+                sweep = VD_TWOPI;
+            gPoints points = new gPoints();
+            for (int i = 0; i <= segments; i++)
+                points.Add(new gPoint(0, 0).Polar(startAngle + sweep * i / segments, radius));
+            return points;
+        }
+    }
+}

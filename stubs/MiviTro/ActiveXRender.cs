@@ -1,0 +1,260 @@
+// Stands in for the MiviTro CAD engine: the render members that 013's cvdRender (immediate drawing on the view)
+// calls. The stand-in draws nothing: it keeps the pen, matrix and mode state it is given and hands it back.
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using MiviTro.Geometry;
+using MiviTro.Professional.vdObjects;
+using MiviTro.Render.GDIDraw;
+
+namespace MiviTro.Render.GDIDraw
+{
+    public enum drawingMode
+    {
+        DM_NORMAL = 0,
+        DM_OR = 1,
+        R2_COPYPEN = 13
+    }
+}
+
+namespace MiviTro.Render
+{
+    public partial class vdRender
+    {
+        public enum Mode
+        {
+            Wire2d, WIRE, Wire2dGdiPlus, Wire3d, wireFrame, Hide, HIDDEN, Shade, ShadeOn, FlatShade, FLAT, FLAT_LINES,
+            GouraudShade, GOURAUD, GOURAUD_LINES, PhongShade, ShadowMap, Render, Line
+        }
+
+        public enum VdConstSnapIso
+        {
+            Left = 0,
+            Top = 1,
+            Right = 2
+        }
+
+        public enum VdConstPerspectiveMod
+        {
+            Off = 0,
+            On = 1
+        }
+
+        public enum DisplayMode
+        {
+            Screen = 0,
+            Printer = 1
+        }
+
+        public class RenderGlobalProperties
+        {
+            public int PickSize { get; set; } = 5;
+            public vdColor GripColor { get; set; } = new vdColor();
+        }
+
+        private readonly Stack<Matrix> mMatrices = new Stack<Matrix>();
+        private readonly Stack<vdGdiPenStyle> mPens = new Stack<vdGdiPenStyle>();
+        private drawingMode mMixMode;
+
+        public RenderGlobalProperties GlobalProperties { get; } = new RenderGlobalProperties();
+        public Mode RenderMode { get; set; }
+        public DisplayMode Display { get; set; }
+        public bool Started { get; private set; }
+        public Graphics graphics { get; set; }
+        public Bitmap MemoryBitmap { get; set; }
+        public Point UpperLeft { get; set; }
+        public int Width { get; set; }
+        public int Height { get; set; }
+        public int CurveResolution { get; set; } = 36;
+        public double CurveResPixelSize { get; set; }
+        public double PixelSize { get; set; } = 1;
+        public bool IsBlackAndWhite { get; set; }
+        public Color BkColor { get; set; } = Color.Black;
+        public gPoint ViewCenter { get; set; } = new gPoint();
+        public Matrix CurrentMatrix { get; set; } = new Matrix();
+        public Matrix View2Worldmatrix { get; set; } = new Matrix();
+        public vdGdiPenStyle PenStyle { get; private set; } = new vdGdiPenStyle();
+        public vdGdiPenStyle LockPenStyle { get; set; }
+        public Box ClipBounds { get; set; } = new Box();
+
+        /// <summary>No view here: the world point is the view point taken through the view-to-world matrix.</summary>
+        public gPoint ViewToRealWorldPoint(gPoint point) { return View2Worldmatrix.Transform(point); }
+
+        public void StartDraw(bool clear) { Started = true; }
+        public void EndDraw() { Started = false; }
+        public void Refresh() { }
+        public void Clear(Color color) { BkColor = color; }
+
+        public drawingMode SetMixMode(drawingMode mode)
+        {
+            drawingMode old = mMixMode;
+            mMixMode = mode;
+            return old;
+        }
+
+        public void PushMatrix(Matrix matrix)
+        {
+            mMatrices.Push(CurrentMatrix);
+            Matrix m = new Matrix(CurrentMatrix);
+            m.Multiply(matrix);
+            CurrentMatrix = m;
+        }
+
+        public void PopMatrix()
+        {
+            if (mMatrices.Count > 0)
+                CurrentMatrix = mMatrices.Pop();
+        }
+
+        public void SetCurrentMatrix(Matrix matrix) { CurrentMatrix = new Matrix(matrix); }
+
+        public void PushPenstyle(vdGdiPenStyle pen)
+        {
+            mPens.Push(PenStyle);
+            PenStyle = pen;
+        }
+
+        public void PushPenstyle(vdColor color, double width, object lineType)
+        {
+            PushPenstyle(new vdGdiPenStyle { color = color.SystemColor });
+        }
+
+        public void PopPenstyle()
+        {
+            if (mPens.Count > 0)
+                PenStyle = mPens.Pop();
+        }
+
+        public void PushClipPerigram(Matrix matrix, gPoints boundary, GpcWrapper.ClippingOperation operation) { }
+        public void PopClipPerigram() { }
+        public bool IsBoundaryClip(Box box) { return false; }
+
+        public void DrawLine(object sender, gPoint p1, gPoint p2) { }
+        public void DrawPLine(object sender, gPoints points) { }
+        public void DrawPLine(object sender, gPoints points, double thickness) { }
+        public void DrawImage(object sender, ImageBind image, double width, double height) { }
+
+        public Point View2PixelI(gPoint point) { return new Point((int)Math.Round(point.x / PixelSize), (int)Math.Round(-point.y / PixelSize)); }
+        public gPoint Pixel2View(Point point) { return new gPoint(point.X * PixelSize, -point.Y * PixelSize); }
+
+        /// <summary>The size that keeps the box's proportions within <paramref name="size"/>.</summary>
+        public static Size MapExtendsToRect(Box box, Size size)
+        {
+            if (box == null || box.IsEmpty || box.Right - box.Left <= 0 || box.Top - box.Bottom <= 0)
+                return size;
+            double ratio = (box.Right - box.Left) / (box.Top - box.Bottom);
+            return size.Width / (double)size.Height > ratio ? new Size((int)(size.Height * ratio), size.Height) : new Size(size.Width, (int)(size.Width / ratio));
+        }
+    }
+
+    public partial class vdGdiPenStyle
+    {
+        public Color color { get; set; }
+        public object LineType { get; set; }
+        public double StdWidth { get; private set; }
+
+        public void SetStdWidth(double width) { StdWidth = width; }
+
+        public double GetPixelWidth(vdRender render) { return StdWidth / render.PixelSize; }
+    }
+
+    /// <summary>An image handed to the render.</summary>
+    public partial class ImageBind
+    {
+        public Image Image { get; set; }
+
+        public void SelectImage(Image image) { Image = image; }
+
+        public bool IsValid() { return Image != null; }
+
+        public void Save(string fileName, System.Drawing.Imaging.ImageFormat format) { Image.Save(fileName, format); }
+
+        public static System.Drawing.Imaging.ImageFormat RasterType(string fileName)
+        {
+            switch (System.IO.Path.GetExtension(fileName).ToLowerInvariant())
+            {
+                case ".jpg":
+                case ".jpeg": return System.Drawing.Imaging.ImageFormat.Jpeg;
+                case ".gif": return System.Drawing.Imaging.ImageFormat.Gif;
+                case ".png": return System.Drawing.Imaging.ImageFormat.Png;
+                case ".tif":
+                case ".tiff": return System.Drawing.Imaging.ImageFormat.Tiff;
+                default: return System.Drawing.Imaging.ImageFormat.Bmp;
+            }
+        }
+    }
+
+    public partial class LineTypeSegment
+    {
+        public LineTypeSegment() { }
+
+        public LineTypeSegment(double dashLen)
+        {
+            DashLen = dashLen;
+        }
+    }
+
+    public partial class LineTypeSegments : MiviTro.Professional.vdCollections.vdLinetypeSegments
+    {
+    }
+
+    public static partial class RenderSelect
+    {
+        public enum SelectingMode
+        {
+            ALL,
+            LAST,
+            FENCE,
+            WINDOWS_POLYGON,
+            CROSSING_POLYGON,
+            WINDOWS,
+            CROSSING
+        }
+    }
+}
+
+namespace MiviTro.DrawElements
+{
+    public partial class grPatternLine
+    {
+        public grPatternLine() { }
+
+        /// <summary>A pattern line: angle in degrees, base point, offset and dash lengths.</summary>
+        public grPatternLine(double angle, double baseX, double baseY, double offsetX, double offsetY, double[] dashes, bool scaled)
+        {
+            Angle = angle;
+            Origin = new gPoint(baseX, baseY);
+            Offset = new gPoint(offsetX, offsetY);
+            Dashes.AddRange(dashes ?? new double[0]);
+        }
+
+        /// <summary>Reads a pattern line written as "angle, x, y, dx, dy[, dash...]" (the .pat file form).</summary>
+        public void FromString(string line)
+        {
+            double[] v = Array.ConvertAll(line.Split(','), s => double.Parse(s.Trim(), System.Globalization.CultureInfo.InvariantCulture));
+            Angle = v[0];
+            Origin = new gPoint(v[1], v[2]);
+            Offset = new gPoint(v[3], v[4]);
+            Dashes.Clear();
+            for (int i = 5; i < v.Length; i++)
+                Dashes.Add(v[i]);
+        }
+    }
+}
+
+namespace MiviTro.Professional.vdCollections
+{
+    public partial class grPatternLines
+    {
+        /// <summary>Moves the lines' base points and offsets by the matrix (their directions and dashes stay).</summary>
+        public void Transform(Matrix matrix)
+        {
+            foreach (MiviTro.DrawElements.grPatternLine line in this)
+            {
+                line.Origin = matrix.Transform(line.Origin);
+                gPoint zero = matrix.Transform(new gPoint());
+                line.Offset = matrix.Transform(line.Offset) - zero;
+            }
+        }
+    }
+}
