@@ -1559,7 +1559,7 @@ namespace MiviTro.Professional.Control
                     }
                     else
                     {
-                        success = vdxFcnv.ConversionUtilities.ConvertDwg2Dxf(mDoc, fileName, nTempFile, vdxFcnv.ConversionUtilities.DxfVersion.ACAD12, (mDoc.TopMostDocumet.FileProperties.ImportDWGFlags & vdFileProperties.ImportDWGFlagsEnum.ImportPaperSpaceLayouts) == vdFileProperties.ImportDWGFlagsEnum.ImportPaperSpaceLayouts);
+                        success = vdxFcnv.ConversionUtilities.ConvertDwg2Dxf(mDoc, fileName, nTempFile, vdxFcnv.ConversionUtilities.DxfVersion.DXF12, (mDoc.TopMostDocumet.FileProperties.ImportDWGFlags & vdFileProperties.ImportDWGFlagsEnum.ImportPaperSpaceLayouts) == vdFileProperties.ImportDWGFlagsEnum.ImportPaperSpaceLayouts);
                     }
                     if (success)
                     {
