@@ -32,9 +32,13 @@ namespace MiviTro.Professional.Constants
     public enum VdConstFill
     {
         None = 0,
+        VdFillModeNone = 0,
         Solid = 1,
+        VdFillModeSolid = 1,
         PatternFill = 2,
+        VdFillModePattern = 2,
         ImageFill = 3,
+        VdFillModeImage = 3,
         Gradient = 4,
         CircularGradient = 5,
         RectangularGradient = 6,
@@ -43,7 +47,9 @@ namespace MiviTro.Professional.Constants
         ForwardHatch = 9,
         BackwardHatch = 10,
         HorizontalHatch = 11,
-        VerticalHatch = 12
+        VerticalHatch = 12,
+        VdFillModeHatchBlock = 13,
+        VdFillModeTexture = 13
     }
 
     public enum VdConstHorJust

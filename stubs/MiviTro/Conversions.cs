@@ -147,7 +147,7 @@ namespace MiviTro.Professional.vdObjects
 
 namespace MiviTro.Professional.vdPrimaries
 {
-    public partial class vdImageDef : vdPrimary
+    public partial class vdImageDef : MiviTro.Professional.vdObjects.vdPrimary
     {
     }
 }

@@ -10,7 +10,9 @@ namespace MiviTro.Render
         {
             None = 0,
             UnderLine = 1,
+            underlined = 1,
             OverLine = 2,
+            overlined = 2,
             StrikeOut = 4
         }
 
@@ -60,7 +62,7 @@ namespace MiviTro.Render
         }
     }
 
-    public static partial class vdRender
+    public partial class vdRender
     {
         public enum HatchingMethod
         {
@@ -72,7 +74,7 @@ namespace MiviTro.Render
         }
     }
 
-    public static partial class vdGdiPenStyle
+    public partial class vdGdiPenStyle
     {
         public enum GradientType
         {

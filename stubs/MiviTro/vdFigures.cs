@@ -7,7 +7,7 @@ using MiviTro.Professional.vdPrimaries;
 
 namespace MiviTro.Professional.vdFigures
 {
-    public partial class vdLine : vdFigure
+    public partial class vdLine : vdCurve
     {
         public vdLine() { }
 
@@ -26,7 +26,7 @@ namespace MiviTro.Professional.vdFigures
         }
     }
 
-    public partial class vdCircle : vdFigure
+    public partial class vdCircle : vdCurve
     {
         public gPoint Center { get; set; } = new gPoint();
         public double Radius { get; set; }
@@ -44,7 +44,7 @@ namespace MiviTro.Professional.vdFigures
         public double EndAngle { get; set; }
     }
 
-    public partial class vdEllipse : vdFigure
+    public partial class vdEllipse : vdCurve
     {
         public gPoint Center { get; set; } = new gPoint();
         public double MajorLength { get; set; }
@@ -59,13 +59,12 @@ namespace MiviTro.Professional.vdFigures
         }
     }
 
-    public partial class vdPolyline : vdFigure
+    public partial class vdPolyline : vdCurve
     {
         public Vertexes VertexList { get; set; } = new Vertexes();
         public DoubleArray Knots { get; set; } = new DoubleArray();
         public VdConstPlineFlag Flag { get; set; }
         public VdConstSplineFlag SPlineFlag { get; set; }
-        public double PenWidth { get; set; }
         public vdHatchProperties HatchProperties { get; set; }
 
         protected override gPoint[] DefiningPoints()

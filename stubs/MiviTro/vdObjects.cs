@@ -20,7 +20,7 @@ namespace MiviTro.Professional.vdObjects
         public ulong Value { get; private set; }
     }
 
-    public partial class vdObject
+    public partial class vdObject : vdBaseObject
     {
         public vdObject()
         {
@@ -89,7 +89,7 @@ namespace MiviTro.Professional.vdObjects
         }
     }
 
-    public partial class vdHatchProperties
+    public partial class vdHatchProperties : vdBaseObject
     {
         public VdConstFill FillMode { get; set; }
         public vdColor FillColor { get; set; } = new vdColor();

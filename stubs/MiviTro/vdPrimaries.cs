@@ -6,18 +6,10 @@ using MiviTro.Professional.vdCollections;
 using MiviTro.Professional.vdObjects;
 using MiviTro.Render;
 
-namespace MiviTro.Professional.vdPrimaries
+namespace MiviTro.Professional.vdObjects
 {
     public partial class vdPrimary : vdObject
     {
-        private vdDocument _document;
-
-        /// <summary>Ties the object to a document without adding it to any of the document's collections.</summary>
-        public void SetUnRegisterDocument(vdDocument document)
-        {
-            _document = document;
-        }
-
         /// <summary>The stand-in document has no active settings to copy: the object keeps its own.</summary>
         public void setDocumentDefaults()
         {
@@ -25,7 +17,10 @@ namespace MiviTro.Professional.vdPrimaries
 
         public bool Deleted { get; set; }
     }
+}
 
+namespace MiviTro.Professional.vdPrimaries
+{
     public partial class vdLayout : vdPrimary
     {
         public vdEntities Entities { get; } = new vdEntities();
