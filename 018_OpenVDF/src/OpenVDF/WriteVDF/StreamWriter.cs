@@ -126,8 +126,8 @@ namespace OpenVDF
                vdHandle activelayerhandle;
                activelayerhandle = new vdHandle(ObjectToSave.HandleCurrent);
                stream.Write(activelayerhandle.ToByteArray());
-               stream.Write((Int16)ObjectToSave.PointStyleMode);
-               stream.Write((Int16)ObjectToSave.PointStyleSize);
+               stream.Write((Int32)ObjectToSave.PointStyleMode);
+               stream.Write((double)ObjectToSave.PointStyleSize);
                
                stream.Write(ObjectToSave.BasePoint);
 
@@ -239,12 +239,12 @@ namespace OpenVDF
            stream.Write((Int16)obj.LineWeight);
            stream.Write((double)obj.LineTypeScale);
            stream.Write(new Vector());
-           stream.Write((Int16)(obj.visibility == vdFigure.VisibilityEnum.Invisible ? 1 : 2));
+           stream.Write((Int16)(obj.visibility == vdFigure.VisibilityEnum.Visible ? 1 : 2));
            stream.WriteUNICODEString(obj.URL);
            stream.WriteUNICODEString(obj.ToolTip);
            stream.WriteUNICODEString(obj.Label);
            Write(stream, obj.Handle);
-           stream.Write((Int32)obj.PenWidth);       // pen width
+           stream.Write((double)obj.PenWidth);       // pen width
            Write(stream, obj.PenColor);
            Write(stream, obj.LineType);
            stream.Write((double)0);        // elevation
@@ -257,12 +257,12 @@ namespace OpenVDF
            stream.Write((Int16)obj.LineWeight);
            stream.Write((double)obj.LineTypeScale);
            stream.Write(obj.ExtrusionVector);
-           stream.Write((Int16)(obj.visibility == vdFigure.VisibilityEnum.Invisible ? 1:2));
+           stream.Write((Int16)(obj.visibility == vdFigure.VisibilityEnum.Visible ? 1:2));
            stream.WriteUNICODEString(obj.URL);
            stream.WriteUNICODEString(obj.ToolTip);
            stream.WriteUNICODEString(obj.Label);
            Write(stream, obj.Handle);
-           stream.Write((Int32)obj.PenWidth);       // pen width
+           stream.Write((double)obj.PenWidth);       // pen width
            Write(stream, obj.PenColor);
            Write(stream, obj.LineType);
            stream.Write((double)obj.Thickness);        // elevation [material]
@@ -586,12 +586,12 @@ namespace OpenVDF
            stream.Write((double)obj.ExtLineDist1);
            stream.Write((double)obj.ExtLineDist2);
            stream.Write((Int16)(obj.ExtLineVisible ? 1 : 0));
-           stream.Write((Int32)obj.DecimalPrecision);
+           stream.Write((Int16)obj.DecimalPrecision);
            stream.Write((double)obj.LinearScaleFactor);
            stream.Write((Int16)(obj.LineIsInvisible ? 1 : 0));
            stream.Write((Int16)obj.DimLunit);
            stream.Write((Int16)obj.DimAunit);
-           stream.Write((Int32)obj.DimAdec);
+           stream.Write((Int16)obj.DimAdec);
            stream.Write((byte)(obj.DimTol ? 1 : 0));
            stream.Write((double)obj.DimTp);
            stream.Write((double)obj.DimTm);
@@ -678,10 +678,10 @@ namespace OpenVDF
        }
 
        public enum ObjectCode{
-             COD_UNKNOWN=(-1), COD_3DFACE=14, COD_ARC=17, COD_ATTRIBDEF=2, COD_CIRCLE=18,
-             COD_ELLIPSE=19, COD_IMAGE=21, COD_INSERT=20, COD_LINE=15, COD_POINT=16,
-             COD_POLYFACE=4, COD_POLYHATCH=99, COD_POLYLINE=5, COD_RECT=22, COD_TEXT=1,
-             COD_VIEWPORT=8, COD_DIMENSION=41
+             COD_UNKNOWN=(-1), COD_3DFACE=18, COD_ARC=1, COD_ATTRIBDEF=2, COD_CIRCLE=4,
+             COD_ELLIPSE=11, COD_IMAGE=13, COD_INSERT=5, COD_LINE=7, COD_POINT=17,
+             COD_POLYFACE=19, COD_POLYHATCH=20, COD_POLYLINE=8, COD_RECT=12, COD_TEXT=9,
+             COD_VIEWPORT=21, COD_DIMENSION=15
        }
        public static ObjectCode FigureCode(vdfWriter stream, vdFigure fig)
        {
@@ -1283,12 +1283,12 @@ namespace OpenVDF
            stream.Write((Int16)text.LineWeight);
            stream.Write((double)text.LineTypeScale);
            stream.Write(text.ExtrusionVector);
-           stream.Write((Int16)(text.visibility == vdFigure.VisibilityEnum.Invisible ? 1 : 2));
+           stream.Write((Int16)(text.visibility == vdFigure.VisibilityEnum.Visible ? 1 : 2));
            stream.WriteUNICODEString(text.URL);
            stream.WriteUNICODEString(text.ToolTip);
            stream.WriteUNICODEString(text.Label);
            Write(stream, text.Handle);
-           stream.Write((Int32)text.PenWidth);       // pen width
+           stream.Write((double)text.PenWidth);       // pen width
            Write(stream, text.PenColor);
            Write(stream, text.LineType);
            stream.Write((double)text.Thickness);        // elevation [material]
@@ -1394,12 +1394,12 @@ namespace OpenVDF
            stream.Write((Int16)obj.LineWeight);
            stream.Write((double)obj.LineTypeScale);
            stream.Write(obj.ExtrusionVector);
-           stream.Write((Int16)(obj.visibility == vdFigure.VisibilityEnum.Invisible ? 1 : 2));
+           stream.Write((Int16)(obj.visibility == vdFigure.VisibilityEnum.Visible ? 1 : 2));
            stream.WriteUNICODEString(obj.URL);
            stream.WriteUNICODEString(obj.ToolTip);
            stream.WriteUNICODEString(obj.Label);
            Write(stream, obj.Handle);
-           stream.Write((Int32)obj.PenWidth);       // pen width
+           stream.Write((double)obj.PenWidth);       // pen width
            Write(stream, obj.PenColor);
            Write(stream, obj.LineType);
            stream.Write((double)0);        // elevation [material]
@@ -1516,12 +1516,12 @@ namespace OpenVDF
            stream.Write((Int16)obj.LineWeight);
            stream.Write((double)obj.LineTypeScale);
            stream.Write(obj.ExtrusionVector);
-           stream.Write((Int16)(obj.visibility == vdFigure.VisibilityEnum.Invisible ? 1 : 2));
+           stream.Write((Int16)(obj.visibility == vdFigure.VisibilityEnum.Visible ? 1 : 2));
            stream.WriteUNICODEString(obj.URL);
            stream.WriteUNICODEString(obj.ToolTip);
            stream.WriteUNICODEString(obj.Label);
            Write(stream, obj.Handle);
-           stream.Write((Int32)obj.PenWidth);       // pen width
+           stream.Write((double)obj.PenWidth);       // pen width
            Write(stream, obj.PenColor);
            Write(stream, obj.LineType);
            stream.Write((double)obj.Thickness);        // elevation [material]
@@ -1568,12 +1568,12 @@ namespace OpenVDF
            stream.Write((Int16)obj.LineWeight);
            stream.Write((double)obj.LineTypeScale);
            stream.Write(obj.ExtrusionVector);
-           stream.Write((Int16)(obj.visibility == vdFigure.VisibilityEnum.Invisible ? 1 : 2));
+           stream.Write((Int16)(obj.visibility == vdFigure.VisibilityEnum.Visible ? 1 : 2));
            stream.WriteUNICODEString(obj.URL);
            stream.WriteUNICODEString(obj.ToolTip);
            stream.WriteUNICODEString(obj.Label);
            Write(stream, obj.Handle);
-           stream.Write((Int32)obj.PenWidth);       // pen width
+           stream.Write((double)obj.PenWidth);       // pen width
            Write(stream, obj.PenColor);
            Write(stream, obj.LineType);
            stream.Write((double)0);        // elevation [material]
@@ -1659,12 +1659,12 @@ namespace OpenVDF
            stream.Write((Int16)obj.LineWeight);
            stream.Write((double)obj.LineTypeScale);
            stream.Write(obj.ExtrusionVector);
-           stream.Write((Int16)(obj.visibility == vdFigure.VisibilityEnum.Invisible ? 1 : 2));
+           stream.Write((Int16)(obj.visibility == vdFigure.VisibilityEnum.Visible ? 1 : 2));
            stream.WriteUNICODEString(obj.URL);
            stream.WriteUNICODEString(obj.ToolTip);
            stream.WriteUNICODEString(obj.Label);
            Write(stream, obj.Handle);
-           stream.Write((Int32)obj.PenWidth);       // pen width
+           stream.Write((double)obj.PenWidth);       // pen width
            Write(stream, obj.PenColor);
            Write(stream, obj.LineType);
            stream.Write((double)0);        // elevation [material]
@@ -1771,13 +1771,13 @@ namespace OpenVDF
            stream.Write((Int16)obj.LineWeight);
            stream.Write((double)obj.LineTypeScale);
            stream.Write(obj.ExtrusionVector);
-           stream.Write((Int16)(obj.visibility == vdFigure.VisibilityEnum.Invisible ? 1 : 2));
+           stream.Write((Int16)(obj.visibility == vdFigure.VisibilityEnum.Visible ? 1 : 2));
            stream.WriteUNICODEString(obj.URL);
            stream.WriteUNICODEString(obj.ToolTip);
            stream.WriteUNICODEString(obj.Label);
            Write(stream, obj.Handle);
 
-           stream.Write((Int32)obj.PenWidth);       // pen width
+           stream.Write((double)obj.PenWidth);       // pen width
 
            Write(stream, obj.PenColor);
            Write(stream, obj.LineType);
@@ -1814,22 +1814,22 @@ namespace OpenVDF
            stream.Write((Int16)0);
            stream.Write((Int16)obj.TextVerJust);
            stream.Write((Int16)obj.TextHorRotation);
-           stream.Write((byte)(obj.TextColor.OldColorIndex)); 
-           stream.Write((byte)(obj.ExtLineColor.OldColorIndex));
+           stream.Write((Int16)(obj.TextColor.OldColorIndex)); 
+           stream.Write((Int16)(obj.ExtLineColor.OldColorIndex));
            
            stream.WriteZeroBytes(sizeof(byte) * 6);
            
            stream.Write((double)obj.ExtLineDist1);
            stream.Write((double)obj.ExtLineDist2);
            stream.Write((Int16)(obj.ExtLineVisible ? 1 : 0));
-           stream.Write((Int32)obj.DecimalPrecision);
+           stream.Write((Int16)obj.DecimalPrecision);
            stream.WriteZeroBytes(sizeof(Int32));
            
            stream.Write((double)obj.LinearScaleFactor);
            stream.Write((Int16)(obj.LineIsInvisible == true ? 1 : 0));
            stream.Write((Int16)obj.DimLunit);
            stream.Write((Int16)obj.DimAunit);
-           stream.Write((Int32)obj.DimAdec);
+           stream.Write((Int16)obj.DimAdec);
            stream.Write((byte)(obj.DimTol ? 1 : 0));
            
            stream.WriteZeroBytes(sizeof(byte) * 7);
@@ -1840,7 +1840,7 @@ namespace OpenVDF
            stream.Write((int)obj.DimZin);
            stream.Write((int)obj.DimaZin);
            stream.Write((double)obj.DimTm);
-           stream.Write((byte)(obj.DimLineColor.OldColorIndex));
+           stream.Write((Int16)(obj.DimLineColor.OldColorIndex));
            
            stream.WriteZeroBytes(sizeof(byte) * 6);
            
