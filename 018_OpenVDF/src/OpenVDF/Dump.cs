@@ -1,0 +1,16 @@
+namespace OpenVDF
+{
+	public static class Dump
+	{
+		public static bool StartUp
+		{
+			get
+			{
+				return true;
+			}
+			set
+			{
+			}
+		}
+	}
+}
