@@ -20,18 +20,6 @@ namespace MiviTro.Professional.vdObjects
     {
         private vdDocument mDocument;
 
-        public vdDocument Document
-        {
-            get { return this is vdPrimary ? ((vdPrimary)this).PrimaryDocument : mDocument; }
-        }
-
-        public void SetUnRegisterDocument(vdDocument document)
-        {
-            if (this is vdPrimary)
-                ((vdPrimary)this).SetUnRegisterDocument(document);
-            else
-                mDocument = document;
-        }
     }
 
     public partial class vdObject : vdBaseObject
@@ -41,33 +29,14 @@ namespace MiviTro.Professional.vdObjects
 
     public partial class vdHandle
     {
-        public vdHandle(ulong value)
-        {
-            Value = value;
-        }
 
-        public vdHandle(string value)
-        {
-            SetValueFromString(value);
-        }
-
-        public string ToStringValue() { return Value.ToString("X"); }
-
-        public void SetValueFromString(string value) { Value = Convert.ToUInt64(value, 16); }
     }
 
     public partial class vdPrimary
     {
-        internal vdDocument PrimaryDocument { get { return _document; } }
-
-        public string Label { get; set; }
-        public vdXProperties XProperties { get; } = new vdXProperties();
         public object Owner { get; set; }
 
         public void Update() { }
-
-        /// <summary>Gives the object a new handle; the stand-in document looks objects up by walking its tables.</summary>
-        public void ModifyHandle(vdHandle handle, vdDocument document) { }
 
         /// <summary>A member-wise copy tied to <paramref name="document"/> (collections are shared).</summary>
         public vdPrimary Clone(vdDocument document)
@@ -82,11 +51,6 @@ namespace MiviTro.Professional.vdObjects
     {
     }
 
-    public interface IvdHatchFigure
-    {
-        vdHatchProperties HatchProperties { get; set; }
-    }
-
     public partial class vdColor : vdBaseObject
     {
         public vdColor(Color color)
@@ -95,42 +59,11 @@ namespace MiviTro.Professional.vdObjects
         }
 
         public vdPalette Palette { get; set; }
-        public short OldColorIndex { get; set; }
-
-        public bool ByLayer
-        {
-            get { return ColorFlag == ColorType.ByLayer; }
-            set { ColorFlag = value ? ColorType.ByLayer : ColorType.vdcByEntity; }
-        }
-        public bool IsColorIndexOrTrueColor { get { return ColorFlag == ColorType.vdcByEntity; } }
 
         public Color SystemColor
         {
             get { return Color.FromArgb(AlphaBlending, Red, Green, Blue); }
             set { FromSystemColor(value); }
-        }
-
-        public int TrueColor
-        {
-            get { return RGBFromSystem(SystemColor); }
-            set { FromInt32(value); }
-        }
-
-        public Color AsSystemColor() { return SystemColor; }
-
-        public void FromSystemColor(Color color)
-        {
-            ColorFlag = ColorType.vdcByEntity;
-            ByColorIndex = false;
-            AlphaBlending = color.A;
-            Red = color.R;
-            Green = color.G;
-            Blue = color.B;
-        }
-
-        public void FromRGB(byte red, byte green, byte blue)
-        {
-            FromSystemColor(Color.FromArgb(red, green, blue));
         }
 
         /// <summary>Reads "(r,g,b)" or a colour name.</summary>
@@ -145,10 +78,6 @@ namespace MiviTro.Professional.vdObjects
 
         /// <summary>The colour as a Windows COLORREF (0x00BBGGRR).</summary>
         public static int RGBFromSystem(Color color) { return color.R | color.G << 8 | color.B << 16; }
-
-        public int ToInt32() { return RGBFromSystem(SystemColor); }
-
-        public void FromInt32(int value) { FromRGB((byte)(value & 255), (byte)(value >> 8 & 255), (byte)(value >> 16 & 255)); }
 
         public void CopyFrom(vdColor color)
         {
@@ -173,7 +102,6 @@ namespace MiviTro.Professional.vdObjects
     public partial class vdPalette
     {
         public vdDocument Document { get; set; }
-        public Color Background { get; set; } = Color.Black;
 
         /// <summary>The stand-in has no default colour table: the palette is left empty.</summary>
         public void SetDefault() { Clear(); }
@@ -181,27 +109,15 @@ namespace MiviTro.Professional.vdObjects
 
     public partial class vdHatchProperties
     {
-        public vdBlock HatchBlock { get; set; }
-        public vdImageDef HatchImage { get; set; }
     }
 
-    public partial class vdXProperty : vdObject
+    public partial class vdXProperty
     {
-        public enum TransformationType
-        {
-            Standart, Point, Vector, Distance, Angle, Size, Rotation, Absolute, Polar, Relative
-        }
 
-        public string Name { get; set; }
-        public object PropValue { get; set; }
-        public TransformationType TransformID { get; set; }
     }
 
     public partial class vdSectionClip
     {
-        public string Name { get; set; }
-        public gPoint OriginPoint { get; set; } = new gPoint();
-        public Vector Direction { get; set; } = new Vector(0, 0, 1);
     }
 
     public partial class vdPrint
@@ -226,9 +142,6 @@ namespace MiviTro.Professional.vdObjects
 
     public partial class vdFileProperties
     {
-        public StringArray CustomProperties { get; } = new StringArray();
-        public bool SaveImagePreview { get; set; } = true;
-        public string ExternalFileVersion { get; set; }
     }
 
     public class vdTableDependeciesArgs : EventArgs
@@ -326,24 +239,8 @@ namespace MiviTro.Professional.vdObjects
     }
 
     /// <summary>The undo history: the stand-in records nothing, it only keeps the enable stack.</summary>
-    public class vdUndoHistory
+    public partial class vdUndoHistory
     {
-        private readonly Stack<bool> mEnable = new Stack<bool>();
-
-        public bool Enable { get; set; } = true;
-
-        public void PushEnable(bool enable)
-        {
-            mEnable.Push(Enable);
-            Enable = enable;
-        }
-
-        public void PopEnable()
-        {
-            if (mEnable.Count > 0)
-                Enable = mEnable.Pop();
-        }
-
         public void StoreUndoGroup(bool begin) { }
 
         public void Clear() { }
@@ -437,7 +334,6 @@ namespace MiviTro.Professional.vdObjects
 
     public partial class vdDocument
     {
-        public delegate void GenericErrorEventHandler(object sender, string membername, string errormessage);
 
         [Flags]
         public enum LockLayerMethodEnum
@@ -462,8 +358,6 @@ namespace MiviTro.Professional.vdObjects
         public const string ClipboardVDMLFormat = "VDML";
         public const string ClipboardVDMLBytesFormat = "VDMLBytes";
 
-        public event GenericErrorEventHandler GenericError;
-
         private vdLayout mActiveLayOut;
 
         partial void OnCreated();
@@ -482,32 +376,18 @@ namespace MiviTro.Professional.vdObjects
         public vdDocument Document { get { return this; } }
         public bool IsModified { get; set; }
 
-        public vdLayout ActiveLayOut
-        {
-            get { return mActiveLayOut ?? Model; }
-            set { mActiveLayOut = value; }
-        }
-
         public vdLayout ActionLayout { get { return ActiveLayOut; } }
         public vdRender ActiveRender { get { return ActiveLayOut.Render; } }
         public vdRender ActiveActionRender { get { return ActiveLayOut.Render; } }
         public System.Windows.Forms.Control ActionControl { get; set; }
         public vdActionUtility ActionUtility { get; } = new vdActionUtility();
-        public vdUndoHistory UndoHistory { get; } = new vdUndoHistory();
-        public vdMeterProgress MeterProgress { get; } = new vdMeterProgress();
         public vdValueStack<LockLayerMethodEnum> LockLayerMethodStack { get; private set; }
         public LockLayerMethodEnum LockLayerMethod { get; set; }
         public vdProxyClasses ProxyClasses { get; } = new vdProxyClasses();
-        public MiviTro.Serialize.Activator Activator { get; } = new MiviTro.Serialize.Activator();
+        public MiviTro.Serialize.ObjectActivator Activator { get; } = new MiviTro.Serialize.ObjectActivator();
         public MiviTro.Professional.ActionUtilities.vdCommandAction CommandAction { get; private set; }
-        public vdFileProperties FileProperties { get; } = new vdFileProperties();
 
-        public vdLayouts LayOuts { get; } = new vdLayouts();
         public vdSelections Selections { get; } = new vdSelections();
-        public vdImages Images { get; } = new vdImages();
-        public vdHatchPatterns HatchPatterns { get; } = new vdHatchPatterns();
-        public vdLights Lights { get; } = new vdLights();
-        public vdPalette Palette { get; } = new vdPalette();
 
         public Matrix World2ViewMatrix { get { return ActiveLayOut.World2ViewMatrix; } }
         public Matrix View2WorldMatrix { get { return ActiveLayOut.World2ViewMatrix.GetInvertion(); } }
@@ -522,41 +402,16 @@ namespace MiviTro.Professional.vdObjects
         public double PolarTrackAngle { get; set; }
         public bool MirrorText { get; set; }
         public BlockColorOperEnum BlockColorOper { get; set; }
-        public bool OrthoMode { get; set; }
-        public bool GridMode { get; set; }
-        public double GridSpaceX { get; set; }
-        public double GridSpaceY { get; set; }
-        public bool SnapMode { get; set; }
-        public double SnapSpaceX { get; set; }
-        public double SnapSpaceY { get; set; }
-        public double SnapAngle { get; set; }
-        public SnapStyleEnum SnapStyle { get; set; }
-        public vdRender.VdConstSnapIso SnapIso { get; set; }
-        public gPoint SnapBase { get; set; } = new gPoint();
         public bool GripBlock { get; set; }
         public bool GripSnap { get; set; }
         public bool KeepAttributeHeight { get; set; }
         public OsnapMode osnapMode { get; set; }
-        public gPoint BasePoint { get; set; } = new gPoint();
         public gPoint LastPoint { get; set; } = new gPoint();
-        public double AngBase { get; set; }
-        public vdUnits.AngDir Angdir { get; set; }
-        public vdDocumentUnits<vdPrimaryUnits.AngleUnits> aunits { get; } = new vdDocumentUnits<vdPrimaryUnits.AngleUnits>();
-        public vdDocumentUnits<vdPrimaryUnits.LinearUnits> lunits { get; } = new vdDocumentUnits<vdPrimaryUnits.LinearUnits>();
-        public vdLayer ActiveLayer { get; set; }
-        public vdTextstyle ActiveTextStyle { get; set; }
-        public vdDimstyle ActiveDimStyle { get; set; }
-        public vdLineType ActiveLineType { get; set; }
-        public vdColor ActivePenColor { get; set; } = new vdColor();
         public double ActivePenWidth { get; set; }
         public short ActiveLineWeight { get; set; } = -1;
         public vdHatchProperties ActiveHatchProperties { get; set; } = new vdHatchProperties();
         public VdConstHorJust ActiveTextHorJustify { get; set; }
         public VdConstVerJust ActiveTextVerJustify { get; set; }
-        public double LineTypeScale { get; set; } = 1;
-        public bool LineWeightDisplay { get; set; }
-        public double PointStyleSize { get; set; }
-        public int PointStyleMode { get; set; }
         public bool ExtendedDeletedCheck { get; set; }
         public int ImageSaveSize { get; set; }
         public System.Windows.Forms.Keys OsnapDialogKey { get; set; }
@@ -566,18 +421,6 @@ namespace MiviTro.Professional.vdObjects
         public bool DisableShowPrinterPaper { get; set; }
         public bool EnableFullCircleArc { get; set; }
         public bool DisableZoomOnResize { get; set; }
-
-        /// <summary>Count of the objects the document holds in its tables and layouts.</summary>
-        public int PrimaryCount
-        {
-            get { return Layers.Count + TextStyles.Count + DimStyles.Count + LineTypes.Count + Blocks.Count + LayOuts.Count + Model.Entities.Count; }
-        }
-
-        protected void RaiseGenericError(string membername, string message)
-        {
-            if (GenericError != null)
-                GenericError(this, membername, message);
-        }
 
         /// <summary>Empties the document.</summary>
         public void New()

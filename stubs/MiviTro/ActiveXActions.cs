@@ -106,12 +106,15 @@ namespace MiviTro.Serialize
     {
     }
 
-    /// <summary>Makes engine objects by type name, among the engine's own types and the ones added.</summary>
-    public partial class Activator
+    public static partial class Activator
+    {
+        public static System.Globalization.NumberFormatInfo GetNumberFormat() { return System.Globalization.NumberFormatInfo.InvariantInfo; }
+    }
+
+    /// <summary>A document's activator: makes engine objects by type name, among the engine's own types and the ones added.</summary>
+    public partial class ObjectActivator
     {
         private readonly List<Type> mTypes = new List<Type>();
-
-        public static System.Globalization.NumberFormatInfo GetNumberFormat() { return System.Globalization.NumberFormatInfo.InvariantInfo; }
 
         public void AddType(Type type) { mTypes.Add(type); }
 

@@ -17,32 +17,9 @@ namespace MiviTro.Professional.vdPrimaries
 {
     public partial class vdFigure
     {
-        public enum VisibilityEnum
-        {
-            Visible = 0,
-            Invisible = 1,
-            HighLighted = 2
-        }
 
-        public VisibilityEnum visibility { get; set; }
         public bool HighLight { get; set; }
-        public double PenWidth { get; set; }
         public bool ShowGrips { get; set; }
-        public string URL { get; set; } = "";
-        public string ToolTip { get; set; } = "";
-        public Vector ExtrusionVector { get; set; } = new Vector(0, 0, 1);
-        public double Thickness { get; set; }
-
-        /// <summary>The figure's own coordinate system: the arbitrary-axis frame of its extrusion vector.</summary>
-        public Matrix ECSMatrix
-        {
-            get
-            {
-                Matrix m = new Matrix();
-                m.ApplyECS2WCS(ExtrusionVector);
-                return m;
-            }
-        }
 
         public Box BoundingBox
         {
@@ -74,17 +51,6 @@ namespace MiviTro.Professional.vdPrimaries
         /// <summary>The stand-in computes no intersections: it reports none.</summary>
         public bool IntersectWith(vdFigure figure, object option, gPoints points) { return false; }
 
-        /// <summary>The stand-in does not break figures into parts: nothing is returned.</summary>
-        public vdEntities Explode() { return null; }
-
-        public void MatchProperties(vdFigure figure, vdDocument document)
-        {
-            Layer = figure.Layer;
-            PenColor = figure.PenColor;
-            LineType = figure.LineType;
-            LineTypeScale = figure.LineTypeScale;
-            LineWeight = figure.LineWeight;
-        }
     }
 
     public partial class vdLayer
@@ -99,24 +65,9 @@ namespace MiviTro.Professional.vdPrimaries
             Paper = 1
         }
 
-        public string Name { get; set; }
         public vdRender Render { get; } = new vdRender();
-        public Color BkColorEx { get; set; } = Color.Black;
-        public Box Limits { get; set; } = new Box();
-        public gPoint ViewCenter { get; set; } = new gPoint();
-        public double ViewSize { get; set; } = 1;
-        public vdViewport ActiveViewPort { get; set; }
-        public SpaceModeEnum SpaceMode { get; set; }
-        public vdPrint Printer { get; set; } = new vdPrint();
-        public Matrix World2ViewMatrix { get; set; } = new Matrix();
         public Matrix World2UserMatrix { get; set; } = new Matrix();
         public Matrix User2WorldMatrix { get { return World2UserMatrix.GetInvertion(); } }
-        public vdRender.Mode RenderMode { get; set; }
-        public bool ShowHidenEdges { get; set; }
-        public vdSectionClips Sections { get; } = new vdSectionClips();
-        public double LensAngle { get; set; }
-        public double FocalLength { get; set; }
-        public vdRender.VdConstPerspectiveMod PerspectiveMod { get; set; }
         public Bitmap MemoryBitmap { get; set; }
         public Graphics MemoryGraphics { get; set; }
 
@@ -144,7 +95,6 @@ namespace MiviTro.Professional.vdPrimaries
 
     public partial class vdBlock
     {
-        public bool IsXref { get { return !string.IsNullOrEmpty(ExternalReferencePath); } }
         public vdDocument ExternalReference { get; set; }
 
         public void XrefReLoad() { }
@@ -168,7 +118,6 @@ namespace MiviTro.Professional.vdPrimaries
 
     public partial class vdLineType
     {
-        public object GetgrLineType() { return Segments; }
     }
 
     public partial class vdHatchPattern
@@ -177,16 +126,8 @@ namespace MiviTro.Professional.vdPrimaries
 
     public partial class vdImageDef
     {
-        public string Name { get; set; }
-        public string FileName { get; set; } = "";
-        public int Width { get; set; }
-        public int Height { get; set; }
         public int NumColors { get; set; }
-        public Color Transparency { get; set; } = Color.Empty;
-        public ImageBind Image { get; set; }
-        public byte[] Bytes { get; private set; }
 
-        public void InternalSetBytes(ByteArray bytes) { Bytes = bytes.ToByteArray(); }
     }
 }
 
@@ -207,7 +148,6 @@ namespace MiviTro.Professional.vdFigures
     /// <summary>A figure made of a curve: lengths and areas from its sample points.</summary>
     public partial class vdCurve : vdFigure
     {
-        public virtual gPoints GetSamplePoints(int resolution, double pixelSize) { return new gPoints(DefiningPoints()); }
 
         public double Length()
         {
@@ -323,12 +263,10 @@ namespace MiviTro.Professional.vdFigures
             return remaining;
         }
 
-        public override gPoints GetSamplePoints(int resolution, double pixelSize) { return new gPoints(VertexList); }
     }
 
     public partial class vdText
     {
-        public VdConstTextstyleFlag Flag { get; set; }
 
         /// <summary>The four corners of the text's box, estimated from its height, width factor and length.</summary>
         public gPoints TextBox
@@ -348,16 +286,10 @@ namespace MiviTro.Professional.vdFigures
 
     public partial class vdAttribDef
     {
-        public string TagString { get; set; } = "";
-        public string PromptString { get; set; } = "";
-        public string ValueString { get; set; } = "";
-        public bool InVisibleMode { get; set; }
     }
 
     public partial class vdAttrib
     {
-        public string TagString { get; set; } = "";
-        public string ValueString { get; set; } = "";
     }
 
     public partial class vdAttribs : List<vdAttrib>
@@ -370,13 +302,6 @@ namespace MiviTro.Professional.vdFigures
 
     public partial class vdInsert
     {
-        public vdBlock Block { get; set; }
-        public gPoint InsertionPoint { get; set; } = new gPoint();
-        public double Xscale { get; set; } = 1;
-        public double Yscale { get; set; } = 1;
-        public double Zscale { get; set; } = 1;
-        public double Rotation { get; set; }
-        public vdAttribs Attributes { get; } = new vdAttribs();
 
         /// <summary>One attribute per attribute definition of the block, with its default value.</summary>
         public void CreateDefaultAttributes()
@@ -402,10 +327,6 @@ namespace MiviTro.Professional.vdFigures
 
     public partial class vdRect
     {
-        public gPoint InsertionPoint { get; set; } = new gPoint();
-        public double Width { get; set; }
-        public double Height { get; set; }
-        public double Rotation { get; set; }
 
         protected override gPoint[] DefiningPoints()
         {
@@ -416,31 +337,15 @@ namespace MiviTro.Professional.vdFigures
 
     public partial class vdImage
     {
-        public vdImageDef ImageDefinition { get; set; }
-        public double ImageScale { get; set; } = 1;
-        public VdConstImg Display { get; set; }
-        public gPoints ClipBoundary { get; set; } = new gPoints();
     }
 
     public partial class vdViewport
     {
-        public gPoint Center { get; set; } = new gPoint();
-        public vdCurve ClipObj { get; set; }
-        public Matrix World2ViewMatrix { get; set; } = new Matrix();
-        public vdRender.Mode RenderMode { get; set; }
-        public bool ShowHidenEdges { get; set; }
-        public gPoint ViewCenter { get; set; } = new gPoint();
-        public double ViewSize { get; set; } = 1;
-        public StringArray FrozenLayerList { get; set; } = new StringArray();
-        public vdSectionClips Sections { get; } = new vdSectionClips();
-        public Color BkColorEx { get; set; } = Color.Black;
         public vdRender Render { get; } = new vdRender();
     }
 
     public partial class vdPolyhatch
     {
-        public vdHatchProperties HatchProperties { get; set; }
-        public vdPolyCurves PolyCurves { get; } = new vdPolyCurves();
 
         /// <summary>The stand-in makes no meshes.</summary>
         public vdPolyface ToMesh(int segments) { return null; }
@@ -448,8 +353,6 @@ namespace MiviTro.Professional.vdFigures
 
     public partial class vdPolyface
     {
-        public gPoints VertexList { get; set; } = new gPoints();
-        public Int32Array FaceList { get; set; } = new Int32Array();
 
         /// <summary>Sum of the faces' areas (each face: four 1-based vertex indexes and a colour).</summary>
         public double Area()
@@ -474,8 +377,6 @@ namespace MiviTro.Professional.vdFigures
 
     public partial class vd3DFace
     {
-        public gPoints VertexList { get; set; } = new gPoints();
-        public int EdgeVisibility { get; set; }
 
         public double Area() { return VertexList.Area(); }
 
@@ -484,21 +385,12 @@ namespace MiviTro.Professional.vdFigures
 
     public partial class vdPoint
     {
-        public gPoint InsertionPoint { get; set; } = new gPoint();
 
         protected override gPoint[] DefiningPoints() { return new[] { InsertionPoint }; }
     }
 
     public partial class vdLight
     {
-        public string Name { get; set; }
-        public bool Enable { get; set; } = true;
-        public LightType TypeOfLight { get; set; }
-        public gPoint Direction { get; set; } = new gPoint(0, 0, -1);
-        public gPoint Position { get; set; } = new gPoint();
-        public double SpotAngle { get; set; } = 180;
-        public double IntensityValue { get; set; } = 255;
-        public Color color { get; set; } = Color.White;
     }
 }
 
@@ -549,8 +441,6 @@ namespace MiviTro.Professional.vdCollections
         public vdDocument Document { get; set; }
         public vdListPosition<T> ListPosition { get { return mListPosition ?? (mListPosition = new vdListPosition<T>(this)); } }
 
-        public bool RemoveItem(T item) { return Remove(item); }
-        public void RemoveAll() { Clear(); }
         public bool FindItem(T item) { return Contains(item); }
         public void InsertAt(int index, T item) { Insert(index, item); }
 
@@ -610,7 +500,6 @@ namespace MiviTro.Professional.vdCollections
 
     public partial class vdCurves : vdCollection<vdCurve>
     {
-        public GpcWrapper.ClippingOperation Operation { get; set; }
     }
 
     public partial class vdPolyCurves : vdCollection<vdCurves>
@@ -621,7 +510,6 @@ namespace MiviTro.Professional.vdCollections
 
     public partial class StringArray
     {
-        public void AddItem(string value) { Add(value); }
         public void RemoveAll() { Clear(); }
     }
 
@@ -651,7 +539,6 @@ namespace MiviTro.Professional.vdCollections
     public partial class vdBlocks
     {
         public vdBlock FindName(string name) { return FindNamed<vdBlock>(l => l.Name, name); }
-        public vdBlock Add(string name) { return AddNamed(new vdBlock { Name = name }); }
 
         /// <summary>The stand-in reads no drawing files: no block is made.</summary>
         public vdBlock AddFromFile(string fileName, bool redefine) { return null; }
@@ -678,11 +565,6 @@ namespace MiviTro.Professional.vdCollections
         public vdImageDef FindName(string name) { return FindNamed<vdImageDef>(l => l.Name, name); }
         public vdImageDef FindFullPathName(string fileName) { return FindNamed<vdImageDef>(l => l.FileName, fileName); }
 
-        public vdImageDef Add(string fileName)
-        {
-            vdImageDef image = FindFullPathName(fileName) ?? AddNamed(new vdImageDef { Name = System.IO.Path.GetFileNameWithoutExtension(fileName), FileName = fileName });
-            return image;
-        }
     }
 
     public partial class vdSectionClips
@@ -694,13 +576,6 @@ namespace MiviTro.Professional.vdCollections
     public partial class vdXProperties
     {
         public vdXProperty FindName(string name) { return FindNamed<vdXProperty>(l => l.Name, name); }
-
-        public vdXProperty Add(string name)
-        {
-            vdXProperty property = new vdXProperty { Name = name };
-            Add(property);
-            return property;
-        }
 
         /// <summary>The properties whose name starts with <paramref name="name"/>.</summary>
         public vdXProperties GetFilterData(string name)

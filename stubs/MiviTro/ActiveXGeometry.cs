@@ -41,23 +41,7 @@ namespace MiviTro.Geometry
 
     public partial class Vector : gPoint
     {
-        public Vector() { }
-
-        public Vector(double x, double y, double z) : base(x, y, z) { }
-
-        public Vector(gPoint point) : base(point) { }
-
         public bool Is001() { return x == 0 && y == 0 && z == 1; }
-
-        public void Normalize()
-        {
-            double length = Math.Sqrt(x * x + y * y + z * z);
-            if (length == 0)
-                return;
-            x /= length;
-            y /= length;
-            z /= length;
-        }
 
         /// <summary>The unit normal of the plane through three points; false if they are on one line.</summary>
         public static bool CalculateNormal3P(gPoint p1, gPoint p2, gPoint p3, out Vector normal)
@@ -121,10 +105,6 @@ namespace MiviTro.Geometry
 
     public partial class DoubleArray
     {
-        public DoubleArray() { }
-
-        public DoubleArray(int capacity) : base(capacity) { }
-
         public void AddItem(double value) { Add(value); }
     }
 
@@ -135,15 +115,11 @@ namespace MiviTro.Geometry
 
     public partial class ByteArray
     {
-        public void AddItem(byte value) { Add(value); }
-
         public byte[] ToByteArray() { return ToArray(); }
     }
 
     public partial class Box
     {
-        public gPoint Min;
-        public gPoint Max;
 
         public Box(gPoint p1, gPoint p2)
         {
@@ -157,7 +133,6 @@ namespace MiviTro.Geometry
                 AddBox(box);
         }
 
-        public bool IsEmpty { get { return Min == null; } }
         public double Width { get { return IsEmpty ? 0 : Max.x - Min.x; } }
         public double Height { get { return IsEmpty ? 0 : Max.y - Min.y; } }
         public double Left { get { return Min.x; } }
@@ -166,18 +141,6 @@ namespace MiviTro.Geometry
         public double Right { get { return Max.x; } }
         public double Top { get { return Max.y; } }
         public double ZMax { get { return Max.z; } }
-
-        public void AddPoint(gPoint p)
-        {
-            if (Min == null)
-            {
-                Min = new gPoint(p);
-                Max = new gPoint(p);
-                return;
-            }
-            Min = new gPoint(Math.Min(Min.x, p.x), Math.Min(Min.y, p.y), Math.Min(Min.z, p.z));
-            Max = new gPoint(Math.Max(Max.x, p.x), Math.Max(Max.y, p.y), Math.Max(Max.z, p.z));
-        }
 
         public void AddBox(Box box)
         {
@@ -192,7 +155,7 @@ namespace MiviTro.Geometry
             if (IsEmpty)
                 return;
             gPoint min = Min, max = Max;
-            Min = Max = null;
+            Empty();
             foreach (double px in new[] { min.x, max.x })
                 foreach (double py in new[] { min.y, max.y })
                     foreach (double pz in new[] { min.z, max.z })
@@ -214,19 +177,6 @@ namespace MiviTro.Geometry
             CopyFrom(matrix);
         }
 
-        private double[,] ToArray()
-        {
-            return new[,] { { A00, A01, A02, A03 }, { A10, A11, A12, A13 }, { A20, A21, A22, A23 }, { A30, A31, A32, A33 } };
-        }
-
-        private void FromArray(double[,] a)
-        {
-            A00 = a[0, 0]; A01 = a[0, 1]; A02 = a[0, 2]; A03 = a[0, 3];
-            A10 = a[1, 0]; A11 = a[1, 1]; A12 = a[1, 2]; A13 = a[1, 3];
-            A20 = a[2, 0]; A21 = a[2, 1]; A22 = a[2, 2]; A23 = a[2, 3];
-            A30 = a[3, 0]; A31 = a[3, 1]; A32 = a[3, 2]; A33 = a[3, 3];
-        }
-
         public void CopyFrom(Matrix matrix) { FromArray(matrix.ToArray()); }
 
         public gPoint Transform(gPoint point)
@@ -234,18 +184,6 @@ namespace MiviTro.Geometry
             gPoint result = new gPoint();
             TransformPt(point, result);
             return result;
-        }
-
-        public void Transform(gPoints points)
-        {
-            foreach (gPoint point in points)
-                TransformPt(point, point);
-        }
-
-        public gPoint Offset
-        {
-            get { return new gPoint(A03, A13, A23); }
-            set { A03 = value.x; A13 = value.y; A23 = value.z; }
         }
 
         /// <summary>The direction the matrix maps the Z axis to.</summary>
@@ -274,7 +212,7 @@ namespace MiviTro.Geometry
 
         public void TranslateMatrix(gPoint offset) { TranslateMatrix(offset.x, offset.y, offset.z); }
 
-        public MatrixProperties Properties { get { return new MatrixProperties(this); } }
+        public MatrixParts Properties { get { return new MatrixParts(this); } }
 
         /// <summary>Applies <paramref name="matrix"/> after this one.</summary>
         public void Multiply(Matrix matrix)
@@ -287,74 +225,12 @@ namespace MiviTro.Geometry
             FromArray(r);
         }
 
-        public Matrix GetInvertion()
-        {
-            double[,] a = ToArray(), inv = new double[4, 4];
-            for (int i = 0; i < 4; i++)
-                inv[i, i] = 1;
-            for (int c = 0; c < 4; c++)
-            {
-                int p = c;
-                for (int r = c + 1; r < 4; r++)
-                    if (Math.Abs(a[r, c]) > Math.Abs(a[p, c]))
-                        p = r;
-                for (int k = 0; k < 4; k++)
-                {
-                    double t = a[c, k]; a[c, k] = a[p, k]; a[p, k] = t;
-                    t = inv[c, k]; inv[c, k] = inv[p, k]; inv[p, k] = t;
-                }
-                double d = a[c, c];
-                for (int k = 0; k < 4; k++)
-                {
-                    a[c, k] /= d;
-                    inv[c, k] /= d;
-                }
-                for (int r = 0; r < 4; r++)
-                    if (r != c)
-                    {
-                        double f = a[r, c];
-                        for (int k = 0; k < 4; k++)
-                        {
-                            a[r, k] -= f * a[c, k];
-                            inv[r, k] -= f * inv[c, k];
-                        }
-                    }
-            }
-            Matrix m = new Matrix();
-            m.FromArray(inv);
-            return m;
-        }
-
         public void Invert() { CopyFrom(GetInvertion()); }
-
-        public void TranslateMatrix(double dx, double dy, double dz)
-        {
-            Matrix m = new Matrix { A03 = dx, A13 = dy, A23 = dz };
-            Multiply(m);
-        }
 
         public void ScaleMatrix(double sx, double sy, double sz)
         {
             Matrix m = new Matrix { A00 = sx, A11 = sy, A22 = sz };
             Multiply(m);
-        }
-
-        public void RotateXMatrix(double angle)
-        {
-            double c = Math.Cos(angle), s = Math.Sin(angle);
-            Multiply(new Matrix { A11 = c, A12 = -s, A21 = s, A22 = c });
-        }
-
-        public void RotateYMatrix(double angle)
-        {
-            double c = Math.Cos(angle), s = Math.Sin(angle);
-            Multiply(new Matrix { A00 = c, A02 = s, A20 = -s, A22 = c });
-        }
-
-        public void RotateZMatrix(double angle)
-        {
-            double c = Math.Cos(angle), s = Math.Sin(angle);
-            Multiply(new Matrix { A00 = c, A01 = -s, A10 = s, A11 = c });
         }
 
         /// <summary>Applies the arbitrary-axis rotation that maps the Z axis onto <paramref name="extrusion"/>.</summary>
@@ -376,15 +252,15 @@ namespace MiviTro.Geometry
         }
     }
 
-    /// <summary>Scales and rotations read off a matrix.</summary>
-    public partial class MatrixProperties
+    /// <summary>Scales, rotations, Z direction and offset read off a matrix.</summary>
+    public partial class MatrixParts
     {
-        public MatrixProperties(Matrix matrix)
+        public MatrixParts(Matrix matrix)
         {
             Scales = new gPoint(Math.Sqrt(matrix.A00 * matrix.A00 + matrix.A10 * matrix.A10 + matrix.A20 * matrix.A20),
                 Math.Sqrt(matrix.A01 * matrix.A01 + matrix.A11 * matrix.A11 + matrix.A21 * matrix.A21),
                 Math.Sqrt(matrix.A02 * matrix.A02 + matrix.A12 * matrix.A12 + matrix.A22 * matrix.A22));
-            getRotations(matrix, out double rx, out double ry, out double rz);
+            MatrixProperties.getRotations(matrix, out double rx, out double ry, out double rz);
             Rotations = new gPoint(rx, ry, rz);
             Zangle = rz;
             Zdir = matrix.Zdir;
@@ -397,15 +273,6 @@ namespace MiviTro.Geometry
         public gPoint Scales { get; private set; }
         public gPoint Rotations { get; private set; }
 
-        /// <summary>The X, Y, Z rotation angles (applied in that order) of the matrix's rotation part.</summary>
-        public static void getRotations(Matrix m, out double x, out double y, out double z)
-        {
-            double sx = Math.Sqrt(m.A00 * m.A00 + m.A10 * m.A10 + m.A20 * m.A20);
-            double sz = Math.Sqrt(m.A02 * m.A02 + m.A12 * m.A12 + m.A22 * m.A22);
-            y = Math.Asin(Math.Max(-1, Math.Min(1, -m.A20 / sx)));
-            x = Math.Atan2(m.A21, m.A22 * sx / sz);
-            z = Math.Atan2(m.A10, m.A00);
-        }
     }
 
     [Flags]
@@ -439,14 +306,6 @@ namespace MiviTro.Geometry
 
     public partial class GpcWrapper
     {
-        public enum ClippingOperation
-        {
-            DIFFERENCE = 0,
-            INTERSECTION = 1,
-            XOR = 2,
-            UNION = 3,
-            GPC_UNION = 3
-        }
     }
 
     public partial class LUnits
@@ -456,9 +315,6 @@ namespace MiviTro.Geometry
             UType = unitType;
             Precision = precision;
         }
-
-        public LUnitType UType { get; set; }
-        public short Precision { get; set; }
 
         public string FormatLength(double value)
         {
@@ -479,9 +335,6 @@ namespace MiviTro.Geometry
             Precision = precision;
         }
 
-        public AUnitType UType { get; set; }
-        public short Precision { get; set; }
-
         /// <summary>Formats an angle given in radians as decimal degrees.</summary>
         public string FormatAngle(double value)
         {
@@ -497,8 +350,6 @@ namespace MiviTro.Geometry
     public static partial class Globals
     {
         public const double VD_TWOPI = 2 * Math.PI;
-
-        public static double DegreesToRadians(double degrees) { return degrees * Math.PI / 180; }
 
         public static double RadiansToDegrees(double radians) { return radians * 180 / Math.PI; }
 

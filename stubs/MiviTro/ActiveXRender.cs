@@ -21,24 +21,6 @@ namespace MiviTro.Render
 {
     public partial class vdRender
     {
-        public enum Mode
-        {
-            Wire2d, WIRE, Wire2dGdiPlus, Wire3d, wireFrame, Hide, HIDDEN, Shade, ShadeOn, FlatShade, FLAT, FLAT_LINES,
-            GouraudShade, GOURAUD, GOURAUD_LINES, PhongShade, ShadowMap, Render, Line
-        }
-
-        public enum VdConstSnapIso
-        {
-            Left = 0,
-            Top = 1,
-            Right = 2
-        }
-
-        public enum VdConstPerspectiveMod
-        {
-            Off = 0,
-            On = 1
-        }
 
         public enum DisplayMode
         {
@@ -165,8 +147,6 @@ namespace MiviTro.Render
 
         public void SelectImage(Image image) { Image = image; }
 
-        public bool IsValid() { return Image != null; }
-
         public void Save(string fileName, System.Drawing.Imaging.ImageFormat format) { Image.Save(fileName, format); }
 
         public static System.Drawing.Imaging.ImageFormat RasterType(string fileName)
@@ -217,17 +197,6 @@ namespace MiviTro.DrawElements
 {
     public partial class grPatternLine
     {
-        public grPatternLine() { }
-
-        /// <summary>A pattern line: angle in degrees, base point, offset and dash lengths.</summary>
-        public grPatternLine(double angle, double baseX, double baseY, double offsetX, double offsetY, double[] dashes, bool scaled)
-        {
-            Angle = angle;
-            Origin = new gPoint(baseX, baseY);
-            Offset = new gPoint(offsetX, offsetY);
-            Dashes.AddRange(dashes ?? new double[0]);
-        }
-
         /// <summary>Reads a pattern line written as "angle, x, y, dx, dy[, dash...]" (the .pat file form).</summary>
         public void FromString(string line)
         {

@@ -11,11 +11,6 @@ namespace MiviTro.Geometry
     public partial class gPoints : List<gPoint> { }
     public partial class Int32Array : List<int> { }
 
-    public partial class ByteArray : List<byte>
-    {
-        public ByteArray() { }
-        public ByteArray(byte[] bytes) : base(bytes) { }
-    }
 
     /// <summary>An axis-aligned box between two corners (empty until a point is added).</summary>
     public partial class Box
@@ -43,13 +38,10 @@ namespace MiviTro.Professional.vdPrimaries
 namespace MiviTro.Professional.vdFigures
 {
     public partial class vdRect : vdCurve { }
-    public partial class vdImage : vdRect { }
     public partial class vdPolyhatch : vdFigure, IvdHatchFigure { }
     public partial class vdPolyface : vdFigure { }
     public partial class vdPoint : vdFigure { }
-    public partial class vdLight : vdFigure { }
     public partial class vdInsert : vdFigure { }
-    public partial class vdViewport : vdRect { }
     public partial class vdAttribDef : vdText { }
     public partial class vdAttrib : vdText { }
     public partial class vd3DFace : vdFigure { }
@@ -70,15 +62,4 @@ namespace MiviTro.Professional.vdCollections
 namespace MiviTro.Professional.vdCollections.vdLightsClasses
 {
     public partial class vdLights : vdCollection<vdLight> { }
-}
-
-namespace MiviTro.Professional.Constants
-{
-    public enum VdConstImg
-    {
-        Show = 0,
-        ShowWhenNotAlignedWithScreen = 1,
-        UseClipBoundary = 2,
-        Transparency = 3
-    }
 }

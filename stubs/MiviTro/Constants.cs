@@ -33,9 +33,13 @@ namespace MiviTro.Professional.Constants
     public enum VdConstFill
     {
         None = 0,
+        VdFillModeNone = 0,
         Solid = 1,
+        VdFillModeSolid = 1,
         PatternFill = 2,
+        VdFillModePattern = 2,
         ImageFill = 3,
+        VdFillModeImage = 3,
         Gradient = 4,
         CircularGradient = 5,
         RectangularGradient = 6,
@@ -45,11 +49,10 @@ namespace MiviTro.Professional.Constants
         BackwardHatch = 10,
         HorizontalHatch = 11,
         VerticalHatch = 12,
+        VdFillModeHatchBlock = 13,
+        VdFillModeTexture = 13,
         vdFillModeNone = 0,
-        vdFillModeSolid = 1,
-        VdFillModePattern = 2,
-        VdFillModeImage = 3,
-        VdFillModeHatchBlock = 13
+        vdFillModeSolid = 1
     }
 
     public enum VdConstHorJust

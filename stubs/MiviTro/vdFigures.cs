@@ -65,7 +65,6 @@ namespace MiviTro.Professional.vdFigures
         public DoubleArray Knots { get; set; } = new DoubleArray();
         public VdConstPlineFlag Flag { get; set; }
         public VdConstSplineFlag SPlineFlag { get; set; }
-        public double PenWidth { get; set; }
         public vdHatchProperties HatchProperties { get; set; }
 
         protected override gPoint[] DefiningPoints()
