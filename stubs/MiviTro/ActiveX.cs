@@ -7,7 +7,6 @@ using System.Drawing;
 using MiviTro.Geometry;
 using MiviTro.Professional.Constants;
 using MiviTro.Professional.vdCollections;
-using MiviTro.Professional.vdCollections.vdLightsClasses;
 using MiviTro.Professional.vdFigures;
 using MiviTro.Professional.vdObjects;
 using MiviTro.Professional.vdPrimaries;
@@ -136,7 +135,7 @@ namespace MiviTro.Professional.vdObjects
         public StringArray PenColors { get; set; } = new StringArray();
         public StringArray PenStyles { get; set; } = new StringArray();
         public StringArray XProperties { get; set; } = new StringArray();
-        public short NestedObjects { get; set; }
+        public bool NestedObjects { get; set; }
         public short Visible { get; set; }
     }
 
@@ -164,41 +163,6 @@ namespace MiviTro.Professional.vdObjects
         public List<vdTextstyle> TextStyles { get; } = new List<vdTextstyle>();
         public List<vdDimstyle> DimStyles { get; } = new List<vdDimstyle>();
         public List<vdBlock> Blocks { get; } = new List<vdBlock>();
-    }
-
-    public partial class vdUnits
-    {
-        public enum AngDir
-        {
-            CounterClockWise = 0,
-            ClockWise = 1
-        }
-    }
-
-    public partial class vdPrimaryUnits
-    {
-        public enum AngleUnits
-        {
-            DecimalDegrees = 0,
-            DegreesMinutesSeconds = 1,
-            Grads = 2,
-            Radians = 3
-        }
-
-        public enum LinearUnits
-        {
-            Scientific = 1,
-            Decimal = 2,
-            Engineering = 3,
-            Architectural = 4,
-            Fractional = 5
-        }
-    }
-
-    public class vdDocumentUnits<T>
-    {
-        public T UType { get; set; }
-        public short Precision { get; set; }
     }
 
     /// <summary>Walks every object of a document and keeps those the filter event accepts.</summary>
@@ -347,12 +311,6 @@ namespace MiviTro.Professional.vdObjects
         {
             Normal = 0,
             FromInsert = 1
-        }
-
-        public enum SnapStyleEnum
-        {
-            Standard = 0,
-            Isometric = 1
         }
 
         public const string ClipboardVDMLFormat = "VDML";

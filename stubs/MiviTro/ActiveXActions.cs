@@ -93,7 +93,7 @@ namespace MiviTro.Professional.Dialogs
         public vdColor GetColorDlg(vdColor color, bool showByBlockLayer) { return null; }
         public vdLineType GetLineTypeDlg(vdLineType lineType, bool addLayerLineTypes) { return null; }
         public vdHatchPattern GetHatchPatternDlg(vdHatchPattern pattern) { return null; }
-        public object GetLineWeightDlg(object lineWeight) { return null; }
+        public T GetLineWeightDlg<T>(T lineWeight) { return lineWeight; }
         public void GetOsnapDialog() { }
         public bool XrefDialog() { return false; }
         public void LayerControl() { }
@@ -215,5 +215,20 @@ namespace MiviTro.Professional.ActionUtilities
         public bool CmdTrim(params object[] args) { return Record("CmdTrim", args); }
         public bool CmdWriteBlock(params object[] args) { return Record("CmdWriteBlock", args); }
         public bool CmdXref(params object[] args) { return Record("CmdXref", args); }
+    }
+}
+
+namespace MiviTro.Professional.Serialize
+{
+    public partial class vdfReader
+    {
+        /// <summary>A VDF string with its control codes (%%d degree, %%p plus-minus, %%c diameter, %%% percent) as the characters they stand for.</summary>
+        public static string ConvertString(string value)
+        {
+            if (value == null)
+                return null;
+            return value.Replace("%%d", "\u00b0").Replace("%%D", "\u00b0").Replace("%%p", "\u00b1").Replace("%%P", "\u00b1")
+                .Replace("%%c", "\u00d8").Replace("%%C", "\u00d8").Replace("%%%", "%");
+        }
     }
 }

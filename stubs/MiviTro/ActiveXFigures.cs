@@ -59,12 +59,6 @@ namespace MiviTro.Professional.vdPrimaries
 
     public partial class vdLayout
     {
-        public enum SpaceModeEnum
-        {
-            Model = 0,
-            Paper = 1
-        }
-
         public vdRender Render { get; } = new vdRender();
         public Matrix World2UserMatrix { get; set; } = new Matrix();
         public Matrix User2WorldMatrix { get { return World2UserMatrix.GetInvertion(); } }
@@ -279,6 +273,22 @@ namespace MiviTro.Professional.vdFigures
         }
     }
 
+    public partial class vdDimension
+    {
+        public double DimLength { get { return Measurement; } }
+
+        public bool HasOverwritevalue(DimOverWrite value) { return (DimOverwriteValue & (int)value) != 0; }
+
+        public gPoint GetMtextPosition() { return TextPosition; }
+
+        /// <summary>The measurement held, with the decimal precision and the post string ("&lt;&gt;" stands for the value).</summary>
+        public string GetFormattedText()
+        {
+            string value = (Measurement * LinearScaleFactor).ToString("F" + DecimalPrecision, System.Globalization.CultureInfo.InvariantCulture);
+            return string.IsNullOrEmpty(PostString) ? value : PostString.Contains("<>") ? PostString.Replace("<>", value) : value + PostString;
+        }
+    }
+
     public partial class vdMText : vdFigure
     {
         public string TextString { get; set; } = "";
@@ -292,13 +302,21 @@ namespace MiviTro.Professional.vdFigures
     {
     }
 
-    public partial class vdAttribs : List<vdAttrib>
+}
+
+namespace MiviTro.Professional.vdCollections
+{
+    public partial class vdAttribs
     {
         public vdAttrib FindTagName(string tag)
         {
             return Find(a => string.Equals(a.TagString, tag, StringComparison.OrdinalIgnoreCase));
         }
     }
+}
+
+namespace MiviTro.Professional.vdFigures
+{
 
     public partial class vdInsert
     {
@@ -442,6 +460,9 @@ namespace MiviTro.Professional.vdCollections
         public vdListPosition<T> ListPosition { get { return mListPosition ?? (mListPosition = new vdListPosition<T>(this)); } }
 
         public bool FindItem(T item) { return Contains(item); }
+
+        /// <summary>Drops the empty boundaries of a hatch.</summary>
+        public void MakeHatchValid() { RemoveAll(c => c == null || (c is System.Collections.ICollection && ((System.Collections.ICollection)c).Count == 0)); }
         public void InsertAt(int index, T item) { Insert(index, item); }
 
         public void ChangeOrder(T item, bool toBack)
@@ -482,6 +503,7 @@ namespace MiviTro.Professional.vdCollections
 
         public new IEnumerator<vdFigure> GetEnumerator() { return this.OfType<vdFigure>().GetEnumerator(); }
 
+        public bool AddItem(object item) { return AddItem((vdObject)item); }
         public bool RemoveItem(object item) { return Remove(item as vdObject); }
         public void InsertAt(int index, object item) { Insert(index, (vdObject)item); }
         public bool FindItem(vdFigure item) { return Contains(item); }
@@ -500,12 +522,6 @@ namespace MiviTro.Professional.vdCollections
 
     public partial class vdCurves : vdCollection<vdCurve>
     {
-    }
-
-    public partial class vdPolyCurves : vdCollection<vdCurves>
-    {
-        /// <summary>Drops the empty boundaries.</summary>
-        public void MakeHatchValid() { RemoveAll(c => c == null || c.Count == 0); }
     }
 
     public partial class StringArray
@@ -709,7 +725,7 @@ namespace MiviTro.Professional.vdCollections
     }
 }
 
-namespace MiviTro.Professional.vdCollections.vdLightsClasses
+namespace MiviTro.Professional.vdCollections
 {
     public partial class vdLights
     {

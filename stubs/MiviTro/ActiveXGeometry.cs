@@ -310,6 +310,8 @@ namespace MiviTro.Geometry
 
     public partial class LUnits
     {
+        public LUnits() { }
+
         public LUnits(LUnitType unitType, short precision, LZeroSuppression zeroSuppression)
         {
             UType = unitType;
@@ -329,6 +331,8 @@ namespace MiviTro.Geometry
 
     public partial class AUnits
     {
+        public AUnits() { }
+
         public AUnits(AUnitType unitType, short precision, AZeroSuppression zeroSuppression)
         {
             UType = unitType;

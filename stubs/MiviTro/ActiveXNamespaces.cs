@@ -7,6 +7,7 @@ namespace MiviTro.Professional.Interop { internal static class ActiveXNamespaceM
 namespace MiviTro.Professional.Components { internal static class ActiveXNamespaceMarker { } }
 namespace MiviTro.Professional.vdPrimaryCollection { internal static class ActiveXNamespaceMarker { } }
 namespace MiviTro.Professional.vdDelegates { internal static class ActiveXNamespaceMarker { } }
+namespace MiviTro.Professional.vdCollections.vdLightsClasses { internal static class ActiveXNamespaceMarker { } }
 namespace MiviTro.Professional.vdCollections._3DMesh { internal static class ActiveXNamespaceMarker { } }
 namespace MiviTro.Professional.GeometryCollections { internal static class ActiveXNamespaceMarker { } }
 namespace MiviTro.Professional.ErrorHandling { internal static class ActiveXNamespaceMarker { } }

@@ -143,11 +143,18 @@ namespace MiviTro.Render
     /// <summary>An image handed to the render.</summary>
     public partial class ImageBind
     {
+        public ImageBind() : this(null) { }
+
         public Image Image { get; set; }
 
         public void SelectImage(Image image) { Image = image; }
 
-        public void Save(string fileName, System.Drawing.Imaging.ImageFormat format) { Image.Save(fileName, format); }
+        /// <summary>Writes the image (the one selected, else the one its bytes hold) in the file's raster format.</summary>
+        public void Save(string fileName)
+        {
+            Image image = Image ?? Image.FromStream(new System.IO.MemoryStream(GetImageBytes(false)));
+            image.Save(fileName, RasterType(fileName));
+        }
 
         public static System.Drawing.Imaging.ImageFormat RasterType(string fileName)
         {

@@ -58,8 +58,3 @@ namespace MiviTro.Professional.vdCollections
     public partial class vdHatchPatterns : vdCollection<vdHatchPattern> { }
     public partial class vdSectionClips : vdCollection<vdSectionClip> { }
 }
-
-namespace MiviTro.Professional.vdCollections.vdLightsClasses
-{
-    public partial class vdLights : vdCollection<vdLight> { }
-}

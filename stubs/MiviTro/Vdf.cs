@@ -470,7 +470,10 @@ namespace MiviTro.Geometry
             VdIntersection = 1,
             VdXor = 2,
             VdUnion = 3,
-            VdRedif = 4
+            VdRedif = 4,
+            DIFFERENCE = 0,
+            UNION = 3,
+            GPC_UNION = 3
         }
     }
 }
@@ -566,7 +569,20 @@ namespace MiviTro.Render
             ShadeOn = 4,
             Gouraud = 4,
             Render = 5,
-            FlatWire = 5
+            FlatWire = 5,
+            Line = 0,
+            wireFrame = 1,
+            WIRE = 1,
+            HIDDEN = 2,
+            FlatShade = 3,
+            FLAT = 3,
+            GouraudShade = 4,
+            GOURAUD = 4,
+            FLAT_LINES = 5,
+            GOURAUD_LINES = 6,
+            PhongShade = 7,
+            ShadowMap = 8,
+            Wire2dGdiPlus = 9
         }
 
         public enum VdConstPerspectiveMod
@@ -758,7 +774,13 @@ namespace MiviTro.Professional.vdObjects
             XTransfUnits = 2,
             XTransfdisVector = 3,
             XTransfScale = 4,
-            XTransfdisPoint = 5
+            XTransfdisPoint = 5,
+            Standart = 0,
+            Rotation = 1,
+            Relative = 3,
+            Size = 4,
+            Absolute = 5,
+            Polar = 6
         }
 
         public string Name { get; set; }
@@ -784,9 +806,10 @@ namespace MiviTro.Professional.vdObjects
         }
 
         /// <summary>The colour's red, green and blue packed as 0x00BBGGRR.</summary>
-        public int TrueColor
+        public uint TrueColor
         {
-            get { return Red | (Green << 8) | (Blue << 16); }
+            get { return (uint)(Red | (Green << 8) | (Blue << 16)); }
+            set { Red = (byte)(value & 255); Green = (byte)(value >> 8 & 255); Blue = (byte)(value >> 16 & 255); }
         }
 
         public short OldColorIndex
@@ -961,7 +984,7 @@ namespace MiviTro.Professional.vdObjects
         public int PointStyleMode { get; set; }
         public double PointStyleSize { get; set; } = 1;
         public gPoint BasePoint { get; set; } = new gPoint();
-        public Box Limits { get; } = new Box();
+        public Box Limits { get; set; } = new Box();
         public bool OrthoMode { get; set; }
         public double LineTypeScale { get; set; } = 1;
         public vdColor ActivePenColor { get; } = new vdColor();
@@ -985,7 +1008,7 @@ namespace MiviTro.Professional.vdObjects
         public double SnapAngle { get { return ActiveLayOut.SnapAngle; } set { ActiveLayOut.SnapAngle = value; } }
         public vdRender.VdConstSnapStyle SnapStyle { get { return ActiveLayOut.SnapStyle; } set { ActiveLayOut.SnapStyle = value; } }
         public vdRender.VdConstSnapIso SnapIso { get { return ActiveLayOut.SnapIso; } set { ActiveLayOut.SnapIso = value; } }
-        public gPoint SnapBase { get { return ActiveLayOut.SnapBase; } }
+        public gPoint SnapBase { get { return ActiveLayOut.SnapBase; } set { ActiveLayOut.SnapBase = value; } }
 
         /// <summary>The last handle given out.</summary>
         public ulong HandleCurrent
@@ -1158,9 +1181,9 @@ namespace MiviTro.Professional.vdCollections
             Clear();
         }
 
-        public void RemoveItem(T item)
+        public bool RemoveItem(T item)
         {
-            Remove(item);
+            return Remove(item);
         }
 
         /// <summary>A name that no item holds: <paramref name="prefix"/> and a number.</summary>
@@ -1374,7 +1397,8 @@ namespace MiviTro.Professional.vdPrimaries
         public enum VisibilityEnum
         {
             Visible = 0,
-            Invisible = 1
+            Invisible = 1,
+            HighLighted = 2
         }
 
         public VisibilityEnum visibility { get; set; }
@@ -1418,7 +1442,7 @@ namespace MiviTro.Professional.vdPrimaries
         public vdRender.VdConstPerspectiveMod PerspectiveMod { get; set; }
         public double FocalLength { get; set; }
         public double LensAngle { get; set; }
-        public Box Limits { get; } = new Box();
+        public Box Limits { get; set; } = new Box();
         public vdPrint Printer { get; } = new vdPrint();
         public vdSectionClips Sections { get; } = new vdSectionClips();
         public Color BkColorEx { get; set; } = Color.Empty;
@@ -1433,7 +1457,7 @@ namespace MiviTro.Professional.vdPrimaries
         public double SnapAngle { get; set; }
         public vdRender.VdConstSnapStyle SnapStyle { get; set; }
         public vdRender.VdConstSnapIso SnapIso { get; set; }
-        public gPoint SnapBase { get; } = new gPoint();
+        public gPoint SnapBase { get; set; } = new gPoint();
     }
 
     public partial class vdTextstyle
@@ -1483,8 +1507,8 @@ namespace MiviTro.Professional.vdPrimaries
         public string FileName { get; set; } = "";
         public Color Transparency { get; set; } = Color.Empty;
         public bool IsEmbeded { get; set; }
-        public double Width { get; set; }
-        public double Height { get; set; }
+        public int Width { get; set; }
+        public int Height { get; set; }
 
         public ByteArray Bytes
         {
@@ -1565,8 +1589,8 @@ namespace MiviTro.Professional.vdFigures
 
     public partial class vd3DFace : vdFigure
     {
-        public short EdgeVisibility { get; set; }
-        public gPoints VertexList { get; } = new gPoints { new gPoint(), new gPoint(), new gPoint(), new gPoint() };
+        public int EdgeVisibility { get; set; }
+        public gPoints VertexList { get; set; } = new gPoints { new gPoint(), new gPoint(), new gPoint(), new gPoint() };
     }
 
     public partial class vdImage : IvdHatchFigure
@@ -1626,7 +1650,7 @@ namespace MiviTro.Professional.vdFigures
         public gPoint ViewCenter { get; set; } = new gPoint();
         public double ViewSize { get; set; } = 1;
         public Matrix World2ViewMatrix { get; set; } = new Matrix();
-        public StringArray FrozenLayerList { get; } = new StringArray();
+        public StringArray FrozenLayerList { get; set; } = new StringArray();
         public vdSectionClips Sections { get; } = new vdSectionClips();
         public Color BkColorEx { get; set; } = Color.Empty;
         public vdFigure ClipObj { get; set; }
@@ -1661,6 +1685,7 @@ namespace MiviTro.Professional.vdFigures
         public double IntensityValue
         {
             get { return (double)Intensity; }
+            set { Intensity = (LightIntensity)value; }
         }
 
         public void SetDirectionalLight(Vector direction, LightIntensity intensity, Color lightColor)
@@ -1719,7 +1744,33 @@ namespace MiviTro.Professional.vdFigures
             DimazinOverride = 2097152,
             DimTmOverride = 4194304,
             DimLineColorOverride = 8388608,
-            DimDumstrOverride = 16777216
+            DimDumstrOverride = 16777216,
+            Arrow = DimBlkOverride,
+            ArrowSize = DimArrowSizeOverride,
+            DimAdec = DimadecOverride,
+            DimAunit = DimAunitOverride,
+            DimaZin = DimazinOverride,
+            DimLineColor = DimLineColorOverride,
+            DimPrecision = DimPrecisionOverride,
+            DimLinearScaleFactor = DimLfacOverride,
+            DimLunit = DimlunitOverride,
+            Post = DimDumstrOverride,
+            DimTm = DimTmOverride,
+            DimTol = DimTolOverride,
+            DimTp = DimtpOverride,
+            DimZin = DimzinOverride,
+            ExtLineColor = DimExtLineColorOverride,
+            ExtLineDist1 = DimExtLineDist1Override,
+            ExtLineDist2 = DimExtLineDist2Override,
+            ExtLineVisible = DimExtLineVisibleOverride,
+            LineIsInvisible = DimLineIsInvOverride,
+            ScaleFactor = DimScalfOverride,
+            TextColor = DimTextColorOverride,
+            TextDist = DimTextDistOverride,
+            TextHeight = DimTextHeightOverride,
+            TextHeightGridIndex = 33554432,
+            TextHorRotation = DimTextHorAngleOverride,
+            TextVerJust = DimTextVerJustOverride
         }
 
         public VdConstDimTextVerJust TextVerJust { get; set; }

@@ -8,6 +8,7 @@ namespace VDrawI5
 
     public interface vdActions
     {
+        bool EnableAutoFocus { get; set; }
     }
 
     public interface vdArc
@@ -32,6 +33,7 @@ namespace VDrawI5
 
     public interface vdColor
     {
+        short ColorIndex { get; set; }
     }
 
     public interface vdCommand
@@ -56,6 +58,7 @@ namespace VDrawI5
 
     public interface vdDocument
     {
+        vdHatchPatterns HatchPatterns { get; }
     }
 
     public interface vdEllipse
@@ -66,7 +69,7 @@ namespace VDrawI5
     {
     }
 
-    public interface vdFigure
+    public interface vdFigure : vdPrimary
     {
     }
 
@@ -80,6 +83,7 @@ namespace VDrawI5
 
     public interface vdHatchPatterns
     {
+        vdHatchPattern FindName(string Name);
     }
 
     public interface vdImage
@@ -109,6 +113,11 @@ namespace VDrawI5
 
     public interface vdLayout
     {
+        object GetBoundingBox();
+        object TargetPoint { get; set; }
+        object Axis3DRotations { get; set; }
+        VdConstDrawMode View3DMode { get; set; }
+        VdConstShowEdge showEdge { get; set; }
     }
 
     public interface vdLayouts
@@ -137,6 +146,8 @@ namespace VDrawI5
 
     public interface vdObject
     {
+        object WrapperObject { get; }
+        int objectptr { get; }
     }
 
     public interface vdPalette
@@ -159,8 +170,9 @@ namespace VDrawI5
     {
     }
 
-    public interface vdPrimary
+    public interface vdPrimary : vdObject
     {
+        void Update();
     }
 
     public interface vdPrint
@@ -225,9 +237,14 @@ namespace VDrawI5
 
     public interface vdxyz
     {
+        double x { get; set; }
+        double y { get; set; }
+        double z { get; set; }
     }
 
     public interface vdxyzlist
     {
+        int Count { get; }
+        vdxyz this[int Index] { get; }
     }
 }

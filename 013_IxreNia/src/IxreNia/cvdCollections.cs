@@ -199,11 +199,11 @@ namespace IxreNia
 	[Guid("F3A81C6E-9B42-4D07-8E1F-5C6B2D7A90E1")]
 	public class cvdLights : cvdObject, VDrawI5.vdLights
 	{
-		internal MiviTro.Professional.vdCollections.vdLightsClasses.vdLights Wrapper
+		internal MiviTro.Professional.vdCollections.vdLights Wrapper
 		{
-			get { return this.mObj as MiviTro.Professional.vdCollections.vdLightsClasses.vdLights; }
+			get { return this.mObj as MiviTro.Professional.vdCollections.vdLights; }
 		}
-		internal cvdLights(MiviTro.Professional.vdCollections.vdLightsClasses.vdLights wrapObj)
+		internal cvdLights(MiviTro.Professional.vdCollections.vdLights wrapObj)
 		{
 			this.mObj = wrapObj;
 		}

@@ -456,7 +456,7 @@ namespace IxreNia
             }
             set
             {
-                Wrapper.SpaceMode = (MiviTro.Professional.vdPrimaries.vdLayout.SpaceModeEnum)value;
+                Wrapper.SpaceMode = (MiviTro.Professional.Constants.VdConstSpaceMode)value;
             }
         }
 
@@ -1048,7 +1048,7 @@ namespace IxreNia
                 // diLight if 4th arg is 0
                 if (da[3] == 0.0)
                 {
-                    Wrapper.TypeOfLight = LightType.DiLight;
+                    Wrapper.TypeOfLight = (MiviTro.Professional.Constants.vdConstLight)LightType.DiLight;
                     Vector p = new Vector(da[0], da[1], da[2]);
                     p.Normalize();
                     Wrapper.Direction = p;
@@ -1056,9 +1056,9 @@ namespace IxreNia
                 else
                 {
                     if (Wrapper.SpotAngle == 180)
-                        Wrapper.TypeOfLight = LightType.PointLight;
+                        Wrapper.TypeOfLight = (MiviTro.Professional.Constants.vdConstLight)LightType.PointLight;
                     else
-                        Wrapper.TypeOfLight = LightType.SpotLight;
+                        Wrapper.TypeOfLight = (MiviTro.Professional.Constants.vdConstLight)LightType.SpotLight;
                     Wrapper.Position = new gPoint(da[0], da[1], da[2]);
                 }
             }

@@ -667,7 +667,7 @@ namespace IxreNia
 		/// <returns></returns>
 		public string LReal2StringUnits(double Value, VdConstLunits unit, int precision)
 		{
-			MiviTro.Geometry.LUnits lunits = new LUnits(unit,(short)precision,LUnits.LZeroSuppression.SuppressLeadingZeros);
+			MiviTro.Geometry.LUnits lunits = new LUnits((LUnits.LUnitType)unit,(short)precision,LUnits.LZeroSuppression.SuppressLeadingZeros);
 			return lunits.FormatLength(Value);
 		}
 
@@ -681,7 +681,7 @@ namespace IxreNia
 		/// <returns></returns>
 		public double LStringUnits2Real(string StringValue, VdConstLunits unit, int precision)
 		{
-			MiviTro.Geometry.LUnits lunits = new LUnits(unit,(short)precision,LUnits.LZeroSuppression.SuppressLeadingZeros);
+			MiviTro.Geometry.LUnits lunits = new LUnits((LUnits.LUnitType)unit,(short)precision,LUnits.LZeroSuppression.SuppressLeadingZeros);
 			return lunits.LengthFromString(StringValue);
 		}
 
@@ -696,7 +696,7 @@ namespace IxreNia
 		/// <returns></returns>
 		public string AReal2StringUnits(double Value, VdConstAunits unit, int precision, double @base, int Direction)
 		{
-			MiviTro.Geometry.AUnits aunits = new AUnits(unit,(short)precision,AUnits.AZeroSuppression.SuppressLeadingZeros);
+			MiviTro.Geometry.AUnits aunits = new AUnits((AUnits.AUnitType)unit,(short)precision,AUnits.AZeroSuppression.SuppressLeadingZeros);
 			return aunits.FormatAngle(Value);
 		}
 
@@ -712,7 +712,7 @@ namespace IxreNia
 		/// <returns></returns>
 		public double AStringUnits2Real(string StringValue, VdConstAunits unit, int precision, double @base, int Direction)
 		{
-			MiviTro.Geometry.AUnits aunits = new AUnits(unit,(short)precision,AUnits.AZeroSuppression.SuppressLeadingZeros);
+			MiviTro.Geometry.AUnits aunits = new AUnits((AUnits.AUnitType)unit,(short)precision,AUnits.AZeroSuppression.SuppressLeadingZeros);
 			return aunits.AngleFromString(StringValue);
 		}
 		/// <summary>

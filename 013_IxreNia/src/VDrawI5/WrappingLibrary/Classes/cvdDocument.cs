@@ -834,10 +834,10 @@ namespace IxreNia
         public VDrawI5.VdConstLWDisplay LineWeightDisplay { get { return Wrapper.LineWeightDisplay == false ? VDrawI5.VdConstLWDisplay.lwDisplayOff : VDrawI5.VdConstLWDisplay.lwDisplayOn; } set { Wrapper.LineWeightDisplay = (value == VDrawI5.VdConstLWDisplay.lwDisplayOn ? true : false); } }
         public object LastPoint { get { return Variants.GPoint2Variant(Wrapper.LastPoint); } }
         public double Angbase { get { return Wrapper.AngBase; } set { Wrapper.AngBase = Globals.FixAngle(value); } }
-        public VDrawI5.VdConstAngDir Angdir { get { return (VDrawI5.VdConstAngDir)Wrapper.Angdir; } set { Wrapper.Angdir = (vdUnits.AngDir)value; } }
-        public VDrawI5.VdConstAunits Aunits { get { return (VDrawI5.VdConstAunits)Wrapper.aunits.UType; } set { Wrapper.aunits.UType = (vdPrimaryUnits.AngleUnits)value; } }
+        public VDrawI5.VdConstAngDir Angdir { get { return (VDrawI5.VdConstAngDir)Wrapper.Angdir; } set { Wrapper.Angdir = (MiviTro.Professional.Constants.VdConstAngDir)value; } }
+        public VDrawI5.VdConstAunits Aunits { get { return (VDrawI5.VdConstAunits)Wrapper.aunits.UType; } set { Wrapper.aunits.UType = (MiviTro.Geometry.AUnits.AUnitType)value; } }
         public short Auprec { get { return Wrapper.aunits.Precision; } set { Wrapper.aunits.Precision = value; } }
-        public VDrawI5.VdConstLunits Lunits { get { return (VDrawI5.VdConstLunits)Wrapper.lunits.UType; } set { Wrapper.lunits.UType = (vdPrimaryUnits.LinearUnits)value; } }
+        public VDrawI5.VdConstLunits Lunits { get { return (VDrawI5.VdConstLunits)Wrapper.lunits.UType; } set { Wrapper.lunits.UType = (MiviTro.Geometry.LUnits.LUnitType)value; } }
         public short Luprec { get { return Wrapper.lunits.Precision; } set { Wrapper.lunits.Precision = value; } }
         public void ClearUndoMem()
         {
@@ -850,7 +850,7 @@ namespace IxreNia
         public VDrawI5.vdLayout Model { get { return new cvdLayout(Wrapper.Model); } }
 
         public double SnapAngle { get { return Wrapper.SnapAngle; } set { Wrapper.SnapAngle = value; } }
-        public VDrawI5.VdConstSnapStyle SnapStyle { get { return (VDrawI5.VdConstSnapStyle)Wrapper.SnapStyle; } set { Wrapper.SnapStyle = (vdDocument.SnapStyleEnum)value; } }
+        public VDrawI5.VdConstSnapStyle SnapStyle { get { return (VDrawI5.VdConstSnapStyle)Wrapper.SnapStyle; } set { Wrapper.SnapStyle = (MiviTro.Render.vdRender.VdConstSnapStyle)value; } }
         public VDrawI5.VdConstSnapIso SnapIso { get { return (VDrawI5.VdConstSnapIso)Wrapper.SnapIso; } set { Wrapper.SnapIso = (MiviTro.Render.vdRender.VdConstSnapIso)value; } }
         public object SnapBase { get { return Variants.GPoint2Variant(Wrapper.SnapBase); } set { Wrapper.SnapBase = Variants.Variant2GPoint(value); } }
         public VDrawI5.vdFigure GetEntityFromPointEx(object point, ref VDrawI5.vdmatrix mat)
