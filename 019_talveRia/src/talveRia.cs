@@ -3,7 +3,6 @@ using MiviTro.Serialize;
 using System.IO;
 using MiviTro.Geometry;
 using MiviTro.Professional.vdObjects;
-using Microsoft.VisualBasic;
 using MiviTro.Professional.vdCollections;
 using MiviTro.Professional.vdFigures;
 using MiviTro.Professional.vdPrimaries;

@@ -26,7 +26,8 @@ namespace MiviTro.Professional.Constants
         Lineweight090 = 90,
         Lineweight100 = 100,
         Lineweight106 = 106,
-        Lineweight120 = 120
+        Lineweight120 = 120,
+        LW_0 = 0
     }
 
     public enum VdConstFill
@@ -43,7 +44,28 @@ namespace MiviTro.Professional.Constants
         ForwardHatch = 9,
         BackwardHatch = 10,
         HorizontalHatch = 11,
-        VerticalHatch = 12
+        VerticalHatch = 12,
+        VdFillModeNone = 0,
+        vdFillModeDisable = 0,
+        VdFillModeSolid = 1,
+        vdFillModeSolid = 1,
+        VdFillModePattern = 2,
+        VdFillModeHatch = 13,
+        VdFillModeHatchUserDefined = 14,
+        VdFillModeHatch45 = 15,
+        VdFillModeDot = 16,
+        VdFillModeAnsiPattern = 17,
+        VdFillModeAnsi31 = 18,
+        VdFillModeAnsi33 = 19,
+        VdFillModeAnsi34 = 20,
+        VdFillModeAnsi36 = 21,
+        VdFillModeAnsiBack = 22,
+        VdFillModeAnsiHor = 23,
+        VdFillModeAnsiSlash = 24,
+        VdFillModeAnsiVert = 25,
+        vdFillModeCustom = 26,
+        vdFillModeSolidTwo = 27,
+        vdFillModeSolidFour = 28
     }
 
     public enum VdConstHorJust
@@ -52,7 +74,34 @@ namespace MiviTro.Professional.Constants
         VdTextHorCenter = 1,
         VdTextHorRight = 2,
         VdTextHorAlign = 3,
-        VdTextHorMid = 4
+        VdTextHorMid = 4,
+        VdTextHorAligned = 3,
+        VdTextHorFit = 5,
+        Left = 0,
+        Center = 1,
+        Right = 2,
+        Mid = 3,
+        Fit = 5,
+        Float = 6,
+        End = 7,
+        VdTextLeft = 0,
+        VdTextCenter = 1,
+        VdTextRight = 2,
+        VdTextFit = 3,
+        VdTextNone = 5,
+        VdTextRealCenter = 6,
+        VdTextRealRight = 7,
+        VdTextHJustLeft = 0,
+        VdTextHJustCenter = 1,
+        VdTextHJustRight = 2,
+        VdTextHJustAlign = 3,
+        VdTextHJustFit = 5,
+        vdLeft = 0,
+        vdCenter = 1,
+        vdRight = 2,
+        vdAlign = 3,
+        vdFit = 5,
+        vdTextHorCenter = 1
     }
 
     public enum VdConstVerJust
@@ -60,7 +109,23 @@ namespace MiviTro.Professional.Constants
         VdTextVerBaseline = 0,
         VdTextVerMid = 2,
         VdTextVerTop = 3,
-        VdTextVerFont = 4
+        VdTextVerFont = 4,
+        VdTextVerBaseLine = 0,
+        VdTextVerBottom = 1,
+        VdTextVerCen = 2,
+        Baseline = 0,
+        Top = 1,
+        Middle = 2,
+        Bottom = 3,
+        VdTextVJustBaseline = 0,
+        VdTextVJustBottom = 1,
+        VdTextVJustVCenter = 2,
+        VdTextVJustTop = 3,
+        vdVerBaseLine = 0,
+        vdVerBottom = 1,
+        vdVerMid = 2,
+        vdVerTop = 3,
+        vdTextBottom = 1
     }
 
     public enum VdConstDimType
@@ -69,7 +134,17 @@ namespace MiviTro.Professional.Constants
         Angular2L = 1,
         Angular3P = 2,
         Diametric = 3,
-        Radius = 4
+        Radius = 4,
+        Orthogonal = 0,
+        dimRotatedHorVer = 0,
+        Angular = 1,
+        dimAngular3P = 2,
+        Diameteric = 3,
+        dimDiameter = 3,
+        Radial = 4,
+        dimRadial = 4,
+        Aligned = 5,
+        dimAligned = 5
     }
 
     public enum VdConstDimTextMovement
@@ -78,7 +153,8 @@ namespace MiviTro.Professional.Constants
         MoveWithLineOneLeader = 1,
         MoveWithLineNoText = 2,
         DimTextMovWithArrowMineLeader = 3,
-        MoveWithOutLeaderAddLeaderWriteAbove = 3
+        MoveWithOutLeaderAddLeaderWriteAbove = 3,
+        vdMoveTextWithoutLeader = 2
     }
 
     public enum VdConstDimTextHorRot
@@ -93,7 +169,12 @@ namespace MiviTro.Professional.Constants
     {
         DIM_CENTERED = 0,
         DIM_ABOVE_LINE_WITH_LEADER = 1,
-        JustAbove = 1
+        JustAbove = 1,
+        vdCenter = 0,
+        vdMiddle = 0,
+        above = 1,
+        vdAbove = 1,
+        vdTextVerJustAbove = 1
     }
 
     public enum VdConstSplineFlag
@@ -101,7 +182,13 @@ namespace MiviTro.Professional.Constants
         Undefined = 0,
         SplineFrame = 1,
         CreateSplineFittingPoint = 2,
-        OriginalFitPointSpline = 3
+        OriginalFitPointSpline = 3,
+        SFlagNONE = 0,
+        SFlagSTANDARD = 0,
+        SFlagFITTING = 1,
+        SFlagCONTROLPOINTS = 2,
+        SFlagQUADRATIC = 3,
+        NurbCurve = 4
     }
 
     public enum VdConstTextstyleFlag
@@ -113,12 +200,18 @@ namespace MiviTro.Professional.Constants
         TextStyle = 3,
         HasFlag_Bold = 4,
         HasFlag_Italic = 8,
-        HasFlag_Italic_Bold = 12
+        HasFlag_Italic_Bold = 12,
+        None = 0,
+        STANDARD = 0,
+        vdStyleNotUsed = 0
     }
 
     public enum VdConstPlineFlag
     {
         VdPline_Open = 0,
-        VdPline_Closed = 1
+        VdPline_Closed = 1,
+        PlFlagOPEN = 0,
+        PlFlagCLOSE = 1,
+        VdCPlineFlagClosed = 1
     }
 }

@@ -113,7 +113,8 @@ namespace MiviTro.Geometry
             LeadingSuppress = 4,
             TrailingSuppress = 8,
             SuppressTrailingZeros = 8,
-            Suppress = 8
+            Suppress = 8,
+            None = 0
         }
     }
 
@@ -126,7 +127,8 @@ namespace MiviTro.Geometry
             DegreesMinutesSeconds = 1,
             CenTesimalDegree = 2,
             NewGrade = 3,
-            Mill = 4
+            Mill = 4,
+            Deg = 0
         }
 
         public enum AZeroSuppression

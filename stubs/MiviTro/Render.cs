@@ -37,7 +37,12 @@ namespace MiviTro.Render
         {
             DASHED = 0,
             SHAPE = 1,
-            TEXT = 2
+            TEXT = 2,
+            lt_Empty = 0,
+            lt_Shape = 1,
+            ShapeElement = 1,
+            lt_Text = 2,
+            TextElement = 2
         }
 
         public double DashLen { get; set; }
@@ -60,7 +65,7 @@ namespace MiviTro.Render
         }
     }
 
-    public static partial class vdRender
+    public partial class vdRender
     {
         public enum HatchingMethod
         {
@@ -68,7 +73,8 @@ namespace MiviTro.Render
             GDIPath2 = 1,
             GDIPolygon = 2,
             GDIPolygon2 = 3,
-            Triangulated = 4
+            Triangulated = 4,
+            DirectGpc = 5
         }
     }
 
@@ -82,7 +88,15 @@ namespace MiviTro.Render
             GRADIENT_SPHERICAL = 3,
             GRADIENT_CYLINDER_HIGH = 4,
             GRADIENT_HEMISPHERICAL_HIGH = 5,
-            GRADIENT_HEMISPHERICAL_LOW = 6
+            GRADIENT_HEMISPHERICAL_LOW = 6,
+            None = 0,
+            GradientNone = 0,
+            GradientLinear = 1,
+            GradientSpherical = 3,
+            GradientInvSpherical = 7,
+            GradientHemishperical = 5,
+            GradientInvHemishperical = 6,
+            GradientInvCylinder = 8
         }
     }
 }

@@ -7,7 +7,7 @@ using MiviTro.Professional.vdPrimaries;
 
 namespace MiviTro.Professional.vdFigures
 {
-    public partial class vdLine : vdFigure
+    public partial class vdLine : vdCurve
     {
         public vdLine() { }
 
@@ -26,7 +26,7 @@ namespace MiviTro.Professional.vdFigures
         }
     }
 
-    public partial class vdCircle : vdFigure
+    public partial class vdCircle : vdCurve
     {
         public gPoint Center { get; set; } = new gPoint();
         public double Radius { get; set; }
@@ -44,7 +44,7 @@ namespace MiviTro.Professional.vdFigures
         public double EndAngle { get; set; }
     }
 
-    public partial class vdEllipse : vdFigure
+    public partial class vdEllipse : vdCurve
     {
         public gPoint Center { get; set; } = new gPoint();
         public double MajorLength { get; set; }
@@ -59,7 +59,7 @@ namespace MiviTro.Professional.vdFigures
         }
     }
 
-    public partial class vdPolyline : vdFigure
+    public partial class vdPolyline : vdCurve
     {
         public Vertexes VertexList { get; set; } = new Vertexes();
         public DoubleArray Knots { get; set; } = new DoubleArray();
@@ -142,7 +142,12 @@ namespace MiviTro.Professional.vdPrimaries
             None = 1,
             Dither = 2,
             Real = 3,
-            OpenGL_Opacity = 4
+            OpenGL_Opacity = 4,
+            Default = 0,
+            ByLayer = 5,
+            ByBlock = 6,
+            Value = 7,
+            Custom = 8
         }
 
         public vdLayer Layer { get; set; }

@@ -62,7 +62,8 @@ namespace MiviTro.Professional.vdObjects
             byBlock = 1,
             vdcByBlock = 1,
             vdcByEntity = 2,
-            COL_BYENTITY = 2
+            COL_BYENTITY = 2,
+            TRUECOLOR = 2
         }
 
         public vdColor() { }

@@ -18,6 +18,7 @@ using MiviTro.Professional.vdDimension;
 
 
 using System.Drawing.Drawing2D;
+using Activator = MiviTro.Serialize.Activator;
  
 namespace talveRia
 {
@@ -34,10 +35,6 @@ namespace talveRia
         Dictionary<string, string> ttfFonts;
         vdLeader Leader;
         int mSortEnts;
-        DXFResolveList Resolvetypes;
-        DxfRecord CurrentRecord;
-        StringArray ttffonts;
-        bool firstTextstyle;
 
 
         private static byte[] DecodeAcis(string Chaine)

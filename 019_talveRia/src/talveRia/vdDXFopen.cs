@@ -326,7 +326,7 @@ namespace talveRia
         {
             MiviTro.Professional.vdFigures.vdPolyline twoD = new MiviTro.Professional.vdFigures.vdPolyline();
             ((MiviTro.Professional.vdObjects.vdBaseObject)twoD).SetUnRegisterDocument(MainDoc);
-            ((MiviTro.Professional.vdObjects.vdPrimary)twoD).setDocumentDefaults();
+            ((MiviTro.Professional.vdPrimaries.vdPrimary)twoD).setDocumentDefaults();
 
 
             this.InitFigureValues(twoD, addto);

@@ -583,7 +583,7 @@ namespace talveRia
             }
             return isclosed;
         }
-        private bool IsCommonProperty(vdPrimary entity, DxfRecord rec, bool Ishatch)
+        private bool IsCommonProperty(vdPrimary entity, DxfRecord rec, bool Ishatch = false)
         {
             vdFigure fig = entity as vdFigure;
             if (fig == null)

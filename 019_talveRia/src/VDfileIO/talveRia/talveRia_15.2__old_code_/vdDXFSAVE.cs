@@ -445,7 +445,7 @@ namespace talveRia
                     AddRecord(6, GetLineTypeName(entity.LineType));
             if (entity.PenColor.ByLayer == false)
                 AddRecord(62, fixColor(entity.PenColor));
-            if (entity.PenColor.ColorFlag == 194)
+            if ((int)entity.PenColor.ColorFlag == 194)
                 if (version > 2003)
                     AddRecord(420, GetRGB(entity.PenColor));
             if (version > 2007)
@@ -497,7 +497,7 @@ namespace talveRia
                     AddRecord(420, GetRGB(hatch.HatchProperties.FillColor));
                 }
             }
-            if (hatch.HatchProperties.FillColor.ColorFlag == 194)
+            if ((int)hatch.HatchProperties.FillColor.ColorFlag == 194)
                 if (version > 2003)
                     AddRecord(420, GetRGB(hatch.HatchProperties.FillColor));
             if (version > 21)

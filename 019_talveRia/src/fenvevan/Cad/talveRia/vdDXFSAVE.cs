@@ -8,7 +8,6 @@ using MiviTro.Professional.MemoryManagement;
 using MiviTro.Generics;
 using MiviTro.Geometry;
 using MiviTro.Professional.Constants;
-using vdFormatConverter;
 using Microsoft.VisualBasic;
 
 namespace talveRia

@@ -1,0 +1,576 @@
+// Stands in for the MiviTro CAD engine: the geometry members the DXF reader and writer (019) call. Plain point,
+// vector and matrix arithmetic (the DXF records hold coordinates in object or world systems).
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+
+namespace MiviTro.Geometry
+{
+    public partial class gPoint
+    {
+        public gPoint(gPoint other) : this(other.x, other.y, other.z) { }
+
+        public bool AreEqual(gPoint other, double equality)
+        {
+            return other != null && Math.Abs(x - other.x) <= equality && Math.Abs(y - other.y) <= equality && Math.Abs(z - other.z) <= equality;
+        }
+
+        public bool AreEqual(gPoint other)
+        {
+            return AreEqual(other, Globals.DefaultPointEquality);
+        }
+
+        public double Distance2D(gPoint other)
+        {
+            return Math.Sqrt((x - other.x) * (x - other.x) + (y - other.y) * (y - other.y));
+        }
+
+        public double Distance3D(gPoint other)
+        {
+            return Math.Sqrt((x - other.x) * (x - other.x) + (y - other.y) * (y - other.y) + (z - other.z) * (z - other.z));
+        }
+
+        public gPoint Polar(double angle, double distance)
+        {
+            return new gPoint(x + distance * Math.Cos(angle), y + distance * Math.Sin(angle), z);
+        }
+
+        public static gPoint Polar(gPoint origin, double angle, double distance)
+        {
+            return origin.Polar(angle, distance);
+        }
+
+        public gPoint AsgPoint()
+        {
+            return new gPoint(x, y, z);
+        }
+
+        public static gPoint operator +(gPoint a, gPoint b)
+        {
+            return new gPoint(a.x + b.x, a.y + b.y, a.z + b.z);
+        }
+
+        public static gPoint operator -(gPoint a, gPoint b)
+        {
+            return new gPoint(a.x - b.x, a.y - b.y, a.z - b.z);
+        }
+    }
+
+    public partial class Vector
+    {
+        public Vector(gPoint point) : base(point.x, point.y, point.z) { }
+
+        public double Angle2DDirection()
+        {
+            return Globals.FixAngle(Math.Atan2(y, x));
+        }
+
+        public static Vector CrossProduct(Vector a, Vector b)
+        {
+            return new Vector(a.y * b.z - a.z * b.y, a.z * b.x - a.x * b.z, a.x * b.y - a.y * b.x);
+        }
+
+        public double Length
+        {
+            get { return Math.Sqrt(x * x + y * y + z * z); }
+        }
+
+        public static Vector operator +(Vector a, Vector b)
+        {
+            return new Vector(a.x + b.x, a.y + b.y, a.z + b.z);
+        }
+
+        public bool AreEqual(Vector other)
+        {
+            return AreEqual(other, Globals.DefaultPointEquality);
+        }
+
+        public void Normalize()
+        {
+            double length = Length;
+            if (length > 0)
+            {
+                x /= length;
+                y /= length;
+                z /= length;
+            }
+        }
+    }
+
+    public partial class Vertex
+    {
+        public Vertex(gPoint point) : base(point.x, point.y, point.z) { }
+
+        public Vertex(Vertex other) : base(other.x, other.y, other.z)
+        {
+            Bulge = other.Bulge;
+        }
+
+        public Vertex(double x, double y, double z) : base(x, y, z) { }
+    }
+
+    public partial class Vertexes
+    {
+        public Vertexes() { }
+
+        public Vertexes(IEnumerable<Vertex> vertexes)
+        {
+            foreach (var vertex in vertexes)
+            {
+                base.Add(new Vertex(vertex));
+            }
+        }
+
+        public Vertexes(gPoints points)
+        {
+            foreach (var point in points)
+            {
+                Add(point);
+            }
+        }
+
+        public bool AddItem(Vertex vertex)
+        {
+            base.Add(vertex);
+            return true;
+        }
+
+        public int FindVertexPoint(gPoint point)
+        {
+            return FindIndex(v => v.AreEqual(point, Globals.DefaultPointEquality));
+        }
+
+        public bool IsClosed()
+        {
+            return Count > 1 && this[0].AreEqual(this[Count - 1], Globals.DefaultPointEquality);
+        }
+
+        public Vertex Last()
+        {
+            return Count == 0 ? null : this[Count - 1];
+        }
+
+        public gPoints GetPoints()
+        {
+            var points = new gPoints();
+            foreach (var vertex in this)
+            {
+                points.Add(new gPoint(vertex));
+            }
+            return points;
+        }
+    }
+
+    public partial class gPoints
+    {
+        public gPoints() { }
+
+        public gPoints(IEnumerable<gPoint> points) : base(points) { }
+
+        public bool AddItem(gPoint point)
+        {
+            Add(point);
+            return true;
+        }
+
+        public void RemoveAll()
+        {
+            Clear();
+        }
+    }
+
+    public partial class DoubleArray
+    {
+        public DoubleArray() { }
+
+        public DoubleArray(IEnumerable<double> values) : base(values) { }
+
+        public bool AddItem(double value)
+        {
+            Add(value);
+            return true;
+        }
+
+        public void RemoveAll()
+        {
+            Clear();
+        }
+    }
+
+    public partial class Int32Array
+    {
+        public bool AddItem(int value)
+        {
+            Add(value);
+            return true;
+        }
+    }
+
+    /// <summary>Bytes, read from and written as the hex strings of DXF binary records.</summary>
+    public partial class ByteArray
+    {
+        public ByteArray() { }
+
+        public ByteArray(IEnumerable<byte> bytes) : base(bytes) { }
+
+        public void AddHexString(string hex)
+        {
+            hex = hex.Trim();
+            for (int i = 0; i + 1 < hex.Length; i += 2)
+            {
+                Add(byte.Parse(hex.Substring(i, 2), NumberStyles.HexNumber));
+            }
+        }
+
+        public string ToHexString()
+        {
+            return ToHexString(0, Count);
+        }
+
+        public string ToHexString(int start, int count)
+        {
+            var text = new System.Text.StringBuilder();
+            for (int i = start; i < Count && i < start + count; i++)
+            {
+                text.Append(this[i].ToString("X2"));
+            }
+            return text.ToString();
+        }
+    }
+
+    /// <summary>An axis-aligned box; empty until a point is added.</summary>
+    public partial class Box
+    {
+        public Box() { }
+
+        public Box(Box other)
+        {
+            if (other != null && !other.IsEmpty)
+            {
+                AddPoint(other.LowerLeft);
+                AddPoint(other.UpperRight);
+            }
+        }
+
+        public Box(gPoint min, gPoint max)
+        {
+            AddPoint(min);
+            AddPoint(max);
+        }
+
+        public gPoint LowerLeft { get; private set; }
+        public gPoint UpperRight { get; private set; }
+        public bool IsEmpty { get { return LowerLeft == null; } }
+        public double Left { get { return IsEmpty ? 0 : LowerLeft.x; } }
+        public double Right { get { return IsEmpty ? 0 : UpperRight.x; } }
+        public double Bottom { get { return IsEmpty ? 0 : LowerLeft.y; } }
+        public double Top { get { return IsEmpty ? 0 : UpperRight.y; } }
+        public double Width { get { return Right - Left; } }
+        public double Height { get { return Top - Bottom; } }
+        public gPoint UpperLeft { get { return IsEmpty ? new gPoint() : new gPoint(LowerLeft.x, UpperRight.y, UpperRight.z); } }
+        public gPoint LowerRight { get { return IsEmpty ? new gPoint() : new gPoint(UpperRight.x, LowerLeft.y, LowerLeft.z); } }
+        public gPoint Min { get { return LowerLeft ?? new gPoint(); } }
+        public gPoint Max { get { return UpperRight ?? new gPoint(); } }
+
+        public void AddPoint(gPoint point)
+        {
+            if (IsEmpty)
+            {
+                LowerLeft = new gPoint(point);
+                UpperRight = new gPoint(point);
+                return;
+            }
+            LowerLeft = new gPoint(Math.Min(LowerLeft.x, point.x), Math.Min(LowerLeft.y, point.y), Math.Min(LowerLeft.z, point.z));
+            UpperRight = new gPoint(Math.Max(UpperRight.x, point.x), Math.Max(UpperRight.y, point.y), Math.Max(UpperRight.z, point.z));
+        }
+    }
+
+    public partial class MatrixProperties
+    {
+        public double Zangle { get; set; }
+    }
+
+    public partial class Matrix
+    {
+        public Matrix(Matrix other)
+        {
+            CopyFrom(other);
+        }
+
+        private double[] ToArray()
+        {
+            return new[] { A00, A01, A02, A03, A10, A11, A12, A13, A20, A21, A22, A23, A30, A31, A32, A33 };
+        }
+
+        private void FromArray(double[] m)
+        {
+            A00 = m[0]; A01 = m[1]; A02 = m[2]; A03 = m[3];
+            A10 = m[4]; A11 = m[5]; A12 = m[6]; A13 = m[7];
+            A20 = m[8]; A21 = m[9]; A22 = m[10]; A23 = m[11];
+            A30 = m[12]; A31 = m[13]; A32 = m[14]; A33 = m[15];
+        }
+
+        private void CopyFrom(Matrix other)
+        {
+            FromArray(other.ToArray());
+        }
+
+        /// <summary>This = this * other: <paramref name="other"/> is applied to points first.</summary>
+        private void PostMultiply(Matrix other)
+        {
+            double[] a = ToArray(), b = other.ToArray(), r = new double[16];
+            for (int i = 0; i < 4; i++)
+                for (int j = 0; j < 4; j++)
+                    for (int k = 0; k < 4; k++)
+                        r[i * 4 + j] += a[i * 4 + k] * b[k * 4 + j];
+            FromArray(r);
+        }
+
+        /// <summary>Applies <paramref name="other"/> after this matrix.</summary>
+        public void Multiply(Matrix other)
+        {
+            var result = new Matrix(other);
+            result.PostMultiply(this);
+            CopyFrom(result);
+        }
+
+        public void TranslateMatrix(double dx, double dy, double dz)
+        {
+            var m = new Matrix();
+            m.A03 = dx; m.A13 = dy; m.A23 = dz;
+            Multiply(m);
+        }
+
+        public void TranslateMatrix(gPoint offset)
+        {
+            TranslateMatrix(offset.x, offset.y, offset.z);
+        }
+
+        public void ScaleMatrix(double sx, double sy, double sz)
+        {
+            var m = new Matrix();
+            m.A00 = sx; m.A11 = sy; m.A22 = sz;
+            Multiply(m);
+        }
+
+        public void RotateZMatrix(double angle)
+        {
+            var m = new Matrix();
+            m.A00 = Math.Cos(angle); m.A01 = -Math.Sin(angle);
+            m.A10 = Math.Sin(angle); m.A11 = Math.Cos(angle);
+            Multiply(m);
+        }
+
+        public void Invert()
+        {
+            double[] m = ToArray(), inv = new double[16];
+            double[] a = (double[])m.Clone();
+            for (int i = 0; i < 4; i++) inv[i * 5] = 1;
+            for (int c = 0; c < 4; c++)
+            {
+                int p = c;
+                for (int r = c + 1; r < 4; r++) if (Math.Abs(a[r * 4 + c]) > Math.Abs(a[p * 4 + c])) p = r;
+                if (Math.Abs(a[p * 4 + c]) < 1e-300) return;
+                for (int k = 0; k < 4; k++)
+                {
+                    double t = a[c * 4 + k]; a[c * 4 + k] = a[p * 4 + k]; a[p * 4 + k] = t;
+                    t = inv[c * 4 + k]; inv[c * 4 + k] = inv[p * 4 + k]; inv[p * 4 + k] = t;
+                }
+                double d = a[c * 4 + c];
+                for (int k = 0; k < 4; k++) { a[c * 4 + k] /= d; inv[c * 4 + k] /= d; }
+                for (int r = 0; r < 4; r++)
+                {
+                    if (r == c) continue;
+                    double f = a[r * 4 + c];
+                    for (int k = 0; k < 4; k++) { a[r * 4 + k] -= f * a[c * 4 + k]; inv[r * 4 + k] -= f * inv[c * 4 + k]; }
+                }
+            }
+            FromArray(inv);
+        }
+
+        public Matrix GetInvertion()
+        {
+            var m = new Matrix(this);
+            m.Invert();
+            return m;
+        }
+
+        public gPoint Transform(gPoint point)
+        {
+            var result = new gPoint();
+            TransformPt(point, result);
+            return result;
+        }
+
+        public void Transform(gPoints points)
+        {
+            foreach (var point in points) TransformPt(point, point);
+        }
+
+        public void Transform(Vertexes points)
+        {
+            foreach (var point in points) TransformPt(point, point);
+        }
+
+        public Vector TransformVector(Vector vector)
+        {
+            double x = A00 * vector.x + A01 * vector.y + A02 * vector.z;
+            double y = A10 * vector.x + A11 * vector.y + A12 * vector.z;
+            double z = A20 * vector.x + A21 * vector.y + A22 * vector.z;
+            vector.x = x; vector.y = y; vector.z = z;
+            return vector;
+        }
+
+        /// <summary>Applies the object coordinate system of <paramref name="extrusion"/> (the DXF arbitrary axis algorithm).</summary>
+        public void ApplyECS2WCS(Vector extrusion)
+        {
+            Multiply(ECS2WCS(extrusion));
+        }
+
+        public void ApplyWCS2ECS(Vector extrusion)
+        {
+            Multiply(ECS2WCS(extrusion).GetInvertion());
+        }
+
+        private static Matrix ECS2WCS(Vector extrusion)
+        {
+            var n = new Vector(extrusion.x, extrusion.y, extrusion.z);
+            n.Normalize();
+            Vector ax = Math.Abs(n.x) < 1.0 / 64 && Math.Abs(n.y) < 1.0 / 64 ? Vector.CrossProduct(new Vector(0, 1, 0), n) : Vector.CrossProduct(new Vector(0, 0, 1), n);
+            ax.Normalize();
+            Vector ay = Vector.CrossProduct(n, ax);
+            ay.Normalize();
+            var m = new Matrix();
+            m.A00 = ax.x; m.A01 = ay.x; m.A02 = n.x;
+            m.A10 = ax.y; m.A11 = ay.y; m.A12 = n.y;
+            m.A20 = ax.z; m.A21 = ay.z; m.A22 = n.z;
+            return m;
+        }
+
+        public MatrixProperties Properties
+        {
+            get { return new MatrixProperties { Zangle = Globals.FixAngle(Math.Atan2(A10, A00)) }; }
+        }
+    }
+
+    public static partial class Globals
+    {
+        public const double DefaultLinearEquality = 1e-9;
+        public const double DefaultPointEquality = 1e-9;
+        public const double DefaultAngularEquality = 1e-9;
+
+        public static bool AreEqual(double a, double b, double equality)
+        {
+            return Math.Abs(a - b) <= equality;
+        }
+
+        public static bool AreEqualLength(double a, double b)
+        {
+            return AreEqual(a, b, DefaultLinearEquality);
+        }
+
+        public static bool AreEqualPoint(gPoint a, gPoint b)
+        {
+            return a.AreEqual(b, DefaultPointEquality);
+        }
+
+        public static bool AreEqualAngle(double a, double b, double equality)
+        {
+            return AreEqual(a, b, equality);
+        }
+
+        public static double DegreesToRadians(double degrees)
+        {
+            return degrees * Math.PI / 180.0;
+        }
+
+        public static double RadiansToDegrees(double radians)
+        {
+            return radians * 180.0 / Math.PI;
+        }
+
+        /// <summary>The angle in [0, 2 pi).</summary>
+        public static double FixAngle(double angle)
+        {
+            angle %= 2 * Math.PI;
+            if (angle < 0) angle += 2 * Math.PI;
+            return angle;
+        }
+
+        public static double GetAngle(gPoint from, gPoint to)
+        {
+            return FixAngle(Math.Atan2(to.y - from.y, to.x - from.x));
+        }
+
+        /// <summary>Intersection of the lines p1-p2 and p3-p4 in the xy plane: 1, or 0 if they are parallel.</summary>
+        public static int IntersectionLL2D(gPoint p1, gPoint p2, gPoint p3, gPoint p4, gPoint result)
+        {
+            return IntersectionLL(p1, p2, p3, p4, result) ? 1 : 0;
+        }
+
+        private static bool IntersectionLL(gPoint p1, gPoint p2, gPoint p3, gPoint p4, gPoint result)
+        {
+            double d = (p2.x - p1.x) * (p4.y - p3.y) - (p2.y - p1.y) * (p4.x - p3.x);
+            if (Math.Abs(d) < 1e-12) return false;
+            double t = ((p3.x - p1.x) * (p4.y - p3.y) - (p3.y - p1.y) * (p4.x - p3.x)) / d;
+            result.x = p1.x + t * (p2.x - p1.x);
+            result.y = p1.y + t * (p2.y - p1.y);
+            result.z = p1.z;
+            return true;
+        }
+    }
+}
+
+namespace MiviTro.Geometry
+{
+    public partial class Vector
+    {
+        /// <summary>The vector from <paramref name="from"/> to <paramref name="to"/>.</summary>
+        public Vector(gPoint from, gPoint to) : base(to.x - from.x, to.y - from.y, to.z - from.z) { }
+
+        public static Vector operator *(Vector vector, double factor)
+        {
+            return new Vector(vector.x * factor, vector.y * factor, vector.z * factor);
+        }
+    }
+
+    public partial class Vertexes
+    {
+        public Vertexes(int capacity) : base(capacity) { }
+
+        public void AddRange(IEnumerable<gPoint> points)
+        {
+            foreach (var point in points) Add(point);
+        }
+    }
+
+    public partial class Matrix
+    {
+        public Vertex Transform(Vertex vertex)
+        {
+            var result = new Vertex(vertex);
+            TransformPt(vertex, result);
+            return result;
+        }
+    }
+
+    public partial class Box
+    {
+        /// <summary>Makes the box empty.</summary>
+        public void Empty()
+        {
+            LowerLeft = null;
+            UpperRight = null;
+        }
+    }
+}
+
+namespace MiviTro.Generics
+{
+    public partial class vdArray<T>
+    {
+        public vdArray() { }
+
+        public vdArray(int capacity) : base(capacity) { }
+    }
+}

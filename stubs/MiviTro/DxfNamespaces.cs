@@ -1,0 +1,37 @@
+// Stands in for the MiviTro CAD engine: namespaces the DXF reader and writer (019) import but take no member from.
+// A namespace reaches other assemblies only through a type in it, so each holds one empty marker type.
+namespace MiviTro.Professional.Utilities { internal static class DxfNamespaceMarker { } }
+namespace MiviTro.Professional.dSettings { internal static class DxfNamespaceMarker { } }
+namespace MiviTro.Professional.ImpExpUtils { internal static class DxfNamespaceMarker { } }
+namespace MiviTro.Professional.Utils { internal static class DxfNamespaceMarker { } }
+namespace MiviTro.Professional.GUI { internal static class DxfNamespaceMarker { } }
+namespace MiviTro.Professional.DataEntities { internal static class DxfNamespaceMarker { } }
+namespace MiviTro.Professional.PrintUtilities { internal static class DxfNamespaceMarker { } }
+namespace MiviTro.Professional.vdUCSs { internal static class DxfNamespaceMarker { } }
+namespace MiviTro.Professional.vdViews { internal static class DxfNamespaceMarker { } }
+namespace MiviTro.Professional.vdTables { internal static class DxfNamespaceMarker { } }
+namespace MiviTro.Professional.vdOrderManager { internal static class DxfNamespaceMarker { } }
+namespace MiviTro.Professional.vdDrawingUtilities { internal static class DxfNamespaceMarker { } }
+namespace MiviTro.Professional.vdDimension { internal static class DxfNamespaceMarker { } }
+namespace MiviTro.Professional.vdConstants { internal static class DxfNamespaceMarker { } }
+namespace MiviTro.Professional.vdCommandLine { internal static class DxfNamespaceMarker { } }
+namespace MiviTro.Professional.dPDFLib { internal static class DxfNamespaceMarker { } }
+namespace MiviTro.Professional.dGraphics { internal static class DxfNamespaceMarker { } }
+namespace MiviTro.Professional.ThumbnailBuilder { internal static class DxfNamespaceMarker { } }
+namespace MiviTro.Professional.TextEditor { internal static class DxfNamespaceMarker { } }
+namespace MiviTro.Professional.Serialize { internal static class DxfNamespaceMarker { } }
+namespace MiviTro.Professional.ObjectSnaps { internal static class DxfNamespaceMarker { } }
+namespace MiviTro.Professional.ObjectSetter { internal static class DxfNamespaceMarker { } }
+namespace MiviTro.Professional.ModelSpace { internal static class DxfNamespaceMarker { } }
+namespace MiviTro.Professional.MemoryManagement { internal static class DxfNamespaceMarker { } }
+namespace MiviTro.Professional.Memory { internal static class DxfNamespaceMarker { } }
+namespace MiviTro.Professional.Interfaces { internal static class DxfNamespaceMarker { } }
+namespace MiviTro.Professional.ConversionTools { internal static class DxfNamespaceMarker { } }
+namespace MiviTro.Professional.ControlObjects { internal static class DxfNamespaceMarker { } }
+namespace MiviTro.Professional.ConstructionTools { internal static class DxfNamespaceMarker { } }
+namespace MiviTro.Professional.Components { internal static class DxfNamespaceMarker { } }
+namespace MiviTro.Professional { internal static class DxfNamespaceMarker { } }
+namespace MiviTro.Actions { internal static class DxfNamespaceMarker { } }
+namespace MiviTro.AsciiFiles { internal static class DxfNamespaceMarker { } }
+namespace MiviTro.Types { internal static class DxfNamespaceMarker { } }
+namespace MiviTro.LinearSolver { internal static class DxfNamespaceMarker { } }

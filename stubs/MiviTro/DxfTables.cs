@@ -1,0 +1,716 @@
+// Stands in for the MiviTro CAD engine: the table, layout and collection members the DXF reader and writer (019)
+// call. Tables hold their records and find them by name; layouts hold their entities and view settings as given.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using MiviTro.Geometry;
+using MiviTro.Professional.Constants;
+using MiviTro.Professional.vdCollections;
+using MiviTro.Professional.vdFigures;
+using MiviTro.Professional.vdObjects;
+using MiviTro.Professional.vdPrimaries;
+using MiviTro.Render;
+
+namespace MiviTro.Professional.Constants
+{
+    public enum VdConstAngDir
+    {
+        CounterClockWise = 0,
+        ClockWise = 1
+    }
+
+    [Flags]
+    public enum VdConstImg
+    {
+        ImgDefault = 0,
+        ImgShow = 1,
+        ImgClipped = 4,
+        ImgTransparency = 8
+    }
+
+    [Flags]
+    public enum VdMultilineFlags
+    {
+        None = 0,
+        DisplayJoints = 1,
+        PolylineMiter = 2,
+        StartSquareCap = 16,
+        StartInnerArcs = 32,
+        StartRoundCap = 64,
+        EndSquareCap = 256,
+        EndInnerArcs = 512,
+        EndRoundCap = 1024
+    }
+
+    public enum VdConstMultilineJustification
+    {
+        vdJ_Top = 0,
+        vdJ_Baseline = 1,
+        vdJ_Bottom = 2
+    }
+
+    [Flags]
+    public enum VdConstMultilineFlags
+    {
+        None = 0,
+        vdMlineHasSegments = 1,
+        vdMlineClosePath = 2,
+        vdMlineHasMiterVertices = 4
+    }
+
+    public enum VdConstSpaceMode
+    {
+        ModelSpace = 0,
+        PaperSpace = 1
+    }
+}
+
+namespace MiviTro.Render
+{
+    public partial class vdRender
+    {
+        public enum Mode
+        {
+            Wire2d = 0,
+            Wire3d = 1,
+            Hide = 2,
+            Shade = 3,
+            ShadeOn = 4
+        }
+
+        public enum VdConstPerspectiveMod
+        {
+            PerspectOFF = 0,
+            PerspectON = 1
+        }
+
+        public enum ViewportLTScaleFlag
+        {
+            Automatic = 0,
+            AsPaperSpace = 1,
+            PaperspaceLTScale = 1
+        }
+
+        public System.Drawing.Color BkColor { get; set; } = System.Drawing.Color.Black;
+        public double ViewSize { get; set; } = 1;
+    }
+
+    public partial class grTextStyle
+    {
+        public enum VdConstCodePage
+        {
+            ccp_Undefined = -1,
+            ccp_None = 0,
+            txtStandardAnsi = 1252,
+            txtUtf8 = 65001
+        }
+
+        /// <summary>The Windows code page of a drawing code page.</summary>
+        public static int asWinCodePage(int codePage)
+        {
+            return codePage <= 0 ? 1252 : codePage;
+        }
+    }
+
+    public partial class LineTypeSegment
+    {
+        public string ShapeStyleName
+        {
+            get { return ShapeStyle == null ? "" : ShapeStyle.Name; }
+        }
+    }
+
+    public partial class grTextStyle
+    {
+        public string Name { get; set; } = "";
+    }
+
+    public partial class grTextStyleExtra
+    {
+        public bool IsUnderLine
+        {
+            get { return (TextLine & TextLineFlags.UnderLine) != 0; }
+        }
+    }
+}
+
+namespace MiviTro.DrawElements
+{
+    public partial class grPatternLine
+    {
+        public grPatternLine() { }
+
+        public grPatternLine(double angle, double originX, double originY, double offsetX, double offsetY, double[] dashes, bool isDpiScale)
+        {
+            Angle = angle;
+            Origin = new MiviTro.Geometry.gPoint(originX, originY);
+            Offset = new MiviTro.Geometry.gPoint(offsetX, offsetY);
+            Dashes = new MiviTro.Geometry.DoubleArray(dashes);
+        }
+    }
+}
+
+namespace MiviTro.Professional.Serialize
+{
+    public partial class vdfReader
+    {
+        /// <summary>Turns the "\U+XXXX" escapes of a file string into the characters they stand for.</summary>
+        public static string ConvertString(string text)
+        {
+            if (string.IsNullOrEmpty(text) || text.IndexOf("\\U+", StringComparison.OrdinalIgnoreCase) < 0) return text;
+            return System.Text.RegularExpressions.Regex.Replace(text, @"\\[Uu]\+([0-9A-Fa-f]{4})", m => ((char)Convert.ToInt32(m.Groups[1].Value, 16)).ToString());
+        }
+    }
+}
+
+namespace MiviTro.Professional.vdObjects
+{
+    public partial class MARGINS
+    {
+        public MARGINS(int left, int top, int right, int bottom)
+        {
+            Left = left;
+            Top = top;
+            Right = right;
+            Bottom = bottom;
+        }
+
+        public int Left { get; set; }
+        public int Top { get; set; }
+        public int Right { get; set; }
+        public int Bottom { get; set; }
+    }
+
+    public partial class PrinterScale
+    {
+        public PrinterScale(double numerator, double denumerator)
+        {
+            Numerator = numerator;
+            Denumerator = denumerator;
+        }
+
+        public double Numerator { get; set; }
+        public double Denumerator { get; set; }
+    }
+
+    /// <summary>A layout's plot settings, as given.</summary>
+    public partial class vdPrint
+    {
+        public string PrinterName { get; set; } = "";
+        public MARGINS margins { get; set; } = new MARGINS(0, 0, 0, 0);
+        public bool LandScape { get; set; }
+        public PrinterScale PrintScale { get; set; } = new PrinterScale(1, 1);
+        public Box PrintWindow { get; set; } = new Box(new gPoint(), new gPoint());
+        public System.Drawing.Rectangle paperSize { get; set; } = new System.Drawing.Rectangle(0, 0, 827, 1169);
+    }
+}
+
+namespace MiviTro.Professional.vdPrimaries
+{
+    public partial class vdLayout
+    {
+        public string Name { get; set; } = "";
+        public vdPrint Printer { get; set; } = new vdPrint();
+        public Box Limits { get; set; } = new Box();
+        public double FocalLength { get; set; } = 1;
+        public double LensAngle { get; set; }
+        public vdRender.VdConstPerspectiveMod PerspectiveMod { get; set; }
+        public vdRender.Mode RenderMode { get; set; }
+        public VdConstSpaceMode SpaceMode { get; set; }
+        public gPoint ViewCenter { get; set; } = new gPoint();
+        public double ViewSize { get; set; } = 1;
+        public vdRender.ViewportLTScaleFlag ViewportLTScale { get; set; }
+        public Matrix World2ViewMatrix { get; set; } = new Matrix();
+        public vdSectionClips Sections { get; } = new vdSectionClips();
+        public vdRender Render { get; } = new vdRender();
+
+        /// <summary>Takes the view and plot settings of <paramref name="other"/>; the entities stay.</summary>
+        public void MatchPropertiesWithoutEntities(vdLayout other, vdDocument document)
+        {
+            Printer = other.Printer;
+            Limits = new Box(other.Limits);
+            FocalLength = other.FocalLength;
+            LensAngle = other.LensAngle;
+            PerspectiveMod = other.PerspectiveMod;
+            RenderMode = other.RenderMode;
+            ViewCenter = new gPoint(other.ViewCenter);
+            ViewSize = other.ViewSize;
+            ViewportLTScale = other.ViewportLTScale;
+            World2ViewMatrix = new Matrix(other.World2ViewMatrix);
+        }
+    }
+
+    public partial class vdLayer
+    {
+        /// <summary>The properties of a new layer: white, continuous, default line weight.</summary>
+        public void InitializeProperties()
+        {
+            PenColor = new vdColor { OldColorIndex = 7 };
+            LineWeight = VdConstLineWeight.LineWeightDefault;
+        }
+    }
+
+    public partial class vdLineType
+    {
+        public bool IsByLayer()
+        {
+            return string.Equals(Name, "ByLayer", StringComparison.OrdinalIgnoreCase);
+        }
+    }
+
+    public partial class vdTextstyle
+    {
+        public grTextStyleExtra Extra
+        {
+            get { return new grTextStyleExtra { Bold = Bold, IsItalic = IsItalic, IsOverLine = IsOverLine, IsStrikeOut = IsStrikeOut, DrawOutline = DrawOutline, ObliquingAngle = ObliqueAngle, TextLine = IsUnderLine ? grTextStyleExtra.TextLineFlags.UnderLine : grTextStyleExtra.TextLineFlags.None }; }
+        }
+
+        public grTextStyle GrTextStyle
+        {
+            get { return new grTextStyle { Name = Name, FontFile = FontFile, SHXBigFontFile = BigFontFile }; }
+        }
+    }
+
+    public partial class vdBlock
+    {
+        public bool IsXref
+        {
+            get { return !string.IsNullOrEmpty(ExternalReferencePath); }
+        }
+
+        public bool Contains(Type type)
+        {
+            return Entities.Exists(type.IsInstanceOfType);
+        }
+    }
+
+    public partial class vdImageDef
+    {
+        public string Name { get; set; } = "";
+        public string FileName { get; set; } = "";
+        public double Width { get; set; }
+        public double Height { get; set; }
+        public bool IsEmbeded { get; set; }
+    }
+
+    public partial class vdGroup
+    {
+        public string Name { get; set; } = "";
+        public string Description { get; set; } = "";
+        public bool Selectable { get; set; } = true;
+        public List<vdFigure> Items { get; } = new List<vdFigure>();
+
+        public bool AddItem(vdFigure item)
+        {
+            Items.Add(item);
+            return true;
+        }
+    }
+
+    public partial class vdMultilineStyle
+    {
+        public string Name { get; set; } = "";
+        public string Description { get; set; } = "";
+        public VdMultilineFlags Flags { get; set; }
+        public double StartAngle { get; set; } = Math.PI / 2;
+        public double EndAngle { get; set; } = Math.PI / 2;
+        public vdColor FillColor { get; set; } = new vdColor();
+        public vdCollection<vdMultilineStyleElement> Elements { get; } = new vdCollection<vdMultilineStyleElement>();
+    }
+
+    public partial class vdMultilineStyleElement
+    {
+        public double Offset { get; set; }
+        public vdColor ElementColor { get; set; } = new vdColor();
+        public vdLineType ElementLineType { get; set; }
+        public VdConstLineWeight ElementLineWeight { get; set; }
+    }
+
+    public partial class vdSectionClip : vdPrimary
+    {
+    }
+}
+
+namespace MiviTro.Professional.vdCollections
+{
+    public partial class vdCollection<T>
+    {
+        public bool RemoveItem(T item)
+        {
+            return Remove(item);
+        }
+
+        public void RemoveAll()
+        {
+            Clear();
+        }
+
+        /// <summary>The items that are not marked deleted.</summary>
+        public T[] GetNotDeletedItems()
+        {
+            return this.Where(item => !(item is vdPrimary primary && primary.Deleted)).ToArray();
+        }
+
+        /// <summary>Moves <paramref name="item"/> to the front (or the back).</summary>
+        public void ChangeOrder(T item, bool toBack)
+        {
+            if (!Remove(item)) return;
+            if (toBack) Add(item); else Insert(0, item);
+        }
+
+        /// <summary>A table name not used yet: <paramref name="prefix"/> and a number.</summary>
+        public string getUniqueTableName(string prefix)
+        {
+            for (int i = 0; ; i++)
+            {
+                string name = prefix + i;
+                if (FindByName(name) == null) return name;
+            }
+        }
+
+        private static string NameOf(T item)
+        {
+            var property = item == null ? null : item.GetType().GetProperty("Name", typeof(string));
+            return property == null ? null : (string)property.GetValue(item, null);
+        }
+
+        /// <summary>The item called <paramref name="name"/>, ignoring case.</summary>
+        protected T FindByName(string name)
+        {
+            return Find(item => string.Equals(NameOf(item), name, StringComparison.OrdinalIgnoreCase));
+        }
+
+        /// <summary>Keeps the value that <paramref name="item"/>'s property is given after the whole file is read.</summary>
+        public void AddResolveProperty(object item, string propertyName, object value)
+        {
+            var property = item.GetType().GetProperty(propertyName);
+            if (property != null && value != null && property.PropertyType.IsInstanceOfType(value)) property.SetValue(item, value, null);
+        }
+    }
+
+    public partial class vdEntities
+    {
+        private Dictionary<vdObject, int> _index;
+
+        public object Owner { get; set; }
+
+        public void MakeIndexDictionary()
+        {
+            _index = new Dictionary<vdObject, int>();
+            for (int i = 0; i < Count; i++) _index[this[i]] = i;
+        }
+
+        public void ClearIndexDictionary()
+        {
+            _index = null;
+        }
+
+        public int GetObjectRealPosition(vdObject item)
+        {
+            int index;
+            if (item == null) return -1;
+            if (_index != null) return _index.TryGetValue(item, out index) ? index : -1;
+            return IndexOf(item);
+        }
+
+        /// <summary>Orders the entities by the sort keys given for them, one per entity.</summary>
+        public void SortByKeys(StringArray keys)
+        {
+            if (keys.Count != Count) return;
+            var sorted = this.Select((item, i) => new { item, key = keys[i], i }).OrderBy(x => x.key, StringComparer.Ordinal).ThenBy(x => x.i).Select(x => x.item).ToList();
+            Clear();
+            AddRange(sorted);
+        }
+
+        /// <summary>The box around the entities' defining points.</summary>
+        public Box GetBoundingBox(bool useVisible, bool useFrozen)
+        {
+            var box = new Box();
+            foreach (var item in this)
+            {
+                var figure = item as vdFigure;
+                if (figure == null) continue;
+                foreach (var point in figure.GetSamplePoints(0, 0)) if (point != null) box.AddPoint(point);
+            }
+            return box;
+        }
+    }
+
+    public partial class vdLayers
+    {
+        public vdLayer FindName(string name)
+        {
+            return FindByName(name);
+        }
+
+        public vdLayer Add(string name)
+        {
+            var layer = FindName(name);
+            if (layer != null) return layer;
+            layer = new vdLayer { Name = name };
+            layer.InitializeProperties();
+            Add(layer);
+            return layer;
+        }
+    }
+
+    public partial class vdLineTypes
+    {
+        public vdLineType FindName(string name)
+        {
+            return FindByName(name);
+        }
+
+        public vdLineType ByLayer
+        {
+            get { return FindName("ByLayer"); }
+        }
+
+        public vdLineType ByBlock
+        {
+            get { return FindName("ByBlock"); }
+        }
+
+        public vdLineType Solid
+        {
+            get { return FindName("Continuous"); }
+        }
+    }
+
+    public partial class vdLineTypes
+    {
+        public vdLineType Add(string name)
+        {
+            var lineType = FindName(name);
+            if (lineType != null) return lineType;
+            lineType = new vdLineType { Name = name };
+            Add(lineType);
+            return lineType;
+        }
+    }
+
+    public partial class vdTextstyles
+    {
+        public vdTextstyle FindName(string name)
+        {
+            return FindByName(name);
+        }
+
+        public vdTextstyle Standard
+        {
+            get { return FindName("Standard"); }
+        }
+    }
+
+    public partial class vdDimstyles
+    {
+        public vdDimstyle Standard
+        {
+            get { return FindName("Standard"); }
+        }
+    }
+
+    public partial class vdBlocks
+    {
+        public vdBlock FindName(string name)
+        {
+            return FindByName(name);
+        }
+
+        public vdBlock Add(string name)
+        {
+            var block = FindName(name);
+            if (block != null) return block;
+            block = new vdBlock { Name = name };
+            Add(block);
+            return block;
+        }
+
+        /// <summary>The default dimension arrow block (none: the default arrow is drawn without a block).</summary>
+        public vdBlock VDDIM_DEFAULT
+        {
+            get { return null; }
+        }
+    }
+
+    public partial class vdLayouts
+    {
+        public vdLayout FindName(string name)
+        {
+            return FindByName(name);
+        }
+
+        public vdLayout Add(string name)
+        {
+            var layout = FindName(name);
+            if (layout != null) return layout;
+            layout = new vdLayout { Name = name };
+            Add(layout);
+            return layout;
+        }
+    }
+
+    public partial class vdImages
+    {
+        public vdImageDef FindName(string name)
+        {
+            return FindByName(name);
+        }
+
+        public vdImageDef Add(string name)
+        {
+            var image = FindName(name);
+            if (image != null) return image;
+            image = new vdImageDef { Name = name };
+            Add(image);
+            return image;
+        }
+    }
+
+    public partial class vdGroups
+    {
+        public vdGroup Add(string name)
+        {
+            var group = new vdGroup { Name = name };
+            Add(group);
+            return group;
+        }
+    }
+
+    public partial class vdMultilineStyles
+    {
+        public vdMultilineStyle FindName(string name)
+        {
+            return FindByName(name);
+        }
+
+        public vdMultilineStyle Add(string name)
+        {
+            var style = FindName(name);
+            if (style != null) return style;
+            style = new vdMultilineStyle { Name = name };
+            Add(style);
+            return style;
+        }
+
+        public bool Add(object style)
+        {
+            var item = style as vdMultilineStyle;
+            if (item == null || Contains(item)) return false;
+            Add(item);
+            return true;
+        }
+    }
+
+    public partial class vdXProperties
+    {
+        public vdXProperty FindName(string name)
+        {
+            return FindByName(name);
+        }
+
+        public vdXProperty Add(string name)
+        {
+            var property = new vdXProperty { Name = name };
+            Add(property);
+            return property;
+        }
+    }
+
+    public partial class vdSectionClips : vdCollection<vdSectionClip>
+    {
+    }
+
+    public partial class vdLinetypeSegments
+    {
+        public double OverAllLength { get; private set; }
+
+        public void UpdateLength()
+        {
+            OverAllLength = this.Sum(segment => Math.Abs(segment.DashLen));
+        }
+    }
+
+    public partial class vdCurves
+    {
+        public MiviTro.Geometry.GpcWrapper.ClippingOperation Operation { get; set; }
+    }
+
+    public partial class vdPolyCurves
+    {
+        public bool IsComplexOperation()
+        {
+            return this.Any(curves => curves.Operation != MiviTro.Geometry.GpcWrapper.ClippingOperation.OpXor);
+        }
+
+        public bool IsHatchValid()
+        {
+            return Count > 0;
+        }
+
+        public void MakeHatchValid()
+        {
+            RemoveAll(curves => curves.Count == 0);
+        }
+    }
+
+    public partial class StringArray
+    {
+        public StringArray() { }
+
+        public StringArray(IEnumerable<string> items) : base(items) { }
+
+        public bool AddItem(string item)
+        {
+            Add(item);
+            return true;
+        }
+
+        public void RemoveAll()
+        {
+            Clear();
+        }
+
+        public bool Contains(string item, bool ignoreCase)
+        {
+            return Exists(s => string.Equals(s, item, ignoreCase ? StringComparison.OrdinalIgnoreCase : StringComparison.Ordinal));
+        }
+    }
+}
+
+namespace MiviTro.Generics
+{
+    public partial class vdArray<T>
+    {
+        public bool AddItem(T item)
+        {
+            Add(item);
+            return true;
+        }
+    }
+}
+
+namespace MiviTro.Serialize
+{
+    /// <summary>A figure the engine keeps for another program's object (a proxy).</summary>
+    public interface IvdProxyFigure
+    {
+    }
+
+    public static partial class Activator
+    {
+        /// <summary>Numbers in files are written and read with the invariant format.</summary>
+        public static System.Globalization.NumberFormatInfo GetNumberFormat()
+        {
+            return System.Globalization.NumberFormatInfo.InvariantInfo;
+        }
+    }
+
+    public static partial class Serializer
+    {
+        public static string DoubleToString(double value, string format)
+        {
+            return value.ToString(format, System.Globalization.NumberFormatInfo.InvariantInfo);
+        }
+    }
+}
