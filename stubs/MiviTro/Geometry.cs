@@ -92,7 +92,7 @@ namespace MiviTro.Geometry
         }
     }
 
-    public static partial class LUnits
+    public partial class LUnits
     {
         public enum LUnitType
         {
@@ -117,7 +117,7 @@ namespace MiviTro.Geometry
         }
     }
 
-    public static partial class AUnits
+    public partial class AUnits
     {
         public enum AUnitType
         {
