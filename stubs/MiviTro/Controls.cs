@@ -80,12 +80,6 @@ namespace MiviTro.Professional.Actions
     }
 }
 
-namespace MiviTro.Geometry
-{
-    public partial class LUnits { }
-    public partial class AUnits { }
-}
-
 namespace MiviTro.Generics
 {
     /// <summary>Marks a property whose change needs the document redrawn.</summary>
@@ -234,19 +228,9 @@ namespace MiviTro.WinMessages
 
 namespace MiviTro.Professional.UndoRedo
 {
-    public partial class UndoHistory
-    {
-        public int GroupCount { get; private set; }
-
-        public void MakeGroup(int count)
-        {
-            GroupCount = count;
-        }
-    }
-
     public interface ISupportUndoStream
     {
-        UndoHistory UndoHistory { get; }
+        MiviTro.Professional.vdObjects.vdUndoHistory UndoHistory { get; }
     }
 }
 
@@ -258,16 +242,16 @@ namespace MiviTro.Professional.vdObjects
         int objectptr { get; }
     }
 
-    /// <summary>Base of the engine's objects: the document an object belongs to.</summary>
-    public partial class vdBaseObject
+    public partial class vdUndoHistory
     {
-        public virtual vdDocument Document
+        /// <summary>The number of last undo steps that undo as one.</summary>
+        public int GroupCount { get; private set; }
+
+        public void MakeGroup(int count)
         {
-            get { return null; }
+            GroupCount = count;
         }
     }
-
-    public partial class vdObject : vdBaseObject { }
 
     public partial class vdDocument
     {
@@ -277,19 +261,7 @@ namespace MiviTro.Professional.vdObjects
         public event PromptEventHandler OnPrompt;
         public event ActionFinishEventHandler ActionFinish;
 
-        private vdLayout mActiveLayOut;
         private vdCommandAction mCommandAction;
-
-        public override vdDocument Document
-        {
-            get { return this; }
-        }
-
-        public vdLayout ActiveLayOut
-        {
-            get { return mActiveLayOut ?? Model; }
-            set { mActiveLayOut = value; }
-        }
 
         /// <summary>The control that shows the document, when one does.</summary>
         public Control ActionControl { get; set; }
@@ -298,9 +270,6 @@ namespace MiviTro.Professional.vdObjects
         {
             get { return mCommandAction ?? (mCommandAction = new vdCommandAction(this)); }
         }
-
-        public LUnits lunits { get; set; } = new LUnits();
-        public AUnits aunits { get; set; } = new AUnits();
 
         internal void RaiseOnPrompt(ref string prompt)
         {
@@ -344,14 +313,6 @@ namespace MiviTro.Professional.vdObjects
 
 namespace MiviTro.Professional.vdPrimaries
 {
-    public partial class vdPrimary
-    {
-        public override vdDocument Document
-        {
-            get { return _document; }
-        }
-    }
-
     public partial class vdLayout
     {
         /// <summary>The actions running on the layout, the last one being the active.</summary>
