@@ -12,66 +12,13 @@ using MiviTro.Render;
 
 namespace MiviTro.Professional.vdPrimaries
 {
-    public partial class vdPrimary : vdBaseObject
-    {
-        public string Label { get; set; } = "";
-        public vdXProperties XProperties { get; } = new vdXProperties();
-
-        public vdDocument Document
-        {
-            get { return _document; }
-        }
-    }
-
     public partial class vdFigure
     {
-        public enum VisibilityEnum
-        {
-            Visible = 0,
-            Invisible = 1
-        }
-
-        public string ToolTip { get; set; } = "";
-        public string URL { get; set; } = "";
-        public double PenWidth { get; set; }
-        public VisibilityEnum visibility { get; set; }
-        public double Thickness { get; set; }
-        public Vector ExtrusionVector { get; set; } = new Vector(0, 0, 1);
-
-        /// <summary>The object coordinate system of the figure (from its extrusion vector).</summary>
-        public Matrix ECSMatrix
-        {
-            get
-            {
-                var matrix = new Matrix();
-                matrix.ApplyECS2WCS(ExtrusionVector);
-                return matrix;
-            }
-        }
-
-        /// <summary>The engine breaks a figure into simple entities for display; the stand-in has none to give.</summary>
-        public virtual vdEntities Explode()
-        {
-            return new vdEntities();
-        }
-
         public virtual gPoints GetSamplePoints(int segments, double precision)
         {
             return new gPoints(DefiningPoints());
         }
 
-        /// <summary>Takes the layer, colour, line type, line weight and visibility of <paramref name="other"/>.</summary>
-        public void MatchProperties(vdFigure other, vdDocument document)
-        {
-            Layer = other.Layer;
-            PenColor = new vdColor(other.PenColor);
-            LineType = other.LineType;
-            LineTypeScale = other.LineTypeScale;
-            LineWeight = other.LineWeight;
-            PenWidth = other.PenWidth;
-            visibility = other.visibility;
-            ExtrusionVector = new Vector(other.ExtrusionVector);
-        }
     }
 }
 
@@ -83,8 +30,6 @@ namespace MiviTro.Professional.vdFigures
 
     public partial class vdEllipse : IvdHatchFigure
     {
-        public vdHatchProperties HatchProperties { get; set; }
-
         /// <summary>Keeps the major axis the longer one.</summary>
         public void fixMajorMinorLength()
         {
@@ -139,12 +84,6 @@ namespace MiviTro.Professional.vdFigures
 
     public partial class vdRect : vdCurve, IvdHatchFigure
     {
-        public gPoint InsertionPoint { get; set; } = new gPoint();
-        public double Width { get; set; }
-        public double Height { get; set; }
-        public double Rotation { get; set; }
-        public vdHatchProperties HatchProperties { get; set; }
-
         public override gPoints GetSamplePoints(int segments, double precision)
         {
             var origin = InsertionPoint;
@@ -157,7 +96,6 @@ namespace MiviTro.Professional.vdFigures
 
     public partial class vdText
     {
-        public VdConstTextstyleFlag Flag { get; set; }
         public double ObliqueAngle { get; set; }
 
         public bool IsUnderline()
@@ -172,11 +110,13 @@ namespace MiviTro.Professional.vdFigures
         }
     }
 
+    public partial class vdAttrib
+    {
+        public bool IsConstant { get; set; }
+    }
+
     public partial class vdAttribDef
     {
-        public string TagString { get; set; } = "";
-        public string ValueString { get; set; } = "";
-        public bool InVisibleMode { get; set; }
         public bool IsConstant { get; set; }
     }
 
@@ -207,8 +147,6 @@ namespace MiviTro.Professional.vdFigures
 
     public partial class vdPoint
     {
-        public gPoint InsertionPoint { get; set; } = new gPoint();
-
         protected override gPoint[] DefiningPoints()
         {
             return new[] { InsertionPoint };
@@ -217,7 +155,6 @@ namespace MiviTro.Professional.vdFigures
 
     public partial class vd3DFace
     {
-        public gPoints VertexList { get; set; } = new gPoints();
         public int visibility { get; set; }
 
         protected override gPoint[] DefiningPoints()
@@ -228,9 +165,6 @@ namespace MiviTro.Professional.vdFigures
 
     public partial class vdPolyface
     {
-        public gPoints VertexList { get; set; } = new gPoints();
-        public Int32Array FaceList { get; set; } = new Int32Array();
-
         protected override gPoint[] DefiningPoints()
         {
             return VertexList.ToArray();
@@ -258,18 +192,6 @@ namespace MiviTro.Professional.vdFigures
 
     public partial class vdInsert
     {
-        public vdBlock Block { get; set; }
-        public gPoint InsertionPoint { get; set; } = new gPoint();
-        public double Rotation { get; set; }
-        public double Xscale { get; set; } = 1;
-        public double Yscale { get; set; } = 1;
-        public double Zscale { get; set; } = 1;
-        public int Columns { get; set; }
-        public int Rows { get; set; }
-        public double ColumnDist { get; set; }
-        public double RowDist { get; set; }
-        public vdAttribs Attributes { get; } = new vdAttribs();
-
         protected override gPoint[] DefiningPoints()
         {
             return new[] { InsertionPoint };
@@ -278,21 +200,10 @@ namespace MiviTro.Professional.vdFigures
 
     public partial class vdPolyhatch : IvdHatchFigure
     {
-        public vdHatchProperties HatchProperties { get; set; } = new vdHatchProperties();
-        public vdPolyCurves PolyCurves { get; } = new vdPolyCurves();
     }
 
     public partial class vdImage
     {
-        public vdImageDef ImageDefinition { get; set; }
-        public gPoint InsertionPoint { get; set; } = new gPoint();
-        public double Width { get; set; }
-        public double Height { get; set; }
-        public double Rotation { get; set; }
-        public double ImageScale { get; set; } = 1;
-        public VdConstImg Display { get; set; }
-        public gPoints ClipBoundary { get; set; } = new gPoints();
-
         protected override gPoint[] DefiningPoints()
         {
             return new[] { InsertionPoint };
@@ -398,32 +309,10 @@ namespace MiviTro.Professional.vdFigures
 
     public partial class vdViewport
     {
-        private vdHandle _clipHandle;
-
-        public gPoint Center { get; set; } = new gPoint();
-        public double Width { get; set; }
-        public double Height { get; set; }
-        public gPoint ViewCenter { get; set; } = new gPoint();
-        public double ViewSize { get; set; } = 1;
         public double FocalLength { get; set; }
         public double LensAngle { get; set; }
         public bool IsOn { get; set; } = true;
-        public vdRender.Mode RenderMode { get; set; }
         public vdRender.VdConstPerspectiveMod PerspectiveMod { get; set; }
-        public Matrix World2ViewMatrix { get; set; } = new Matrix();
-        public StringArray FrozenLayerList { get; } = new StringArray();
-
-        /// <summary>The figure that clips the viewport, found by the handle given with <see cref="SetClipHandle"/>.</summary>
-        public vdFigure ClipObj
-        {
-            get { return _clipHandle == null || Document == null ? null : Document.FindFromHandle(_clipHandle, typeof(vdFigure)) as vdFigure; }
-        }
-
-        public void SetClipHandle(vdHandle handle)
-        {
-            _clipHandle = handle;
-        }
-
         protected override gPoint[] DefiningPoints()
         {
             return new[] { Center };
@@ -432,35 +321,11 @@ namespace MiviTro.Professional.vdFigures
 
     public partial class vdDimension
     {
-        public enum DimOverWrite
-        {
-            dimscalefactor, dimarrowsize, dimblock, dimtextdist, dimtextheight, dimdecimalprecision, dimextlinedist1,
-            dimextlinedist2, dimlinearscalefactor, dimtextcolor, dimlinecolor, dimextlinecolor, dimtextstyle,
-            dimtextmovement, dimzin, dimpoststring, dimadec, dimaunit, dimazin, dimlunit, dimtm, dimtp, dimtol,
-            dimextlinevisible, dimlineisinvisible, dimtexthorrotation, dimtextverjust, dimAzerosuppress,
-            dimToleranceUppervalue, dimadecprecision, dimlineisnvisible, dimlinerfscale, dimlunitformat, dimpostfix,
-            dimtexthorjust, dimtextrotation, dimtoleArnce, dimtolerancelowervalue, dimzerosuppress
-        }
-
         private readonly HashSet<DimOverWrite> _overwritten = new HashSet<DimOverWrite>();
 
-        public vdBlock ArrowBlock { get; set; }
         public vdBlock UserBlock { get; set; }
         public vdFigure ReferenceObj { get; set; }
-        public short DimAdec { get; set; }
-        public AUnits.AUnitType DimAunit { get; set; }
-        public AUnits.AZeroSuppression DimaZin { get; set; }
-        public LUnits.LUnitType DimLunit { get; set; }
-        public double DimTm { get; set; }
-        public double DimTp { get; set; }
-        public bool DimTol { get; set; }
-        public bool ExtLineVisible { get; set; } = true;
-        public bool LineIsInvisible { get; set; }
-        public string PostString { get; set; } = "";
         public double HorizontalRotation { get; set; }
-        public VdConstDimTextHorRot TextHorRotation { get; set; }
-        public VdConstDimTextVerJust TextVerJust { get; set; }
-
         /// <summary>The measurement the dimension holds (the engine measures it from the definition points).</summary>
         public double DimLength
         {
@@ -518,11 +383,4 @@ namespace MiviTro.Professional.vdPrimaries
         }
     }
 
-    public partial class vdSectionClip
-    {
-        public string Name { get; set; } = "";
-        public bool Enable { get; set; } = true;
-        public gPoint OriginPoint { get; set; } = new gPoint();
-        public Vector Direction { get; set; } = new Vector(0, 0, 1);
-    }
 }

@@ -58,8 +58,6 @@ namespace MiviTro.Geometry
 
     public partial class Vector
     {
-        public Vector(gPoint point) : base(point.x, point.y, point.z) { }
-
         public double Angle2DDirection()
         {
             return Globals.FixAngle(Math.Atan2(y, x));
@@ -85,16 +83,6 @@ namespace MiviTro.Geometry
             return AreEqual(other, Globals.DefaultPointEquality);
         }
 
-        public void Normalize()
-        {
-            double length = Length;
-            if (length > 0)
-            {
-                x /= length;
-                y /= length;
-                z /= length;
-            }
-        }
     }
 
     public partial class Vertex
@@ -181,8 +169,6 @@ namespace MiviTro.Geometry
 
     public partial class DoubleArray
     {
-        public DoubleArray() { }
-
         public DoubleArray(IEnumerable<double> values) : base(values) { }
 
         public bool AddItem(double value)
@@ -209,8 +195,6 @@ namespace MiviTro.Geometry
     /// <summary>Bytes, read from and written as the hex strings of DXF binary records.</summary>
     public partial class ByteArray
     {
-        public ByteArray() { }
-
         public ByteArray(IEnumerable<byte> bytes) : base(bytes) { }
 
         public void AddHexString(string hex)
@@ -260,7 +244,6 @@ namespace MiviTro.Geometry
 
         public gPoint LowerLeft { get; private set; }
         public gPoint UpperRight { get; private set; }
-        public bool IsEmpty { get { return LowerLeft == null; } }
         public double Left { get { return IsEmpty ? 0 : LowerLeft.x; } }
         public double Right { get { return IsEmpty ? 0 : UpperRight.x; } }
         public double Bottom { get { return IsEmpty ? 0 : LowerLeft.y; } }
@@ -269,23 +252,10 @@ namespace MiviTro.Geometry
         public double Height { get { return Top - Bottom; } }
         public gPoint UpperLeft { get { return IsEmpty ? new gPoint() : new gPoint(LowerLeft.x, UpperRight.y, UpperRight.z); } }
         public gPoint LowerRight { get { return IsEmpty ? new gPoint() : new gPoint(UpperRight.x, LowerLeft.y, LowerLeft.z); } }
-        public gPoint Min { get { return LowerLeft ?? new gPoint(); } }
-        public gPoint Max { get { return UpperRight ?? new gPoint(); } }
-
-        public void AddPoint(gPoint point)
-        {
-            if (IsEmpty)
-            {
-                LowerLeft = new gPoint(point);
-                UpperRight = new gPoint(point);
-                return;
-            }
-            LowerLeft = new gPoint(Math.Min(LowerLeft.x, point.x), Math.Min(LowerLeft.y, point.y), Math.Min(LowerLeft.z, point.z));
-            UpperRight = new gPoint(Math.Max(UpperRight.x, point.x), Math.Max(UpperRight.y, point.y), Math.Max(UpperRight.z, point.z));
-        }
     }
 
-    public partial class MatrixProperties
+    /// <summary>The rotation of a matrix about Z (radians).</summary>
+    public partial class MatrixRotation
     {
         public double Zangle { get; set; }
     }
@@ -294,51 +264,13 @@ namespace MiviTro.Geometry
     {
         public Matrix(Matrix other)
         {
-            CopyFrom(other);
-        }
-
-        private double[] ToArray()
-        {
-            return new[] { A00, A01, A02, A03, A10, A11, A12, A13, A20, A21, A22, A23, A30, A31, A32, A33 };
-        }
-
-        private void FromArray(double[] m)
-        {
-            A00 = m[0]; A01 = m[1]; A02 = m[2]; A03 = m[3];
-            A10 = m[4]; A11 = m[5]; A12 = m[6]; A13 = m[7];
-            A20 = m[8]; A21 = m[9]; A22 = m[10]; A23 = m[11];
-            A30 = m[12]; A31 = m[13]; A32 = m[14]; A33 = m[15];
-        }
-
-        private void CopyFrom(Matrix other)
-        {
             FromArray(other.ToArray());
-        }
-
-        /// <summary>This = this * other: <paramref name="other"/> is applied to points first.</summary>
-        private void PostMultiply(Matrix other)
-        {
-            double[] a = ToArray(), b = other.ToArray(), r = new double[16];
-            for (int i = 0; i < 4; i++)
-                for (int j = 0; j < 4; j++)
-                    for (int k = 0; k < 4; k++)
-                        r[i * 4 + j] += a[i * 4 + k] * b[k * 4 + j];
-            FromArray(r);
         }
 
         /// <summary>Applies <paramref name="other"/> after this matrix.</summary>
         public void Multiply(Matrix other)
         {
-            var result = new Matrix(other);
-            result.PostMultiply(this);
-            CopyFrom(result);
-        }
-
-        public void TranslateMatrix(double dx, double dy, double dz)
-        {
-            var m = new Matrix();
-            m.A03 = dx; m.A13 = dy; m.A23 = dz;
-            Multiply(m);
+            Apply(other.ToArray());
         }
 
         public void TranslateMatrix(gPoint offset)
@@ -348,51 +280,12 @@ namespace MiviTro.Geometry
 
         public void ScaleMatrix(double sx, double sy, double sz)
         {
-            var m = new Matrix();
-            m.A00 = sx; m.A11 = sy; m.A22 = sz;
-            Multiply(m);
-        }
-
-        public void RotateZMatrix(double angle)
-        {
-            var m = new Matrix();
-            m.A00 = Math.Cos(angle); m.A01 = -Math.Sin(angle);
-            m.A10 = Math.Sin(angle); m.A11 = Math.Cos(angle);
-            Multiply(m);
+            Apply(new double[,] { { sx, 0, 0, 0 }, { 0, sy, 0, 0 }, { 0, 0, sz, 0 }, { 0, 0, 0, 1 } });
         }
 
         public void Invert()
         {
-            double[] m = ToArray(), inv = new double[16];
-            double[] a = (double[])m.Clone();
-            for (int i = 0; i < 4; i++) inv[i * 5] = 1;
-            for (int c = 0; c < 4; c++)
-            {
-                int p = c;
-                for (int r = c + 1; r < 4; r++) if (Math.Abs(a[r * 4 + c]) > Math.Abs(a[p * 4 + c])) p = r;
-                if (Math.Abs(a[p * 4 + c]) < 1e-300) return;
-                for (int k = 0; k < 4; k++)
-                {
-                    double t = a[c * 4 + k]; a[c * 4 + k] = a[p * 4 + k]; a[p * 4 + k] = t;
-                    t = inv[c * 4 + k]; inv[c * 4 + k] = inv[p * 4 + k]; inv[p * 4 + k] = t;
-                }
-                double d = a[c * 4 + c];
-                for (int k = 0; k < 4; k++) { a[c * 4 + k] /= d; inv[c * 4 + k] /= d; }
-                for (int r = 0; r < 4; r++)
-                {
-                    if (r == c) continue;
-                    double f = a[r * 4 + c];
-                    for (int k = 0; k < 4; k++) { a[r * 4 + k] -= f * a[c * 4 + k]; inv[r * 4 + k] -= f * inv[c * 4 + k]; }
-                }
-            }
-            FromArray(inv);
-        }
-
-        public Matrix GetInvertion()
-        {
-            var m = new Matrix(this);
-            m.Invert();
-            return m;
+            FromArray(GetInvertion().ToArray());
         }
 
         public gPoint Transform(gPoint point)
@@ -400,11 +293,6 @@ namespace MiviTro.Geometry
             var result = new gPoint();
             TransformPt(point, result);
             return result;
-        }
-
-        public void Transform(gPoints points)
-        {
-            foreach (var point in points) TransformPt(point, point);
         }
 
         public void Transform(Vertexes points)
@@ -447,9 +335,9 @@ namespace MiviTro.Geometry
             return m;
         }
 
-        public MatrixProperties Properties
+        public MatrixRotation Properties
         {
-            get { return new MatrixProperties { Zangle = Globals.FixAngle(Math.Atan2(A10, A00)) }; }
+            get { return new MatrixRotation { Zangle = Globals.FixAngle(Math.Atan2(A10, A00)) }; }
         }
     }
 
@@ -477,11 +365,6 @@ namespace MiviTro.Geometry
         public static bool AreEqualAngle(double a, double b, double equality)
         {
             return AreEqual(a, b, equality);
-        }
-
-        public static double DegreesToRadians(double degrees)
-        {
-            return degrees * Math.PI / 180.0;
         }
 
         public static double RadiansToDegrees(double radians)
@@ -525,9 +408,6 @@ namespace MiviTro.Geometry
 {
     public partial class Vector
     {
-        /// <summary>The vector from <paramref name="from"/> to <paramref name="to"/>.</summary>
-        public Vector(gPoint from, gPoint to) : base(to.x - from.x, to.y - from.y, to.z - from.z) { }
-
         public static Vector operator *(Vector vector, double factor)
         {
             return new Vector(vector.x * factor, vector.y * factor, vector.z * factor);
@@ -556,12 +436,6 @@ namespace MiviTro.Geometry
 
     public partial class Box
     {
-        /// <summary>Makes the box empty.</summary>
-        public void Empty()
-        {
-            LowerLeft = null;
-            UpperRight = null;
-        }
     }
 }
 

@@ -15,24 +15,10 @@ namespace MiviTro.Professional.vdObjects
 {
     public partial class vdHandle
     {
-        public vdHandle(ulong value)
-        {
-            Value = value;
-            if (value > _last) _last = value;
-        }
-
-        /// <summary>A handle written in a DXF file (hexadecimal).</summary>
-        public vdHandle(string hex) : this(ParseHex(hex)) { }
-
         private static ulong ParseHex(string hex)
         {
             ulong value;
             return ulong.TryParse((hex ?? "").Trim(), System.Globalization.NumberStyles.HexNumber, null, out value) ? value : 0;
-        }
-
-        public string ToStringValue()
-        {
-            return Value == 0 ? "" : Value.ToString("X");
         }
 
         public void InternalSetValue(ulong value)
@@ -51,10 +37,6 @@ namespace MiviTro.Professional.vdObjects
             if (value > _last) _last = value;
         }
 
-        public override string ToString()
-        {
-            return ToStringValue();
-        }
     }
 
     public partial class vdObject
@@ -63,18 +45,6 @@ namespace MiviTro.Professional.vdObjects
         {
             Handle = handle;
         }
-    }
-
-    /// <summary>An object a document can be given without adding it to any of its collections.</summary>
-    public interface vdBaseObject
-    {
-        void SetUnRegisterDocument(vdDocument document);
-    }
-
-    /// <summary>A figure with a fill.</summary>
-    public interface IvdHatchFigure
-    {
-        vdHatchProperties HatchProperties { get; set; }
     }
 
     public partial class vdColor
@@ -105,26 +75,6 @@ namespace MiviTro.Professional.vdObjects
             Blue = other.Blue;
         }
 
-        public bool ByLayer
-        {
-            get { return ColorFlag == ColorType.ByLayer; }
-            set { ColorFlag = value ? ColorType.ByLayer : ColorType.vdcByEntity; }
-        }
-
-        /// <summary>The AutoCAD colour index: 256 by layer, 0 by block, else the index.</summary>
-        public short OldColorIndex
-        {
-            get { return ByLayer ? (short)256 : ByBlock ? (short)0 : ColorIndex; }
-            set
-            {
-                if (value == 256) { ByLayer = true; return; }
-                if (value == 0) { ByBlock = true; return; }
-                ColorFlag = ColorType.vdcByEntity;
-                ByColorIndex = true;
-                ColorIndex = value;
-            }
-        }
-
         public vdPalette Palette { get; set; }
 
         public System.Drawing.Color SystemColor
@@ -132,24 +82,6 @@ namespace MiviTro.Professional.vdObjects
             get { return System.Drawing.Color.FromArgb(AlphaBlending, Red, Green, Blue); }
         }
 
-        public int TrueColor
-        {
-            get { return (Red << 16) | (Green << 8) | Blue; }
-        }
-
-        public void FromInt32(int value)
-        {
-            ColorFlag = ColorType.TRUECOLOR;
-            ByColorIndex = false;
-            Red = (byte)((value >> 16) & 0xFF);
-            Green = (byte)((value >> 8) & 0xFF);
-            Blue = (byte)(value & 0xFF);
-        }
-
-        public int ToInt32()
-        {
-            return TrueColor;
-        }
     }
 
     public partial class vdPalette
@@ -158,25 +90,6 @@ namespace MiviTro.Professional.vdObjects
 
     public partial class vdXProperty
     {
-        public enum TransformationType
-        {
-            vdNone = 0,
-            transform_none = 0,
-            vdTranslation = 1,
-            transform_wcs_displacement = 1,
-            vdScaling = 2,
-            vdRotation = 3,
-            vdReflection = 4,
-            vdBreak = 5,
-            transform_wcs_vector = 6,
-            transform_wcs_direction = 7,
-            transform_ucs_direction = 8,
-            transform_ecs_vector = 9
-        }
-
-        public string Name { get; set; } = "";
-        public object PropValue { get; set; }
-        public TransformationType TransformID { get; set; }
         public bool Deleted { get; set; }
     }
 
@@ -185,17 +98,9 @@ namespace MiviTro.Professional.vdObjects
         public string Author { get; set; } = "";
         public string Subject { get; set; } = "";
         public string Title { get; set; } = "";
-        public StringArray CustomProperties { get; } = new StringArray();
-        public grTextStyle.VdConstCodePage DefaultDrawingCodePage { get; set; } = grTextStyle.VdConstCodePage.txtStandardAnsi;
         public int DoublePrecision { get; set; } = 15;
-        public string ExternalFileVersion { get; set; } = "";
         public int ImportDWGFlags { get; set; }
 
-        public void Reset()
-        {
-            Author = Subject = Title = "";
-            CustomProperties.Clear();
-        }
     }
 
     public partial class LoadUnknownObjectsEventArgs
@@ -223,28 +128,9 @@ namespace MiviTro.Professional.vdObjects
         public LUnits.LUnitType UType { get; set; } = LUnits.LUnitType.Decimal;
     }
 
-    /// <summary>The document's progress meter: the stand-in only counts.</summary>
-    public partial class vdMeterProgress
+    public partial class vdProgressMeter
     {
-        public long Total { get; private set; }
-        public long Current { get; private set; }
-
-        public void start(string message, long total)
-        {
-            Total = total;
-            Current = 0;
-        }
-
-        public void Progress()
-        {
-            Current++;
-        }
-
         public void SetProgressBarPercent(double percent)
-        {
-        }
-
-        public void stop()
         {
         }
     }
@@ -300,102 +186,25 @@ namespace MiviTro.Professional.vdObjects
         }
 
         private vdLayout _activeLayOut;
-        private readonly Dictionary<ulong, vdObject> _handles = new Dictionary<ulong, vdObject>();
-
-        public vdLayouts LayOuts { get; } = new vdLayouts();
-        public vdImages Images { get; } = new vdImages();
         public vdGroups Groups { get; } = new vdGroups();
         public vdMultilineStyles MultilineStyles { get; } = new vdMultilineStyles();
-        public vdPalette Palette { get; } = new vdPalette();
-        public vdFileProperties FileProperties { get; } = new vdFileProperties();
-        public vdMeterProgress MeterProgress { get; } = new vdMeterProgress();
-        public vdBoolStack FreezeActionsStack { get; } = new vdBoolStack();
-        public vdBoolStack UndoHistory { get; } = new vdBoolStack();
         public vdGlobalRenderProperties GlobalRenderProperties { get; } = new vdGlobalRenderProperties();
-        public vdAUnits aunits { get; } = new vdAUnits();
-        public vdLUnits lunits { get; } = new vdLUnits();
-        public Box Limits { get; set; } = new Box();
         public vdRender ActiveRender { get; } = new vdRender();
 
-        public vdLayout ActiveLayOut
-        {
-            get { return _activeLayOut ?? Model; }
-            set { _activeLayOut = value; }
-        }
-
-        public vdLayer ActiveLayer { get; set; }
-        public vdLineType ActiveLineType { get; set; }
-        public vdTextstyle ActiveTextStyle { get; set; }
-        public vdDimstyle ActiveDimStyle { get; set; }
         public vdMultilineStyle ActiveMultiLineStyle { get; set; }
-        public vdColor ActivePenColor { get; set; } = new vdColor();
         public double ActivePenWidth { get; set; }
-        public double AngBase { get; set; }
-        public VdConstAngDir Angdir { get; set; }
-        public gPoint BasePoint { get; set; } = new gPoint();
         public BlockColorOperEnum BlockColorOper { get; set; }
         public bool ExplodeCustomObjectsOnSave { get; set; }
         public InsUnitsEnum InsUnits { get; set; }
-        public double LineTypeScale { get; set; } = 1;
-        public bool LineWeightDisplay { get; set; }
-        public bool OrthoMode { get; set; }
-        public int PointStyleMode { get; set; }
-        public double PointStyleSize { get; set; }
         public vdRender.Mode RenderMode { get; set; }
         public string Version { get; set; } = "";
         public gPoint ViewCenter { get; set; } = new gPoint();
         public double ViewSize { get; set; } = 1;
 
         public event EventHandler<LoadUnknownObjectsEventArgs> LoadUnknownObjects;
-        public event Action<string, string> GenericError;
-
         public void RaiseLoadUnknownObjects(LoadUnknownObjectsEventArgs args)
         {
             LoadUnknownObjects?.Invoke(this, args);
-        }
-
-        public void RaiseGenericError(string source, string message)
-        {
-            GenericError?.Invoke(source, message);
-        }
-
-        /// <summary>Fills the empty document with the tables every drawing has: layer 0, the standard styles and the
-        /// ByLayer/ByBlock/Continuous line types.</summary>
-        public void EnsureDefaults()
-        {
-            if (LineTypes.ByLayer == null) LineTypes.Add(new vdLineType { Name = "ByLayer" });
-            if (LineTypes.ByBlock == null) LineTypes.Add(new vdLineType { Name = "ByBlock" });
-            if (LineTypes.Solid == null) LineTypes.Add(new vdLineType { Name = "Continuous" });
-            if (Layers.FindName("0") == null) Layers.Add(new vdLayer { Name = "0", LineType = LineTypes.Solid });
-            if (TextStyles.Standard == null) TextStyles.Add(new vdTextstyle { Name = "Standard" });
-            if (DimStyles.Standard == null) DimStyles.Add(new vdDimstyle { Name = "Standard" });
-            if (MultilineStyles.FindName("Standard") == null) MultilineStyles.Add("Standard");
-            if (ActiveLayer == null) ActiveLayer = Layers.FindName("0");
-            if (ActiveLineType == null) ActiveLineType = LineTypes.ByLayer;
-            if (ActiveTextStyle == null) ActiveTextStyle = TextStyles.Standard;
-            if (ActiveDimStyle == null) ActiveDimStyle = DimStyles.Standard;
-        }
-
-        /// <summary>Empties the document (tables, layouts, entities, header values) and refills its defaults.</summary>
-        public void ClearAll()
-        {
-            Model.Entities.Clear();
-            Layers.Clear();
-            TextStyles.Clear();
-            DimStyles.Clear();
-            LineTypes.Clear();
-            Blocks.Clear();
-            LayOuts.Clear();
-            Images.Clear();
-            Groups.Clear();
-            MultilineStyles.Clear();
-            _handles.Clear();
-            ActiveLayer = null;
-            ActiveLineType = null;
-            ActiveTextStyle = null;
-            ActiveDimStyle = null;
-            _activeLayOut = null;
-            EnsureDefaults();
         }
 
         public void ClearEraseItems()
@@ -533,11 +342,9 @@ namespace MiviTro.Professional.vdObjects
 
 namespace MiviTro.Professional.vdObjects
 {
-    public partial class vdHatchProperties : vdBaseObject
+    public partial class vdHatchProperties
     {
         private vdDocument _document;
-
-        public vdHatchProperties() { }
 
         public vdHatchProperties(VdConstFill fillMode)
         {

@@ -13,21 +13,6 @@ using MiviTro.Render;
 
 namespace MiviTro.Professional.Constants
 {
-    public enum VdConstAngDir
-    {
-        CounterClockWise = 0,
-        ClockWise = 1
-    }
-
-    [Flags]
-    public enum VdConstImg
-    {
-        ImgDefault = 0,
-        ImgShow = 1,
-        ImgClipped = 4,
-        ImgTransparency = 8
-    }
-
     [Flags]
     public enum VdMultilineFlags
     {
@@ -58,32 +43,12 @@ namespace MiviTro.Professional.Constants
         vdMlineHasMiterVertices = 4
     }
 
-    public enum VdConstSpaceMode
-    {
-        ModelSpace = 0,
-        PaperSpace = 1
-    }
 }
 
 namespace MiviTro.Render
 {
     public partial class vdRender
     {
-        public enum Mode
-        {
-            Wire2d = 0,
-            Wire3d = 1,
-            Hide = 2,
-            Shade = 3,
-            ShadeOn = 4
-        }
-
-        public enum VdConstPerspectiveMod
-        {
-            PerspectOFF = 0,
-            PerspectON = 1
-        }
-
         public enum ViewportLTScaleFlag
         {
             Automatic = 0,
@@ -97,14 +62,6 @@ namespace MiviTro.Render
 
     public partial class grTextStyle
     {
-        public enum VdConstCodePage
-        {
-            ccp_Undefined = -1,
-            ccp_None = 0,
-            txtStandardAnsi = 1252,
-            txtUtf8 = 65001
-        }
-
         /// <summary>The Windows code page of a drawing code page.</summary>
         public static int asWinCodePage(int codePage)
         {
@@ -138,15 +95,6 @@ namespace MiviTro.DrawElements
 {
     public partial class grPatternLine
     {
-        public grPatternLine() { }
-
-        public grPatternLine(double angle, double originX, double originY, double offsetX, double offsetY, double[] dashes, bool isDpiScale)
-        {
-            Angle = angle;
-            Origin = new MiviTro.Geometry.gPoint(originX, originY);
-            Offset = new MiviTro.Geometry.gPoint(offsetX, offsetY);
-            Dashes = new MiviTro.Geometry.DoubleArray(dashes);
-        }
     }
 }
 
@@ -179,29 +127,25 @@ namespace MiviTro.Professional.vdObjects
         public int Top { get; set; }
         public int Right { get; set; }
         public int Bottom { get; set; }
+
+        public static implicit operator System.Drawing.Printing.Margins(MARGINS margins)
+        {
+            return new System.Drawing.Printing.Margins(margins.Left, margins.Right, margins.Top, margins.Bottom);
+        }
     }
 
-    public partial class PrinterScale
+    public partial class PrinterScale : vdPrint.PrintScaleValue
     {
         public PrinterScale(double numerator, double denumerator)
         {
             Numerator = numerator;
             Denumerator = denumerator;
         }
-
-        public double Numerator { get; set; }
-        public double Denumerator { get; set; }
     }
 
     /// <summary>A layout's plot settings, as given.</summary>
     public partial class vdPrint
     {
-        public string PrinterName { get; set; } = "";
-        public MARGINS margins { get; set; } = new MARGINS(0, 0, 0, 0);
-        public bool LandScape { get; set; }
-        public PrinterScale PrintScale { get; set; } = new PrinterScale(1, 1);
-        public Box PrintWindow { get; set; } = new Box(new gPoint(), new gPoint());
-        public System.Drawing.Rectangle paperSize { get; set; } = new System.Drawing.Rectangle(0, 0, 827, 1169);
     }
 }
 
@@ -209,26 +153,17 @@ namespace MiviTro.Professional.vdPrimaries
 {
     public partial class vdLayout
     {
-        public string Name { get; set; } = "";
-        public vdPrint Printer { get; set; } = new vdPrint();
-        public Box Limits { get; set; } = new Box();
-        public double FocalLength { get; set; } = 1;
-        public double LensAngle { get; set; }
-        public vdRender.VdConstPerspectiveMod PerspectiveMod { get; set; }
-        public vdRender.Mode RenderMode { get; set; }
-        public VdConstSpaceMode SpaceMode { get; set; }
-        public gPoint ViewCenter { get; set; } = new gPoint();
-        public double ViewSize { get; set; } = 1;
         public vdRender.ViewportLTScaleFlag ViewportLTScale { get; set; }
-        public Matrix World2ViewMatrix { get; set; } = new Matrix();
-        public vdSectionClips Sections { get; } = new vdSectionClips();
         public vdRender Render { get; } = new vdRender();
 
         /// <summary>Takes the view and plot settings of <paramref name="other"/>; the entities stay.</summary>
         public void MatchPropertiesWithoutEntities(vdLayout other, vdDocument document)
         {
-            Printer = other.Printer;
-            Limits = new Box(other.Limits);
+            if (!other.Limits.IsEmpty)
+            {
+                Limits.AddPoint(other.Limits.Min);
+                Limits.AddPoint(other.Limits.Max);
+            }
             FocalLength = other.FocalLength;
             LensAngle = other.LensAngle;
             PerspectiveMod = other.PerspectiveMod;
@@ -260,11 +195,6 @@ namespace MiviTro.Professional.vdPrimaries
 
     public partial class vdTextstyle
     {
-        public grTextStyleExtra Extra
-        {
-            get { return new grTextStyleExtra { Bold = Bold, IsItalic = IsItalic, IsOverLine = IsOverLine, IsStrikeOut = IsStrikeOut, DrawOutline = DrawOutline, ObliquingAngle = ObliqueAngle, TextLine = IsUnderLine ? grTextStyleExtra.TextLineFlags.UnderLine : grTextStyleExtra.TextLineFlags.None }; }
-        }
-
         public grTextStyle GrTextStyle
         {
             get { return new grTextStyle { Name = Name, FontFile = FontFile, SHXBigFontFile = BigFontFile }; }
@@ -273,24 +203,10 @@ namespace MiviTro.Professional.vdPrimaries
 
     public partial class vdBlock
     {
-        public bool IsXref
-        {
-            get { return !string.IsNullOrEmpty(ExternalReferencePath); }
-        }
-
-        public bool Contains(Type type)
-        {
-            return Entities.Exists(type.IsInstanceOfType);
-        }
     }
 
     public partial class vdImageDef
     {
-        public string Name { get; set; } = "";
-        public string FileName { get; set; } = "";
-        public double Width { get; set; }
-        public double Height { get; set; }
-        public bool IsEmbeded { get; set; }
     }
 
     public partial class vdGroup
@@ -326,25 +242,12 @@ namespace MiviTro.Professional.vdPrimaries
         public VdConstLineWeight ElementLineWeight { get; set; }
     }
 
-    public partial class vdSectionClip : vdPrimary
-    {
-    }
 }
 
 namespace MiviTro.Professional.vdCollections
 {
     public partial class vdCollection<T>
     {
-        public bool RemoveItem(T item)
-        {
-            return Remove(item);
-        }
-
-        public void RemoveAll()
-        {
-            Clear();
-        }
-
         /// <summary>The items that are not marked deleted.</summary>
         public T[] GetNotDeletedItems()
         {
@@ -356,22 +259,6 @@ namespace MiviTro.Professional.vdCollections
         {
             if (!Remove(item)) return;
             if (toBack) Add(item); else Insert(0, item);
-        }
-
-        /// <summary>A table name not used yet: <paramref name="prefix"/> and a number.</summary>
-        public string getUniqueTableName(string prefix)
-        {
-            for (int i = 0; ; i++)
-            {
-                string name = prefix + i;
-                if (FindByName(name) == null) return name;
-            }
-        }
-
-        private static string NameOf(T item)
-        {
-            var property = item == null ? null : item.GetType().GetProperty("Name", typeof(string));
-            return property == null ? null : (string)property.GetValue(item, null);
         }
 
         /// <summary>The item called <paramref name="name"/>, ignoring case.</summary>
@@ -461,20 +348,6 @@ namespace MiviTro.Professional.vdCollections
             return FindByName(name);
         }
 
-        public vdLineType ByLayer
-        {
-            get { return FindName("ByLayer"); }
-        }
-
-        public vdLineType ByBlock
-        {
-            get { return FindName("ByBlock"); }
-        }
-
-        public vdLineType Solid
-        {
-            get { return FindName("Continuous"); }
-        }
     }
 
     public partial class vdLineTypes
@@ -517,15 +390,6 @@ namespace MiviTro.Professional.vdCollections
             return FindByName(name);
         }
 
-        public vdBlock Add(string name)
-        {
-            var block = FindName(name);
-            if (block != null) return block;
-            block = new vdBlock { Name = name };
-            Add(block);
-            return block;
-        }
-
         /// <summary>The default dimension arrow block (none: the default arrow is drawn without a block).</summary>
         public vdBlock VDDIM_DEFAULT
         {
@@ -557,14 +421,6 @@ namespace MiviTro.Professional.vdCollections
             return FindByName(name);
         }
 
-        public vdImageDef Add(string name)
-        {
-            var image = FindName(name);
-            if (image != null) return image;
-            image = new vdImageDef { Name = name };
-            Add(image);
-            return image;
-        }
     }
 
     public partial class vdGroups
@@ -609,38 +465,25 @@ namespace MiviTro.Professional.vdCollections
             return FindByName(name);
         }
 
-        public vdXProperty Add(string name)
-        {
-            var property = new vdXProperty { Name = name };
-            Add(property);
-            return property;
-        }
-    }
-
-    public partial class vdSectionClips : vdCollection<vdSectionClip>
-    {
     }
 
     public partial class vdLinetypeSegments
     {
-        public double OverAllLength { get; private set; }
-
+        /// <summary>The overall length is worked out when it is read.</summary>
         public void UpdateLength()
         {
-            OverAllLength = this.Sum(segment => Math.Abs(segment.DashLen));
         }
     }
 
     public partial class vdCurves
     {
-        public MiviTro.Geometry.GpcWrapper.ClippingOperation Operation { get; set; }
     }
 
     public partial class vdPolyCurves
     {
         public bool IsComplexOperation()
         {
-            return this.Any(curves => curves.Operation != MiviTro.Geometry.GpcWrapper.ClippingOperation.OpXor);
+            return this.Any(curves => curves.Operation != MiviTro.Geometry.GpcWrapper.ClippingOperation.VdXor);
         }
 
         public bool IsHatchValid()
@@ -660,12 +503,6 @@ namespace MiviTro.Professional.vdCollections
 
         public StringArray(IEnumerable<string> items) : base(items) { }
 
-        public bool AddItem(string item)
-        {
-            Add(item);
-            return true;
-        }
-
         public void RemoveAll()
         {
             Clear();
@@ -682,11 +519,6 @@ namespace MiviTro.Generics
 {
     public partial class vdArray<T>
     {
-        public bool AddItem(T item)
-        {
-            Add(item);
-            return true;
-        }
     }
 }
 

@@ -22,9 +22,6 @@ namespace MiviTro.Geometry
 {
     public partial class Vector : gPoint
     {
-        public Vector() { }
-
-        public Vector(double x, double y, double z) : base(x, y, z) { }
     }
 
     public partial class gPoints : List<gPoint>
@@ -45,16 +42,6 @@ namespace MiviTro.Geometry
 
     public static partial class GpcWrapper
     {
-        public enum ClippingOperation
-        {
-            Difference = 0,
-            Intersection = 1,
-            XOr = 2,
-            Union = 3,
-            OpDiff = 0,
-            OpXor = 2,
-            OpUnion = 3
-        }
     }
 }
 
@@ -172,7 +159,7 @@ namespace MiviTro.Professional.vdFigures
     {
     }
 
-    public partial class vdAttrib : vdAttribDef
+    public partial class vdAttrib : vdText
     {
     }
 
@@ -206,25 +193,5 @@ namespace MiviTro.Professional.vdFigures
 
     public partial class MultiLineJoints : List<MultiLineJoint>
     {
-    }
-}
-
-namespace MiviTro.Professional.Constants
-{
-    public enum VdConstXPropType
-    {
-        nopropertyvalue = 0,
-        PropString = 1,
-        propint = 2,
-        propdouble = 3,
-        proppoint = 4,
-        prophandle = 5,
-        proplong = 6,
-        propByteArray = 7,
-        propdouble2 = 8,
-        propdouble3 = 9,
-        proppoint1 = 10,
-        proppoint2 = 11,
-        proppoint3 = 12
     }
 }

@@ -10,7 +10,9 @@ namespace MiviTro.Render
         {
             None = 0,
             UnderLine = 1,
+            underlined = 1,
             OverLine = 2,
+            overlined = 2,
             StrikeOut = 4
         }
 
@@ -78,7 +80,7 @@ namespace MiviTro.Render
         }
     }
 
-    public static partial class vdGdiPenStyle
+    public partial class vdGdiPenStyle
     {
         public enum GradientType
         {

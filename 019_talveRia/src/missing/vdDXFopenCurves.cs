@@ -288,7 +288,7 @@ namespace talveRia
             face.SetUnRegisterDocument(MainDoc);
             face.setDocumentDefaults();
             this.InitFigureValues((vdFigure)face, addto);
-            gPoint[] corners = new gPoint[] { new gPoint(), new gPoint(), new gPoint(), new gPoint() };
+            gPoints corners = face.VertexList;
             string trace = "";
             DxfRecord rec = CurrentRecord;
             do
@@ -334,7 +334,6 @@ namespace talveRia
                         break;
                 }
             } while (rec.CodeStr != 0);
-            face.VertexList = new gPoints(corners);
             vdLayout found = MainDoc.LayOuts.FindName(trace);
             if (found != null)
                 found.Entities.AddItem(face);
