@@ -95,6 +95,11 @@ namespace MiviTro.Generics
         {
             Add(item);
         }
+
+        public void RemoveAll()
+        {
+            Clear();
+        }
     }
 }
 

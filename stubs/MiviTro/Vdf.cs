@@ -450,7 +450,7 @@ namespace MiviTro.Geometry
         }
     }
 
-    public static partial class MatrixProperties
+    public partial class MatrixProperties
     {
         /// <summary>The rotations about X, Y and Z (degrees) of a matrix made as Rx * Ry * Rz.</summary>
         public static void getRotations(Matrix matrix, out double ax, out double ay, out double az)
@@ -466,9 +466,15 @@ namespace MiviTro.Geometry
         public enum ClippingOperation
         {
             VdDifference = 0,
+            GPC_DIFF = 0,
             VdIntersection = 1,
+            GPC_INT = 1,
+            INTERSECTION = 1,
             VdXor = 2,
+            GPC_XOR = 2,
             VdUnion = 3,
+            GPC_UNION = 3,
+            Union = 3,
             VdRedif = 4
         }
     }
@@ -556,6 +562,8 @@ namespace MiviTro.Render
         {
             Wire2d = 0,
             Wireframe2D = 0,
+            kWire2d = 0,
+            kWireFrame2d = 0,
             Wire3d = 1,
             Wireframe3D = 1,
             Hide = 2,
@@ -1368,8 +1376,18 @@ namespace MiviTro.Professional.vdCollections
 
 namespace MiviTro.Professional.vdPrimaries
 {
-    public partial class vdFigure
+    public partial class vdFigure : ISupport_grLayer, IUrl, IToolTip, IVDHandle
     {
+        IgrLayer ISupport_grLayer.Layer
+        {
+            get { return Layer; }
+        }
+
+        public ulong HandleId
+        {
+            get { return Handle.Value; }
+        }
+
         public enum VisibilityEnum
         {
             Visible = 0,
@@ -1404,6 +1422,11 @@ namespace MiviTro.Professional.vdPrimaries
             LineWeight = other.LineWeight;
             PenWidth = other.PenWidth;
         }
+    }
+
+    public partial class vdLayer : IgrLayer
+    {
+        public bool VisibleOnForms { get; set; } = true;
     }
 
     public partial class vdLayout
