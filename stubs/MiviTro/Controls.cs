@@ -119,6 +119,16 @@ namespace MiviTro.Serialize
         }
     }
 
+    /// <summary>The document's search for the engine's helper programs and libraries.</summary>
+    public partial class vdActivator
+    {
+        /// <summary>The full path of the file beside the engine or the program, or null.</summary>
+        public string FindDllFileName(string filename)
+        {
+            return Activator.FindFile(filename);
+        }
+    }
+
     /// <summary>Display names of the object types and properties shown in property grids.</summary>
     public partial class GlobalizedDictionary
     {
@@ -348,7 +358,8 @@ namespace MiviTro.Professional.vdCollections
         {
             Nochecking = 0,
             Object = 1,
-            RemoveInVisibleEntities = 2
+            RemoveInVisibleEntities = 2,
+            CanAddFilter = 3
         }
 
         public vdSelection() { }
@@ -371,6 +382,517 @@ namespace MiviTro.Professional.vdCollections
         public override string ToString()
         {
             return Name;
+        }
+    }
+}
+
+namespace MiviTro.Professional.Utilities
+{
+    public delegate void ProgressEventHandler(object sender, long percent, string jobDescription);
+    public delegate void ProgressStartEventHandler(object sender, string jobDescription, long meterLimit);
+    public delegate void ProgressStopEventHandler(object sender, string jobDescription);
+}
+
+namespace MiviTro.Professional.vdCollections
+{
+    public delegate void AddItemEventHandler(object sender, object item, ref bool cancel);
+    public delegate void RemoveItemEventHandler(object sender, object item);
+    public delegate void RemoveAllItemsEventHandler(object sender);
+
+    /// <summary>The document's named selections; each change is told to the handlers.</summary>
+    public partial class vdSelections : vdCollection<vdSelection>
+    {
+        public event AddItemEventHandler OnAddItem;
+        public event RemoveItemEventHandler OnRemoveItem;
+        public event RemoveAllItemsEventHandler OnRemoveAllItems;
+    }
+}
+
+namespace MiviTro.Professional.vdObjects
+{
+    using MiviTro.Professional.Constants;
+    using MiviTro.Professional.Utilities;
+    using MiviTro.Render;
+
+    /// <summary>The document's events: the engine raises them while it opens, draws and runs actions.</summary>
+    public partial class vdDocument
+    {
+        public delegate void InitBaseActionEventHandler(object sender, ref object action);
+        public delegate void LoadUnknownFileName(object sender, string fileName, out bool success);
+        public delegate void SaveUnknownFileName(object sender, string fileName, out bool success);
+        public delegate void AddItemEventHandler(object obj, ref bool Cancel);
+        public delegate void AfterAddItemEventHandler(object obj);
+        public delegate void AfterModifyObjectEventHandler(object sender, string propertyname);
+        public delegate void AfterOpenDocument(object sender);
+        public delegate void BeforeModifyObjectEventHandler(object sender, string propertyname, object newvalue, ref bool cancel);
+        public delegate void BeforeOpenDocument(object sender);
+        public delegate void FigureDrawEventHandler(object sender, vdRender render, ref bool cancel);
+        public delegate void FigureAfterDrawEventHandler(object sender, vdRender render);
+        public delegate void EraseObjectEventHandler(object sender, ref bool cancel);
+        public delegate void GetGripPointsEventHandler(object sender, gPoints gripPoints, ref bool cancel);
+        public delegate void MoveGripPointsAtEventHandler(object sender, Int32Array Indexes, double dx, double dy, double dz, ref bool cancel);
+        public delegate void FilterFigureEventHandler(object sender, VdConstFilterFig JobId, vdFigure fig, ref bool cancel);
+        public delegate void DrawEventHandler(object sender, vdRender render, ref bool cancel);
+        public delegate void DrawAfterEventHandler(object sender, vdRender render);
+        public delegate void DrawOverAllEventHandler(object sender, vdRender render, ref bool cancel);
+        public delegate void DrawBackgroundEventHandler(object sender, vdRender render, ref bool cancel);
+        public delegate void FigureDrawGripsEventHandler(object sender, vdRender render, ref bool cancel);
+        public delegate void AfterNewDocument(object sender);
+        public delegate void OpenUrlEventHandler(object sender, ref string urlname, ref bool cancel);
+        public delegate void NoFileFindEventHandler(object sender, ref string fileName, ref bool success);
+        public delegate void ActionDrawOsnapEventHandler(object sender, OsnapMode mode, vdRender render, ref bool cancel);
+        public delegate void ResizeControlWindowEventHandler(object sender, int cx, int cy, ref bool cancel);
+        public delegate void ScrollEventHandler(object sender, ref double cx, ref double cy, ref bool cancel);
+        public delegate void ActionDrawEventHandler(object sender, object action, bool isHideMode, ref bool cancel);
+        public delegate void ActionJobLoopExEventHandler(object sender, object action, MiviTro.WinMessages.MessageManager.MSG msg, ref bool cancel);
+        public delegate void IsValidOpenFormatEventHandler(object sender, string extension, ref bool success);
+        public delegate void GetFileImagePreviewEventHandler(object sender, string Filename, out System.Drawing.Image img);
+        public delegate void GetOpenFileFilterFormatEventHandler(ref string openFilter);
+        public delegate void GetSaveFileFilterFormatEventHandler(ref string saveFilter);
+        public delegate void ActionLayoutActivatedEventHandler(object sender, vdLayout deactivated, vdLayout activated);
+        public delegate void GripSelectionModifiedEventHandler(object sender, vdLayout layout, vdSelection gripSelection);
+        public delegate void FilterActionPointEventHandler(object sender, object action, ref gPoint pt);
+        public delegate void ActionStartEventHandler(object sender, string actionName, ref bool cancel);
+        public delegate void ActionEndEventHandler(object sender, string actionName);
+        public delegate void ActionErrorEventHandler(object sender, string actionName);
+        public delegate void GetDimensionTextEventHandler(object sender, ref string newText);
+        public delegate void GetPassWordEventHandler(object sender, string drawingname, ref string password, ref bool cancel);
+        public delegate void ActionMouseMoveEventHandler(object sender, BaseAction action);
+
+        public event InitBaseActionEventHandler OnInitBaseAction;
+        public event LoadUnknownFileName OnLoadUnknownFileName;
+        public event SaveUnknownFileName OnSaveUnknownFileName;
+        public event ProgressEventHandler OnProgress;
+        public event ProgressStartEventHandler OnProgressStart;
+        public event ProgressStopEventHandler OnProgressStop;
+        public event AddItemEventHandler OnAddItem;
+        public event AfterAddItemEventHandler OnAfterAddItem;
+        public event AfterModifyObjectEventHandler OnAfterModifyObject;
+        public event AfterOpenDocument OnAfterOpenDocument;
+        public event BeforeModifyObjectEventHandler OnBeforeModifyObject;
+        public event BeforeOpenDocument OnBeforeOpenDocument;
+        public event FigureDrawEventHandler OnDrawFigure;
+        public event FigureAfterDrawEventHandler OnDrawAfterFigure;
+        public event EraseObjectEventHandler OnEraseObject;
+        public event GetGripPointsEventHandler OnGetGripPoints;
+        public event MoveGripPointsAtEventHandler OnMoveGripPointsAt;
+        public event FilterFigureEventHandler OnFilterFigure;
+        public event DrawEventHandler OnDraw;
+        public event DrawAfterEventHandler OnDrawAfter;
+        public event DrawOverAllEventHandler OnDrawOverAll;
+        public event DrawBackgroundEventHandler OnDrawBackground;
+        public event FigureDrawGripsEventHandler OnFigureDrawGrips;
+        public event AfterNewDocument OnAfterNewDocument;
+        public event OpenUrlEventHandler OnOpenUrl;
+        public event NoFileFindEventHandler OnNoFileFind;
+        public event ActionDrawOsnapEventHandler OnActionDrawOsnap;
+        public event ResizeControlWindowEventHandler OnResizeControlWindow;
+        public event ScrollEventHandler OnScroll;
+        public event ActionDrawEventHandler OnActionDraw;
+        public event ActionJobLoopExEventHandler OnActionJobLoopEx;
+        public event IsValidOpenFormatEventHandler OnIsValidOpenFormat;
+        public event GetFileImagePreviewEventHandler OnGetFileImagePreview;
+        public event GetOpenFileFilterFormatEventHandler OnGetOpenFileFilterFormat;
+        public event GetSaveFileFilterFormatEventHandler OnGetSaveFileFilterFormat;
+        public event ActionLayoutActivatedEventHandler ActionLayoutActivated;
+        public event GripSelectionModifiedEventHandler GripSelectionModified;
+        public event FilterActionPointEventHandler FilterActionPoint;
+        public event ActionStartEventHandler ActionStart;
+        public event ActionEndEventHandler ActionEnd;
+        public event ActionErrorEventHandler ActionError;
+        public event GetDimensionTextEventHandler GetDimensionText;
+        public event GetPassWordEventHandler GetPassWord;
+        public event ActionMouseMoveEventHandler OnActionMouseMove;
+        public event System.EventHandler OnTimer;
+
+        public vdSelections Selections { get; } = new vdSelections();
+    }
+}
+
+namespace MiviTro.Professional.Constants
+{
+    /// <summary>The job for which a figure is filtered.</summary>
+    public enum VdConstFilterFig
+    {
+        Draw = 0,
+        Select = 1,
+        Osnap = 2
+    }
+}
+
+namespace MiviTro.Geometry
+{
+    /// <summary>Object snap modes (flags); Base and BasePoint are the two that the ActiveX model swaps.</summary>
+    [Flags]
+    public enum OsnapMode
+    {
+        NONE = 0,
+        Base = 1,
+        BasePoint = 2
+    }
+}
+
+namespace MiviTro.Professional.dUtilities { internal static class NamespaceMarker { } }
+namespace MiviTro.Professional.ImageObjects { internal static class NamespaceMarker { } }
+namespace MiviTro.Professional.ICtranslators { internal static class NamespaceMarker { } }
+namespace MiviTro.Professional.Delegates { internal static class NamespaceMarker { } }
+
+namespace MiviTro.Professional.Components
+{
+    /// <summary>A component that holds a document for a control.</summary>
+    public partial class vdDocumentComponent : Component
+    {
+        public vdDocumentComponent(IContainer container)
+        {
+            container.Add(this);
+        }
+
+        public vdDocument Document { get; } = new vdDocument();
+    }
+}
+
+namespace MiviTro.Professional.DragDrop
+{
+    public static partial class DropTarget
+    {
+        /// <summary>The effect a drop on the layout has: a copy when the data are files, none otherwise.</summary>
+        public static DragDropEffects GetDefualtEffect(DragEventArgs drgevent, vdLayout layout)
+        {
+            return drgevent.Data != null && drgevent.Data.GetDataPresent(DataFormats.FileDrop) ? DragDropEffects.Copy : DragDropEffects.None;
+        }
+    }
+}
+
+namespace MiviTro.Professional.Actions
+{
+    using MiviTro.Professional.vdFigures;
+
+    /// <summary>The default action of a layout (or of a viewport in it): it waits for the user's input.</summary>
+    public partial class ActionManager : BaseAction
+    {
+        public ActionManager(vdLayout layout, vdViewport viewport)
+        {
+            Layout = layout;
+            Viewport = viewport;
+        }
+
+        public vdLayout Layout { get; private set; }
+        public vdViewport Viewport { get; private set; }
+    }
+}
+
+namespace MiviTro.Professional.vdObjects
+{
+    using System.Drawing;
+    using MiviTro.Render;
+
+    public partial class vdFileProperties
+    {
+        [Flags]
+        public enum ImportDWGFlagsEnum
+        {
+            None = 0,
+            ImportPaperSpaceLayouts = 1,
+            UseExternalOpenMiviTro6Conversion = 2
+        }
+    }
+
+    public partial class vdProgressMeter
+    {
+        public double Percent { get; private set; }
+
+        /// <summary>True when no task runs.</summary>
+        public bool IsEmpty
+        {
+            get { return Task == null; }
+        }
+
+        public void SetProgressBarPercent(double percent)
+        {
+            Percent = percent;
+        }
+    }
+
+    public partial class vdDocument
+    {
+        public enum LockLayerMethodEnum
+        {
+            None = 0,
+            All = 1
+        }
+
+        private vdDocument mTopMostDocument;
+
+        /// <summary>The document that holds this one (itself unless it is an external reference).</summary>
+        public vdDocument TopMostDocumet
+        {
+            get { return mTopMostDocument ?? this; }
+            set { mTopMostDocument = value; }
+        }
+
+        public MiviTro.Serialize.vdActivator Activator { get; } = new MiviTro.Serialize.vdActivator();
+        public bool EnableAutoGripOn { get; set; } = true;
+        public int ImageSaveSize { get; set; } = 600;
+        public System.Collections.Generic.Stack<LockLayerMethodEnum> LockLayerMethodStack { get; } = new System.Collections.Generic.Stack<LockLayerMethodEnum>();
+
+        /// <summary>The layout the actions run on: the active layout.</summary>
+        public vdLayout ActionLayout
+        {
+            get { return ActiveLayOut; }
+        }
+
+        /// <summary>Makes the document an empty new drawing with its default tables.</summary>
+        public void New()
+        {
+            ClearAll();
+            EnsureDefaults();
+        }
+
+        /// <summary>Reads the engine's own format from the stream. The stand-in has no format of its own: false.</summary>
+        public bool LoadFromMemory(Stream stream, bool openNonGraphic)
+        {
+            return false;
+        }
+
+        /// <summary>The stand-in runs no actions on window messages: the message is kept as the last one seen.</summary>
+        public void WndProc(MiviTro.WinMessages.MessageManager.MSG msg)
+        {
+            LastMessage = msg;
+        }
+
+        public MiviTro.WinMessages.MessageManager.MSG LastMessage { get; private set; }
+    }
+}
+
+namespace MiviTro.Professional.vdPrimaries
+{
+    using System.Drawing;
+    using MiviTro.Render;
+
+    /// <summary>The layout's share of the control's window events. The stand-in draws nothing and runs no actions:
+    /// each event is kept as the last one the layout got.</summary>
+    public partial class vdLayout
+    {
+        public vdRender Render { get; } = new vdRender();
+        public string LastEvent { get; private set; }
+
+        private void Got(string name) { LastEvent = name; }
+
+        public void Paint(object sender, PaintEventArgs e) { Got("Paint"); }
+        public void Resize(object sender) { Got("Resize"); }
+        public void OnIdle(object sender) { Got("OnIdle"); }
+        public void Invalidated(object sender, Rectangle rect) { Got("Invalidated"); }
+        public void HandleDestroyed(object sender, EventArgs e) { Got("HandleDestroyed"); }
+        public void DragDrop(object sender, DragEventArgs e) { Got("DragDrop"); }
+        public void DragEnter(object sender, DragEventArgs e) { Got("DragEnter"); }
+        public void DragLeave(object sender, EventArgs e) { Got("DragLeave"); }
+        public void DragOver(object sender, DragEventArgs e) { Got("DragOver"); }
+        public void GotFocus(object sender, EventArgs e) { Got("GotFocus"); }
+        public void LostFocus(object sender, EventArgs e) { Got("LostFocus"); }
+        public void KeyDown(object sender, KeyEventArgs e) { Got("KeyDown"); }
+        public void KeyPress(object sender, KeyPressEventArgs e) { Got("KeyPress"); }
+        public void KeyUp(object sender, KeyEventArgs e) { Got("KeyUp"); }
+        public void MouseClick(object sender, MouseEventArgs e) { Got("MouseClick"); }
+        public void MouseDoubleClick(object sender, MouseEventArgs e) { Got("MouseDoubleClick"); }
+        public void MouseDown(object sender, MouseEventArgs e) { Got("MouseDown"); }
+        public void MouseUp(object sender, MouseEventArgs e) { Got("MouseUp"); }
+        public void MouseMove(object sender, MouseEventArgs e) { Got("MouseMove"); }
+        public void MouseEnter(object sender, EventArgs e) { Got("MouseEnter"); }
+        public void MouseLeave(object sender, EventArgs e) { Got("MouseLeave"); }
+        public void MouseWheel(object sender, MouseEventArgs e) { Got("MouseWheel"); }
+        public void MouseHover(object sender, EventArgs e) { Got("MouseHover"); }
+    }
+}
+
+namespace MiviTro.Professional.vdFigures
+{
+    public partial class vdViewport
+    {
+        /// <summary>The layout the viewport stands in: the one that was given to it.</summary>
+        public vdLayout Owner { get; set; }
+
+        public vdLayout OwnerLayout()
+        {
+            return Owner;
+        }
+    }
+}
+
+namespace MiviTro.Professional.vdCollections
+{
+    using System.Drawing;
+    using MiviTro.Render;
+
+    public partial class vdSelection
+    {
+        public vdDocument Document { get; private set; }
+
+        public void SetUnRegisterDocument(vdDocument document)
+        {
+            Document = document;
+        }
+
+        /// <summary>Adds the figures among the entities.</summary>
+        public void AddRange(vdEntities entities, AddItemCheck check)
+        {
+            foreach (object item in entities)
+            {
+                vdFigure figure = item as vdFigure;
+                if (figure != null) AddItem(figure, false, check);
+            }
+        }
+
+        /// <summary>The stand-in computes no extents: an empty box.</summary>
+        public Box GetBoundingBox()
+        {
+            return new Box();
+        }
+
+        /// <summary>The stand-in draws nothing: the area is filled with the background colour.</summary>
+        public void RenderToGraphics(Graphics graphics, object layer, Color background, vdRender render, Size size, Box bound)
+        {
+            using (SolidBrush brush = new SolidBrush(background))
+            {
+                graphics.FillRectangle(brush, 0, 0, size.Width, size.Height);
+            }
+        }
+    }
+
+    public partial class StringArray
+    {
+        public bool Contains(string item, bool ignoreCase)
+        {
+            return FindIndex(s => string.Compare(s, item, ignoreCase) == 0) >= 0;
+        }
+    }
+}
+
+namespace MiviTro.Generics
+{
+    public partial class vdArray<T>
+    {
+        public vdArray() { }
+
+        public vdArray(int capacity) : base(capacity) { }
+    }
+}
+
+namespace MiviTro.Geometry
+{
+    public partial class gPoint
+    {
+        public static gPoint operator *(gPoint point, double factor)
+        {
+            return new gPoint(point.x * factor, point.y * factor, point.z * factor);
+        }
+    }
+
+    public partial class Box
+    {
+        /// <summary>The box of the eight corners transformed by the matrix.</summary>
+        public void TransformBy(Matrix matrix)
+        {
+            if (IsEmpty) return;
+            gPoint min = Min, max = Max;
+            Empty();
+            foreach (double x in new[] { min.x, max.x })
+                foreach (double y in new[] { min.y, max.y })
+                    foreach (double z in new[] { min.z, max.z })
+                    {
+                        gPoint p = new gPoint(x, y, z);
+                        matrix.TransformPt(p, p);
+                        AddPoint(p);
+                    }
+        }
+    }
+
+    public partial class ByteArray
+    {
+        public byte[] ToByteArray()
+        {
+            return ToArray();
+        }
+    }
+}
+
+namespace MiviTro.Render
+{
+    public partial class vdRender
+    {
+        public System.Drawing.Color BkColor { get; set; } = System.Drawing.Color.White;
+        public VdConstPerspectiveMod PerspectiveMod { get; set; } = VdConstPerspectiveMod.PerspectOFF;
+        public double PerspectiveViewWidth { get; set; }
+        public double PerspectiveViewHeight { get; set; }
+        public virtual bool IsWire2d { get; set; } = true;
+        public Matrix CurrentMatrix { get; set; } = new Matrix();
+    }
+
+    public partial class ImageBind
+    {
+        /// <summary>A device-independent bitmap (header and pixels) as the bytes of a BMP file.</summary>
+        public static byte[] DibBytesToImageBytes(byte[] dib)
+        {
+            if (dib == null || dib.Length < 40) return null;
+            int headerSize = BitConverter.ToInt32(dib, 0);
+            short bitCount = BitConverter.ToInt16(dib, 14);
+            int colors = BitConverter.ToInt32(dib, 32);
+            if (colors == 0 && bitCount <= 8) colors = 1 << bitCount;
+            int offset = 14 + headerSize + colors * 4;
+            byte[] file = new byte[14 + dib.Length];
+            file[0] = (byte)'B';
+            file[1] = (byte)'M';
+            BitConverter.GetBytes(file.Length).CopyTo(file, 2);
+            BitConverter.GetBytes(offset).CopyTo(file, 10);
+            dib.CopyTo(file, 14);
+            return file;
+        }
+    }
+}
+
+namespace MiviTro.Render.GDIDraw
+{
+    /// <summary>Device contexts for metafiles: on Windows from gdi32; elsewhere none (zero), and Metafile uses the screen.</summary>
+    public static partial class GDI
+    {
+        [System.Runtime.InteropServices.DllImport("gdi32.dll", EntryPoint = "CreateDC")]
+        private static extern IntPtr CreateDC(string driver, string device, string output, IntPtr initData);
+
+        [System.Runtime.InteropServices.DllImport("gdi32.dll", EntryPoint = "DeleteDC")]
+        private static extern bool DeleteDCNative(IntPtr hdc);
+
+        public static IntPtr IntCreateDC(string driver, string device, string output, IntPtr initData)
+        {
+            if (MiviTro.WinMessages.Kernel32.IsMonoVM) return IntPtr.Zero;
+            return CreateDC(driver, device, output, initData);
+        }
+
+        public static bool DeleteDC(IntPtr hdc)
+        {
+            if (hdc == IntPtr.Zero) return false;
+            return DeleteDCNative(hdc);
+        }
+    }
+}
+
+namespace MiviTro.WinMessages
+{
+    public static partial class Kernel32
+    {
+        /// <summary>True when the program runs on Mono.</summary>
+        public static bool IsMonoVM
+        {
+            get { return Type.GetType("Mono.Runtime") != null; }
+        }
+    }
+}
+
+namespace MiviTro.Professional.Utilities
+{
+    public static partial class vdGlobals
+    {
+        public static string GetFileNameWithoutExtension(string path)
+        {
+            return Path.GetFileNameWithoutExtension(path);
         }
     }
 }

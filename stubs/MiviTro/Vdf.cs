@@ -571,6 +571,7 @@ namespace MiviTro.Render
         public enum VdConstPerspectiveMod
         {
             PerspectON = 0,
+            Add = 0,
             PerspectOFF = 1
         }
 
