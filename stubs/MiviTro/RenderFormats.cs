@@ -89,7 +89,6 @@ namespace MiviTro.Render
         public int Width { get; set; } = 1;
         public int Height { get; set; } = 1;
         public Point UpperLeft { get; set; }
-        public Color BkColor { get; set; } = Color.White;
         public HighLightFilter ActiveHighLightFilter { get; set; }
         public Matrix World2ViewMatrix { get; set; } = new Matrix();
         public Matrix View2PixelMatrix { get; set; } = new Matrix();
@@ -103,12 +102,6 @@ namespace MiviTro.Render
         public Matrix World2Pixelmatrix
         {
             get { return World2ViewMatrix * View2PixelMatrix; }
-        }
-
-        /// <summary>The matrix figures are drawn with: the pushed matrices over the world-to-view matrix.</summary>
-        public Matrix CurrentMatrix
-        {
-            get { return _matrices.Count > 0 ? _matrices.Peek() : World2ViewMatrix; }
         }
 
         /// <summary>The size of a pixel in view units.</summary>
@@ -132,11 +125,6 @@ namespace MiviTro.Render
         public Color SystemPenColor
         {
             get { return PenStyle.color; }
-        }
-
-        public virtual bool IsWire2d
-        {
-            get { return RenderMode == Mode.Wire2d; }
         }
 
         public virtual DisplayMode Display
@@ -222,22 +210,24 @@ namespace MiviTro.Render
             return DrawStatus.Successed;
         }
 
-        /// <summary>Pushes <paramref name="matrix"/> applied before the current matrix.</summary>
+        /// <summary>Makes the current matrix <paramref name="matrix"/> applied before it, until PopMatrix.</summary>
         public void PushMatrix(Matrix matrix)
         {
-            _matrices.Push(matrix * CurrentMatrix);
+            _matrices.Push(CurrentMatrix);
+            CurrentMatrix = matrix * CurrentMatrix;
         }
 
         /// <summary>Draws in view coordinates until the matching PopMatrix.</summary>
         public void PushToViewMatrix()
         {
-            _matrices.Push(new Matrix());
+            _matrices.Push(CurrentMatrix);
+            CurrentMatrix = new Matrix();
         }
 
         public void PopMatrix()
         {
             if (_matrices.Count > 0)
-                _matrices.Pop();
+                CurrentMatrix = _matrices.Pop();
         }
 
         public void PushPenstyle(vdGdiPenStyle pen)
@@ -530,10 +520,6 @@ namespace MiviTro.Geometry
             return new gPoint(a.x - b.x, a.y - b.y, a.z - b.z);
         }
 
-        public static gPoint operator *(gPoint a, double scale)
-        {
-            return new gPoint(a.x * scale, a.y * scale, a.z * scale);
-        }
     }
 
     public partial class Vector
@@ -625,16 +611,6 @@ namespace MiviTro.Geometry
                 return;
             AddPoint(other.Min);
             AddPoint(other.Max);
-        }
-
-        public void TransformBy(Matrix matrix)
-        {
-            gPoints corners = new gPoints();
-            corners.AddRange(this);
-            matrix.Transform(corners);
-            Empty();
-            foreach (gPoint point in corners)
-                AddPoint(point);
         }
 
         public IEnumerator<gPoint> GetEnumerator()
