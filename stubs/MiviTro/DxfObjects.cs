@@ -130,9 +130,6 @@ namespace MiviTro.Professional.vdObjects
 
     public partial class vdProgressMeter
     {
-        public void SetProgressBarPercent(double percent)
-        {
-        }
     }
 
     public partial class vdBoolStack

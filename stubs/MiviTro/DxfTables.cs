@@ -56,17 +56,10 @@ namespace MiviTro.Render
             PaperspaceLTScale = 1
         }
 
-        public System.Drawing.Color BkColor { get; set; } = System.Drawing.Color.Black;
-        public double ViewSize { get; set; } = 1;
     }
 
     public partial class grTextStyle
     {
-        /// <summary>The Windows code page of a drawing code page.</summary>
-        public static int asWinCodePage(int codePage)
-        {
-            return codePage <= 0 ? 1252 : codePage;
-        }
     }
 
     public partial class LineTypeSegment
@@ -84,10 +77,6 @@ namespace MiviTro.Render
 
     public partial class grTextStyleExtra
     {
-        public bool IsUnderLine
-        {
-            get { return (TextLine & TextLineFlags.UnderLine) != 0; }
-        }
     }
 }
 
@@ -154,8 +143,6 @@ namespace MiviTro.Professional.vdPrimaries
     public partial class vdLayout
     {
         public vdRender.ViewportLTScaleFlag ViewportLTScale { get; set; }
-        public vdRender Render { get; } = new vdRender();
-
         /// <summary>Takes the view and plot settings of <paramref name="other"/>; the entities stay.</summary>
         public void MatchPropertiesWithoutEntities(vdLayout other, vdDocument document)
         {
@@ -508,10 +495,6 @@ namespace MiviTro.Professional.vdCollections
             Clear();
         }
 
-        public bool Contains(string item, bool ignoreCase)
-        {
-            return Exists(s => string.Equals(s, item, ignoreCase ? StringComparison.OrdinalIgnoreCase : StringComparison.Ordinal));
-        }
     }
 }
 
@@ -540,9 +523,5 @@ namespace MiviTro.Serialize
 
     public static partial class Serializer
     {
-        public static string DoubleToString(double value, string format)
-        {
-            return value.ToString(format, System.Globalization.NumberFormatInfo.InvariantInfo);
-        }
     }
 }
