@@ -46,24 +46,8 @@ namespace MiviTro.Professional.vdObjects
         }
     }
 
-    public interface IWrapperObjectPtr
-    {
-    }
-
     public partial class vdColor : vdBaseObject
     {
-        public vdColor(Color color)
-        {
-            FromSystemColor(color);
-        }
-
-        public vdPalette Palette { get; set; }
-
-        public Color SystemColor
-        {
-            get { return Color.FromArgb(AlphaBlending, Red, Green, Blue); }
-            set { FromSystemColor(value); }
-        }
 
         /// <summary>Reads "(r,g,b)" or a colour name.</summary>
         public void FromString(string value)
@@ -210,31 +194,6 @@ namespace MiviTro.Professional.vdObjects
         public void Clear() { }
     }
 
-    public class vdValueStack<T> where T : struct
-    {
-        private readonly Stack<T> mValues = new Stack<T>();
-        private readonly Func<T> mGet;
-        private readonly Action<T> mSet;
-
-        public vdValueStack(Func<T> get, Action<T> set)
-        {
-            mGet = get;
-            mSet = set;
-        }
-
-        public void Push(T value)
-        {
-            mValues.Push(mGet());
-            mSet(value);
-        }
-
-        public void Pop()
-        {
-            if (mValues.Count > 0)
-                mSet(mValues.Pop());
-        }
-    }
-
     /// <summary>The classes of custom (proxy) figures a document was told about.</summary>
     public class vdProxyClasses : List<object>
     {
@@ -299,20 +258,6 @@ namespace MiviTro.Professional.vdObjects
     public partial class vdDocument
     {
 
-        [Flags]
-        public enum LockLayerMethodEnum
-        {
-            Default = 0, DoNotFreezeLocked = 1, DoNotLockFrozen = 2, LockReference = 4, FreezeReference = 8, LockOffMode = 16,
-            FreezeOffMode = 32, UnlockSelAble = 64, DONTLOCKPLOTS = 128, EnableGetObjects = 256, lmDocNoSelect = 512, lmDocSnap = 1024,
-            lmDocOffNoFade = 2048, lmDocFade = 4096, lmDocOff = 8192, All = 16383, EnableAll = 16383
-        }
-
-        public enum BlockColorOperEnum
-        {
-            Normal = 0,
-            FromInsert = 1
-        }
-
         public const string ClipboardVDMLFormat = "VDML";
         public const string ClipboardVDMLBytesFormat = "VDMLBytes";
 
@@ -324,28 +269,18 @@ namespace MiviTro.Professional.vdObjects
         {
             Model.SetUnRegisterDocument(this);
             Model.Name = "Model";
-            LockLayerMethodStack = new vdValueStack<LockLayerMethodEnum>(() => LockLayerMethod, v => LockLayerMethod = v);
             foreach (IvdDocumentCollection collection in new IvdDocumentCollection[] { Layers, TextStyles, DimStyles, LineTypes, Blocks, LayOuts, Selections, Images, HatchPatterns, Lights, Model.Entities })
                 collection.Document = this;
             Palette.Document = this;
-            CommandAction = new MiviTro.Professional.ActionUtilities.vdCommandAction(this);
         }
 
         public vdDocument Document { get { return this; } }
         public bool IsModified { get; set; }
 
-        public vdLayout ActionLayout { get { return ActiveLayOut; } }
-        public vdRender ActiveRender { get { return ActiveLayOut.Render; } }
         public vdRender ActiveActionRender { get { return ActiveLayOut.Render; } }
-        public System.Windows.Forms.Control ActionControl { get; set; }
         public vdActionUtility ActionUtility { get; } = new vdActionUtility();
-        public vdValueStack<LockLayerMethodEnum> LockLayerMethodStack { get; private set; }
         public LockLayerMethodEnum LockLayerMethod { get; set; }
         public vdProxyClasses ProxyClasses { get; } = new vdProxyClasses();
-        public MiviTro.Serialize.ObjectActivator Activator { get; } = new MiviTro.Serialize.ObjectActivator();
-        public MiviTro.Professional.ActionUtilities.vdCommandAction CommandAction { get; private set; }
-
-        public vdSelections Selections { get; } = new vdSelections();
 
         public Matrix World2ViewMatrix { get { return ActiveLayOut.World2ViewMatrix; } }
         public Matrix View2WorldMatrix { get { return ActiveLayOut.World2ViewMatrix.GetInvertion(); } }
@@ -354,24 +289,20 @@ namespace MiviTro.Professional.vdObjects
         public Matrix World2PixelMatrix { get { return ActiveLayOut.World2ViewMatrix; } }
 
         public string FileName { get; set; } = "";
-        public string Version { get; set; } = "";
         public string SupportPath { get; set; } = "";
         public bool PolarTrack { get; set; }
         public double PolarTrackAngle { get; set; }
         public bool MirrorText { get; set; }
-        public BlockColorOperEnum BlockColorOper { get; set; }
         public bool GripBlock { get; set; }
         public bool GripSnap { get; set; }
         public bool KeepAttributeHeight { get; set; }
         public OsnapMode osnapMode { get; set; }
         public gPoint LastPoint { get; set; } = new gPoint();
-        public double ActivePenWidth { get; set; }
         public short ActiveLineWeight { get; set; } = -1;
         public vdHatchProperties ActiveHatchProperties { get; set; } = new vdHatchProperties();
         public VdConstHorJust ActiveTextHorJustify { get; set; }
         public VdConstVerJust ActiveTextVerJustify { get; set; }
         public bool ExtendedDeletedCheck { get; set; }
-        public int ImageSaveSize { get; set; }
         public System.Windows.Forms.Keys OsnapDialogKey { get; set; }
         public bool DisableRedraw { get; set; }
         public bool EnableAutoFocus { get; set; }
@@ -379,18 +310,6 @@ namespace MiviTro.Professional.vdObjects
         public bool DisableShowPrinterPaper { get; set; }
         public bool EnableFullCircleArc { get; set; }
         public bool DisableZoomOnResize { get; set; }
-
-        /// <summary>Empties the document.</summary>
-        public void New()
-        {
-            Model.Entities.Clear();
-            foreach (vdLayout layout in LayOuts)
-                layout.Entities.Clear();
-            LayOuts.Clear();
-            Blocks.Clear();
-            Selections.Clear();
-            FileName = "";
-        }
 
         /// <summary>The stand-in reads no drawing file: it reports the error and keeps the document as it is.</summary>
         public bool Open(string fileName)
@@ -434,8 +353,6 @@ namespace MiviTro.Professional.vdObjects
 
         public static vdFileProperties GetFileProperties(string fileName) { return null; }
 
-        public void Redraw(bool force) { }
-
         public void GarbageCollector() { }
 
         /// <summary>Removes the tables no object refers to; the stand-in keeps no references, so it removes nothing.</summary>
@@ -445,45 +362,9 @@ namespace MiviTro.Professional.vdObjects
 
         public void ActionAdd(object action) { }
 
-        /// <summary>The object with the handle, searched in the document's tables and layouts.</summary>
-        public vdObject FindFromHandle(vdHandle handle, Type type)
-        {
-            var all = new List<vdObject>();
-            all.AddRange(Layers);
-            all.AddRange(TextStyles);
-            all.AddRange(DimStyles);
-            all.AddRange(LineTypes);
-            all.AddRange(Blocks);
-            all.AddRange(LayOuts);
-            all.AddRange(Model.Entities);
-            foreach (vdLayout layout in LayOuts)
-                all.AddRange(layout.Entities);
-            foreach (vdBlock block in Blocks)
-                all.AddRange(block.Entities);
-            return all.Find(o => o.Handle.Value == handle.Value && type.IsInstanceOfType(o));
-        }
-
         public vdFigure GetGripFromPoint(gPoint point, ref int index) { return null; }
 
         public vdEntities Select3d(Point point, int pickSize) { return new vdEntities(); }
-
-        /// <summary>Looks for the file as given, then in the support path.</summary>
-        public bool FindFile(string fileName, out string fullPath)
-        {
-            fullPath = fileName;
-            if (System.IO.File.Exists(fileName))
-                return true;
-            foreach (string folder in SupportPath.Split(';'))
-            {
-                if (folder.Length == 0)
-                    continue;
-                fullPath = System.IO.Path.Combine(folder, fileName);
-                if (System.IO.File.Exists(fullPath))
-                    return true;
-            }
-            fullPath = "";
-            return false;
-        }
 
         public string GetEnvironmentVariable(string variable) { return Environment.GetEnvironmentVariable(variable); }
 
@@ -502,8 +383,6 @@ namespace MiviTro.Professional.vdObjects
             return null;
         }
 
-        public StringArray GetTTFFonts() { return new StringArray(); }
-        public StringArray GetSHXFonts() { return new StringArray(); }
         public StringArray GetBigSHXFonts() { return new StringArray(); }
     }
 }

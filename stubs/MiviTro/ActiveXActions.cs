@@ -24,7 +24,6 @@ namespace MiviTro.Actions
     public partial class BaseAction
     {
         public gPoint ReferencePoint { get; set; }
-        public object Value { get; protected set; }
         public StatusCode Status { get; protected set; } = StatusCode.Cancel;
 
         public StatusCode WaitToFinish() { return Status; }
@@ -102,17 +101,12 @@ namespace MiviTro.Professional.Dialogs
 
 namespace MiviTro.Serialize
 {
-    public interface IvdProxyFigure
-    {
-    }
-
     public static partial class Activator
     {
-        public static System.Globalization.NumberFormatInfo GetNumberFormat() { return System.Globalization.NumberFormatInfo.InvariantInfo; }
     }
 
     /// <summary>A document's activator: makes engine objects by type name, among the engine's own types and the ones added.</summary>
-    public partial class ObjectActivator
+    public partial class vdActivator
     {
         private readonly List<Type> mTypes = new List<Type>();
 
@@ -222,13 +216,5 @@ namespace MiviTro.Professional.Serialize
 {
     public partial class vdfReader
     {
-        /// <summary>A VDF string with its control codes (%%d degree, %%p plus-minus, %%c diameter, %%% percent) as the characters they stand for.</summary>
-        public static string ConvertString(string value)
-        {
-            if (value == null)
-                return null;
-            return value.Replace("%%d", "\u00b0").Replace("%%D", "\u00b0").Replace("%%p", "\u00b1").Replace("%%P", "\u00b1")
-                .Replace("%%c", "\u00d8").Replace("%%C", "\u00d8").Replace("%%%", "%");
-        }
     }
 }

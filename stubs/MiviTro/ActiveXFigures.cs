@@ -35,7 +35,6 @@ namespace MiviTro.Professional.vdPrimaries
 
         public bool IsVisible() { return visibility == VisibilityEnum.Visible && !Deleted && (Layer == null || !Layer.Frozen); }
         public bool Is3dSectionVisible(Matrix matrix) { return true; }
-        public void Invalidate() { }
         public void Draw(vdRender render) { }
         public void DrawGrips(vdRender render) { }
 
@@ -59,7 +58,6 @@ namespace MiviTro.Professional.vdPrimaries
 
     public partial class vdLayout
     {
-        public vdRender Render { get; } = new vdRender();
         public Matrix World2UserMatrix { get; set; } = new Matrix();
         public Matrix User2WorldMatrix { get { return World2UserMatrix.GetInvertion(); } }
         public Bitmap MemoryBitmap { get; set; }
@@ -67,7 +65,6 @@ namespace MiviTro.Professional.vdPrimaries
 
         public void ActionAdd(object action) { }
         public void Redraw(bool force) { }
-        public void Resize(object control) { }
 
         /// <summary>No view to pick from in the stand-in: nothing is found at a point.</summary>
         public vdFigure GetEntityFromPoint(Point point, int pickSize, bool checkLocked) { return null; }
@@ -262,22 +259,10 @@ namespace MiviTro.Professional.vdFigures
     public partial class vdText
     {
 
-        /// <summary>The four corners of the text's box, estimated from its height, width factor and length.</summary>
-        public gPoints TextBox
-        {
-            get
-            {
-                double w = Height * WidthFactor * TextString.Length, h = Height;
-                return new gPoints(new[] { new gPoint(0, 0), new gPoint(w, 0), new gPoint(w, h), new gPoint(0, h) });
-            }
-        }
     }
 
     public partial class vdDimension
     {
-        public double DimLength { get { return Measurement; } }
-
-        public bool HasOverwritevalue(DimOverWrite value) { return (DimOverwriteValue & (int)value) != 0; }
 
         public gPoint GetMtextPosition() { return TextPosition; }
 
@@ -291,7 +276,6 @@ namespace MiviTro.Professional.vdFigures
 
     public partial class vdMText : vdFigure
     {
-        public string TextString { get; set; } = "";
     }
 
     public partial class vdAttribDef
@@ -340,7 +324,6 @@ namespace MiviTro.Professional.vdFigures
             return true;
         }
 
-        protected override gPoint[] DefiningPoints() { return new[] { InsertionPoint }; }
     }
 
     public partial class vdRect
@@ -390,7 +373,6 @@ namespace MiviTro.Professional.vdFigures
         /// <summary>The stand-in sweeps no sections.</summary>
         public bool Generate3dPathSection(vdCurve path, vdCurve section, gPoint basePoint, int resolution, double scale) { return false; }
 
-        protected override gPoint[] DefiningPoints() { return VertexList.ToArray(); }
     }
 
     public partial class vd3DFace
@@ -398,13 +380,11 @@ namespace MiviTro.Professional.vdFigures
 
         public double Area() { return VertexList.Area(); }
 
-        protected override gPoint[] DefiningPoints() { return VertexList.ToArray(); }
     }
 
     public partial class vdPoint
     {
 
-        protected override gPoint[] DefiningPoints() { return new[] { InsertionPoint }; }
     }
 
     public partial class vdLight
@@ -465,15 +445,6 @@ namespace MiviTro.Professional.vdCollections
         public void MakeHatchValid() { RemoveAll(c => c == null || (c is System.Collections.ICollection && ((System.Collections.ICollection)c).Count == 0)); }
         public void InsertAt(int index, T item) { Insert(index, item); }
 
-        public void ChangeOrder(T item, bool toBack)
-        {
-            if (!Remove(item))
-                return;
-            if (toBack)
-                Insert(0, item);
-            else
-                Add(item);
-        }
 
         /// <summary>Removes the deleted items (the stand-in keeps no references, so only those are unused).</summary>
         public int Purge()
@@ -510,14 +481,6 @@ namespace MiviTro.Professional.vdCollections
 
         public void ChangeOrder(vdFigure figure, bool toBack) { ChangeOrder((vdObject)figure, toBack); }
 
-        public Box GetBoundingBox(bool useThickness, bool ignoreInvisible)
-        {
-            Box box = new Box();
-            foreach (vdFigure figure in this.OfType<vdFigure>())
-                if (!ignoreInvisible || figure.IsVisible())
-                    box.AddBox(figure.BoundingBox);
-            return box;
-        }
     }
 
     public partial class vdCurves : vdCollection<vdCurve>
@@ -526,18 +489,14 @@ namespace MiviTro.Professional.vdCollections
 
     public partial class StringArray
     {
-        public void RemoveAll() { Clear(); }
     }
 
     public partial class vdLayers
     {
-        public vdLayer FindName(string name) { return FindNamed<vdLayer>(l => l.Name, name); }
-        public vdLayer Add(string name) { return AddNamed(new vdLayer { Name = name }); }
     }
 
     public partial class vdTextstyles
     {
-        public vdTextstyle FindName(string name) { return FindNamed<vdTextstyle>(l => l.Name, name); }
         public vdTextstyle Add(string name) { return AddNamed(new vdTextstyle { Name = name }); }
     }
 
@@ -548,13 +507,10 @@ namespace MiviTro.Professional.vdCollections
 
     public partial class vdLineTypes
     {
-        public vdLineType FindName(string name) { return FindNamed<vdLineType>(l => l.Name, name); }
-        public vdLineType Add(string name) { return AddNamed(new vdLineType { Name = name }); }
     }
 
     public partial class vdBlocks
     {
-        public vdBlock FindName(string name) { return FindNamed<vdBlock>(l => l.Name, name); }
 
         /// <summary>The stand-in reads no drawing files: no block is made.</summary>
         public vdBlock AddFromFile(string fileName, bool redefine) { return null; }
@@ -572,13 +528,10 @@ namespace MiviTro.Professional.vdCollections
 
     public partial class vdLayouts
     {
-        public vdLayout FindName(string name) { return FindNamed<vdLayout>(l => l.Name, name); }
-        public vdLayout Add(string name) { return AddNamed(new vdLayout { Name = name }); }
     }
 
     public partial class vdImages
     {
-        public vdImageDef FindName(string name) { return FindNamed<vdImageDef>(l => l.Name, name); }
         public vdImageDef FindFullPathName(string fileName) { return FindNamed<vdImageDef>(l => l.FileName, fileName); }
 
     }
@@ -591,7 +544,6 @@ namespace MiviTro.Professional.vdCollections
 
     public partial class vdXProperties
     {
-        public vdXProperty FindName(string name) { return FindNamed<vdXProperty>(l => l.Name, name); }
 
         /// <summary>The properties whose name starts with <paramref name="name"/>.</summary>
         public vdXProperties GetFilterData(string name)
@@ -617,44 +569,18 @@ namespace MiviTro.Professional.vdCollections
 
     public partial class vdSelection
     {
-        public enum AddItemCheck
-        {
-            Nochecking, None, DoNotCheckDuplicate, RemoveInVisibleEntities, Highlight, WITH_ADD_AND_REMOVE_EVENTS
-        }
-
-        private static int mLastId;
-        private vdDocument mDocument;
-
-        public vdSelection()
-        {
-            Id = ++mLastId;
-        }
-
-        public int Id { get; private set; }
-        public string Name { get; set; }
-        public bool HighLight { get; set; }
-
-        public void SetUnRegisterDocument(vdDocument document) { mDocument = document; Document = document; }
-
-        public bool AddItem(vdFigure figure, bool checkDuplicate, AddItemCheck check)
-        {
-            if (check != AddItemCheck.Nochecking && Contains(figure))
-                return false;
-            Add(figure);
-            return true;
-        }
-
         public void AddRange(vdSelection selection, AddItemCheck check)
         {
             foreach (vdFigure figure in selection.ToArray())
                 AddItem(figure, false, check);
         }
 
-        public void AddRange(vdEntities entities, AddItemCheck check)
-        {
-            foreach (vdFigure figure in entities.OfType<vdFigure>())
-                AddItem(figure, false, check);
-        }
+
+        private static int mLastId;
+        private vdDocument mDocument;
+
+        public int Id { get; private set; }
+        public bool HighLight { get; set; }
 
         /// <summary>Selects from the document's active layout: ALL and LAST by the entities held; the window and fence modes by the figures whose defining points lie in the window.</summary>
         public void Select(RenderSelect.SelectingMode mode, gPoints points)
@@ -696,14 +622,6 @@ namespace MiviTro.Professional.vdCollections
             bool layer = filter.Layers.Count == 0 || (figure.Layer != null && filter.Layers.Contains(figure.Layer.Name, StringComparer.OrdinalIgnoreCase));
             bool type = filter.Types.Count == 0 || filter.Types.Contains(figure.GetType().Name, StringComparer.OrdinalIgnoreCase);
             return layer && type;
-        }
-
-        public Box GetBoundingBox()
-        {
-            Box box = new Box();
-            foreach (vdFigure figure in this)
-                box.AddBox(figure.BoundingBox);
-            return box;
         }
 
         public void Invalidate() { }

@@ -7,7 +7,6 @@ namespace MiviTro.Geometry
 {
     public partial class gPoint
     {
-        public gPoint(gPoint point) : this(point.x, point.y, point.z) { }
 
         public void CopyFrom(gPoint point)
         {
@@ -15,18 +14,6 @@ namespace MiviTro.Geometry
             y = point.y;
             z = point.z;
         }
-
-        /// <summary>The point at <paramref name="distance"/> from this one in the direction <paramref name="angle"/> (XY plane).</summary>
-        public gPoint Polar(double angle, double distance)
-        {
-            return new gPoint(x + distance * Math.Cos(angle), y + distance * Math.Sin(angle), z);
-        }
-
-        public static gPoint Polar(gPoint point, double angle, double distance) { return point.Polar(angle, distance); }
-
-        public static gPoint operator +(gPoint a, gPoint b) { return new gPoint(a.x + b.x, a.y + b.y, a.z + b.z); }
-
-        public static gPoint operator -(gPoint a, gPoint b) { return new gPoint(a.x - b.x, a.y - b.y, a.z - b.z); }
 
         public static double Distance3D(gPoint p1, gPoint p2)
         {
@@ -57,110 +44,40 @@ namespace MiviTro.Geometry
 
     public partial class Vertex
     {
-        public Vertex(gPoint point) : base(point) { }
 
-        public Vertex(double x, double y, double z) : base(x, y, z) { }
     }
 
     public partial class Vertexes
     {
-        public Vertexes() { }
 
-        public Vertexes(IEnumerable<gPoint> points)
-        {
-            AddRange(points);
-        }
-
-        public void AddRange(IEnumerable<gPoint> points)
-        {
-            foreach (gPoint point in points)
-                Add(point);
-        }
     }
 
     public partial class gPoints
     {
-        public gPoints() { }
-
-        public gPoints(IEnumerable<gPoint> points) : base(points) { }
-
-        public void RemoveAll() { Clear(); }
 
         public void RemoveLast() { RemoveAt(Count - 1); }
 
         public gPoint Last() { return this[Count - 1]; }
 
-        /// <summary>Signed area of the closed polygon through the points (XY plane).</summary>
-        public double Area()
-        {
-            double area = 0;
-            for (int i = 0; i < Count; i++)
-            {
-                gPoint a = this[i], b = this[(i + 1) % Count];
-                area += a.x * b.y - b.x * a.y;
-            }
-            return area / 2;
-        }
     }
 
     public partial class DoubleArray
     {
-        public void AddItem(double value) { Add(value); }
     }
 
     public partial class Int32Array
     {
-        public void AddItem(int value) { Add(value); }
     }
 
     public partial class ByteArray
     {
-        public byte[] ToByteArray() { return ToArray(); }
     }
 
     public partial class Box
     {
 
-        public Box(gPoint p1, gPoint p2)
-        {
-            AddPoint(p1);
-            AddPoint(p2);
-        }
-
-        public Box(Box box)
-        {
-            if (box != null && !box.IsEmpty)
-                AddBox(box);
-        }
-
-        public double Width { get { return IsEmpty ? 0 : Max.x - Min.x; } }
-        public double Height { get { return IsEmpty ? 0 : Max.y - Min.y; } }
-        public double Left { get { return Min.x; } }
-        public double Bottom { get { return Min.y; } }
         public double ZMin { get { return Min.z; } }
-        public double Right { get { return Max.x; } }
-        public double Top { get { return Max.y; } }
         public double ZMax { get { return Max.z; } }
-
-        public void AddBox(Box box)
-        {
-            if (box == null || box.IsEmpty)
-                return;
-            AddPoint(box.Min);
-            AddPoint(box.Max);
-        }
-
-        public void TransformBy(Matrix matrix)
-        {
-            if (IsEmpty)
-                return;
-            gPoint min = Min, max = Max;
-            Empty();
-            foreach (double px in new[] { min.x, max.x })
-                foreach (double py in new[] { min.y, max.y })
-                    foreach (double pz in new[] { min.z, max.z })
-                        AddPoint(matrix.Transform(new gPoint(px, py, pz)));
-        }
 
         public bool Contains(gPoint p)
         {
@@ -172,19 +89,8 @@ namespace MiviTro.Geometry
 
     public partial class Matrix
     {
-        public Matrix(Matrix matrix)
-        {
-            CopyFrom(matrix);
-        }
 
         public void CopyFrom(Matrix matrix) { FromArray(matrix.ToArray()); }
-
-        public gPoint Transform(gPoint point)
-        {
-            gPoint result = new gPoint();
-            TransformPt(point, result);
-            return result;
-        }
 
         /// <summary>The direction the matrix maps the Z axis to.</summary>
         public Vector Zdir
@@ -203,97 +109,11 @@ namespace MiviTro.Geometry
             return new System.Drawing.Point((int)Math.Round(p.x), (int)Math.Round(p.y));
         }
 
-        public static Matrix operator *(Matrix a, Matrix b)
-        {
-            Matrix m = new Matrix(b);
-            m.Multiply(a);
-            return m;
-        }
-
-        public void TranslateMatrix(gPoint offset) { TranslateMatrix(offset.x, offset.y, offset.z); }
-
-        public MatrixParts Properties { get { return new MatrixParts(this); } }
-
-        /// <summary>Applies <paramref name="matrix"/> after this one.</summary>
-        public void Multiply(Matrix matrix)
-        {
-            double[,] a = matrix.ToArray(), b = ToArray(), r = new double[4, 4];
-            for (int i = 0; i < 4; i++)
-                for (int j = 0; j < 4; j++)
-                    for (int k = 0; k < 4; k++)
-                        r[i, j] += a[i, k] * b[k, j];
-            FromArray(r);
-        }
-
-        public void Invert() { CopyFrom(GetInvertion()); }
-
-        public void ScaleMatrix(double sx, double sy, double sz)
-        {
-            Matrix m = new Matrix { A00 = sx, A11 = sy, A22 = sz };
-            Multiply(m);
-        }
-
-        /// <summary>Applies the arbitrary-axis rotation that maps the Z axis onto <paramref name="extrusion"/>.</summary>
-        public void ApplyECS2WCS(Vector extrusion)
-        {
-            double len = Math.Sqrt(extrusion.x * extrusion.x + extrusion.y * extrusion.y + extrusion.z * extrusion.z);
-            double[] nz = { extrusion.x / len, extrusion.y / len, extrusion.z / len };
-            double[] w = Math.Abs(nz[0]) < 1.0 / 64 && Math.Abs(nz[1]) < 1.0 / 64 ? new double[] { 0, 1, 0 } : new double[] { 0, 0, 1 };
-            double[] nx = Cross(w, nz), ny;
-            double lx = Math.Sqrt(nx[0] * nx[0] + nx[1] * nx[1] + nx[2] * nx[2]);
-            nx = new[] { nx[0] / lx, nx[1] / lx, nx[2] / lx };
-            ny = Cross(nz, nx);
-            Multiply(new Matrix { A00 = nx[0], A01 = ny[0], A02 = nz[0], A10 = nx[1], A11 = ny[1], A12 = nz[1], A20 = nx[2], A21 = ny[2], A22 = nz[2] });
-        }
 
         private static double[] Cross(double[] a, double[] b)
         {
             return new[] { a[1] * b[2] - a[2] * b[1], a[2] * b[0] - a[0] * b[2], a[0] * b[1] - a[1] * b[0] };
         }
-    }
-
-    /// <summary>Scales, rotations, Z direction and offset read off a matrix.</summary>
-    public partial class MatrixParts
-    {
-        public MatrixParts(Matrix matrix)
-        {
-            Scales = new gPoint(Math.Sqrt(matrix.A00 * matrix.A00 + matrix.A10 * matrix.A10 + matrix.A20 * matrix.A20),
-                Math.Sqrt(matrix.A01 * matrix.A01 + matrix.A11 * matrix.A11 + matrix.A21 * matrix.A21),
-                Math.Sqrt(matrix.A02 * matrix.A02 + matrix.A12 * matrix.A12 + matrix.A22 * matrix.A22));
-            MatrixProperties.getRotations(matrix, out double rx, out double ry, out double rz);
-            Rotations = new gPoint(rx, ry, rz);
-            Zangle = rz;
-            Zdir = matrix.Zdir;
-            Offset = matrix.Offset;
-        }
-
-        public double Zangle { get; private set; }
-        public Vector Zdir { get; private set; }
-        public gPoint Offset { get; private set; }
-        public gPoint Scales { get; private set; }
-        public gPoint Rotations { get; private set; }
-
-    }
-
-    [Flags]
-    public enum OsnapMode
-    {
-        NONE = 0,
-        END = 1,
-        MID = 2,
-        CEN = 4,
-        NODE = 8,
-        QUA = 16,
-        INTERS = 32,
-        INS = 64,
-        PER = 128,
-        TANG = 256,
-        NEA = 512,
-        APPARENTINT = 1024,
-        EXT = 2048,
-        PAR = 4096,
-        Base = 8192,
-        BasePoint = 8192
     }
 
     public partial class OsnapPoints : gPoints
@@ -302,6 +122,12 @@ namespace MiviTro.Geometry
 
     public partial class gPoly
     {
+    }
+
+    public partial class MatrixProperties
+    {
+        /// <summary>The direction the matrix maps the Z axis to.</summary>
+        public Vector Zdir { get { return _matrix.Zdir; } }
     }
 
     public partial class GpcWrapper
@@ -354,20 +180,6 @@ namespace MiviTro.Geometry
     public static partial class Globals
     {
         public const double VD_TWOPI = 2 * Math.PI;
-
-        public static double RadiansToDegrees(double radians) { return radians * 180 / Math.PI; }
-
-        /// <summary>The angle in [0, 2pi).</summary>
-        public static double FixAngle(double angle)
-        {
-            angle %= VD_TWOPI;
-            return angle < 0 ? angle + VD_TWOPI : angle;
-        }
-
-        public static double GetAngle(gPoint p1, gPoint p2)
-        {
-            return FixAngle(Math.Atan2(p2.y - p1.y, p2.x - p1.x));
-        }
 
         public static bool PointOnLine3d(gPoint p1, gPoint p2, gPoint p)
         {

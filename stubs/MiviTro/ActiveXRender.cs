@@ -21,12 +21,17 @@ namespace MiviTro.Render
 {
     public partial class vdRender
     {
+        public void Clear(Color color) { Clear(color, false); }
 
-        public enum DisplayMode
+        public void SetCurrentMatrix(Matrix matrix) { CurrentMatrix = new Matrix(matrix); }
+
+        public void PushPenstyle(vdColor color, double width, object lineType)
         {
-            Screen = 0,
-            Printer = 1
+            PushPenstyle(new vdGdiPenStyle { color = color.SystemColor, PenWidth = width });
         }
+
+        public void DrawPLine(object sender, gPoints points, double thickness) { DrawPLine(sender, points); }
+
 
         public class RenderGlobalProperties
         {
@@ -39,33 +44,17 @@ namespace MiviTro.Render
         private drawingMode mMixMode;
 
         public RenderGlobalProperties GlobalProperties { get; } = new RenderGlobalProperties();
-        public Mode RenderMode { get; set; }
-        public DisplayMode Display { get; set; }
-        public bool Started { get; private set; }
         public Graphics graphics { get; set; }
         public Bitmap MemoryBitmap { get; set; }
-        public Point UpperLeft { get; set; }
-        public int Width { get; set; }
-        public int Height { get; set; }
-        public int CurveResolution { get; set; } = 36;
         public double CurveResPixelSize { get; set; }
-        public double PixelSize { get; set; } = 1;
         public bool IsBlackAndWhite { get; set; }
-        public Color BkColor { get; set; } = Color.Black;
-        public gPoint ViewCenter { get; set; } = new gPoint();
-        public Matrix CurrentMatrix { get; set; } = new Matrix();
         public Matrix View2Worldmatrix { get; set; } = new Matrix();
-        public vdGdiPenStyle PenStyle { get; private set; } = new vdGdiPenStyle();
         public vdGdiPenStyle LockPenStyle { get; set; }
-        public Box ClipBounds { get; set; } = new Box();
 
         /// <summary>No view here: the world point is the view point taken through the view-to-world matrix.</summary>
         public gPoint ViewToRealWorldPoint(gPoint point) { return View2Worldmatrix.Transform(point); }
 
-        public void StartDraw(bool clear) { Started = true; }
-        public void EndDraw() { Started = false; }
         public void Refresh() { }
-        public void Clear(Color color) { BkColor = color; }
 
         public drawingMode SetMixMode(drawingMode mode)
         {
@@ -74,47 +63,7 @@ namespace MiviTro.Render
             return old;
         }
 
-        public void PushMatrix(Matrix matrix)
-        {
-            mMatrices.Push(CurrentMatrix);
-            Matrix m = new Matrix(CurrentMatrix);
-            m.Multiply(matrix);
-            CurrentMatrix = m;
-        }
-
-        public void PopMatrix()
-        {
-            if (mMatrices.Count > 0)
-                CurrentMatrix = mMatrices.Pop();
-        }
-
-        public void SetCurrentMatrix(Matrix matrix) { CurrentMatrix = new Matrix(matrix); }
-
-        public void PushPenstyle(vdGdiPenStyle pen)
-        {
-            mPens.Push(PenStyle);
-            PenStyle = pen;
-        }
-
-        public void PushPenstyle(vdColor color, double width, object lineType)
-        {
-            PushPenstyle(new vdGdiPenStyle { color = color.SystemColor });
-        }
-
-        public void PopPenstyle()
-        {
-            if (mPens.Count > 0)
-                PenStyle = mPens.Pop();
-        }
-
-        public void PushClipPerigram(Matrix matrix, gPoints boundary, GpcWrapper.ClippingOperation operation) { }
-        public void PopClipPerigram() { }
         public bool IsBoundaryClip(Box box) { return false; }
-
-        public void DrawLine(object sender, gPoint p1, gPoint p2) { }
-        public void DrawPLine(object sender, gPoints points) { }
-        public void DrawPLine(object sender, gPoints points, double thickness) { }
-        public void DrawImage(object sender, ImageBind image, double width, double height) { }
 
         public Point View2PixelI(gPoint point) { return new Point((int)Math.Round(point.x / PixelSize), (int)Math.Round(-point.y / PixelSize)); }
         public gPoint Pixel2View(Point point) { return new gPoint(point.X * PixelSize, -point.Y * PixelSize); }
@@ -131,30 +80,16 @@ namespace MiviTro.Render
 
     public partial class vdGdiPenStyle
     {
-        public Color color { get; set; }
-        public object LineType { get; set; }
         public double StdWidth { get; private set; }
 
         public void SetStdWidth(double width) { StdWidth = width; }
 
-        public double GetPixelWidth(vdRender render) { return StdWidth / render.PixelSize; }
     }
 
     /// <summary>An image handed to the render.</summary>
     public partial class ImageBind
     {
         public ImageBind() : this(null) { }
-
-        public Image Image { get; set; }
-
-        public void SelectImage(Image image) { Image = image; }
-
-        /// <summary>Writes the image (the one selected, else the one its bytes hold) in the file's raster format.</summary>
-        public void Save(string fileName)
-        {
-            Image image = Image ?? Image.FromStream(new System.IO.MemoryStream(GetImageBytes(false)));
-            image.Save(fileName, RasterType(fileName));
-        }
 
         public static System.Drawing.Imaging.ImageFormat RasterType(string fileName)
         {
@@ -169,6 +104,11 @@ namespace MiviTro.Render
                 default: return System.Drawing.Imaging.ImageFormat.Bmp;
             }
         }
+    }
+
+    public partial class ClipRect
+    {
+        public bool Contains(gPoint point) { return point.x >= Left && point.x <= Right && point.y >= Bottom && point.y <= Top; }
     }
 
     public partial class LineTypeSegment

@@ -15,7 +15,6 @@ namespace MiviTro.Geometry
     /// <summary>An axis-aligned box between two corners (empty until a point is added).</summary>
     public partial class Box
     {
-        public Box() { }
     }
 
     public partial class gPoly : gPoints { }

@@ -114,7 +114,8 @@ namespace MiviTro.Geometry
             TrailingSuppress = 8,
             SuppressTrailingZeros = 8,
             Suppress = 8,
-            SuppressLeadingZeros = 4
+            SuppressLeadingZeros = 4,
+            None = 0
         }
     }
 
@@ -127,7 +128,8 @@ namespace MiviTro.Geometry
             DegreesMinutesSeconds = 1,
             CenTesimalDegree = 2,
             NewGrade = 3,
-            Mill = 4
+            Mill = 4,
+            Deg = 0
         }
 
         public enum AZeroSuppression

@@ -451,7 +451,7 @@ namespace MiviTro.Geometry
         }
     }
 
-    public static partial class MatrixProperties
+    public partial class MatrixProperties
     {
         /// <summary>The rotations about X, Y and Z (degrees) of a matrix made as Rx * Ry * Rz.</summary>
         public static void getRotations(Matrix matrix, out double ax, out double ay, out double az)
@@ -467,13 +467,21 @@ namespace MiviTro.Geometry
         public enum ClippingOperation
         {
             VdDifference = 0,
+            GPC_DIFF = 0,
             VdIntersection = 1,
+            GPC_INT = 1,
+            INTERSECTION = 1,
             VdXor = 2,
+            GPC_XOR = 2,
             VdUnion = 3,
             VdRedif = 4,
             DIFFERENCE = 0,
             UNION = 3,
-            GPC_UNION = 3
+            GPC_UNION = 3,
+            Union = 3,
+            OpDiff = 0,
+            OpXor = 2,
+            OpUnion = 3
         }
     }
 }
@@ -495,7 +503,9 @@ namespace MiviTro.Professional.Constants
     public enum VdConstSpaceMode
     {
         vdModel = 0,
-        vdPaper = 1
+        vdPaper = 1,
+        ModelSpace = 0,
+        PaperSpace = 1
     }
 
     public enum VdConstImg
@@ -503,7 +513,11 @@ namespace MiviTro.Professional.Constants
         ShowImage = 1,
         ShowNotAligned = 2,
         UseClipping = 4,
-        Transparency = 8
+        Transparency = 8,
+        ImgDefault = 0,
+        ImgShow = 1,
+        ImgClipped = 4,
+        ImgTransparency = 8
     }
 
     public enum vdConstLight
@@ -540,7 +554,20 @@ namespace MiviTro.Professional.Constants
         XpTSangle = 11,
         VdConstkeySnapAlignment = 11,
         XpLtype = 12,
-        VdConstXLayer = 12
+        VdConstXLayer = 12,
+        nopropertyvalue = 0,
+        PropString = 1,
+        propint = 2,
+        propdouble = 3,
+        prophandle = 4,
+        propByteArray = 5,
+        proppoint = 6,
+        proppoint1 = 7,
+        proppoint3 = 8,
+        proppoint2 = 9,
+        proplong = 13,
+        propdouble2 = 14,
+        propdouble3 = 15
     }
 
     /// <summary>Text line flags under the writer's names.</summary>
@@ -560,6 +587,8 @@ namespace MiviTro.Render
         {
             Wire2d = 0,
             Wireframe2D = 0,
+            kWire2d = 0,
+            kWireFrame2d = 0,
             Wire3d = 1,
             Wireframe3D = 1,
             Hide = 2,
@@ -588,6 +617,7 @@ namespace MiviTro.Render
         public enum VdConstPerspectiveMod
         {
             PerspectON = 0,
+            Add = 0,
             PerspectOFF = 1
         }
 
@@ -616,7 +646,11 @@ namespace MiviTro.Render
         {
             Default = 0,
             ANSI_936 = 936,
-            ANSI_1252 = 1252
+            ANSI_1252 = 1252,
+            ccp_Undefined = -1,
+            ccp_None = 0,
+            txtStandardAnsi = 1252,
+            txtUtf8 = 65001
         }
     }
 
@@ -780,7 +814,19 @@ namespace MiviTro.Professional.vdObjects
             Relative = 3,
             Size = 4,
             Absolute = 5,
-            Polar = 6
+            Polar = 6,
+            transform_none = 0,
+            vdNone = 0,
+            transform_ucs_direction = 1,
+            vdRotation = 1,
+            transform_ecs_vector = 2,
+            vdBreak = 2,
+            transform_wcs_vector = 3,
+            vdReflection = 3,
+            transform_wcs_direction = 4,
+            vdScaling = 4,
+            transform_wcs_displacement = 5,
+            vdTranslation = 5
         }
 
         public string Name { get; set; }
@@ -1110,8 +1156,8 @@ namespace MiviTro.Professional.vdObjects
         public Rectangle paperSize { get; set; } = new Rectangle(0, 0, 827, 1169);
         public Rectangle PrintableAreaMM { get; set; }
         public DoubleArray Penwidth { get; } = new DoubleArray();
-        public Box PrintWindow { get; } = new Box();
-        public PrintScaleValue PrintScale { get; } = new PrintScaleValue();
+        public Box PrintWindow { get; set; } = new Box();
+        public PrintScaleValue PrintScale { get; set; } = new PrintScaleValue();
     }
 
     public partial class vdSectionClip : vdPrimary
@@ -1392,8 +1438,18 @@ namespace MiviTro.Professional.vdCollections
 
 namespace MiviTro.Professional.vdPrimaries
 {
-    public partial class vdFigure
+    public partial class vdFigure : ISupport_grLayer, IUrl, IToolTip, IVDHandle
     {
+        IgrLayer ISupport_grLayer.Layer
+        {
+            get { return Layer; }
+        }
+
+        public ulong HandleId
+        {
+            get { return Handle.Value; }
+        }
+
         public enum VisibilityEnum
         {
             Visible = 0,
@@ -1429,6 +1485,11 @@ namespace MiviTro.Professional.vdPrimaries
             LineWeight = other.LineWeight;
             PenWidth = other.PenWidth;
         }
+    }
+
+    public partial class vdLayer : IgrLayer
+    {
+        public bool VisibleOnForms { get; set; } = true;
     }
 
     public partial class vdLayout
@@ -1634,7 +1695,7 @@ namespace MiviTro.Professional.vdFigures
 
     public partial class vdPolyhatch : vdFigure, IvdHatchFigure
     {
-        public vdCollection<vdCurves> PolyCurves { get; } = new vdCollection<vdCurves>();
+        public vdPolyCurves PolyCurves { get; } = new vdPolyCurves();
         public vdHatchProperties HatchProperties { get; set; }
     }
 
@@ -1770,7 +1831,32 @@ namespace MiviTro.Professional.vdFigures
             TextHeight = DimTextHeightOverride,
             TextHeightGridIndex = 33554432,
             TextHorRotation = DimTextHorAngleOverride,
-            TextVerJust = DimTextVerJustOverride
+            TextVerJust = DimTextVerJustOverride,
+            dimscalefactor = DimScalfOverride,
+            dimarrowsize = DimArrowSizeOverride,
+            dimtextheight = DimTextHeightOverride,
+            dimtextdist = DimTextDistOverride,
+            dimtextverjust = DimTextVerJustOverride,
+            dimtextrotation = DimTextHorAngleOverride,
+            dimtexthorjust = 33554432,
+            dimtextcolor = DimTextColorOverride,
+            dimextlinecolor = DimExtLineColorOverride,
+            dimextlinedist1 = DimExtLineDist1Override,
+            dimextlinedist2 = DimExtLineDist2Override,
+            dimextlinevisible = DimExtLineVisibleOverride,
+            dimadecprecision = DimPrecisionOverride,
+            dimlinerfscale = DimLfacOverride,
+            dimlineisnvisible = DimLineIsInvOverride,
+            dimlunitformat = DimlunitOverride,
+            dimaunit = DimAunitOverride,
+            dimtoleArnce = DimTolOverride,
+            dimToleranceUppervalue = DimtpOverride,
+            dimtolerancelowervalue = DimTmOverride,
+            dimzerosuppress = DimzinOverride,
+            dimAzerosuppress = DimazinOverride,
+            dimpostfix = DimDumstrOverride,
+            dimlinecolor = DimLineColorOverride,
+            dimblock = DimBlkOverride
         }
 
         public VdConstDimTextVerJust TextVerJust { get; set; }
