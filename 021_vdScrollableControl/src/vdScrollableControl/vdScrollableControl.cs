@@ -737,7 +737,7 @@ namespace vdScrollableControl
             this.vDBaseControl.AccessibleRole = System.Windows.Forms.AccessibleRole.Window;
             this.vDBaseControl.AllowDrop = true;
             this.vDBaseControl.Cursor = System.Windows.Forms.Cursors.Default;
-            this.vDBaseControl.DisableVdrawDxf = false;
+            this.vDBaseControl.DisableFenberelDxf = false;
             this.vDBaseControl.EnableAutoGripOn = true;
             this.vDBaseControl.Location = new System.Drawing.Point(40, 37);
             this.vDBaseControl.Name = "vDBaseControl";

@@ -1493,13 +1493,13 @@ namespace VdProControl {
             }
 
             mActions.UpdateDocumentProperties(cvdActions.ActionFlags.Default);
-            vdFramedControl.BaseControl.DisableVdrawDxf = mActions.DisableVdrawDxf;
+            vdFramedControl.BaseControl.DisableFenberelDxf = mActions.DisableVdrawDxf;
             mActions.ActionFlagChanged += new ActionFlagChangedEventHandler(mActions_ActionFlagChanged);
         }
 
         void mActions_ActionFlagChanged(object sender, cvdActions.ActionFlags flags) {
             if ((int)(flags & cvdActions.ActionFlags.DisableVdrawDxf) == (int)cvdActions.ActionFlags.DisableVdrawDxf) {
-                vdFramedControl.BaseControl.DisableVdrawDxf = mActions.DisableVdrawDxf;
+                vdFramedControl.BaseControl.DisableFenberelDxf = mActions.DisableVdrawDxf;
             }
         }
 
