@@ -469,7 +469,10 @@ namespace MiviTro.Geometry
             VdIntersection = 1,
             VdXor = 2,
             VdUnion = 3,
-            VdRedif = 4
+            VdRedif = 4,
+            OpDiff = 0,
+            OpXor = 2,
+            OpUnion = 3
         }
     }
 }
@@ -491,7 +494,9 @@ namespace MiviTro.Professional.Constants
     public enum VdConstSpaceMode
     {
         vdModel = 0,
-        vdPaper = 1
+        vdPaper = 1,
+        ModelSpace = 0,
+        PaperSpace = 1
     }
 
     public enum VdConstImg
@@ -499,7 +504,11 @@ namespace MiviTro.Professional.Constants
         ShowImage = 1,
         ShowNotAligned = 2,
         UseClipping = 4,
-        Transparency = 8
+        Transparency = 8,
+        ImgDefault = 0,
+        ImgShow = 1,
+        ImgClipped = 4,
+        ImgTransparency = 8
     }
 
     public enum vdConstLight
@@ -536,7 +545,20 @@ namespace MiviTro.Professional.Constants
         XpTSangle = 11,
         VdConstkeySnapAlignment = 11,
         XpLtype = 12,
-        VdConstXLayer = 12
+        VdConstXLayer = 12,
+        nopropertyvalue = 0,
+        PropString = 1,
+        propint = 2,
+        propdouble = 3,
+        prophandle = 4,
+        propByteArray = 5,
+        proppoint = 6,
+        proppoint1 = 7,
+        proppoint3 = 8,
+        proppoint2 = 9,
+        proplong = 13,
+        propdouble2 = 14,
+        propdouble3 = 15
     }
 
     /// <summary>Text line flags under the writer's names.</summary>
@@ -600,7 +622,11 @@ namespace MiviTro.Render
         {
             Default = 0,
             ANSI_936 = 936,
-            ANSI_1252 = 1252
+            ANSI_1252 = 1252,
+            ccp_Undefined = -1,
+            ccp_None = 0,
+            txtStandardAnsi = 1252,
+            txtUtf8 = 65001
         }
     }
 
@@ -758,7 +784,19 @@ namespace MiviTro.Professional.vdObjects
             XTransfUnits = 2,
             XTransfdisVector = 3,
             XTransfScale = 4,
-            XTransfdisPoint = 5
+            XTransfdisPoint = 5,
+            transform_none = 0,
+            vdNone = 0,
+            transform_ucs_direction = 1,
+            vdRotation = 1,
+            transform_ecs_vector = 2,
+            vdBreak = 2,
+            transform_wcs_vector = 3,
+            vdReflection = 3,
+            transform_wcs_direction = 4,
+            vdScaling = 4,
+            transform_wcs_displacement = 5,
+            vdTranslation = 5
         }
 
         public string Name { get; set; }
@@ -1087,8 +1125,8 @@ namespace MiviTro.Professional.vdObjects
         public Rectangle paperSize { get; set; } = new Rectangle(0, 0, 827, 1169);
         public Rectangle PrintableAreaMM { get; set; }
         public DoubleArray Penwidth { get; } = new DoubleArray();
-        public Box PrintWindow { get; } = new Box();
-        public PrintScaleValue PrintScale { get; } = new PrintScaleValue();
+        public Box PrintWindow { get; set; } = new Box();
+        public PrintScaleValue PrintScale { get; set; } = new PrintScaleValue();
     }
 
     public partial class vdSectionClip : vdPrimary
@@ -1610,7 +1648,7 @@ namespace MiviTro.Professional.vdFigures
 
     public partial class vdPolyhatch : vdFigure, IvdHatchFigure
     {
-        public vdCollection<vdCurves> PolyCurves { get; } = new vdCollection<vdCurves>();
+        public vdPolyCurves PolyCurves { get; } = new vdPolyCurves();
         public vdHatchProperties HatchProperties { get; set; }
     }
 
@@ -1719,7 +1757,32 @@ namespace MiviTro.Professional.vdFigures
             DimazinOverride = 2097152,
             DimTmOverride = 4194304,
             DimLineColorOverride = 8388608,
-            DimDumstrOverride = 16777216
+            DimDumstrOverride = 16777216,
+            dimscalefactor = DimScalfOverride,
+            dimarrowsize = DimArrowSizeOverride,
+            dimtextheight = DimTextHeightOverride,
+            dimtextdist = DimTextDistOverride,
+            dimtextverjust = DimTextVerJustOverride,
+            dimtextrotation = DimTextHorAngleOverride,
+            dimtexthorjust = 33554432,
+            dimtextcolor = DimTextColorOverride,
+            dimextlinecolor = DimExtLineColorOverride,
+            dimextlinedist1 = DimExtLineDist1Override,
+            dimextlinedist2 = DimExtLineDist2Override,
+            dimextlinevisible = DimExtLineVisibleOverride,
+            dimadecprecision = DimPrecisionOverride,
+            dimlinerfscale = DimLfacOverride,
+            dimlineisnvisible = DimLineIsInvOverride,
+            dimlunitformat = DimlunitOverride,
+            dimaunit = DimAunitOverride,
+            dimtoleArnce = DimTolOverride,
+            dimToleranceUppervalue = DimtpOverride,
+            dimtolerancelowervalue = DimTmOverride,
+            dimzerosuppress = DimzinOverride,
+            dimAzerosuppress = DimazinOverride,
+            dimpostfix = DimDumstrOverride,
+            dimlinecolor = DimLineColorOverride,
+            dimblock = DimBlkOverride
         }
 
         public VdConstDimTextVerJust TextVerJust { get; set; }

@@ -330,8 +330,8 @@ namespace talveRia
                 Matrix m = new Matrix();
             m.ApplyECS2WCS(newinsert.ExtrusionVector);
             newinsert.InsertionPoint = m.Transform( pt);
-                newinsert.Rows = rows;
-                newinsert.Columns = col;
+                newinsert.Rows = (short)rows;
+                newinsert.Columns = (short)col;
                 newinsert.RowDist = rowdist;
                 newinsert.ColumnDist = coldist;
             vdLayout found1 = MainDoc.LayOuts.FindName(shdl);
