@@ -597,19 +597,18 @@ namespace MiviTro.Professional.vdObjects
         }
     }
 
+    public partial class vdGlobalRenderProperties
+    {
+        /// <summary>Whether the cross-hair cursor is drawn in the drawing area.</summary>
+        public bool ShowCursor { get; set; } = true;
+    }
+
     public partial class vdProgressMeter
     {
-        public double Percent { get; private set; }
-
         /// <summary>True when no task runs.</summary>
         public bool IsEmpty
         {
             get { return Task == null; }
-        }
-
-        public void SetProgressBarPercent(double percent)
-        {
-            Percent = percent;
         }
     }
 
@@ -673,7 +672,6 @@ namespace MiviTro.Professional.vdPrimaries
     /// each event is kept as the last one the layout got.</summary>
     public partial class vdLayout
     {
-        public vdRender Render { get; } = new vdRender();
         public string LastEvent { get; private set; }
 
         private void Got(string name) { LastEvent = name; }
@@ -757,24 +755,6 @@ namespace MiviTro.Professional.vdCollections
             }
         }
     }
-
-    public partial class StringArray
-    {
-        public bool Contains(string item, bool ignoreCase)
-        {
-            return FindIndex(s => string.Compare(s, item, ignoreCase) == 0) >= 0;
-        }
-    }
-}
-
-namespace MiviTro.Generics
-{
-    public partial class vdArray<T>
-    {
-        public vdArray() { }
-
-        public vdArray(int capacity) : base(capacity) { }
-    }
 }
 
 namespace MiviTro.Geometry
@@ -819,7 +799,6 @@ namespace MiviTro.Render
 {
     public partial class vdRender
     {
-        public System.Drawing.Color BkColor { get; set; } = System.Drawing.Color.White;
         public VdConstPerspectiveMod PerspectiveMod { get; set; } = VdConstPerspectiveMod.PerspectOFF;
         public double PerspectiveViewWidth { get; set; }
         public double PerspectiveViewHeight { get; set; }

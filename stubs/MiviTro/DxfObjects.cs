@@ -99,7 +99,7 @@ namespace MiviTro.Professional.vdObjects
         public string Subject { get; set; } = "";
         public string Title { get; set; } = "";
         public int DoublePrecision { get; set; } = 15;
-        public int ImportDWGFlags { get; set; }
+        public ImportDWGFlagsEnum ImportDWGFlags { get; set; }
 
     }
 
