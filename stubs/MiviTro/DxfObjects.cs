@@ -99,7 +99,7 @@ namespace MiviTro.Professional.vdObjects
         public string Subject { get; set; } = "";
         public string Title { get; set; } = "";
         public int DoublePrecision { get; set; } = 15;
-        public int ImportDWGFlags { get; set; }
+        public ImportDWGFlagsEnum ImportDWGFlags { get; set; }
 
     }
 
@@ -130,6 +130,13 @@ namespace MiviTro.Professional.vdObjects
 
     public partial class vdProgressMeter
     {
+    }
+
+    public partial class vdProgressMeter
+    {
+        public void SetProgressBarPercent(double percent)
+        {
+        }
     }
 
     public partial class vdBoolStack

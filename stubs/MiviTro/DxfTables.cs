@@ -56,6 +56,8 @@ namespace MiviTro.Render
             PaperspaceLTScale = 1
         }
 
+        public System.Drawing.Color BkColor { get; set; } = System.Drawing.Color.Black;
+
     }
 
     public partial class grTextStyle
@@ -143,6 +145,8 @@ namespace MiviTro.Professional.vdPrimaries
     public partial class vdLayout
     {
         public vdRender.ViewportLTScaleFlag ViewportLTScale { get; set; }
+        public vdRender Render { get; } = new vdRender();
+
         /// <summary>Takes the view and plot settings of <paramref name="other"/>; the entities stay.</summary>
         public void MatchPropertiesWithoutEntities(vdLayout other, vdDocument document)
         {
@@ -495,6 +499,10 @@ namespace MiviTro.Professional.vdCollections
             Clear();
         }
 
+        public bool Contains(string item, bool ignoreCase)
+        {
+            return Exists(s => string.Equals(s, item, ignoreCase ? StringComparison.OrdinalIgnoreCase : StringComparison.Ordinal));
+        }
     }
 }
 
