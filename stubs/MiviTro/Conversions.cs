@@ -95,6 +95,7 @@ namespace MiviTro.Generics
         {
             Add(item);
         }
+
     }
 }
 

@@ -254,12 +254,6 @@ namespace MiviTro.Geometry
         public gPoint LowerRight { get { return IsEmpty ? new gPoint() : new gPoint(UpperRight.x, LowerLeft.y, LowerLeft.z); } }
     }
 
-    /// <summary>The rotation of a matrix about Z (radians).</summary>
-    public partial class MatrixRotation
-    {
-        public double Zangle { get; set; }
-    }
-
     public partial class Matrix
     {
         public Matrix(Matrix other)
@@ -335,10 +329,6 @@ namespace MiviTro.Geometry
             return m;
         }
 
-        public MatrixRotation Properties
-        {
-            get { return new MatrixRotation { Zangle = Globals.FixAngle(Math.Atan2(A10, A00)) }; }
-        }
     }
 
     public static partial class Globals
