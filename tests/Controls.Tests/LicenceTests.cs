@@ -1,0 +1,17 @@
+using System.ComponentModel;
+using MiviTro.Professional.Control;
+using Xunit;
+
+namespace Controls.Tests
+{
+    // Each licensed control validates its licence when it is created; the engine's licence provider refuses here.
+    public class LicenceTests
+    {
+        [Fact]
+        public void BaseControlIsRefusedItsLicence()
+        {
+            var e = Assert.Throws<LicenseException>(() => new MiviTroBaseControl());
+            Assert.Equal(typeof(MiviTroBaseControl), e.LicensedType);
+        }
+    }
+}
