@@ -13,5 +13,12 @@ namespace Controls.Tests
             var e = Assert.Throws<LicenseException>(() => new MiviTroBaseControl());
             Assert.Equal(typeof(MiviTroBaseControl), e.LicensedType);
         }
+
+        [Fact]
+        public void ScrollableControlIsRefusedItsLicence()
+        {
+            var e = Assert.Throws<LicenseException>(() => new vdScrollableControl.vdScrollableControl());
+            Assert.Equal(typeof(vdScrollableControl.vdScrollableControl), e.LicensedType);
+        }
     }
 }
