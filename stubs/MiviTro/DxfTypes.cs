@@ -11,6 +11,10 @@ namespace MiviTro.Generics
 {
     public partial class vdArray<T> : List<T>
     {
+        public void RemoveAll()
+        {
+            Clear();
+        }
     }
 }
 

@@ -1,0 +1,24 @@
+using System.ComponentModel;
+using MiviTro.Professional.Control;
+using Xunit;
+
+namespace Controls.Tests
+{
+    // Each licensed control validates its licence when it is created; the engine's licence provider refuses here.
+    public class LicenceTests
+    {
+        [Fact]
+        public void BaseControlIsRefusedItsLicence()
+        {
+            var e = Assert.Throws<LicenseException>(() => new MiviTroBaseControl());
+            Assert.Equal(typeof(MiviTroBaseControl), e.LicensedType);
+        }
+
+        [Fact]
+        public void ScrollableControlIsRefusedItsLicence()
+        {
+            var e = Assert.Throws<LicenseException>(() => new vdScrollableControl.vdScrollableControl());
+            Assert.Equal(typeof(vdScrollableControl.vdScrollableControl), e.LicensedType);
+        }
+    }
+}
