@@ -144,6 +144,11 @@ namespace MiviTro.Professional.vdPrimaries
 {
     public partial class vdLayout
     {
+        public vdLayout()
+        {
+            Entities.Owner = this;
+        }
+
         public vdRender.ViewportLTScaleFlag ViewportLTScale { get; set; }
         public vdRender Render { get; } = new vdRender();
 
@@ -194,6 +199,11 @@ namespace MiviTro.Professional.vdPrimaries
 
     public partial class vdBlock
     {
+        public vdBlock()
+        {
+            Entities.Owner = this;
+        }
+
     }
 
     public partial class vdImageDef

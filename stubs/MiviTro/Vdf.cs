@@ -754,7 +754,8 @@ namespace MiviTro.Professional.vdObjects
 
         public void SetValueFromString(string hex)
         {
-            Value = string.IsNullOrEmpty(hex) ? 0 : Convert.ToUInt64(hex, 16);
+            ulong value;
+            Value = ulong.TryParse((hex ?? "").Trim(), System.Globalization.NumberStyles.HexNumber, null, out value) ? value : 0;
         }
 
         public override string ToString()
@@ -1104,6 +1105,7 @@ namespace MiviTro.Professional.vdObjects
             ActiveLayer = ActiveLayer ?? Layers.FindName("0");
             ActiveTextStyle = ActiveTextStyle ?? TextStyles.FindName("Standard");
             ActiveDimStyle = ActiveDimStyle ?? DimStyles.FindName("Standard");
+            ActiveDimStyle.TextStyle = ActiveDimStyle.TextStyle ?? TextStyles.FindName("Standard");
             ActiveLineType = ActiveLineType ?? LineTypes.ByLayer;
         }
     }

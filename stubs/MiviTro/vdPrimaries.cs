@@ -90,7 +90,7 @@ namespace MiviTro.Professional.vdPrimaries
     public partial class vdLineType : vdPrimary
     {
         public string Name { get; set; }
-        public string Comment { get; set; }
+        public string Comment { get; set; } = "";
         public vdLinetypeSegments Segments { get; } = new vdLinetypeSegments();
         public LineType.LineTypeDrawMethod DrawMethod { get; set; }
         public bool IsDPIScale { get; set; }

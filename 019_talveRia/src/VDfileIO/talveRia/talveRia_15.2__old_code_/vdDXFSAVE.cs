@@ -368,8 +368,8 @@ namespace talveRia
         {
             if (fig is IvdProxyFigure) return figuretype.Proxy;
             else if (fig is vdLine) return figuretype.line;
-            else if (fig is vdCircle) return figuretype.circle;
             else if (fig is vdArc) return figuretype.arc;
+            else if (fig is vdCircle) return figuretype.circle;
             else if (fig is vdEllipse) return figuretype.ellipse;
             else if (fig is vdPolyline) return figuretype.polyline;
             else if (fig is vdAttribDef) return figuretype.attdef;

@@ -1,0 +1,150 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Text;
+using MiviTro.Geometry;
+using MiviTro.Professional.vdFigures;
+using MiviTro.Professional.vdObjects;
+using MiviTro.Professional.vdPrimaries;
+using talveRia;
+using Xunit;
+
+namespace Formats.Tests
+{
+    public class DxfTests
+    {
+        /// <summary>A document with a layer, lines, a circle, an arc, a polyline and a text.</summary>
+        private static vdDocument SampleDocument()
+        {
+            var doc = new vdDocument();
+            doc.EnsureDefaults();
+            var layer = doc.Layers.Add("Steel");
+            layer.PenColor.OldColorIndex = 1;
+            vdFigure[] figures =
+            {
+                new vdLine(new gPoint(0, 0), new gPoint(100, 0)),
+                new vdLine(new gPoint(100, 0), new gPoint(100, 50)),
+                new vdCircle { Center = new gPoint(50, 25), Radius = 10 },
+                new vdArc { Center = new gPoint(20, 20), Radius = 5, StartAngle = 0, EndAngle = Math.PI / 2 },
+                new vdPolyline { VertexList = { new gPoint(0, 60), new gPoint(30, 70), new gPoint(60, 60) } },
+                new vdText { TextString = "C1", InsertionPoint = new gPoint(5, 80), Height = 2.5, Style = doc.TextStyles.Standard },
+            };
+            foreach (var figure in figures)
+            {
+                figure.Layer = layer;
+                figure.LineType = doc.LineTypes.ByLayer;
+                doc.Model.Entities.AddItem(figure);
+            }
+            return doc;
+        }
+
+        private static string F(double value)
+        {
+            return Math.Round(value, 6).ToString(CultureInfo.InvariantCulture);
+        }
+
+        private static string Describe(vdObject entity)
+        {
+            var figure = (vdFigure)entity;
+            string geometry;
+            switch (figure)
+            {
+                case vdArc a: geometry = $"{F(a.Center.x)},{F(a.Center.y)} r{F(a.Radius)} {F(a.StartAngle)}-{F(a.EndAngle)}"; break;
+                case vdCircle c: geometry = $"{F(c.Center.x)},{F(c.Center.y)} r{F(c.Radius)}"; break;
+                case vdLine l: geometry = $"{F(l.StartPoint.x)},{F(l.StartPoint.y)} {F(l.EndPoint.x)},{F(l.EndPoint.y)}"; break;
+                case vdPolyline p: geometry = string.Join(" ", p.VertexList.Select(v => $"{F(v.x)},{F(v.y)}")); break;
+                case vdText t: geometry = $"{t.TextString} {F(t.InsertionPoint.x)},{F(t.InsertionPoint.y)} h{F(t.Height)}"; break;
+                default: geometry = ""; break;
+            }
+            return $"{figure.GetType().Name} {figure.Layer.Name} {geometry}";
+        }
+
+        private static vdDocument SaveAndOpen(vdDocument doc, string version, Func<string, string> convert = null)
+        {
+            string path = Path.Combine(Path.GetTempPath(), "dxf-" + Guid.NewGuid().ToString("N") + ".dxf");
+            try
+            {
+                doc.FileProperties.ExternalFileVersion = version;
+                Assert.True(new vdDXFSAVE().SaveDXF(doc, path));
+                if (convert != null)
+                    path = convert(path);
+                var read = new vdDocument();
+                Assert.True(new vdDXFopen().LoadDXF(read, path));
+                return read;
+            }
+            finally
+            {
+                File.Delete(path);
+            }
+        }
+
+        private static void AssertSameDrawing(vdDocument doc, vdDocument read)
+        {
+            Assert.Equal(doc.Model.Entities.Select(Describe), read.Model.Entities.Select(Describe));
+            var layer = read.Layers.FindName("Steel");
+            Assert.NotNull(layer);
+            Assert.Equal(1, layer.PenColor.OldColorIndex);
+        }
+
+        // DXF: a document saved as DXF R12 and as DXF 2004 opens back into a new document with the same entities,
+        // layers and coordinates.
+        [Theory]
+        [InlineData("DXF12")]
+        [InlineData("DXF2004")]
+        public void DocumentSavedAsDxfOpensBackEqual(string version)
+        {
+            var doc = SampleDocument();
+            AssertSameDrawing(doc, SaveAndOpen(doc, version));
+        }
+
+        // DXF: a binary DXF (the 2004 file written as binary records) opens into the same document.
+        [Fact]
+        public void BinaryDxfOpens()
+        {
+            var doc = SampleDocument();
+            AssertSameDrawing(doc, SaveAndOpen(doc, "DXF2004", ToBinaryDxf));
+        }
+
+        /// <summary>Writes the records of an ASCII DXF file as a binary DXF file (R2000 layout: 2-byte group codes).</summary>
+        private static string ToBinaryDxf(string asciiPath)
+        {
+            string[] lines = File.ReadAllLines(asciiPath, Encoding.GetEncoding(1252));
+            string binaryPath = asciiPath + ".bin.dxf";
+            using (var writer = new BinaryWriter(File.Create(binaryPath), Encoding.GetEncoding(1252)))
+            {
+                writer.Write(Encoding.ASCII.GetBytes("AutoCAD Binary DXF\r\n\u001a\0"));
+                for (int i = 0; i + 1 < lines.Length; i += 2)
+                {
+                    short code = short.Parse(lines[i].Trim(), CultureInfo.InvariantCulture);
+                    string value = lines[i + 1];
+                    if (code == 999)
+                        continue;
+                    writer.Write(code);
+                    if ((code >= 10 && code < 60) || (code >= 110 && code < 150) || (code >= 210 && code < 240) || (code >= 460 && code < 480) || (code >= 1010 && code < 1060))
+                        writer.Write(double.Parse(value, CultureInfo.InvariantCulture));
+                    else if ((code >= 60 && code < 80) || (code >= 170 && code < 180) || (code >= 270 && code < 290) || (code >= 370 && code < 390) || (code >= 400 && code < 410) || (code >= 450 && code < 460) || (code >= 1060 && code < 1071))
+                        writer.Write(short.Parse(value.Trim(), CultureInfo.InvariantCulture));
+                    else if ((code >= 90 && code < 100) || (code >= 420 && code < 430) || (code >= 440 && code < 450) || code == 1071)
+                        writer.Write(int.Parse(value.Trim(), CultureInfo.InvariantCulture));
+                    else if (code >= 290 && code < 300)
+                        writer.Write(byte.Parse(value.Trim(), CultureInfo.InvariantCulture));
+                    else if (code == 1004 || (code >= 310 && code < 320))
+                    {
+                        byte[] bytes = Enumerable.Range(0, value.Length / 2).Select(k => Convert.ToByte(value.Substring(k * 2, 2), 16)).ToArray();
+                        writer.Write((byte)bytes.Length);
+                        writer.Write(bytes);
+                    }
+                    else
+                    {
+                        writer.Write(Encoding.GetEncoding(1252).GetBytes(value));
+                        writer.Write((byte)0);
+                    }
+                }
+            }
+            File.Delete(asciiPath);
+            return binaryPath;
+        }
+    }
+}
