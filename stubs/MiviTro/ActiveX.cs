@@ -204,14 +204,13 @@ namespace MiviTro.Professional.vdObjects
     }
 
     /// <summary>Interactive input from the user: the stand-in has no view to take input from, so every request reports no input.</summary>
-    public class vdActionUtility
+    public partial class vdActionUtility
     {
         public object getUserPoint() { return null; }
         public object getUserRefPoint(gPoint reference) { return null; }
         public object getUserRect(gPoint reference) { return null; }
         public object getUserAngle(gPoint reference) { return null; }
         public object getUserDist(gPoint reference) { return null; }
-        public string getUserString() { return null; }
 
         public MiviTro.Actions.StatusCode getUserPointDCS(out gPoint point)
         {
@@ -277,14 +276,11 @@ namespace MiviTro.Professional.vdObjects
         public vdDocument Document { get { return this; } }
         public bool IsModified { get; set; }
 
-        public vdRender ActiveActionRender { get { return ActiveLayOut.Render; } }
-        public vdActionUtility ActionUtility { get; } = new vdActionUtility();
         public LockLayerMethodEnum LockLayerMethod { get; set; }
         public vdProxyClasses ProxyClasses { get; } = new vdProxyClasses();
 
         public Matrix World2ViewMatrix { get { return ActiveLayOut.World2ViewMatrix; } }
         public Matrix View2WorldMatrix { get { return ActiveLayOut.World2ViewMatrix.GetInvertion(); } }
-        public Matrix World2UserMatrix { get { return ActiveLayOut.World2UserMatrix; } }
         public Matrix User2WorldMatrix { get { return ActiveLayOut.User2WorldMatrix; } }
         public Matrix World2PixelMatrix { get { return ActiveLayOut.World2ViewMatrix; } }
 
@@ -304,7 +300,6 @@ namespace MiviTro.Professional.vdObjects
         public VdConstVerJust ActiveTextVerJustify { get; set; }
         public bool ExtendedDeletedCheck { get; set; }
         public System.Windows.Forms.Keys OsnapDialogKey { get; set; }
-        public bool DisableRedraw { get; set; }
         public bool EnableAutoFocus { get; set; }
         public bool DisableXrefToolTips { get; set; }
         public bool DisableShowPrinterPaper { get; set; }

@@ -12,14 +12,6 @@ using MiviTro.Render;
 
 namespace MiviTro.Actions
 {
-    public enum StatusCode
-    {
-        Success = 0,
-        Succeeded = 0,
-        Cancel = 1,
-        Runing = 2
-    }
-
     /// <summary>An interactive action: with no view to take input from, it finishes cancelled.</summary>
     public partial class BaseAction
     {
@@ -132,12 +124,7 @@ namespace MiviTro.Professional.ActionUtilities
     /// given in <see cref="Commands"/> and reports it taken.</summary>
     public partial class vdCommandAction
     {
-        public vdCommandAction(vdDocument document)
-        {
-            Document = document;
-        }
-
-        public vdDocument Document { get; private set; }
+        public vdDocument Document { get { return mDocument; } }
         public List<KeyValuePair<string, object[]>> Commands { get; } = new List<KeyValuePair<string, object[]>>();
         public int OpenLoops { get; private set; }
 

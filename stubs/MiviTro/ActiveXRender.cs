@@ -48,7 +48,6 @@ namespace MiviTro.Render
         public Bitmap MemoryBitmap { get; set; }
         public double CurveResPixelSize { get; set; }
         public bool IsBlackAndWhite { get; set; }
-        public Matrix View2Worldmatrix { get; set; } = new Matrix();
         public vdGdiPenStyle LockPenStyle { get; set; }
 
         /// <summary>No view here: the world point is the view point taken through the view-to-world matrix.</summary>
@@ -108,7 +107,6 @@ namespace MiviTro.Render
 
     public partial class ClipRect
     {
-        public bool Contains(gPoint point) { return point.x >= Left && point.x <= Right && point.y >= Bottom && point.y <= Top; }
     }
 
     public partial class LineTypeSegment

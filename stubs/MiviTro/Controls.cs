@@ -11,6 +11,7 @@ using MiviTro.Actions;
 using MiviTro.Geometry;
 using MiviTro.Generics;
 using MiviTro.Professional.Actions;
+using MiviTro.Professional.ActionUtilities;
 using MiviTro.Professional.vdCollections;
 using MiviTro.Professional.vdObjects;
 using MiviTro.Professional.vdPrimaries;
@@ -61,7 +62,7 @@ namespace MiviTro.Actions
     }
 }
 
-namespace MiviTro.Professional.Actions
+namespace MiviTro.Professional.ActionUtilities
 {
     /// <summary>The document's command action: it hands prompts to the document's OnPrompt handlers.</summary>
     public partial class vdCommandAction
@@ -601,19 +602,18 @@ namespace MiviTro.Professional.vdObjects
         }
     }
 
+    public partial class vdGlobalRenderProperties
+    {
+        /// <summary>Whether the cross-hair cursor is drawn in the drawing area.</summary>
+        public bool ShowCursor { get; set; } = true;
+    }
+
     public partial class vdProgressMeter
     {
-        public double Percent { get; private set; }
-
         /// <summary>True when no task runs.</summary>
         public bool IsEmpty
         {
             get { return Task == null; }
-        }
-
-        public void SetProgressBarPercent(double percent)
-        {
-            Percent = percent;
         }
     }
 
@@ -691,7 +691,6 @@ namespace MiviTro.Professional.vdPrimaries
     /// each event is kept as the last one the layout got.</summary>
     public partial class vdLayout
     {
-        public vdRender Render { get; } = new vdRender();
         public string LastEvent { get; private set; }
 
         private void Got(string name) { LastEvent = name; }
@@ -775,24 +774,6 @@ namespace MiviTro.Professional.vdCollections
             }
         }
     }
-
-    public partial class StringArray
-    {
-        public bool Contains(string item, bool ignoreCase)
-        {
-            return FindIndex(s => string.Compare(s, item, ignoreCase) == 0) >= 0;
-        }
-    }
-}
-
-namespace MiviTro.Generics
-{
-    public partial class vdArray<T>
-    {
-        public vdArray() { }
-
-        public vdArray(int capacity) : base(capacity) { }
-    }
 }
 
 namespace MiviTro.Geometry
@@ -837,7 +818,6 @@ namespace MiviTro.Render
 {
     public partial class vdRender
     {
-        public System.Drawing.Color BkColor { get; set; } = System.Drawing.Color.White;
         public VdConstPerspectiveMod PerspectiveMod { get; set; } = VdConstPerspectiveMod.PerspectOFF;
         public double PerspectiveViewWidth { get; set; }
         public double PerspectiveViewHeight { get; set; }

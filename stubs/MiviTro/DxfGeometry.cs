@@ -374,5 +374,8 @@ namespace MiviTro.Generics
 {
     public partial class vdArray<T>
     {
+        public vdArray() { }
+
+        public vdArray(int capacity) : base(capacity) { }
     }
 }

@@ -56,6 +56,8 @@ namespace MiviTro.Render
             PaperspaceLTScale = 1
         }
 
+        public System.Drawing.Color BkColor { get; set; } = System.Drawing.Color.Black;
+
     }
 
     public partial class grTextStyle
@@ -142,7 +144,14 @@ namespace MiviTro.Professional.vdPrimaries
 {
     public partial class vdLayout
     {
+        public vdLayout()
+        {
+            Entities.Owner = this;
+        }
+
         public vdRender.ViewportLTScaleFlag ViewportLTScale { get; set; }
+        public vdRender Render { get; } = new vdRender();
+
         /// <summary>Takes the view and plot settings of <paramref name="other"/>; the entities stay.</summary>
         public void MatchPropertiesWithoutEntities(vdLayout other, vdDocument document)
         {
@@ -190,6 +199,11 @@ namespace MiviTro.Professional.vdPrimaries
 
     public partial class vdBlock
     {
+        public vdBlock()
+        {
+            Entities.Owner = this;
+        }
+
     }
 
     public partial class vdImageDef
@@ -495,6 +509,10 @@ namespace MiviTro.Professional.vdCollections
             Clear();
         }
 
+        public bool Contains(string item, bool ignoreCase)
+        {
+            return Exists(s => string.Equals(s, item, ignoreCase ? StringComparison.OrdinalIgnoreCase : StringComparison.Ordinal));
+        }
     }
 }
 

@@ -10,9 +10,14 @@ namespace MiviTro.Professional.vdObjects
 {
     public partial class vdPrimary : vdObject
     {
-        /// <summary>The stand-in document has no active settings to copy: the object keeps its own.</summary>
+        /// <summary>A figure with no layer or line type takes the document's active ones; the rest it keeps.</summary>
         public void setDocumentDefaults()
         {
+            MiviTro.Professional.vdPrimaries.vdFigure figure = this as MiviTro.Professional.vdPrimaries.vdFigure;
+            if (figure == null || Document == null)
+                return;
+            figure.Layer = figure.Layer ?? Document.ActiveLayer;
+            figure.LineType = figure.LineType ?? Document.ActiveLineType;
         }
 
     }
@@ -89,7 +94,7 @@ namespace MiviTro.Professional.vdPrimaries
     public partial class vdLineType : vdPrimary
     {
         public string Name { get; set; }
-        public string Comment { get; set; }
+        public string Comment { get; set; } = "";
         public vdLinetypeSegments Segments { get; set; } = new vdLinetypeSegments();
         public LineType.LineTypeDrawMethod DrawMethod { get; set; }
         public bool IsDPIScale { get; set; }
