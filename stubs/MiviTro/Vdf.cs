@@ -475,7 +475,10 @@ namespace MiviTro.Geometry
             VdUnion = 3,
             GPC_UNION = 3,
             Union = 3,
-            VdRedif = 4
+            VdRedif = 4,
+            OpDiff = 0,
+            OpXor = 2,
+            OpUnion = 3
         }
     }
 }
@@ -497,7 +500,9 @@ namespace MiviTro.Professional.Constants
     public enum VdConstSpaceMode
     {
         vdModel = 0,
-        vdPaper = 1
+        vdPaper = 1,
+        ModelSpace = 0,
+        PaperSpace = 1
     }
 
     public enum VdConstImg
@@ -505,7 +510,11 @@ namespace MiviTro.Professional.Constants
         ShowImage = 1,
         ShowNotAligned = 2,
         UseClipping = 4,
-        Transparency = 8
+        Transparency = 8,
+        ImgDefault = 0,
+        ImgShow = 1,
+        ImgClipped = 4,
+        ImgTransparency = 8
     }
 
     public enum vdConstLight
@@ -542,7 +551,20 @@ namespace MiviTro.Professional.Constants
         XpTSangle = 11,
         VdConstkeySnapAlignment = 11,
         XpLtype = 12,
-        VdConstXLayer = 12
+        VdConstXLayer = 12,
+        nopropertyvalue = 0,
+        PropString = 1,
+        propint = 2,
+        propdouble = 3,
+        prophandle = 4,
+        propByteArray = 5,
+        proppoint = 6,
+        proppoint1 = 7,
+        proppoint3 = 8,
+        proppoint2 = 9,
+        proplong = 13,
+        propdouble2 = 14,
+        propdouble3 = 15
     }
 
     /// <summary>Text line flags under the writer's names.</summary>
@@ -608,7 +630,11 @@ namespace MiviTro.Render
         {
             Default = 0,
             ANSI_936 = 936,
-            ANSI_1252 = 1252
+            ANSI_1252 = 1252,
+            ccp_Undefined = -1,
+            ccp_None = 0,
+            txtStandardAnsi = 1252,
+            txtUtf8 = 65001
         }
     }
 
@@ -766,7 +792,19 @@ namespace MiviTro.Professional.vdObjects
             XTransfUnits = 2,
             XTransfdisVector = 3,
             XTransfScale = 4,
-            XTransfdisPoint = 5
+            XTransfdisPoint = 5,
+            transform_none = 0,
+            vdNone = 0,
+            transform_ucs_direction = 1,
+            vdRotation = 1,
+            transform_ecs_vector = 2,
+            vdBreak = 2,
+            transform_wcs_vector = 3,
+            vdReflection = 3,
+            transform_wcs_direction = 4,
+            vdScaling = 4,
+            transform_wcs_displacement = 5,
+            vdTranslation = 5
         }
 
         public string Name { get; set; }
@@ -1095,8 +1133,8 @@ namespace MiviTro.Professional.vdObjects
         public Rectangle paperSize { get; set; } = new Rectangle(0, 0, 827, 1169);
         public Rectangle PrintableAreaMM { get; set; }
         public DoubleArray Penwidth { get; } = new DoubleArray();
-        public Box PrintWindow { get; } = new Box();
-        public PrintScaleValue PrintScale { get; } = new PrintScaleValue();
+        public Box PrintWindow { get; set; } = new Box();
+        public PrintScaleValue PrintScale { get; set; } = new PrintScaleValue();
     }
 
     public partial class vdSectionClip : vdPrimary
@@ -1530,22 +1568,10 @@ namespace MiviTro.Professional.vdFigures
 {
     public partial class vdCurve : vdFigure
     {
-        /// <summary>The points the stand-in holds for the curve (a polyline's vertices; none for others).</summary>
-        public virtual gPoints GetSamplePoints(int segments, double width)
-        {
-            return new gPoints();
-        }
     }
 
     public partial class vdPolyline : IvdHatchFigure
     {
-        public override gPoints GetSamplePoints(int segments, double width)
-        {
-            gPoints ret = new gPoints();
-            foreach (Vertex vertex in VertexList)
-                ret.Add(new gPoint(vertex.x, vertex.y, vertex.z));
-            return ret;
-        }
     }
 
     public partial class vdCircle : IvdHatchFigure
@@ -1633,7 +1659,7 @@ namespace MiviTro.Professional.vdFigures
 
     public partial class vdPolyhatch : vdFigure, IvdHatchFigure
     {
-        public vdCollection<vdCurves> PolyCurves { get; } = new vdCollection<vdCurves>();
+        public vdPolyCurves PolyCurves { get; } = new vdPolyCurves();
         public vdHatchProperties HatchProperties { get; set; }
     }
 
@@ -1742,7 +1768,32 @@ namespace MiviTro.Professional.vdFigures
             DimazinOverride = 2097152,
             DimTmOverride = 4194304,
             DimLineColorOverride = 8388608,
-            DimDumstrOverride = 16777216
+            DimDumstrOverride = 16777216,
+            dimscalefactor = DimScalfOverride,
+            dimarrowsize = DimArrowSizeOverride,
+            dimtextheight = DimTextHeightOverride,
+            dimtextdist = DimTextDistOverride,
+            dimtextverjust = DimTextVerJustOverride,
+            dimtextrotation = DimTextHorAngleOverride,
+            dimtexthorjust = 33554432,
+            dimtextcolor = DimTextColorOverride,
+            dimextlinecolor = DimExtLineColorOverride,
+            dimextlinedist1 = DimExtLineDist1Override,
+            dimextlinedist2 = DimExtLineDist2Override,
+            dimextlinevisible = DimExtLineVisibleOverride,
+            dimadecprecision = DimPrecisionOverride,
+            dimlinerfscale = DimLfacOverride,
+            dimlineisnvisible = DimLineIsInvOverride,
+            dimlunitformat = DimlunitOverride,
+            dimaunit = DimAunitOverride,
+            dimtoleArnce = DimTolOverride,
+            dimToleranceUppervalue = DimtpOverride,
+            dimtolerancelowervalue = DimTmOverride,
+            dimzerosuppress = DimzinOverride,
+            dimAzerosuppress = DimazinOverride,
+            dimpostfix = DimDumstrOverride,
+            dimlinecolor = DimLineColorOverride,
+            dimblock = DimBlkOverride
         }
 
         public VdConstDimTextVerJust TextVerJust { get; set; }

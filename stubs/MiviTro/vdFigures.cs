@@ -141,7 +141,12 @@ namespace MiviTro.Professional.vdPrimaries
             None = 1,
             Dither = 2,
             Real = 3,
-            OpenGL_Opacity = 4
+            OpenGL_Opacity = 4,
+            Default = 0,
+            ByLayer = 5,
+            ByBlock = 6,
+            Value = 7,
+            Custom = 8
         }
 
         public vdLayer Layer { get; set; }
