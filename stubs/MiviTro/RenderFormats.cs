@@ -1,6 +1,6 @@
 // Stands in for the MiviTro CAD engine: the render pipeline as the exporters (RenderFormats: SVG, HP-GL, PDF)
-// see it. vdRender holds the render state it is given -- view, size, matrices (a stack over the world-to-view
-// matrix), pen, clip region, the figures being drawn -- and calls the exporters' overrides; it draws nothing
+// see it. vdRender holds the render state it is given -- view, size, matrices (the current one, pushed and
+// popped), pen, clip region, the figures being drawn -- and calls the exporters' overrides; it draws nothing
 // itself and computes no view. Text metrics are the stand-in's plain ones: a character is one em wide.
 using System;
 using System.Collections;
@@ -89,7 +89,6 @@ namespace MiviTro.Render
         public int Height { get; set; } = 1;
         public Point UpperLeft { get; set; }
         public HighLightFilter ActiveHighLightFilter { get; set; }
-        public Matrix World2ViewMatrix { get; set; } = new Matrix();
         public Matrix View2PixelMatrix { get; set; } = new Matrix();
         public Matrix Pixel2ViewMatrix { get; set; } = new Matrix();
         public ClipRegion ClippingRegion { get; } = new ClipRegion();
@@ -97,10 +96,10 @@ namespace MiviTro.Render
         public Stack<object> DrawFigureList { get; } = new Stack<object>();
         public bool Started { get; private set; }
 
-        /// <summary>World to pixel: the world-to-view matrix, then view to pixel.</summary>
+        /// <summary>From the coordinates being drawn to pixels: the current matrix, then view to pixel.</summary>
         public Matrix World2Pixelmatrix
         {
-            get { return World2ViewMatrix * View2PixelMatrix; }
+            get { return CurrentMatrix * View2PixelMatrix; }
         }
 
         /// <summary>The size of a pixel in view units.</summary>

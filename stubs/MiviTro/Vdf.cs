@@ -441,11 +441,12 @@ namespace MiviTro.Geometry
             return ret;
         }
 
+        /// <summary>Puts the transformed points in the list in place of the given ones (which stay as they are).</summary>
         public void Transform(gPoints points)
         {
-            foreach (gPoint point in points)
+            for (int i = 0; i < points.Count; i++)
             {
-                TransformPt(point, point);
+                points[i] = Transform(points[i]);
             }
         }
     }
