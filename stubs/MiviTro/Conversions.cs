@@ -96,6 +96,10 @@ namespace MiviTro.Generics
             Add(item);
         }
 
+        public void RemoveAll()
+        {
+            Clear();
+        }
     }
 }
 

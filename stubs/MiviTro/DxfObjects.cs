@@ -130,6 +130,10 @@ namespace MiviTro.Professional.vdObjects
 
     public partial class vdProgressMeter
     {
+    }
+
+    public partial class vdProgressMeter
+    {
         public void SetProgressBarPercent(double percent)
         {
         }

@@ -57,16 +57,11 @@ namespace MiviTro.Render
         }
 
         public System.Drawing.Color BkColor { get; set; } = System.Drawing.Color.Black;
-        public double ViewSize { get; set; } = 1;
+
     }
 
     public partial class grTextStyle
     {
-        /// <summary>The Windows code page of a drawing code page.</summary>
-        public static int asWinCodePage(int codePage)
-        {
-            return codePage <= 0 ? 1252 : codePage;
-        }
     }
 
     public partial class LineTypeSegment
@@ -84,10 +79,6 @@ namespace MiviTro.Render
 
     public partial class grTextStyleExtra
     {
-        public bool IsUnderLine
-        {
-            get { return (TextLine & TextLineFlags.UnderLine) != 0; }
-        }
     }
 }
 
@@ -540,9 +531,5 @@ namespace MiviTro.Serialize
 
     public static partial class Serializer
     {
-        public static string DoubleToString(double value, string format)
-        {
-            return value.ToString(format, System.Globalization.NumberFormatInfo.InvariantInfo);
-        }
     }
 }

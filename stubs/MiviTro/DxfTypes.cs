@@ -11,10 +11,6 @@ namespace MiviTro.Generics
 {
     public partial class vdArray<T> : List<T>
     {
-        public void RemoveAll()
-        {
-            Clear();
-        }
     }
 }
 

@@ -84,6 +84,7 @@ namespace MiviTro.Render
         public Mode RenderMode { get; set; }
         public vdPalette Palette { get; set; } = vdPalette.Standard();
         public gPoint ViewCenter { get; set; } = new gPoint();
+        public double ViewSize { get; set; } = 1;
         public double VportScale { get; set; } = 1;
         public int Width { get; set; } = 1;
         public int Height { get; set; } = 1;
@@ -351,6 +352,12 @@ namespace MiviTro.Render
         public bool IsgrFont { get; set; }
         public VdConstCodePage BigShxDrawingCodePage { get; set; }
 
+        /// <summary>The Windows code page of a drawing code page (0: the system's ANSI page, 1252 here).</summary>
+        public static int asWinCodePage(int codepage)
+        {
+            return codepage > 0 ? codepage : 1252;
+        }
+
         public char[] StringToCharArray(string str)
         {
             return (str ?? "").ToCharArray();
@@ -390,6 +397,10 @@ namespace MiviTro.Render
 
     public partial class grTextStyleExtra
     {
+        public bool IsUnderLine
+        {
+            get { return (TextLine & TextLineFlags.UnderLine) != 0; }
+        }
     }
 
     public partial class ImageBind
@@ -489,6 +500,11 @@ namespace MiviTro.Serialize
 {
     public static partial class Serializer
     {
+        /// <summary>A number in the invariant culture with the given format.</summary>
+        public static string DoubleToString(double value, string format)
+        {
+            return value.ToString(format, CultureInfo.InvariantCulture);
+        }
     }
 }
 
@@ -496,10 +512,21 @@ namespace MiviTro.Geometry
 {
     public partial class gPoint
     {
+        public gPoint(gPoint point) : this(point.x, point.y, point.z) { }
+
+        public static gPoint operator -(gPoint a, gPoint b)
+        {
+            return new gPoint(a.x - b.x, a.y - b.y, a.z - b.z);
+        }
+
     }
 
     public partial class Vector
     {
+        public double Length
+        {
+            get { return Math.Sqrt(x * x + y * y + z * z); }
+        }
     }
 
     public static partial class Globals
@@ -507,6 +534,10 @@ namespace MiviTro.Geometry
         public const double DefaultVectorEquality = 1e-9;
         public const double DefaultAreaEquality = 1e-9;
 
+        public static bool AreEqual(double a, double b, double equality)
+        {
+            return Math.Abs(a - b) <= equality;
+        }
     }
 
     public partial class gPoints
@@ -555,6 +586,24 @@ namespace MiviTro.Geometry
     /// <summary>The box's corners go lower left, lower right, upper right, upper left.</summary>
     public partial class Box : IEnumerable<gPoint>
     {
+        public Box() { }
+
+        public Box(Box other)
+        {
+            if (other != null && !other.IsEmpty)
+            {
+                AddPoint(other.Min);
+                AddPoint(other.Max);
+            }
+        }
+
+        public double Left { get { return Min.x; } }
+        public double Right { get { return Max.x; } }
+        public double Bottom { get { return Min.y; } }
+        public double Top { get { return Max.y; } }
+        public double Width { get { return Max.x - Min.x; } }
+        public double Height { get { return Max.y - Min.y; } }
+
         public void AddBox(Box other)
         {
             if (other == null || other.IsEmpty)
@@ -586,12 +635,40 @@ namespace MiviTro.Geometry
             get { return new Matrix(); }
         }
 
+        public MatrixProperties Properties
+        {
+            get { return new MatrixProperties(this); }
+        }
+
+        public void ScaleMatrix(double sx, double sy, double sz)
+        {
+            Apply(new double[,] { { sx, 0, 0, 0 }, { 0, sy, 0, 0 }, { 0, 0, sz, 0 }, { 0, 0, 0, 1 } });
+        }
+
+        public void TranslateMatrix(gPoint offset)
+        {
+            TranslateMatrix(offset.x, offset.y, offset.z);
+        }
+
+        /// <summary>Applies <paramref name="other"/> after this matrix.</summary>
+        public void Multiply(Matrix other)
+        {
+            Apply(other.ToArray());
+        }
+
         /// <summary>a then b: the matrix that applies <paramref name="a"/> first.</summary>
         public static Matrix operator *(Matrix a, Matrix b)
         {
             Matrix ret = new Matrix();
             ret.FromArray(a.ToArray());
             ret.Multiply(b);
+            return ret;
+        }
+
+        public gPoint Transform(gPoint point)
+        {
+            gPoint ret = new gPoint();
+            TransformPt(point, ret);
             return ret;
         }
 
@@ -624,23 +701,33 @@ namespace MiviTro.Geometry
         }
     }
 
-    public partial class MatrixRotation
+    public partial class MatrixProperties
     {
-        internal Matrix Source { get; set; }
+        private readonly Matrix _matrix;
+
+        public MatrixProperties(Matrix matrix)
+        {
+            _matrix = matrix;
+        }
 
         public gPoint Scales
         {
             get
             {
-                return new gPoint(Math.Sqrt(Source.A00 * Source.A00 + Source.A10 * Source.A10),
-                                  Math.Sqrt(Source.A01 * Source.A01 + Source.A11 * Source.A11),
-                                  Math.Sqrt(Source.A02 * Source.A02 + Source.A12 * Source.A12 + Source.A22 * Source.A22));
+                return new gPoint(Math.Sqrt(_matrix.A00 * _matrix.A00 + _matrix.A10 * _matrix.A10),
+                                  Math.Sqrt(_matrix.A01 * _matrix.A01 + _matrix.A11 * _matrix.A11),
+                                  Math.Sqrt(_matrix.A02 * _matrix.A02 + _matrix.A12 * _matrix.A12 + _matrix.A22 * _matrix.A22));
             }
+        }
+
+        public double Zangle
+        {
+            get { return Math.Atan2(_matrix.A10, _matrix.A00); }
         }
 
         public gPoint Offset
         {
-            get { return Source.Offset; }
+            get { return _matrix.Offset; }
         }
     }
 
