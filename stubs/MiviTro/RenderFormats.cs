@@ -90,6 +90,7 @@ namespace MiviTro.Render
         public int Height { get; set; } = 1;
         public Point UpperLeft { get; set; }
         public HighLightFilter ActiveHighLightFilter { get; set; }
+        public Matrix World2ViewMatrix { get; set; } = new Matrix();
         public Matrix View2PixelMatrix { get; set; } = new Matrix();
         public Matrix Pixel2ViewMatrix { get; set; } = new Matrix();
         public ClipRegion ClippingRegion { get; } = new ClipRegion();
