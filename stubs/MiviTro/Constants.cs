@@ -27,6 +27,7 @@ namespace MiviTro.Professional.Constants
         Lineweight100 = 100,
         Lineweight106 = 106,
         Lineweight120 = 120,
+        lw_ByBlock = -2,
         LW_0 = 0
     }
 
@@ -51,8 +52,9 @@ namespace MiviTro.Professional.Constants
         VerticalHatch = 12,
         VdFillModeHatchBlock = 13,
         VdFillModeTexture = 13,
-        vdFillModeDisable = 0,
+        vdFillModeNone = 0,
         vdFillModeSolid = 1,
+        vdFillModeDisable = 0,
         VdFillModeHatch = 14,
         VdFillModeHatchUserDefined = 15,
         VdFillModeHatch45 = 16,
@@ -138,14 +140,15 @@ namespace MiviTro.Professional.Constants
         Angular3P = 2,
         Diametric = 3,
         Radius = 4,
+        dimRotated = 0,
+        dimAngular3P = 2,
+        dimDiameter = 3,
+        dimRadial = 4,
         Orthogonal = 0,
         dimRotatedHorVer = 0,
         Angular = 1,
-        dimAngular3P = 2,
         Diameteric = 3,
-        dimDiameter = 3,
         Radial = 4,
-        dimRadial = 4,
         Aligned = 5,
         dimAligned = 5
     }
@@ -186,6 +189,7 @@ namespace MiviTro.Professional.Constants
         SplineFrame = 1,
         CreateSplineFittingPoint = 2,
         OriginalFitPointSpline = 3,
+        vdSplineFlagNone = 0,
         SFlagNONE = 0,
         SFlagSTANDARD = 0,
         SFlagFITTING = 1,

@@ -359,7 +359,11 @@ namespace MiviTro.Professional.vdCollections
             Nochecking = 0,
             Object = 1,
             RemoveInVisibleEntities = 2,
-            CanAddFilter = 3
+            CanAddFilter = 3,
+            None = 4,
+            DoNotCheckDuplicate = 5,
+            Highlight = 6,
+            WITH_ADD_AND_REMOVE_EVENTS = 7
         }
 
         public vdSelection() { }
@@ -617,7 +621,21 @@ namespace MiviTro.Professional.vdObjects
         public enum LockLayerMethodEnum
         {
             None = 0,
-            All = 1
+            All = 1,
+            DoNotFreezeLocked = 2,
+            DoNotLockFrozen = 4,
+            LockReference = 8,
+            FreezeReference = 16,
+            LockOffMode = 32,
+            FreezeOffMode = 64,
+            UnlockSelAble = 128,
+            DONTLOCKPLOTS = 256,
+            lmDocNoSelect = 512,
+            lmDocSnap = 1024,
+            lmDocOffNoFade = 2048,
+            lmDocFade = 4096,
+            lmDocOff = 8192,
+            EnableAll = 16383
         }
 
         private vdDocument mTopMostDocument;

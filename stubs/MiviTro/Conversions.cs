@@ -159,7 +159,7 @@ namespace MiviTro.Professional.vdPrimaries
 
 namespace MiviTro.Professional.vdFigures
 {
-    public partial class vdImage : MiviTro.Professional.vdPrimaries.vdFigure
+    public partial class vdImage : MiviTro.Professional.vdFigures.vdRect
     {
     }
 }

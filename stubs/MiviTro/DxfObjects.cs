@@ -175,7 +175,9 @@ namespace MiviTro.Professional.vdObjects
         public enum BlockColorOperEnum
         {
             vdByBlock = 0,
-            vdByBlockLayer = 1
+            vdByBlockLayer = 1,
+            Normal = 0,
+            FromInsert = 1
         }
 
         public enum InsUnitsEnum

@@ -132,9 +132,12 @@ namespace MiviTro.Render
             get { return DisplayMode.kWire; }
         }
 
+        private int mCurveResolution = 128;
+
         public virtual int CurveResolution
         {
-            get { return 128; }
+            get { return mCurveResolution; }
+            set { mCurveResolution = value; }
         }
 
         public virtual float DpiY

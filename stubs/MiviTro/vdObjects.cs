@@ -41,6 +41,7 @@ namespace MiviTro.Professional.vdObjects
             DimStyles = new vdDimstyles();
             LineTypes = new vdLineTypes();
             Blocks = new vdBlocks();
+            OnCreated();
         }
 
         public vdLayout Model { get; private set; }
@@ -63,6 +64,7 @@ namespace MiviTro.Professional.vdObjects
             vdcByBlock = 1,
             vdcByEntity = 2,
             COL_BYENTITY = 2,
+            ByColor = 2,
             TRUECOLOR = 2
         }
 
