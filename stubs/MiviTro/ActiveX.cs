@@ -204,7 +204,7 @@ namespace MiviTro.Professional.vdObjects
     }
 
     /// <summary>Interactive input from the user: the stand-in has no view to take input from, so every request reports no input.</summary>
-    public class vdActionUtility
+    public partial class vdActionUtility
     {
         public object getUserPoint() { return null; }
         public object getUserRefPoint(gPoint reference) { return null; }

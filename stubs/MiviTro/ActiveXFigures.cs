@@ -474,7 +474,7 @@ namespace MiviTro.Professional.vdCollections
 
         public new IEnumerator<vdFigure> GetEnumerator() { return this.OfType<vdFigure>().GetEnumerator(); }
 
-        public bool AddItem(object item) { return AddItem((vdObject)item); }
+        public bool AddItem(object item) { return base.AddItem((vdObject)item); }
         public bool RemoveItem(object item) { return Remove(item as vdObject); }
         public void InsertAt(int index, object item) { Insert(index, (vdObject)item); }
         public bool FindItem(vdFigure item) { return Contains(item); }

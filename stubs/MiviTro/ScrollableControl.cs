@@ -11,13 +11,6 @@ using MiviTro.Render;
 
 namespace MiviTro.Actions
 {
-    public enum StatusCode
-    {
-        Success = 0,
-        Cancel = 1,
-        Error = 2
-    }
-
     public enum MouseLogicActionEnum
     {
         Standard = 0,
@@ -35,11 +28,6 @@ namespace MiviTro.Geometry
 {
     public partial class Vector
     {
-        /// <summary>True for the world Z axis (0,0,1).</summary>
-        public bool Is001()
-        {
-            return Globals.AreEqual(x, 0, Globals.DefaultLinearEquality) && Globals.AreEqual(y, 0, Globals.DefaultLinearEquality) && Globals.AreEqual(z, 1, Globals.DefaultLinearEquality);
-        }
     }
 
     public static partial class Globals
@@ -93,20 +81,10 @@ namespace MiviTro.Render
         public double Xmax { get { return Right; } }
         public double Ymax { get { return Top; } }
 
-        public bool Contains(gPoint point)
-        {
-            return point.x >= Left && point.x <= Right && point.y >= Bottom && point.y <= Top;
-        }
     }
 
     public partial class vdRender
     {
-        /// <summary>The view-to-world matrix: the inverse of the world-to-view one.</summary>
-        public Matrix View2Worldmatrix
-        {
-            get { return World2ViewMatrix.GetInvertion(); }
-        }
-
         /// <summary>Sets the graphics for fast drawing (no antialiasing, low-quality interpolation).</summary>
         public static void PrepareGraphicsHighSpeed(Graphics graphics)
         {
@@ -172,11 +150,6 @@ namespace MiviTro.Professional.vdObjects
     /// <summary>The document's questions to the user (a string, an entity). The stand-in has no user to ask: each is cancelled.</summary>
     public partial class vdActionUtility
     {
-        public string getUserString()
-        {
-            return null;
-        }
-
         public StatusCode getUserEntity(out vdFigure entity, out gPoint pickPoint, vdDocument.LockLayerMethodEnum lockMethod)
         {
             entity = null;
@@ -188,15 +161,6 @@ namespace MiviTro.Professional.vdObjects
     public partial class vdDocument
     {
         private readonly System.Collections.Generic.Stack<Tuple<gPoint, double>> mZoomHistory = new System.Collections.Generic.Stack<Tuple<gPoint, double>>();
-
-        public vdActionUtility ActionUtility { get; } = new vdActionUtility();
-        public bool DisableRedraw { get; set; }
-        public Matrix World2UserMatrix { get; set; } = new Matrix();
-
-        public vdRender ActiveActionRender
-        {
-            get { return ActiveLayOut.Render; }
-        }
 
         /// <summary>Makes the layout the active one and tells the ActionLayoutActivated handlers.</summary>
         public void SelectActivelayout(vdLayout layout)
@@ -265,8 +229,6 @@ namespace MiviTro.Professional.vdFigures
 {
     public partial class vdViewport
     {
-        public vdRender Render { get; } = new vdRender();
-
         /// <summary>The stand-in computes no extents to zoom to.</summary>
         public void ZoomExtents()
         {
