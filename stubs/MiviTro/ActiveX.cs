@@ -211,6 +211,7 @@ namespace MiviTro.Professional.vdObjects
         public object getUserRect(gPoint reference) { return null; }
         public object getUserAngle(gPoint reference) { return null; }
         public object getUserDist(gPoint reference) { return null; }
+        public string getUserString() { return null; }
 
         public MiviTro.Actions.StatusCode getUserPointDCS(out gPoint point)
         {
@@ -274,6 +275,10 @@ namespace MiviTro.Professional.vdObjects
         }
 
         public vdDocument Document { get { return this; } }
+        public vdRender ActiveActionRender { get { return ActiveLayOut.Render; } }
+        public vdActionUtility ActionUtility { get; } = new vdActionUtility();
+        public Matrix World2UserMatrix { get { return ActiveLayOut.World2UserMatrix; } }
+        public bool DisableRedraw { get; set; }
         public bool IsModified { get; set; }
 
         public LockLayerMethodEnum LockLayerMethod { get; set; }

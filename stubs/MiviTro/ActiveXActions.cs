@@ -205,3 +205,15 @@ namespace MiviTro.Professional.Serialize
     {
     }
 }
+
+namespace MiviTro.Actions
+{
+    public enum StatusCode
+    {
+        Success = 0,
+        Succeeded = 0,
+        Cancel = 1,
+        Error = 2,
+        Runing = 3
+    }
+}

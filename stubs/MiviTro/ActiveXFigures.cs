@@ -342,6 +342,7 @@ namespace MiviTro.Professional.vdFigures
 
     public partial class vdViewport
     {
+        public vdRender Render { get; } = new vdRender();
     }
 
     public partial class vdPolyhatch

@@ -28,6 +28,8 @@ namespace MiviTro.Geometry
 
     public partial class Vector : gPoint
     {
+        public bool Is001() { return x == 0 && y == 0 && z == 1; }
+
 
         /// <summary>The unit normal of the plane through three points; false if they are on one line.</summary>
         public static bool CalculateNormal3P(gPoint p1, gPoint p2, gPoint p3, out Vector normal)

@@ -21,6 +21,8 @@ namespace MiviTro.Render
 {
     public partial class vdRender
     {
+        public Matrix View2Worldmatrix { get; set; } = new Matrix();
+
         public void Clear(Color color) { Clear(color, false); }
 
         public void SetCurrentMatrix(Matrix matrix) { CurrentMatrix = new Matrix(matrix); }
@@ -107,6 +109,7 @@ namespace MiviTro.Render
 
     public partial class ClipRect
     {
+        public bool Contains(gPoint point) { return point.x >= Left && point.x <= Right && point.y >= Bottom && point.y <= Top; }
     }
 
     public partial class LineTypeSegment

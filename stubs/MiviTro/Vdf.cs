@@ -442,11 +442,12 @@ namespace MiviTro.Geometry
             return ret;
         }
 
+        /// <summary>Puts the transformed points in the list in place of the given ones (which stay as they are).</summary>
         public void Transform(gPoints points)
         {
-            foreach (gPoint point in points)
+            for (int i = 0; i < points.Count; i++)
             {
-                TransformPt(point, point);
+                points[i] = Transform(points[i]);
             }
         }
     }
@@ -1594,22 +1595,10 @@ namespace MiviTro.Professional.vdFigures
 {
     public partial class vdCurve : vdFigure
     {
-        /// <summary>The points the stand-in holds for the curve (a polyline's vertices; none for others).</summary>
-        public virtual gPoints GetSamplePoints(int segments, double width)
-        {
-            return new gPoints();
-        }
     }
 
     public partial class vdPolyline : IvdHatchFigure
     {
-        public override gPoints GetSamplePoints(int segments, double width)
-        {
-            gPoints ret = new gPoints();
-            foreach (Vertex vertex in VertexList)
-                ret.Add(new gPoint(vertex.x, vertex.y, vertex.z));
-            return ret;
-        }
     }
 
     public partial class vdCircle : IvdHatchFigure
