@@ -27,7 +27,8 @@ namespace MiviTro.Professional.Constants
         Lineweight100 = 100,
         Lineweight106 = 106,
         Lineweight120 = 120,
-        LW_0 = 0
+        LW_0 = 0,
+        lw_ByBlock = -2,
     }
 
     public enum VdConstFill
@@ -68,7 +69,8 @@ namespace MiviTro.Professional.Constants
         VdFillModeAnsiVert = 26,
         vdFillModeCustom = 27,
         vdFillModeSolidTwo = 28,
-        vdFillModeSolidFour = 29
+        vdFillModeSolidFour = 29,
+        vdFillModeNone = 0,
     }
 
     public enum VdConstHorJust
@@ -147,6 +149,7 @@ namespace MiviTro.Professional.Constants
         Radial = 4,
         dimRadial = 4,
         Aligned = 5,
+        dimRotated = 0,
         dimAligned = 5
     }
 
@@ -191,7 +194,8 @@ namespace MiviTro.Professional.Constants
         SFlagFITTING = 1,
         SFlagCONTROLPOINTS = 2,
         SFlagQUADRATIC = 3,
-        NurbCurve = 4
+        NurbCurve = 4,
+        vdSplineFlagNone = 0,
     }
 
     public enum VdConstTextstyleFlag

@@ -155,7 +155,7 @@ namespace MiviTro.Professional.vdPrimaries
 
 namespace MiviTro.Professional.vdFigures
 {
-    public partial class vdImage : MiviTro.Professional.vdPrimaries.vdFigure
+    public partial class vdImage : MiviTro.Professional.vdFigures.vdRect
     {
     }
 }

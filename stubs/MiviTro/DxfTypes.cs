@@ -139,7 +139,7 @@ namespace MiviTro.Professional.vdFigures
     {
     }
 
-    public partial class vdImage : vdFigure
+    public partial class vdImage
     {
     }
 

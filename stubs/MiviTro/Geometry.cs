@@ -114,7 +114,8 @@ namespace MiviTro.Geometry
             TrailingSuppress = 8,
             SuppressTrailingZeros = 8,
             Suppress = 8,
-            None = 0
+            None = 0,
+            SuppressLeadingZeros = 4,
         }
     }
 
@@ -137,7 +138,8 @@ namespace MiviTro.Geometry
             Feet = 1,
             Inches = 2,
             Suppress = 3,
-            Suppress0 = 3
+            Suppress0 = 3,
+            SuppressLeadingZeros = 3
         }
     }
 }

@@ -15,7 +15,6 @@ namespace MiviTro.Professional.vdObjects
         {
         }
 
-        public bool Deleted { get; set; }
     }
 }
 
@@ -91,7 +90,7 @@ namespace MiviTro.Professional.vdPrimaries
     {
         public string Name { get; set; }
         public string Comment { get; set; }
-        public vdLinetypeSegments Segments { get; } = new vdLinetypeSegments();
+        public vdLinetypeSegments Segments { get; set; } = new vdLinetypeSegments();
         public LineType.LineTypeDrawMethod DrawMethod { get; set; }
         public bool IsDPIScale { get; set; }
     }
