@@ -154,7 +154,7 @@ namespace MiviTro.WinMessages
     /// <summary>Window messages: registered message numbers, posting and dispatching to a control's window procedure.</summary>
     public static partial class MessageManager
     {
-        public struct MSG
+        public partial struct MSG
         {
             public IntPtr hwnd;
             public int message;

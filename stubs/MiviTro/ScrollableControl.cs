@@ -284,3 +284,8 @@ namespace MiviTro.Professional.vdFigures
         }
     }
 }
+
+namespace MiviTro.Professional.vdUnDo { internal static class NamespaceMarker { } }
+namespace MiviTro.Professional.vdFilters { internal static class NamespaceMarker { } }
+namespace MiviTro.Professional.TextUtilities { internal static class NamespaceMarker { } }
+namespace MiviTro.Professional.CustomEventUtilities { internal static class NamespaceMarker { } }

@@ -152,6 +152,7 @@ namespace VDrawI5
 
     public interface vdPalette
     {
+        int VdColorIndexToRGB(short Index);
     }
 
     public interface vdPoint

@@ -20,5 +20,12 @@ namespace Controls.Tests
             var e = Assert.Throws<LicenseException>(() => new vdScrollableControl.vdScrollableControl());
             Assert.Equal(typeof(vdScrollableControl.vdScrollableControl), e.LicensedType);
         }
+
+        [Fact]
+        public void ActiveXCompatibleControlIsRefusedItsLicence()
+        {
+            var e = Assert.Throws<LicenseException>(() => new VdProControl.VdProControl());
+            Assert.Equal(typeof(VdProControl.VdProControl), e.LicensedType);
+        }
     }
 }

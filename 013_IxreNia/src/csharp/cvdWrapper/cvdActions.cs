@@ -32,6 +32,7 @@ namespace IxreNia
             DisableShowPrinterPaper = 0x40000000,
             DisableZoomOnResize = 0x8000000,
             All = 0x4E4026A2,
+            Default = All,
         }
 
         public event ActionFlagChangedEventHandler ActionFlagChanged;

@@ -96,8 +96,8 @@ namespace VdProControl {
         private _DVdrawEvents_CommandLineExecuteEventHandler CommandLineExecuteEvent;
         private MiviTro.Serialize.PropertyDescriptorEvents.FilterVisibilityPropertyDelegate FilterVisibilityPropertyEvent;
         private MiviTro.Serialize.PropertyDescriptorEvents.FilterReadOnlyPropertyDelegate FilterReadOnlyPropertyEvent;
-        private vdPropertyGrid.SelectedGridItemChangedDelegate SelectedGridItemChangedEvent;
-        private vdPropertyGrid.SelectedObjectChangeDelegate SelectedObjectChangeEvent;
+        private global::vdPropertyGrid.SelectedGridItemChangedDelegate SelectedGridItemChangedEvent;
+        private global::vdPropertyGrid.SelectedObjectChangeDelegate SelectedObjectChangeEvent;
         private _DVdrawEvents_JobKeyDownEventHandler ActionKeyDownEvent;
         private _DVdrawEvents_JobKeyPressEventHandler ActionKeyPressEvent;
         private _DVdrawEvents_JobMouseDownEventHandler ActionMouseDownEvent;
@@ -598,20 +598,20 @@ namespace VdProControl {
             remove { this.FilterReadOnlyPropertyEvent = (MiviTro.Serialize.PropertyDescriptorEvents.FilterReadOnlyPropertyDelegate)Delegate.Remove(this.FilterReadOnlyPropertyEvent, value); }
         }
 
-        public event vdPropertyGrid.SelectedGridItemChangedDelegate SelectedGridItemChanged {
+        public event global::vdPropertyGrid.SelectedGridItemChangedDelegate SelectedGridItemChanged {
             [MethodImpl(MethodImplOptions.Synchronized)]
-            add { this.SelectedGridItemChangedEvent = (vdPropertyGrid.SelectedGridItemChangedDelegate)Delegate.Combine(this.SelectedGridItemChangedEvent, value); }
+            add { this.SelectedGridItemChangedEvent = (global::vdPropertyGrid.SelectedGridItemChangedDelegate)Delegate.Combine(this.SelectedGridItemChangedEvent, value); }
 
             [MethodImpl(MethodImplOptions.Synchronized)]
-            remove { this.SelectedGridItemChangedEvent = (vdPropertyGrid.SelectedGridItemChangedDelegate)Delegate.Remove(this.SelectedGridItemChangedEvent, value); }
+            remove { this.SelectedGridItemChangedEvent = (global::vdPropertyGrid.SelectedGridItemChangedDelegate)Delegate.Remove(this.SelectedGridItemChangedEvent, value); }
         }
 
-        public event vdPropertyGrid.SelectedObjectChangeDelegate SelectedObjectChange {
+        public event global::vdPropertyGrid.SelectedObjectChangeDelegate SelectedObjectChange {
             [MethodImpl(MethodImplOptions.Synchronized)]
-            add { this.SelectedObjectChangeEvent = (vdPropertyGrid.SelectedObjectChangeDelegate)Delegate.Combine(this.SelectedObjectChangeEvent, value); }
+            add { this.SelectedObjectChangeEvent = (global::vdPropertyGrid.SelectedObjectChangeDelegate)Delegate.Combine(this.SelectedObjectChangeEvent, value); }
 
             [MethodImpl(MethodImplOptions.Synchronized)]
-            remove { this.SelectedObjectChangeEvent = (vdPropertyGrid.SelectedObjectChangeDelegate)Delegate.Remove(this.SelectedObjectChangeEvent, value); }
+            remove { this.SelectedObjectChangeEvent = (global::vdPropertyGrid.SelectedObjectChangeDelegate)Delegate.Remove(this.SelectedObjectChangeEvent, value); }
         }
 
         public event _DVdrawEvents_JobKeyDownEventHandler ActionKeyDown {
@@ -835,12 +835,12 @@ namespace VdProControl {
             vdFramedControl.BaseControl.ActionStart += new MiviTro.Professional.Control.ActionStartEventHandler(BaseControl_ActionStart);
             vdFramedControl.BaseControl.ActionEnd += new MiviTro.Professional.Control.ActionEndEventHandler(BaseControl_ActionEnd);
             vdFramedControl.BaseControl.ActionError += new MiviTro.Professional.Control.ActionErrorEventHandler(BaseControl_ActionError);
-            vdFramedControl.vdGrid.PropertyValueChanged += new vdPropertyGrid.PropertyValueChangedDelegate(vdGrid_PropertyValueChanged);
+            vdFramedControl.vdGrid.PropertyValueChanged += new global::vdPropertyGrid.PropertyValueChangedDelegate(vdGrid_PropertyValueChanged);
             this.vdFramedControl.CommandLine.CommandExecute += new MiviTro.Professional.vdCommandLine.CommandExecuteEventHandler(CommandLine_CommandExecute);
             vdFramedControl.vdGrid.FilterReadOnlyProperty += new MiviTro.Serialize.PropertyDescriptorEvents.FilterReadOnlyPropertyDelegate(vdGrid_FilterReadOnlyProperty);
             vdFramedControl.vdGrid.FilterVisibilityProperty += new MiviTro.Serialize.PropertyDescriptorEvents.FilterVisibilityPropertyDelegate(vdGrid_FilterVisibilityProperty);
-            vdFramedControl.vdGrid.SelectedGridItemChanged += new vdPropertyGrid.SelectedGridItemChangedDelegate(vdGrid_SelectedGridItemChanged);
-            vdFramedControl.vdGrid.SelectedObjectChange += new vdPropertyGrid.SelectedObjectChangeDelegate(vdGrid_SelectedObjectChange);
+            vdFramedControl.vdGrid.SelectedGridItemChanged += new global::vdPropertyGrid.SelectedGridItemChangedDelegate(vdGrid_SelectedGridItemChanged);
+            vdFramedControl.vdGrid.SelectedObjectChange += new global::vdPropertyGrid.SelectedObjectChangeDelegate(vdGrid_SelectedObjectChange);
         }
 
         void vdGrid_SelectedObjectChange(object newObject, ref bool cancel) {
@@ -934,12 +934,12 @@ namespace VdProControl {
             vdFramedControl.BaseControl.ActionStart -= new MiviTro.Professional.Control.ActionStartEventHandler(BaseControl_ActionStart);
             vdFramedControl.BaseControl.ActionEnd -= new MiviTro.Professional.Control.ActionEndEventHandler(BaseControl_ActionEnd);
             vdFramedControl.BaseControl.ActionError -= new MiviTro.Professional.Control.ActionErrorEventHandler(BaseControl_ActionError);
-            vdFramedControl.vdGrid.PropertyValueChanged -= new vdPropertyGrid.PropertyValueChangedDelegate(vdGrid_PropertyValueChanged);
+            vdFramedControl.vdGrid.PropertyValueChanged -= new global::vdPropertyGrid.PropertyValueChangedDelegate(vdGrid_PropertyValueChanged);
             this.vdFramedControl.CommandLine.CommandExecute -= new MiviTro.Professional.vdCommandLine.CommandExecuteEventHandler(CommandLine_CommandExecute);
             vdFramedControl.vdGrid.FilterReadOnlyProperty -= new MiviTro.Serialize.PropertyDescriptorEvents.FilterReadOnlyPropertyDelegate(vdGrid_FilterReadOnlyProperty);
             vdFramedControl.vdGrid.FilterVisibilityProperty -= new MiviTro.Serialize.PropertyDescriptorEvents.FilterVisibilityPropertyDelegate(vdGrid_FilterVisibilityProperty);
-            vdFramedControl.vdGrid.SelectedGridItemChanged -= new vdPropertyGrid.SelectedGridItemChangedDelegate(vdGrid_SelectedGridItemChanged);
-            vdFramedControl.vdGrid.SelectedObjectChange -= new vdPropertyGrid.SelectedObjectChangeDelegate(vdGrid_SelectedObjectChange);
+            vdFramedControl.vdGrid.SelectedGridItemChanged -= new global::vdPropertyGrid.SelectedGridItemChangedDelegate(vdGrid_SelectedGridItemChanged);
+            vdFramedControl.vdGrid.SelectedObjectChange -= new global::vdPropertyGrid.SelectedObjectChangeDelegate(vdGrid_SelectedObjectChange);
         }
 
         public void CleanUp() {
