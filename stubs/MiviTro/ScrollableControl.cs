@@ -235,3 +235,7 @@ namespace MiviTro.Professional.vdFigures
         }
     }
 }
+namespace MiviTro.Professional.CustomEventUtilities { internal static class NamespaceMarker { } }
+namespace MiviTro.Professional.TextUtilities { internal static class NamespaceMarker { } }
+namespace MiviTro.Professional.vdFilters { internal static class NamespaceMarker { } }
+namespace MiviTro.Professional.vdUnDo { internal static class NamespaceMarker { } }
