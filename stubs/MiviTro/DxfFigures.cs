@@ -18,7 +18,6 @@ namespace MiviTro.Professional.vdPrimaries
         {
             return new gPoints(DefiningPoints());
         }
-
     }
 }
 
@@ -365,7 +364,6 @@ namespace MiviTro.Professional.vdFigures
             SetUnRegisterDocument(document);
         }
     }
-
 }
 
 namespace MiviTro.Professional.vdPrimaries
@@ -382,5 +380,4 @@ namespace MiviTro.Professional.vdPrimaries
             return GetEnumerator();
         }
     }
-
 }

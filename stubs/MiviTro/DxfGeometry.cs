@@ -47,7 +47,6 @@ namespace MiviTro.Geometry
         {
             return new gPoint(a.x + b.x, a.y + b.y, a.z + b.z);
         }
-
     }
 
     public partial class Vector
@@ -71,7 +70,6 @@ namespace MiviTro.Geometry
         {
             return AreEqual(other, Globals.DefaultPointEquality);
         }
-
     }
 
     public partial class Vertex
@@ -274,7 +272,6 @@ namespace MiviTro.Geometry
             m.A20 = ax.z; m.A21 = ay.z; m.A22 = n.z;
             return m;
         }
-
     }
 
     public static partial class Globals
@@ -363,10 +360,6 @@ namespace MiviTro.Geometry
             TransformPt(vertex, result);
             return result;
         }
-    }
-
-    public partial class Box
-    {
     }
 }
 

@@ -15,12 +15,6 @@ namespace MiviTro.Professional.vdObjects
 {
     public partial class vdHandle
     {
-        private static ulong ParseHex(string hex)
-        {
-            ulong value;
-            return ulong.TryParse((hex ?? "").Trim(), System.Globalization.NumberStyles.HexNumber, null, out value) ? value : 0;
-        }
-
         public void InternalSetValue(ulong value)
         {
             Value = value;
@@ -36,7 +30,6 @@ namespace MiviTro.Professional.vdObjects
         {
             if (value > _last) _last = value;
         }
-
     }
 
     public partial class vdObject
@@ -81,11 +74,6 @@ namespace MiviTro.Professional.vdObjects
         {
             get { return System.Drawing.Color.FromArgb(AlphaBlending, Red, Green, Blue); }
         }
-
-    }
-
-    public partial class vdPalette
-    {
     }
 
     public partial class vdXProperty
@@ -100,7 +88,6 @@ namespace MiviTro.Professional.vdObjects
         public string Title { get; set; } = "";
         public int DoublePrecision { get; set; } = 15;
         public ImportDWGFlagsEnum ImportDWGFlags { get; set; }
-
     }
 
     public partial class LoadUnknownObjectsEventArgs
@@ -126,10 +113,6 @@ namespace MiviTro.Professional.vdObjects
     public partial class vdLUnits : vdUnitsSetting
     {
         public LUnits.LUnitType UType { get; set; } = LUnits.LUnitType.Decimal;
-    }
-
-    public partial class vdProgressMeter
-    {
     }
 
     public partial class vdProgressMeter
@@ -189,7 +172,6 @@ namespace MiviTro.Professional.vdObjects
             Meters = 6
         }
 
-        private vdLayout _activeLayOut;
         public vdGroups Groups { get; } = new vdGroups();
         public vdMultilineStyles MultilineStyles { get; } = new vdMultilineStyles();
         public vdGlobalRenderProperties GlobalRenderProperties { get; } = new vdGlobalRenderProperties();

@@ -42,7 +42,6 @@ namespace MiviTro.Professional.Constants
         vdMlineClosePath = 2,
         vdMlineHasMiterVertices = 4
     }
-
 }
 
 namespace MiviTro.Render
@@ -57,11 +56,6 @@ namespace MiviTro.Render
         }
 
         public System.Drawing.Color BkColor { get; set; } = System.Drawing.Color.Black;
-
-    }
-
-    public partial class grTextStyle
-    {
     }
 
     public partial class LineTypeSegment
@@ -75,17 +69,6 @@ namespace MiviTro.Render
     public partial class grTextStyle
     {
         public string Name { get; set; } = "";
-    }
-
-    public partial class grTextStyleExtra
-    {
-    }
-}
-
-namespace MiviTro.DrawElements
-{
-    public partial class grPatternLine
-    {
     }
 }
 
@@ -132,11 +115,6 @@ namespace MiviTro.Professional.vdObjects
             Numerator = numerator;
             Denumerator = denumerator;
         }
-    }
-
-    /// <summary>A layout's plot settings, as given.</summary>
-    public partial class vdPrint
-    {
     }
 }
 
@@ -203,11 +181,6 @@ namespace MiviTro.Professional.vdPrimaries
         {
             Entities.Owner = this;
         }
-
-    }
-
-    public partial class vdImageDef
-    {
     }
 
     public partial class vdGroup
@@ -242,7 +215,6 @@ namespace MiviTro.Professional.vdPrimaries
         public vdLineType ElementLineType { get; set; }
         public VdConstLineWeight ElementLineWeight { get; set; }
     }
-
 }
 
 namespace MiviTro.Professional.vdCollections
@@ -348,7 +320,6 @@ namespace MiviTro.Professional.vdCollections
         {
             return FindByName(name);
         }
-
     }
 
     public partial class vdLineTypes
@@ -421,7 +392,6 @@ namespace MiviTro.Professional.vdCollections
         {
             return FindByName(name);
         }
-
     }
 
     public partial class vdGroups
@@ -465,7 +435,6 @@ namespace MiviTro.Professional.vdCollections
         {
             return FindByName(name);
         }
-
     }
 
     public partial class vdLinetypeSegments
@@ -474,10 +443,6 @@ namespace MiviTro.Professional.vdCollections
         public void UpdateLength()
         {
         }
-    }
-
-    public partial class vdCurves
-    {
     }
 
     public partial class vdPolyCurves

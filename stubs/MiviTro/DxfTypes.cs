@@ -28,10 +28,6 @@ namespace MiviTro.Geometry
     {
     }
 
-    public partial class Box
-    {
-    }
-
     public partial class Int32Array : List<int>
     {
     }
