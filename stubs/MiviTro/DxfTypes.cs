@@ -135,7 +135,7 @@ namespace MiviTro.Professional.vdFigures
     {
     }
 
-    public partial class vdImage : vdFigure
+    public partial class vdImage
     {
     }
 

@@ -132,9 +132,12 @@ namespace MiviTro.Render
             get { return DisplayMode.kWire; }
         }
 
+        private int _curveResolution = 128;
+
         public virtual int CurveResolution
         {
-            get { return 128; }
+            get { return _curveResolution; }
+            set { _curveResolution = value; }
         }
 
         public virtual float DpiY

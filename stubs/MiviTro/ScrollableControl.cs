@@ -14,8 +14,10 @@ namespace MiviTro.Actions
     public enum StatusCode
     {
         Success = 0,
+        Succeeded = 0,
         Cancel = 1,
-        Error = 2
+        Runing = 2,
+        Error = 3
     }
 
     public enum MouseLogicActionEnum
@@ -47,6 +49,15 @@ namespace MiviTro.Geometry
         public static bool AreEqualAngle(double a, double b)
         {
             return AreEqualAngle(a, b, DefaultAngularEquality);
+        }
+    }
+
+    public partial class MatrixProperties
+    {
+        /// <summary>The direction the matrix maps the Z axis to.</summary>
+        public Vector Zdir
+        {
+            get { return _matrix.Zdir; }
         }
     }
 
@@ -273,3 +284,8 @@ namespace MiviTro.Professional.vdFigures
         }
     }
 }
+
+namespace MiviTro.Professional.vdUnDo { internal static class NamespaceMarker { } }
+namespace MiviTro.Professional.vdFilters { internal static class NamespaceMarker { } }
+namespace MiviTro.Professional.TextUtilities { internal static class NamespaceMarker { } }
+namespace MiviTro.Professional.CustomEventUtilities { internal static class NamespaceMarker { } }

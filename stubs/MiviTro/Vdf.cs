@@ -352,6 +352,7 @@ namespace MiviTro.Geometry
         public gPoint Offset
         {
             get { return new gPoint(A03, A13, A23); }
+            set { A03 = value.x; A13 = value.y; A23 = value.z; }
         }
 
         private double[,] ToArray()
@@ -478,7 +479,9 @@ namespace MiviTro.Geometry
             VdRedif = 4,
             OpDiff = 0,
             OpXor = 2,
-            OpUnion = 3
+            OpUnion = 3,
+            DIFFERENCE = 0,
+            UNION = 3
         }
     }
 }
@@ -595,7 +598,20 @@ namespace MiviTro.Render
             ShadeOn = 4,
             Gouraud = 4,
             Render = 5,
-            FlatWire = 5
+            FlatWire = 5,
+            Line = 0,
+            wireFrame = 1,
+            WIRE = 1,
+            HIDDEN = 2,
+            FlatShade = 3,
+            FLAT = 3,
+            GouraudShade = 4,
+            GOURAUD = 4,
+            FLAT_LINES = 5,
+            GOURAUD_LINES = 6,
+            PhongShade = 7,
+            ShadowMap = 8,
+            Wire2dGdiPlus = 9
         }
 
         public enum VdConstPerspectiveMod
@@ -805,7 +821,13 @@ namespace MiviTro.Professional.vdObjects
             transform_wcs_direction = 4,
             vdScaling = 4,
             transform_wcs_displacement = 5,
-            vdTranslation = 5
+            vdTranslation = 5,
+            Standart = 0,
+            Rotation = 1,
+            Relative = 3,
+            Size = 4,
+            Absolute = 5,
+            Polar = 6,
         }
 
         public string Name { get; set; }
@@ -831,9 +853,10 @@ namespace MiviTro.Professional.vdObjects
         }
 
         /// <summary>The colour's red, green and blue packed as 0x00BBGGRR.</summary>
-        public int TrueColor
+        public uint TrueColor
         {
-            get { return Red | (Green << 8) | (Blue << 16); }
+            get { return (uint)(Red | (Green << 8) | (Blue << 16)); }
+            set { Red = (byte)(value & 255); Green = (byte)(value >> 8 & 255); Blue = (byte)(value >> 16 & 255); }
         }
 
         public short OldColorIndex
@@ -1008,7 +1031,7 @@ namespace MiviTro.Professional.vdObjects
         public int PointStyleMode { get; set; }
         public double PointStyleSize { get; set; } = 1;
         public gPoint BasePoint { get; set; } = new gPoint();
-        public Box Limits { get; } = new Box();
+        public Box Limits { get; set; } = new Box();
         public bool OrthoMode { get; set; }
         public double LineTypeScale { get; set; } = 1;
         public vdColor ActivePenColor { get; } = new vdColor();
@@ -1032,7 +1055,7 @@ namespace MiviTro.Professional.vdObjects
         public double SnapAngle { get { return ActiveLayOut.SnapAngle; } set { ActiveLayOut.SnapAngle = value; } }
         public vdRender.VdConstSnapStyle SnapStyle { get { return ActiveLayOut.SnapStyle; } set { ActiveLayOut.SnapStyle = value; } }
         public vdRender.VdConstSnapIso SnapIso { get { return ActiveLayOut.SnapIso; } set { ActiveLayOut.SnapIso = value; } }
-        public gPoint SnapBase { get { return ActiveLayOut.SnapBase; } }
+        public gPoint SnapBase { get { return ActiveLayOut.SnapBase; } set { ActiveLayOut.SnapBase = value; } }
 
         /// <summary>The last handle given out.</summary>
         public ulong HandleCurrent
@@ -1206,9 +1229,9 @@ namespace MiviTro.Professional.vdCollections
             Clear();
         }
 
-        public void RemoveItem(T item)
+        public bool RemoveItem(T item)
         {
-            Remove(item);
+            return Remove(item);
         }
 
         /// <summary>A name that no item holds: <paramref name="prefix"/> and a number.</summary>
@@ -1432,7 +1455,8 @@ namespace MiviTro.Professional.vdPrimaries
         public enum VisibilityEnum
         {
             Visible = 0,
-            Invisible = 1
+            Invisible = 1,
+            HighLighted = 2
         }
 
         public VisibilityEnum visibility { get; set; }
@@ -1481,7 +1505,7 @@ namespace MiviTro.Professional.vdPrimaries
         public vdRender.VdConstPerspectiveMod PerspectiveMod { get; set; }
         public double FocalLength { get; set; }
         public double LensAngle { get; set; }
-        public Box Limits { get; } = new Box();
+        public Box Limits { get; set; } = new Box();
         public vdPrint Printer { get; } = new vdPrint();
         public vdSectionClips Sections { get; } = new vdSectionClips();
         public Color BkColorEx { get; set; } = Color.Empty;
@@ -1496,7 +1520,7 @@ namespace MiviTro.Professional.vdPrimaries
         public double SnapAngle { get; set; }
         public vdRender.VdConstSnapStyle SnapStyle { get; set; }
         public vdRender.VdConstSnapIso SnapIso { get; set; }
-        public gPoint SnapBase { get; } = new gPoint();
+        public gPoint SnapBase { get; set; } = new gPoint();
     }
 
     public partial class vdTextstyle
@@ -1546,8 +1570,8 @@ namespace MiviTro.Professional.vdPrimaries
         public string FileName { get; set; } = "";
         public Color Transparency { get; set; } = Color.Empty;
         public bool IsEmbeded { get; set; }
-        public double Width { get; set; }
-        public double Height { get; set; }
+        public int Width { get; set; }
+        public int Height { get; set; }
 
         public ByteArray Bytes
         {
@@ -1628,8 +1652,8 @@ namespace MiviTro.Professional.vdFigures
 
     public partial class vd3DFace : vdFigure
     {
-        public short EdgeVisibility { get; set; }
-        public gPoints VertexList { get; } = new gPoints { new gPoint(), new gPoint(), new gPoint(), new gPoint() };
+        public int EdgeVisibility { get; set; }
+        public gPoints VertexList { get; set; } = new gPoints { new gPoint(), new gPoint(), new gPoint(), new gPoint() };
     }
 
     public partial class vdImage : IvdHatchFigure
@@ -1689,7 +1713,7 @@ namespace MiviTro.Professional.vdFigures
         public gPoint ViewCenter { get; set; } = new gPoint();
         public double ViewSize { get; set; } = 1;
         public Matrix World2ViewMatrix { get; set; } = new Matrix();
-        public StringArray FrozenLayerList { get; } = new StringArray();
+        public StringArray FrozenLayerList { get; set; } = new StringArray();
         public vdSectionClips Sections { get; } = new vdSectionClips();
         public Color BkColorEx { get; set; } = Color.Empty;
         public vdFigure ClipObj { get; set; }
@@ -1724,6 +1748,7 @@ namespace MiviTro.Professional.vdFigures
         public double IntensityValue
         {
             get { return (double)Intensity; }
+            set { Intensity = (LightIntensity)value; }
         }
 
         public void SetDirectionalLight(Vector direction, LightIntensity intensity, Color lightColor)
@@ -1807,7 +1832,33 @@ namespace MiviTro.Professional.vdFigures
             dimAzerosuppress = DimazinOverride,
             dimpostfix = DimDumstrOverride,
             dimlinecolor = DimLineColorOverride,
-            dimblock = DimBlkOverride
+            dimblock = DimBlkOverride,
+            Arrow = DimBlkOverride,
+            ArrowSize = DimArrowSizeOverride,
+            DimAdec = DimadecOverride,
+            DimAunit = DimAunitOverride,
+            DimaZin = DimazinOverride,
+            DimLineColor = DimLineColorOverride,
+            DimPrecision = DimPrecisionOverride,
+            DimLinearScaleFactor = DimLfacOverride,
+            DimLunit = DimlunitOverride,
+            Post = DimDumstrOverride,
+            DimTm = DimTmOverride,
+            DimTol = DimTolOverride,
+            DimTp = DimtpOverride,
+            DimZin = DimzinOverride,
+            ExtLineColor = DimExtLineColorOverride,
+            ExtLineDist1 = DimExtLineDist1Override,
+            ExtLineDist2 = DimExtLineDist2Override,
+            ExtLineVisible = DimExtLineVisibleOverride,
+            LineIsInvisible = DimLineIsInvOverride,
+            ScaleFactor = DimScalfOverride,
+            TextColor = DimTextColorOverride,
+            TextDist = DimTextDistOverride,
+            TextHeight = DimTextHeightOverride,
+            TextHeightGridIndex = 33554432,
+            TextHorRotation = DimTextHorAngleOverride,
+            TextVerJust = DimTextVerJustOverride,
         }
 
         public VdConstDimTextVerJust TextVerJust { get; set; }

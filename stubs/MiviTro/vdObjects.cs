@@ -41,6 +41,7 @@ namespace MiviTro.Professional.vdObjects
             DimStyles = new vdDimstyles();
             LineTypes = new vdLineTypes();
             Blocks = new vdBlocks();
+            OnCreated();
         }
 
         public vdLayout Model { get; private set; }
@@ -63,7 +64,8 @@ namespace MiviTro.Professional.vdObjects
             vdcByBlock = 1,
             vdcByEntity = 2,
             COL_BYENTITY = 2,
-            TRUECOLOR = 2
+            TRUECOLOR = 2,
+            ByColor = 2,
         }
 
         public vdColor() { }

@@ -452,11 +452,11 @@ namespace IxreNia
         {
             get
             {
-                return Wrapper.SpaceMode;
+                return (VDrawI5.VdConstSpaceMode)Wrapper.SpaceMode;
             }
             set
             {
-                Wrapper.SpaceMode = value;
+                Wrapper.SpaceMode = (MiviTro.Professional.Constants.VdConstSpaceMode)value;
             }
         }
 
@@ -631,11 +631,11 @@ namespace IxreNia
         {
             get 
             {
-                return Wrapper.PerspectiveMod;
+                return (VDrawI5.VdConstPerspectiveMod)Wrapper.PerspectiveMod;
             }
             set 
             {
-                Wrapper.PerspectiveMod = value;
+                Wrapper.PerspectiveMod = (MiviTro.Render.vdRender.VdConstPerspectiveMod)value;
             }
         }
 
@@ -1048,7 +1048,7 @@ namespace IxreNia
                 // diLight if 4th arg is 0
                 if (da[3] == 0.0)
                 {
-                    Wrapper.TypeOfLight = LightType.DiLight;
+                    Wrapper.TypeOfLight = (MiviTro.Professional.Constants.vdConstLight)LightType.DiLight;
                     Vector p = new Vector(da[0], da[1], da[2]);
                     p.Normalize();
                     Wrapper.Direction = p;
@@ -1056,9 +1056,9 @@ namespace IxreNia
                 else
                 {
                     if (Wrapper.SpotAngle == 180)
-                        Wrapper.TypeOfLight = LightType.PointLight;
+                        Wrapper.TypeOfLight = (MiviTro.Professional.Constants.vdConstLight)LightType.PointLight;
                     else
-                        Wrapper.TypeOfLight = LightType.SpotLight;
+                        Wrapper.TypeOfLight = (MiviTro.Professional.Constants.vdConstLight)LightType.SpotLight;
                     Wrapper.Position = new gPoint(da[0], da[1], da[2]);
                 }
             }
