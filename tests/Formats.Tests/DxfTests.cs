@@ -83,9 +83,7 @@ namespace Formats.Tests
         private static void AssertSameDrawing(vdDocument doc, vdDocument read)
         {
             Assert.Equal(doc.Model.Entities.Select(Describe), read.Model.Entities.Select(Describe));
-            var layer = read.Layers.FindName("Steel");
-            Assert.NotNull(layer);
-            Assert.Equal(1, layer.PenColor.OldColorIndex);
+            Assert.Equal(doc.Layers.Select(l => l.Name + " " + l.PenColor.OldColorIndex), read.Layers.Select(l => l.Name + " " + l.PenColor.OldColorIndex));
         }
 
         // DXF: a document saved as DXF R12 and as DXF 2004 opens back into a new document with the same entities,
