@@ -12,13 +12,6 @@ using MiviTro.Render;
 
 namespace MiviTro.Actions
 {
-    public enum StatusCode
-    {
-        Success = 0,
-        Succeeded = 0,
-        Cancel = 1,
-        Runing = 2
-    }
 
     /// <summary>An interactive action: with no view to take input from, it finishes cancelled.</summary>
     public partial class BaseAction
@@ -101,12 +94,13 @@ namespace MiviTro.Professional.Dialogs
 
 namespace MiviTro.Serialize
 {
+
     public static partial class Activator
     {
     }
 
     /// <summary>A document's activator: makes engine objects by type name, among the engine's own types and the ones added.</summary>
-    public partial class vdActivator
+    public partial class ObjectActivator
     {
         private readonly List<Type> mTypes = new List<Type>();
 

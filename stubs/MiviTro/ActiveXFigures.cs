@@ -264,6 +264,7 @@ namespace MiviTro.Professional.vdFigures
     public partial class vdDimension
     {
 
+
         public gPoint GetMtextPosition() { return TextPosition; }
 
         /// <summary>The measurement held, with the decimal precision and the post string ("&lt;&gt;" stands for the value).</summary>
@@ -342,7 +343,6 @@ namespace MiviTro.Professional.vdFigures
 
     public partial class vdViewport
     {
-        public vdRender Render { get; } = new vdRender();
     }
 
     public partial class vdPolyhatch
@@ -569,18 +569,22 @@ namespace MiviTro.Professional.vdCollections
 
     public partial class vdSelection
     {
+
+        private static int mLastId;
+        private vdDocument mDocument;
+
+
+        public int Id { get; private set; }
+        public bool HighLight { get; set; }
+
+
+
         public void AddRange(vdSelection selection, AddItemCheck check)
         {
             foreach (vdFigure figure in selection.ToArray())
                 AddItem(figure, false, check);
         }
 
-
-        private static int mLastId;
-        private vdDocument mDocument;
-
-        public int Id { get; private set; }
-        public bool HighLight { get; set; }
 
         /// <summary>Selects from the document's active layout: ALL and LAST by the entities held; the window and fence modes by the figures whose defining points lie in the window.</summary>
         public void Select(RenderSelect.SelectingMode mode, gPoints points)
@@ -623,6 +627,7 @@ namespace MiviTro.Professional.vdCollections
             bool type = filter.Types.Count == 0 || filter.Types.Contains(figure.GetType().Name, StringComparer.OrdinalIgnoreCase);
             return layer && type;
         }
+
 
         public void Invalidate() { }
 

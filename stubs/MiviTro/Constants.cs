@@ -27,8 +27,8 @@ namespace MiviTro.Professional.Constants
         Lineweight100 = 100,
         Lineweight106 = 106,
         Lineweight120 = 120,
+        LW_0 = 0,
         lw_ByBlock = -2,
-        LW_0 = 0
     }
 
     public enum VdConstFill
@@ -52,9 +52,8 @@ namespace MiviTro.Professional.Constants
         VerticalHatch = 12,
         VdFillModeHatchBlock = 13,
         VdFillModeTexture = 13,
-        vdFillModeNone = 0,
-        vdFillModeSolid = 1,
         vdFillModeDisable = 0,
+        vdFillModeSolid = 1,
         VdFillModeHatch = 14,
         VdFillModeHatchUserDefined = 15,
         VdFillModeHatch45 = 16,
@@ -70,7 +69,8 @@ namespace MiviTro.Professional.Constants
         VdFillModeAnsiVert = 26,
         vdFillModeCustom = 27,
         vdFillModeSolidTwo = 28,
-        vdFillModeSolidFour = 29
+        vdFillModeSolidFour = 29,
+        vdFillModeNone = 0,
     }
 
     public enum VdConstHorJust
@@ -140,16 +140,16 @@ namespace MiviTro.Professional.Constants
         Angular3P = 2,
         Diametric = 3,
         Radius = 4,
-        dimRotated = 0,
-        dimAngular3P = 2,
-        dimDiameter = 3,
-        dimRadial = 4,
         Orthogonal = 0,
         dimRotatedHorVer = 0,
         Angular = 1,
+        dimAngular3P = 2,
         Diameteric = 3,
+        dimDiameter = 3,
         Radial = 4,
+        dimRadial = 4,
         Aligned = 5,
+        dimRotated = 0,
         dimAligned = 5
     }
 
@@ -189,13 +189,13 @@ namespace MiviTro.Professional.Constants
         SplineFrame = 1,
         CreateSplineFittingPoint = 2,
         OriginalFitPointSpline = 3,
-        vdSplineFlagNone = 0,
         SFlagNONE = 0,
         SFlagSTANDARD = 0,
         SFlagFITTING = 1,
         SFlagCONTROLPOINTS = 2,
         SFlagQUADRATIC = 3,
-        NurbCurve = 4
+        NurbCurve = 4,
+        vdSplineFlagNone = 0,
     }
 
     public enum VdConstTextstyleFlag

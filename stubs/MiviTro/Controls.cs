@@ -10,7 +10,6 @@ using System.Windows.Forms;
 using MiviTro.Actions;
 using MiviTro.Geometry;
 using MiviTro.Generics;
-using MiviTro.Professional.Actions;
 using MiviTro.Professional.vdCollections;
 using MiviTro.Professional.vdObjects;
 using MiviTro.Professional.vdPrimaries;
@@ -61,25 +60,6 @@ namespace MiviTro.Actions
     }
 }
 
-namespace MiviTro.Professional.Actions
-{
-    /// <summary>The document's command action: it hands prompts to the document's OnPrompt handlers.</summary>
-    public partial class vdCommandAction
-    {
-        private readonly vdDocument mDocument;
-
-        public vdCommandAction(vdDocument document)
-        {
-            mDocument = document;
-        }
-
-        public void Prompt(string prompt)
-        {
-            mDocument.RaiseOnPrompt(ref prompt);
-        }
-    }
-}
-
 namespace MiviTro.Generics
 {
     /// <summary>Marks a property whose change needs the document redrawn.</summary>
@@ -120,7 +100,7 @@ namespace MiviTro.Serialize
     }
 
     /// <summary>The document's search for the engine's helper programs and libraries.</summary>
-    public partial class vdActivator
+    public partial class ObjectActivator
     {
         /// <summary>The full path of the file beside the engine or the program, or null.</summary>
         public string FindDllFileName(string filename)
@@ -174,7 +154,7 @@ namespace MiviTro.WinMessages
     /// <summary>Window messages: registered message numbers, posting and dispatching to a control's window procedure.</summary>
     public static partial class MessageManager
     {
-        public struct MSG
+        public partial struct MSG
         {
             public IntPtr hwnd;
             public int message;
@@ -236,6 +216,18 @@ namespace MiviTro.WinMessages
     }
 }
 
+namespace MiviTro.Professional.ActionUtilities
+{
+    public partial class vdCommandAction
+    {
+        /// <summary>Hands the prompt to the document's OnPrompt handlers.</summary>
+        public void Prompt(string prompt)
+        {
+            Document.RaiseOnPrompt(ref prompt);
+        }
+    }
+}
+
 namespace MiviTro.Professional.UndoRedo
 {
     public interface ISupportUndoStream
@@ -271,15 +263,8 @@ namespace MiviTro.Professional.vdObjects
         public event PromptEventHandler OnPrompt;
         public event ActionFinishEventHandler ActionFinish;
 
-        private vdCommandAction mCommandAction;
-
         /// <summary>The control that shows the document, when one does.</summary>
         public Control ActionControl { get; set; }
-
-        public vdCommandAction CommandAction
-        {
-            get { return mCommandAction ?? (mCommandAction = new vdCommandAction(this)); }
-        }
 
         internal void RaiseOnPrompt(ref string prompt)
         {
@@ -357,13 +342,13 @@ namespace MiviTro.Professional.vdCollections
         public enum AddItemCheck
         {
             Nochecking = 0,
+            None = 0,
             Object = 1,
             RemoveInVisibleEntities = 2,
             CanAddFilter = 3,
-            None = 4,
-            DoNotCheckDuplicate = 5,
-            Highlight = 6,
-            WITH_ADD_AND_REMOVE_EVENTS = 7
+            DoNotCheckDuplicate = 4,
+            Highlight = 5,
+            WITH_ADD_AND_REMOVE_EVENTS = 6
         }
 
         public vdSelection() { }
@@ -375,10 +360,10 @@ namespace MiviTro.Professional.vdCollections
 
         public string Name { get; set; }
 
-        /// <summary>Adds the figure; with a check, not when the selection already holds it.</summary>
+        /// <summary>Adds the figure; when duplicates are checked, not when the selection already holds it.</summary>
         public bool AddItem(vdFigure item, bool checkIsVisible, AddItemCheck check)
         {
-            if (check != AddItemCheck.Nochecking && Contains(item)) return false;
+            if (check != AddItemCheck.Nochecking && check != AddItemCheck.DoNotCheckDuplicate && Contains(item)) return false;
             Add(item);
             return true;
         }
@@ -618,26 +603,6 @@ namespace MiviTro.Professional.vdObjects
 
     public partial class vdDocument
     {
-        public enum LockLayerMethodEnum
-        {
-            None = 0,
-            All = 1,
-            DoNotFreezeLocked = 2,
-            DoNotLockFrozen = 4,
-            LockReference = 8,
-            FreezeReference = 16,
-            LockOffMode = 32,
-            FreezeOffMode = 64,
-            UnlockSelAble = 128,
-            DONTLOCKPLOTS = 256,
-            lmDocNoSelect = 512,
-            lmDocSnap = 1024,
-            lmDocOffNoFade = 2048,
-            lmDocFade = 4096,
-            lmDocOff = 8192,
-            EnableAll = 16383
-        }
-
         private vdDocument mTopMostDocument;
 
         /// <summary>The document that holds this one (itself unless it is an external reference).</summary>
@@ -647,10 +612,8 @@ namespace MiviTro.Professional.vdObjects
             set { mTopMostDocument = value; }
         }
 
-        public MiviTro.Serialize.vdActivator Activator { get; } = new MiviTro.Serialize.vdActivator();
         public bool EnableAutoGripOn { get; set; } = true;
         public int ImageSaveSize { get; set; } = 600;
-        public System.Collections.Generic.Stack<LockLayerMethodEnum> LockLayerMethodStack { get; } = new System.Collections.Generic.Stack<LockLayerMethodEnum>();
 
         /// <summary>The layout the actions run on: the active layout.</summary>
         public vdLayout ActionLayout

@@ -11,6 +11,10 @@ namespace MiviTro.Generics
 {
     public partial class vdArray<T> : List<T>
     {
+        public void RemoveAll()
+        {
+            Clear();
+        }
     }
 }
 
@@ -21,10 +25,6 @@ namespace MiviTro.Geometry
     }
 
     public partial class gPoints : List<gPoint>
-    {
-    }
-
-    public partial class Box
     {
     }
 
@@ -135,7 +135,7 @@ namespace MiviTro.Professional.vdFigures
     {
     }
 
-    public partial class vdImage : vdRect
+    public partial class vdImage
     {
     }
 

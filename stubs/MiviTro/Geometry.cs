@@ -114,8 +114,8 @@ namespace MiviTro.Geometry
             TrailingSuppress = 8,
             SuppressTrailingZeros = 8,
             Suppress = 8,
+            None = 0,
             SuppressLeadingZeros = 4,
-            None = 0
         }
     }
 

@@ -11,6 +11,15 @@ using MiviTro.Render;
 
 namespace MiviTro.Actions
 {
+    public enum StatusCode
+    {
+        Success = 0,
+        Succeeded = 0,
+        Cancel = 1,
+        Runing = 2,
+        Error = 3
+    }
+
     public enum MouseLogicActionEnum
     {
         Standard = 0,
@@ -28,6 +37,11 @@ namespace MiviTro.Geometry
 {
     public partial class Vector
     {
+        /// <summary>True for the world Z axis (0,0,1).</summary>
+        public bool Is001()
+        {
+            return Globals.AreEqual(x, 0, Globals.DefaultLinearEquality) && Globals.AreEqual(y, 0, Globals.DefaultLinearEquality) && Globals.AreEqual(z, 1, Globals.DefaultLinearEquality);
+        }
     }
 
     public static partial class Globals
@@ -35,6 +49,15 @@ namespace MiviTro.Geometry
         public static bool AreEqualAngle(double a, double b)
         {
             return AreEqualAngle(a, b, DefaultAngularEquality);
+        }
+    }
+
+    public partial class MatrixProperties
+    {
+        /// <summary>The direction the matrix maps the Z axis to.</summary>
+        public Vector Zdir
+        {
+            get { return _matrix.Zdir; }
         }
     }
 
@@ -81,10 +104,20 @@ namespace MiviTro.Render
         public double Xmax { get { return Right; } }
         public double Ymax { get { return Top; } }
 
+        public bool Contains(gPoint point)
+        {
+            return point.x >= Left && point.x <= Right && point.y >= Bottom && point.y <= Top;
+        }
     }
 
     public partial class vdRender
     {
+        /// <summary>The view-to-world matrix: the inverse of the world-to-view one.</summary>
+        public Matrix View2Worldmatrix
+        {
+            get { return World2ViewMatrix.GetInvertion(); }
+        }
+
         /// <summary>Sets the graphics for fast drawing (no antialiasing, low-quality interpolation).</summary>
         public static void PrepareGraphicsHighSpeed(Graphics graphics)
         {
@@ -150,6 +183,11 @@ namespace MiviTro.Professional.vdObjects
     /// <summary>The document's questions to the user (a string, an entity). The stand-in has no user to ask: each is cancelled.</summary>
     public partial class vdActionUtility
     {
+        public string getUserString()
+        {
+            return null;
+        }
+
         public StatusCode getUserEntity(out vdFigure entity, out gPoint pickPoint, vdDocument.LockLayerMethodEnum lockMethod)
         {
             entity = null;
@@ -161,6 +199,15 @@ namespace MiviTro.Professional.vdObjects
     public partial class vdDocument
     {
         private readonly System.Collections.Generic.Stack<Tuple<gPoint, double>> mZoomHistory = new System.Collections.Generic.Stack<Tuple<gPoint, double>>();
+
+        public vdActionUtility ActionUtility { get; } = new vdActionUtility();
+        public bool DisableRedraw { get; set; }
+        public Matrix World2UserMatrix { get; set; } = new Matrix();
+
+        public vdRender ActiveActionRender
+        {
+            get { return ActiveLayOut.Render; }
+        }
 
         /// <summary>Makes the layout the active one and tells the ActionLayoutActivated handlers.</summary>
         public void SelectActivelayout(vdLayout layout)
@@ -229,9 +276,16 @@ namespace MiviTro.Professional.vdFigures
 {
     public partial class vdViewport
     {
+        public vdRender Render { get; } = new vdRender();
+
         /// <summary>The stand-in computes no extents to zoom to.</summary>
         public void ZoomExtents()
         {
         }
     }
 }
+
+namespace MiviTro.Professional.vdUnDo { internal static class NamespaceMarker { } }
+namespace MiviTro.Professional.vdFilters { internal static class NamespaceMarker { } }
+namespace MiviTro.Professional.TextUtilities { internal static class NamespaceMarker { } }
+namespace MiviTro.Professional.CustomEventUtilities { internal static class NamespaceMarker { } }

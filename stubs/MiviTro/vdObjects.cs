@@ -64,8 +64,8 @@ namespace MiviTro.Professional.vdObjects
             vdcByBlock = 1,
             vdcByEntity = 2,
             COL_BYENTITY = 2,
+            TRUECOLOR = 2,
             ByColor = 2,
-            TRUECOLOR = 2
         }
 
         public vdColor() { }
