@@ -12,6 +12,7 @@ using MiviTro.Render;
 
 namespace MiviTro.Actions
 {
+
     /// <summary>An interactive action: with no view to take input from, it finishes cancelled.</summary>
     public partial class BaseAction
     {
@@ -93,12 +94,13 @@ namespace MiviTro.Professional.Dialogs
 
 namespace MiviTro.Serialize
 {
+
     public static partial class Activator
     {
     }
 
     /// <summary>A document's activator: makes engine objects by type name, among the engine's own types and the ones added.</summary>
-    public partial class vdActivator
+    public partial class ObjectActivator
     {
         private readonly List<Type> mTypes = new List<Type>();
 
@@ -124,7 +126,12 @@ namespace MiviTro.Professional.ActionUtilities
     /// given in <see cref="Commands"/> and reports it taken.</summary>
     public partial class vdCommandAction
     {
-        public vdDocument Document { get { return mDocument; } }
+        public vdCommandAction(vdDocument document)
+        {
+            Document = document;
+        }
+
+        public vdDocument Document { get; private set; }
         public List<KeyValuePair<string, object[]>> Commands { get; } = new List<KeyValuePair<string, object[]>>();
         public int OpenLoops { get; private set; }
 
@@ -203,17 +210,5 @@ namespace MiviTro.Professional.Serialize
 {
     public partial class vdfReader
     {
-    }
-}
-
-namespace MiviTro.Actions
-{
-    public enum StatusCode
-    {
-        Success = 0,
-        Succeeded = 0,
-        Cancel = 1,
-        Error = 2,
-        Runing = 3
     }
 }

@@ -21,18 +21,6 @@ namespace MiviTro.Render
 {
     public partial class vdRender
     {
-        public Matrix View2Worldmatrix { get; set; } = new Matrix();
-
-        public void Clear(Color color) { Clear(color, false); }
-
-        public void SetCurrentMatrix(Matrix matrix) { CurrentMatrix = new Matrix(matrix); }
-
-        public void PushPenstyle(vdColor color, double width, object lineType)
-        {
-            PushPenstyle(new vdGdiPenStyle { color = color.SystemColor, PenWidth = width });
-        }
-
-        public void DrawPLine(object sender, gPoints points, double thickness) { DrawPLine(sender, points); }
 
 
         public class RenderGlobalProperties
@@ -56,6 +44,7 @@ namespace MiviTro.Render
         public gPoint ViewToRealWorldPoint(gPoint point) { return View2Worldmatrix.Transform(point); }
 
         public void Refresh() { }
+        public void Clear(Color color) { BkColor = color; }
 
         public drawingMode SetMixMode(drawingMode mode)
         {
@@ -64,7 +53,20 @@ namespace MiviTro.Render
             return old;
         }
 
+
+
+        public void SetCurrentMatrix(Matrix matrix) { CurrentMatrix = new Matrix(matrix); }
+
+
+        public void PushPenstyle(vdColor color, double width, object lineType)
+        {
+            PushPenstyle(new vdGdiPenStyle { color = color.SystemColor });
+        }
+
+
         public bool IsBoundaryClip(Box box) { return false; }
+
+        public void DrawPLine(object sender, gPoints points, double thickness) { }
 
         public Point View2PixelI(gPoint point) { return new Point((int)Math.Round(point.x / PixelSize), (int)Math.Round(-point.y / PixelSize)); }
         public gPoint Pixel2View(Point point) { return new gPoint(point.X * PixelSize, -point.Y * PixelSize); }
@@ -92,6 +94,9 @@ namespace MiviTro.Render
     {
         public ImageBind() : this(null) { }
 
+
+
+
         public static System.Drawing.Imaging.ImageFormat RasterType(string fileName)
         {
             switch (System.IO.Path.GetExtension(fileName).ToLowerInvariant())
@@ -105,11 +110,6 @@ namespace MiviTro.Render
                 default: return System.Drawing.Imaging.ImageFormat.Bmp;
             }
         }
-    }
-
-    public partial class ClipRect
-    {
-        public bool Contains(gPoint point) { return point.x >= Left && point.x <= Right && point.y >= Bottom && point.y <= Top; }
     }
 
     public partial class LineTypeSegment

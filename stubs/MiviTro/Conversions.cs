@@ -96,10 +96,6 @@ namespace MiviTro.Generics
             Add(item);
         }
 
-        public void RemoveAll()
-        {
-            Clear();
-        }
     }
 }
 

@@ -475,14 +475,14 @@ namespace MiviTro.Geometry
             VdXor = 2,
             GPC_XOR = 2,
             VdUnion = 3,
-            VdRedif = 4,
-            DIFFERENCE = 0,
-            UNION = 3,
             GPC_UNION = 3,
             Union = 3,
+            VdRedif = 4,
             OpDiff = 0,
             OpXor = 2,
-            OpUnion = 3
+            OpUnion = 3,
+            DIFFERENCE = 0,
+            UNION = 3
         }
     }
 }
@@ -811,12 +811,6 @@ namespace MiviTro.Professional.vdObjects
             XTransfdisVector = 3,
             XTransfScale = 4,
             XTransfdisPoint = 5,
-            Standart = 0,
-            Rotation = 1,
-            Relative = 3,
-            Size = 4,
-            Absolute = 5,
-            Polar = 6,
             transform_none = 0,
             vdNone = 0,
             transform_ucs_direction = 1,
@@ -828,7 +822,13 @@ namespace MiviTro.Professional.vdObjects
             transform_wcs_direction = 4,
             vdScaling = 4,
             transform_wcs_displacement = 5,
-            vdTranslation = 5
+            vdTranslation = 5,
+            Standart = 0,
+            Rotation = 1,
+            Relative = 3,
+            Size = 4,
+            Absolute = 5,
+            Polar = 6,
         }
 
         public string Name { get; set; }
@@ -1595,10 +1595,22 @@ namespace MiviTro.Professional.vdFigures
 {
     public partial class vdCurve : vdFigure
     {
+        /// <summary>The points the stand-in holds for the curve (a polyline's vertices; none for others).</summary>
+        public virtual gPoints GetSamplePoints(int segments, double width)
+        {
+            return new gPoints();
+        }
     }
 
     public partial class vdPolyline : IvdHatchFigure
     {
+        public override gPoints GetSamplePoints(int segments, double width)
+        {
+            gPoints ret = new gPoints();
+            foreach (Vertex vertex in VertexList)
+                ret.Add(new gPoint(vertex.x, vertex.y, vertex.z));
+            return ret;
+        }
     }
 
     public partial class vdCircle : IvdHatchFigure
@@ -1797,6 +1809,31 @@ namespace MiviTro.Professional.vdFigures
             DimTmOverride = 4194304,
             DimLineColorOverride = 8388608,
             DimDumstrOverride = 16777216,
+            dimscalefactor = DimScalfOverride,
+            dimarrowsize = DimArrowSizeOverride,
+            dimtextheight = DimTextHeightOverride,
+            dimtextdist = DimTextDistOverride,
+            dimtextverjust = DimTextVerJustOverride,
+            dimtextrotation = DimTextHorAngleOverride,
+            dimtexthorjust = 33554432,
+            dimtextcolor = DimTextColorOverride,
+            dimextlinecolor = DimExtLineColorOverride,
+            dimextlinedist1 = DimExtLineDist1Override,
+            dimextlinedist2 = DimExtLineDist2Override,
+            dimextlinevisible = DimExtLineVisibleOverride,
+            dimadecprecision = DimPrecisionOverride,
+            dimlinerfscale = DimLfacOverride,
+            dimlineisnvisible = DimLineIsInvOverride,
+            dimlunitformat = DimlunitOverride,
+            dimaunit = DimAunitOverride,
+            dimtoleArnce = DimTolOverride,
+            dimToleranceUppervalue = DimtpOverride,
+            dimtolerancelowervalue = DimTmOverride,
+            dimzerosuppress = DimzinOverride,
+            dimAzerosuppress = DimazinOverride,
+            dimpostfix = DimDumstrOverride,
+            dimlinecolor = DimLineColorOverride,
+            dimblock = DimBlkOverride,
             Arrow = DimBlkOverride,
             ArrowSize = DimArrowSizeOverride,
             DimAdec = DimadecOverride,
@@ -1823,31 +1860,6 @@ namespace MiviTro.Professional.vdFigures
             TextHeightGridIndex = 33554432,
             TextHorRotation = DimTextHorAngleOverride,
             TextVerJust = DimTextVerJustOverride,
-            dimscalefactor = DimScalfOverride,
-            dimarrowsize = DimArrowSizeOverride,
-            dimtextheight = DimTextHeightOverride,
-            dimtextdist = DimTextDistOverride,
-            dimtextverjust = DimTextVerJustOverride,
-            dimtextrotation = DimTextHorAngleOverride,
-            dimtexthorjust = 33554432,
-            dimtextcolor = DimTextColorOverride,
-            dimextlinecolor = DimExtLineColorOverride,
-            dimextlinedist1 = DimExtLineDist1Override,
-            dimextlinedist2 = DimExtLineDist2Override,
-            dimextlinevisible = DimExtLineVisibleOverride,
-            dimadecprecision = DimPrecisionOverride,
-            dimlinerfscale = DimLfacOverride,
-            dimlineisnvisible = DimLineIsInvOverride,
-            dimlunitformat = DimlunitOverride,
-            dimaunit = DimAunitOverride,
-            dimtoleArnce = DimTolOverride,
-            dimToleranceUppervalue = DimtpOverride,
-            dimtolerancelowervalue = DimTmOverride,
-            dimzerosuppress = DimzinOverride,
-            dimAzerosuppress = DimazinOverride,
-            dimpostfix = DimDumstrOverride,
-            dimlinecolor = DimLineColorOverride,
-            dimblock = DimBlkOverride
         }
 
         public VdConstDimTextVerJust TextVerJust { get; set; }
