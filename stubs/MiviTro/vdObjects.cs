@@ -20,7 +20,7 @@ namespace MiviTro.Professional.vdObjects
         public ulong Value { get; private set; }
     }
 
-    public partial class vdObject
+    public partial class vdObject : vdBaseObject
     {
         public vdObject()
         {
@@ -41,6 +41,7 @@ namespace MiviTro.Professional.vdObjects
             DimStyles = new vdDimstyles();
             LineTypes = new vdLineTypes();
             Blocks = new vdBlocks();
+            OnCreated();
         }
 
         public vdLayout Model { get; private set; }
@@ -62,7 +63,9 @@ namespace MiviTro.Professional.vdObjects
             byBlock = 1,
             vdcByBlock = 1,
             vdcByEntity = 2,
-            COL_BYENTITY = 2
+            COL_BYENTITY = 2,
+            TRUECOLOR = 2,
+            ByColor = 2,
         }
 
         public vdColor() { }
@@ -89,7 +92,7 @@ namespace MiviTro.Professional.vdObjects
         }
     }
 
-    public partial class vdHatchProperties
+    public partial class vdHatchProperties : vdBaseObject
     {
         public VdConstFill FillMode { get; set; }
         public vdColor FillColor { get; set; } = new vdColor();

@@ -6,26 +6,25 @@ using MiviTro.Professional.vdCollections;
 using MiviTro.Professional.vdObjects;
 using MiviTro.Render;
 
-namespace MiviTro.Professional.vdPrimaries
+namespace MiviTro.Professional.vdObjects
 {
     public partial class vdPrimary : vdObject
     {
-        private vdDocument _document;
-
-        /// <summary>Ties the object to a document without adding it to any of the document's collections.</summary>
-        public void SetUnRegisterDocument(vdDocument document)
-        {
-            _document = document;
-        }
-
-        /// <summary>The stand-in document has no active settings to copy: the object keeps its own.</summary>
+        /// <summary>A figure with no layer or line type takes the document's active ones; the rest it keeps.</summary>
         public void setDocumentDefaults()
         {
+            MiviTro.Professional.vdPrimaries.vdFigure figure = this as MiviTro.Professional.vdPrimaries.vdFigure;
+            if (figure == null || Document == null)
+                return;
+            figure.Layer = figure.Layer ?? Document.ActiveLayer;
+            figure.LineType = figure.LineType ?? Document.ActiveLineType;
         }
 
-        public bool Deleted { get; set; }
     }
+}
 
+namespace MiviTro.Professional.vdPrimaries
+{
     public partial class vdLayout : vdPrimary
     {
         public vdEntities Entities { get; } = new vdEntities();
@@ -95,8 +94,8 @@ namespace MiviTro.Professional.vdPrimaries
     public partial class vdLineType : vdPrimary
     {
         public string Name { get; set; }
-        public string Comment { get; set; }
-        public vdLinetypeSegments Segments { get; } = new vdLinetypeSegments();
+        public string Comment { get; set; } = "";
+        public vdLinetypeSegments Segments { get; set; } = new vdLinetypeSegments();
         public LineType.LineTypeDrawMethod DrawMethod { get; set; }
         public bool IsDPIScale { get; set; }
     }
