@@ -23,7 +23,7 @@ namespace Inserter
                 else
                 {
                     long id;
-                    id = int.Parse(option);
+                    id = long.Parse(option);
                     cadController.UpdateDrawing(dwgPath, id, parameterValues);
                 }
                 

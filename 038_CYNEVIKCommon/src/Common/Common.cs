@@ -16,6 +16,8 @@ namespace CYNEVIK.Common
         v2007,
         v2006,
         v2005,
-        v2004
+        v2004,
+        CopyEntities,
+        Vector
     }
 }

@@ -124,7 +124,7 @@ namespace SectionSteelLibWrapper
         public double Ix;
         public double Iy;
     }
-    public class SectionSteelLib
+    public partial class SectionSteelLib
     {
 
         public static object Section;

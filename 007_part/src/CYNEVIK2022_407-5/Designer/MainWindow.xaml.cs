@@ -188,7 +188,7 @@ namespace Designer
 					DataServer.Status.Draw();
 					var controller = CYNEVIK.Libacad.AutoCADController.GetDefaultAutoCADController();
 					var fileName = Path.Combine(Path.GetTempPath(), "InsertCYNEVIK.dwg");
-					var verNmuString = GetVerName(controller.Version.ToString());
+					var verNmuString = GetVerName((controller == null ? ACADVersion.v2004 : controller.Version).ToString());
 					DataServer.Status.VdDoc.Document.SaveAs(fileName, null, verNmuString);
 					var model = DataServer.Status.Model;
 					Dictionary<int, ParameterValue> dict = new Dictionary<int, ParameterValue>();
@@ -236,7 +236,7 @@ namespace Designer
 					else //复制
 					{
 						if (callApi)
-							controller.UpdateDrawing(fileName, int.Parse(App.tempCopyPath), dict);
+							controller.UpdateDrawing(fileName, long.Parse(App.tempCopyPath), dict);
 						else
 							Insert(false);
 					}
@@ -249,7 +249,7 @@ namespace Designer
 				{
 					var controller = CYNEVIK.Libacad.AutoCADController.GetDefaultAutoCADController();
 					var fileName = Path.Combine(Path.GetTempPath(), "InsertCYNEVIK.dwg");
-					var verNmuString = GetVerName(controller.Version.ToString());
+					var verNmuString = GetVerName((controller == null ? ACADVersion.v2004 : controller.Version).ToString());
 					DataServer.Status.VdDoc.Document.SaveAs(fileName, null, verNmuString);
 					var model = DataServer.Status.Model;
 					Dictionary<int, ParameterValue> dict = new Dictionary<int, ParameterValue>();
@@ -297,7 +297,7 @@ namespace Designer
 					else //复制
 					{
 						if (callApi)
-							controller.UpdateDrawing(fileName, int.Parse(App.tempCopyPath), dict);
+							controller.UpdateDrawing(fileName, long.Parse(App.tempCopyPath), dict);
 						else
 							Insert(false);
 					}
@@ -311,7 +311,7 @@ namespace Designer
 			{
 				var controller = CYNEVIK.Libacad.AutoCADController.GetDefaultAutoCADController();
 				var fileName = Path.Combine(Path.GetTempPath(), "InsertCYNEVIK.dwg");
-				var verNmuString = GetVerName(controller.Version.ToString());
+				var verNmuString = GetVerName((controller == null ? ACADVersion.v2004 : controller.Version).ToString());
 				DataServer.Status.VdDoc.Document.SaveAs(fileName, null, verNmuString);
 				var model = DataServer.Status.Model;
 				Dictionary<int, ParameterValue> dict = new Dictionary<int, ParameterValue>();
@@ -359,7 +359,7 @@ namespace Designer
 				else //复制
 				{
 					if (callApi)
-						controller.UpdateDrawing(fileName, int.Parse(App.tempCopyPath), dict);
+						controller.UpdateDrawing(fileName, long.Parse(App.tempCopyPath), dict);
 					else
 						Insert(false);
 				}

@@ -11,10 +11,10 @@ using CommonT;
 using GUIT;
 using DAL;
 using UIData;
+using SQL;
 using MiviTro.Professional.vdCollections;
 using MiviTro.Professional.vdFigures;
 using MiviTro.Professional.vdObjects;
-using Point = MiviTro.Geometry.Point;
 using Size = System.Windows.Size;
 
 namespace Designer
@@ -23,11 +23,11 @@ namespace Designer
     {
         private static ComplexPrimitive PreOpen(this FileSystemInfo file)
         {
-            return file.FullName.PreOpen();
+            return file.FullName.PreSQLIteOpenData();
         }
         private static ComplexPrimitive Open(this FileSystemInfo file)
         {
-            return file.FullName.Open();
+            return file.FullName.SQLIteOpenData();
         }
         public static void RefreshModelFormConfig(this Status status)
         {
@@ -35,7 +35,7 @@ namespace Designer
             int indexSub = config.HasSecSelection ? status.Sel2 : 0;
 
             string pathFile = Path.Combine(Path.GetDirectoryName(status.FileSystemInfo.FullName), config.Selection(status.Sel1, indexSub));
-            status.Model = pathFile.Open();
+            status.Model = pathFile.SQLIteOpenData();
         }
         public static void Refresh(this Status status)
         {

@@ -22,9 +22,9 @@ namespace Designer
 
             switch (p.Class())
             {
-                case ParameterType.RebarSpacing:
+                case ParameterType.RebarLayoutSpacing:
                     return RebarSpacingTemplate;
-                case ParameterType.RebarCount:
+                case ParameterType.RebarLayoutCount:
                     return RebarCountTemplate;
                 default:
                     return DefaultTemplate;
@@ -55,17 +55,17 @@ namespace Designer
 
             switch (p.Class())
             {
-                case ParameterType.Selection:
+                case ParameterType.SingleSelection:
                     return SingleSelectionTemplate;
                 case ParameterType.ExtendedSelection:
                     return ExtendedSelectionTemplate;
                 case ParameterType.SectionSteel:
                     return SectionSteelTemplate;
-                case ParameterType.RebarSpacing:
+                case ParameterType.RebarLayoutSpacing:
                     return RebarLayoutSpacingTemplate;
-                case ParameterType.RebarCount:
+                case ParameterType.RebarLayoutCount:
                     return RebarLayoutCountTemplate;
-                case ParameterType.Database:
+                case ParameterType.ParaDatabase:
                     return p.IsExtended() ? ParaDatabaseExtendedTemplate : ParaDatabaseTemplate;
                 default:
                     return TextTemplate;
