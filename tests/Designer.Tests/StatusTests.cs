@@ -1,0 +1,89 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using Designer;
+using MiviTro.Professional.vdFigures;
+using MiviTro.Professional.vdObjects;
+using SQL;
+using UIData;
+using Xunit;
+
+namespace Designer.Tests
+{
+    /// <summary>The Designer's status as its pages use it: a file or folder chosen, opened and drawn, edited and saved.</summary>
+    public class StatusTests
+    {
+        static Status NewStatus()
+        {
+            LayerDictRead.LayerDictReadNew();
+            var status = new Status { VdDoc = new vdDocument(), Width = 500, Height = 400 };
+            return status;
+        }
+
+        /// <summary>Opening a drawing (the 打开 button, the navigation tree) reads it, decodes it and draws it; the
+        /// learning edition has no licence.</summary>
+        [Fact]
+        public void OpeningDrawingReadsAndDrawsIt()
+        {
+            var status = NewStatus();
+            var changed = new System.Collections.Generic.List<string>();
+            status.PropertyChanged += (sender, e) => changed.Add(e.PropertyName);
+
+            status.FileSystemInfo = new FileInfo("Sample.qydb");
+
+            Assert.False(status.IsDirectory);
+            Assert.Equal("100", status.Model.Parameters[0].Value);
+            var lines = status.VdDoc.Model.Entities.OfType<vdLine>().ToList();
+            Assert.Equal(new[] { 100d, 30 }, new[] { lines[1].EndPoint.x, lines[1].EndPoint.y });
+            Assert.Contains("L=100", status.VdDoc.Model.Entities.OfType<vdText>().Select(text => text.TextString));
+            Assert.Contains("Model", changed);
+            Assert.Contains("FileSystemInfo", changed);
+            Assert.False(status.HasLicense);
+        }
+
+        /// <summary>A parameter edited on the parameter page redraws the drawing, and 另存为 keeps the new value.</summary>
+        [Fact]
+        public void EditedParameterRedrawsAndIsSaved()
+        {
+            var status = NewStatus();
+            status.FileSystemInfo = new FileInfo("Sample.qydb");
+            var path = Path.Combine(Path.GetTempPath(), "Designer.Tests.qydb");
+
+            status.Model.Parameters[0].Value = "200";
+            status.Model.SQLIteSaveData(path);
+
+            var lines = status.VdDoc.Model.Entities.OfType<vdLine>().ToList();
+            Assert.Equal(3, lines.Count);
+            Assert.Equal(new[] { 200d, 55 }, new[] { lines[1].EndPoint.x, lines[1].EndPoint.y });
+            Assert.Equal("200", path.SQLIteOpenData().Parameters[0].Value);
+        }
+
+        /// <summary>Choosing a folder previews its drawings in a grid (thumbnail and name); a click on a cell names the file.</summary>
+        [Fact]
+        public void FolderPreviewDrawsGridAndClickNamesFile()
+        {
+            var dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "Designer.Tests.folder"));
+            foreach (var name in new[] { "a", "b", "c" })
+            {
+                var model = new ComplexPrimitive { Thumbnail = "Drawing.DrawLine(0, 50, 100, 50, '0', 'CONTINUOUS', 1, -1, -1)" };
+                model.SQLIteSaveData(Path.Combine(dir.FullName, name + ".qydb"));
+            }
+            var status = NewStatus();
+
+            status.FileSystemInfo = dir;
+
+            Assert.True(status.IsDirectory);
+            Assert.Null(status.Model);
+            Assert.Equal(new[] { "a.qydb", "b.qydb", "c.qydb" }, status.ModelsPreview.Select(item => item.Item1).OrderBy(name => name));
+            var entities = status.VdDoc.Model.Entities;
+            Assert.Equal(3, entities.OfType<vdText>().Count());
+            // two cells a row in 500 pixels: the third drawing starts the second row
+            var starts = entities.OfType<vdLine>().Select(line => Tuple.Create(line.StartPoint.x, line.StartPoint.y)).ToList();
+            Assert.Equal(new[] { Tuple.Create(0d, -150d), Tuple.Create(200d, -150d), Tuple.Create(0d, -350d) }, starts);
+            Assert.Equal(2, new MouseEventArgs(MouseButtons.Left, 1, 50, 250, 0).VdMouseClick(status.VdDoc));
+            Assert.Equal(-1, new MouseEventArgs(MouseButtons.Left, 1, 250, 250, 0).VdMouseClick(status.VdDoc));
+            Assert.Equal(-1, new MouseEventArgs(MouseButtons.Left, 1, 450, 50, 0).VdMouseClick(status.VdDoc));
+        }
+    }
+}
