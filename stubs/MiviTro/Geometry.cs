@@ -92,7 +92,7 @@ namespace MiviTro.Geometry
         }
     }
 
-    public static partial class LUnits
+    public partial class LUnits
     {
         public enum LUnitType
         {
@@ -113,11 +113,13 @@ namespace MiviTro.Geometry
             LeadingSuppress = 4,
             TrailingSuppress = 8,
             SuppressTrailingZeros = 8,
-            Suppress = 8
+            Suppress = 8,
+            None = 0,
+            SuppressLeadingZeros = 4,
         }
     }
 
-    public static partial class AUnits
+    public partial class AUnits
     {
         public enum AUnitType
         {
@@ -126,7 +128,8 @@ namespace MiviTro.Geometry
             DegreesMinutesSeconds = 1,
             CenTesimalDegree = 2,
             NewGrade = 3,
-            Mill = 4
+            Mill = 4,
+            Deg = 0
         }
 
         public enum AZeroSuppression
@@ -135,7 +138,8 @@ namespace MiviTro.Geometry
             Feet = 1,
             Inches = 2,
             Suppress = 3,
-            Suppress0 = 3
+            Suppress0 = 3,
+            SuppressLeadingZeros = 3
         }
     }
 }
