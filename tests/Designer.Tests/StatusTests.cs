@@ -14,8 +14,17 @@ namespace Designer.Tests
     /// <summary>The Designer's status as its pages use it: a file or folder chosen, opened and drawn, edited and saved.</summary>
     public class StatusTests
     {
+        /// <summary>The start's part, as MainWindow does it: the shipped default.qydb becomes the user's default.qydb and
+        /// conf.qydb, then the window reads the settings.</summary>
         static Status NewStatus()
         {
+            string userDir = ReadDataFromSQLite.path();
+            Directory.CreateDirectory(userDir);
+            foreach (string name in new[] { "default.qydb", "conf.qydb" })
+            {
+                if (!File.Exists(Path.Combine(userDir, name)))
+                    File.Copy("default.qydb", Path.Combine(userDir, name));
+            }
             LayerDictRead.LayerDictReadNew();
             var status = new Status { VdDoc = new vdDocument(), Width = 500, Height = 400 };
             return status;

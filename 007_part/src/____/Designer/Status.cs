@@ -20,7 +20,6 @@ namespace Designer
         int _sel1;
         int _sel2;
         int _view;
-        bool _isAdvanced;
         bool _redrawing;
 
         public event PropertyChangedEventHandler PropertyChanged;
@@ -139,19 +138,7 @@ namespace Designer
             }
         }
 
-        /// <summary>
-        /// 显示高级参数
-        /// </summary>
-        public bool IsAdvanced
-        {
-            get { return _isAdvanced; }
-            set
-            {
-                _isAdvanced = value;
-                if (_model != null) this.FilterModelView();
-                OnPropertyChanged("IsAdvanced");
-            }
-        }
+        public bool IsAdvanced { get; set; }
 
         public vdDocument VdDoc { get; set; }
 
