@@ -68,6 +68,37 @@ namespace Designer.Tests
             Assert.Equal("200", path.SQLIteOpenData().Parameters[0].Value);
         }
 
+        /// <summary>A header file (表头文件) opens the drawing of its first variant; choosing another variant on the
+        /// parameter page (Sel1) opens and draws that one.</summary>
+        [Fact]
+        public void HeaderFileVariantIsOpenedAndDrawn()
+        {
+            var dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "Designer.Tests.header"));
+            var variant = "Sample.qydb".SQLIteOpenData();
+            variant.SQLIteSaveData(Path.Combine(dir.FullName, "a.qydb"));
+            variant.Parameters[0].Value = "300";
+            variant.SQLIteSaveData(Path.Combine(dir.FullName, "b.qydb"));
+            var header = new ComplexPrimitive { IsHeaderFile = true };
+            var cells = new[] { "2", "1", "短", "长", "a.qydb", "b.qydb" };
+            for (int i = 0; i < cells.Length; i++)
+                header.Parameters.Add(new Parameter { Number = i + 1, Name = "p" + i, Type = "字符", Value = cells[i], Note = cells[i] });
+            header.SQLIteSaveData(Path.Combine(dir.FullName, "head.qydb"));
+            var status = NewStatus();
+            int changes = 0;
+            status.ConfigurationChanged = () => changes++;
+
+            status.FileSystemInfo = new FileInfo(Path.Combine(dir.FullName, "head.qydb"));
+
+            Assert.Equal(new[] { "短", "长" }, status.Configuration.FirstSelection);
+            Assert.Equal("100", status.Model.Parameters[0].Value);
+            Assert.Equal(1, changes);
+
+            status.Sel1 = 1;
+
+            Assert.Equal("300", status.Model.Parameters[0].Value);
+            Assert.Equal(300, status.VdDoc.Model.Entities.OfType<vdLine>().ToList()[1].EndPoint.x);
+        }
+
         /// <summary>Choosing a folder previews its drawings in a grid (thumbnail and name); a click on a cell names the file.</summary>
         [Fact]
         public void FolderPreviewDrawsGridAndClickNamesFile()
