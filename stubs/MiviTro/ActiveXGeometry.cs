@@ -15,10 +15,6 @@ namespace MiviTro.Geometry
             z = point.z;
         }
 
-
-
-
-
         public static double Distance3D(gPoint p1, gPoint p2)
         {
             return Math.Sqrt((p2.x - p1.x) * (p2.x - p1.x) + (p2.y - p1.y) * (p2.y - p1.y) + (p2.z - p1.z) * (p2.z - p1.z));
@@ -32,6 +28,7 @@ namespace MiviTro.Geometry
 
     public partial class Vector : gPoint
     {
+        public bool Is001() { return x == 0 && y == 0 && z == 1; }
 
         /// <summary>The unit normal of the plane through three points; false if they are on one line.</summary>
         public static bool CalculateNormal3P(gPoint p1, gPoint p2, gPoint p3, out Vector normal)
@@ -53,17 +50,10 @@ namespace MiviTro.Geometry
     public partial class Vertexes
     {
 
-        public Vertexes(IEnumerable<gPoint> points)
-        {
-            AddRange(points);
-        }
-
     }
 
     public partial class gPoints
     {
-
-
 
         public void RemoveLast() { RemoveAt(Count - 1); }
 
@@ -86,12 +76,8 @@ namespace MiviTro.Geometry
     public partial class Box
     {
 
-
-
         public double ZMin { get { return Min.z; } }
         public double ZMax { get { return Max.z; } }
-
-
 
         public bool Contains(gPoint p)
         {
@@ -105,7 +91,6 @@ namespace MiviTro.Geometry
     {
 
         public void CopyFrom(Matrix matrix) { FromArray(matrix.ToArray()); }
-
 
         /// <summary>The direction the matrix maps the Z axis to.</summary>
         public Vector Zdir
@@ -125,39 +110,10 @@ namespace MiviTro.Geometry
         }
 
 
-
-
-
-
-
-
         private static double[] Cross(double[] a, double[] b)
         {
             return new[] { a[1] * b[2] - a[2] * b[1], a[2] * b[0] - a[0] * b[2], a[0] * b[1] - a[1] * b[0] };
         }
-    }
-
-    /// <summary>Scales, rotations, Z direction and offset read off a matrix.</summary>
-    public partial class MatrixParts
-    {
-        public MatrixParts(Matrix matrix)
-        {
-            Scales = new gPoint(Math.Sqrt(matrix.A00 * matrix.A00 + matrix.A10 * matrix.A10 + matrix.A20 * matrix.A20),
-                Math.Sqrt(matrix.A01 * matrix.A01 + matrix.A11 * matrix.A11 + matrix.A21 * matrix.A21),
-                Math.Sqrt(matrix.A02 * matrix.A02 + matrix.A12 * matrix.A12 + matrix.A22 * matrix.A22));
-            MatrixProperties.getRotations(matrix, out double rx, out double ry, out double rz);
-            Rotations = new gPoint(rx, ry, rz);
-            Zangle = rz;
-            Zdir = matrix.Zdir;
-            Offset = matrix.Offset;
-        }
-
-        public double Zangle { get; private set; }
-        public Vector Zdir { get; private set; }
-        public gPoint Offset { get; private set; }
-        public gPoint Scales { get; private set; }
-        public gPoint Rotations { get; private set; }
-
     }
 
     public partial class OsnapPoints : gPoints
@@ -166,6 +122,12 @@ namespace MiviTro.Geometry
 
     public partial class gPoly
     {
+    }
+
+    public partial class MatrixProperties
+    {
+        /// <summary>The direction the matrix maps the Z axis to.</summary>
+        public Vector Zdir { get { return _matrix.Zdir; } }
     }
 
     public partial class GpcWrapper
@@ -218,9 +180,6 @@ namespace MiviTro.Geometry
     public static partial class Globals
     {
         public const double VD_TWOPI = 2 * Math.PI;
-
-
-
 
         public static bool PointOnLine3d(gPoint p1, gPoint p2, gPoint p)
         {

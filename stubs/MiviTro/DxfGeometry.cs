@@ -8,8 +8,6 @@ namespace MiviTro.Geometry
 {
     public partial class gPoint
     {
-        public gPoint(gPoint other) : this(other.x, other.y, other.z) { }
-
         public bool AreEqual(gPoint other, double equality)
         {
             return other != null && Math.Abs(x - other.x) <= equality && Math.Abs(y - other.y) <= equality && Math.Abs(z - other.z) <= equality;
@@ -50,10 +48,6 @@ namespace MiviTro.Geometry
             return new gPoint(a.x + b.x, a.y + b.y, a.z + b.z);
         }
 
-        public static gPoint operator -(gPoint a, gPoint b)
-        {
-            return new gPoint(a.x - b.x, a.y - b.y, a.z - b.z);
-        }
     }
 
     public partial class Vector
@@ -66,11 +60,6 @@ namespace MiviTro.Geometry
         public static Vector CrossProduct(Vector a, Vector b)
         {
             return new Vector(a.y * b.z - a.z * b.y, a.z * b.x - a.x * b.z, a.x * b.y - a.y * b.x);
-        }
-
-        public double Length
-        {
-            get { return Math.Sqrt(x * x + y * y + z * z); }
         }
 
         public static Vector operator +(Vector a, Vector b)
@@ -222,36 +211,16 @@ namespace MiviTro.Geometry
         }
     }
 
-    /// <summary>An axis-aligned box; empty until a point is added.</summary>
     public partial class Box
     {
-        public Box() { }
-
-        public Box(Box other)
-        {
-            if (other != null && !other.IsEmpty)
-            {
-                AddPoint(other.LowerLeft);
-                AddPoint(other.UpperRight);
-            }
-        }
-
         public Box(gPoint min, gPoint max)
         {
             AddPoint(min);
             AddPoint(max);
         }
 
-        public gPoint LowerLeft { get; private set; }
-        public gPoint UpperRight { get; private set; }
-        public double Left { get { return IsEmpty ? 0 : LowerLeft.x; } }
-        public double Right { get { return IsEmpty ? 0 : UpperRight.x; } }
-        public double Bottom { get { return IsEmpty ? 0 : LowerLeft.y; } }
-        public double Top { get { return IsEmpty ? 0 : UpperRight.y; } }
-        public double Width { get { return Right - Left; } }
-        public double Height { get { return Top - Bottom; } }
-        public gPoint UpperLeft { get { return IsEmpty ? new gPoint() : new gPoint(LowerLeft.x, UpperRight.y, UpperRight.z); } }
-        public gPoint LowerRight { get { return IsEmpty ? new gPoint() : new gPoint(UpperRight.x, LowerLeft.y, LowerLeft.z); } }
+        public gPoint UpperLeft { get { return new gPoint(Min.x, Max.y, Max.z); } }
+        public gPoint LowerRight { get { return new gPoint(Max.x, Min.y, Min.z); } }
     }
 
     public partial class Matrix
@@ -261,32 +230,9 @@ namespace MiviTro.Geometry
             FromArray(other.ToArray());
         }
 
-        /// <summary>Applies <paramref name="other"/> after this matrix.</summary>
-        public void Multiply(Matrix other)
-        {
-            Apply(other.ToArray());
-        }
-
-        public void TranslateMatrix(gPoint offset)
-        {
-            TranslateMatrix(offset.x, offset.y, offset.z);
-        }
-
-        public void ScaleMatrix(double sx, double sy, double sz)
-        {
-            Apply(new double[,] { { sx, 0, 0, 0 }, { 0, sy, 0, 0 }, { 0, 0, sz, 0 }, { 0, 0, 0, 1 } });
-        }
-
         public void Invert()
         {
             FromArray(GetInvertion().ToArray());
-        }
-
-        public gPoint Transform(gPoint point)
-        {
-            var result = new gPoint();
-            TransformPt(point, result);
-            return result;
         }
 
         public void Transform(Vertexes points)
@@ -336,11 +282,6 @@ namespace MiviTro.Geometry
         public const double DefaultLinearEquality = 1e-9;
         public const double DefaultPointEquality = 1e-9;
         public const double DefaultAngularEquality = 1e-9;
-
-        public static bool AreEqual(double a, double b, double equality)
-        {
-            return Math.Abs(a - b) <= equality;
-        }
 
         public static bool AreEqualLength(double a, double b)
         {
@@ -433,8 +374,5 @@ namespace MiviTro.Generics
 {
     public partial class vdArray<T>
     {
-        public vdArray() { }
-
-        public vdArray(int capacity) : base(capacity) { }
     }
 }

@@ -11,10 +11,6 @@ namespace MiviTro.Generics
 {
     public partial class vdArray<T> : List<T>
     {
-        public void RemoveAll()
-        {
-            Clear();
-        }
     }
 }
 
@@ -139,7 +135,7 @@ namespace MiviTro.Professional.vdFigures
     {
     }
 
-    public partial class vdImage
+    public partial class vdImage : vdRect
     {
     }
 

@@ -84,6 +84,7 @@ namespace MiviTro.Render
         public Mode RenderMode { get; set; }
         public vdPalette Palette { get; set; } = vdPalette.Standard();
         public gPoint ViewCenter { get; set; } = new gPoint();
+        public double ViewSize { get; set; } = 1;
         public double VportScale { get; set; } = 1;
         public int Width { get; set; } = 1;
         public int Height { get; set; } = 1;
@@ -131,12 +132,12 @@ namespace MiviTro.Render
             get { return DisplayMode.kWire; }
         }
 
-        private int _curveResolution = 128;
+        private int mCurveResolution = 128;
 
         public virtual int CurveResolution
         {
-            get { return _curveResolution; }
-            set { _curveResolution = value; }
+            get { return mCurveResolution; }
+            set { mCurveResolution = value; }
         }
 
         public virtual float DpiY
@@ -355,6 +356,12 @@ namespace MiviTro.Render
         public bool IsgrFont { get; set; }
         public VdConstCodePage BigShxDrawingCodePage { get; set; }
 
+        /// <summary>The Windows code page of a drawing code page (0: the system's ANSI page, 1252 here).</summary>
+        public static int asWinCodePage(int codepage)
+        {
+            return codepage > 0 ? codepage : 1252;
+        }
+
         public char[] StringToCharArray(string str)
         {
             return (str ?? "").ToCharArray();
@@ -394,6 +401,10 @@ namespace MiviTro.Render
 
     public partial class grTextStyleExtra
     {
+        public bool IsUnderLine
+        {
+            get { return (TextLine & TextLineFlags.UnderLine) != 0; }
+        }
     }
 
     public partial class ImageBind
@@ -493,6 +504,11 @@ namespace MiviTro.Serialize
 {
     public static partial class Serializer
     {
+        /// <summary>A number in the invariant culture with the given format.</summary>
+        public static string DoubleToString(double value, string format)
+        {
+            return value.ToString(format, CultureInfo.InvariantCulture);
+        }
     }
 }
 
@@ -500,10 +516,21 @@ namespace MiviTro.Geometry
 {
     public partial class gPoint
     {
+        public gPoint(gPoint point) : this(point.x, point.y, point.z) { }
+
+        public static gPoint operator -(gPoint a, gPoint b)
+        {
+            return new gPoint(a.x - b.x, a.y - b.y, a.z - b.z);
+        }
+
     }
 
     public partial class Vector
     {
+        public double Length
+        {
+            get { return Math.Sqrt(x * x + y * y + z * z); }
+        }
     }
 
     public static partial class Globals
@@ -511,6 +538,10 @@ namespace MiviTro.Geometry
         public const double DefaultVectorEquality = 1e-9;
         public const double DefaultAreaEquality = 1e-9;
 
+        public static bool AreEqual(double a, double b, double equality)
+        {
+            return Math.Abs(a - b) <= equality;
+        }
     }
 
     public partial class gPoints
@@ -559,6 +590,24 @@ namespace MiviTro.Geometry
     /// <summary>The box's corners go lower left, lower right, upper right, upper left.</summary>
     public partial class Box : IEnumerable<gPoint>
     {
+        public Box() { }
+
+        public Box(Box other)
+        {
+            if (other != null && !other.IsEmpty)
+            {
+                AddPoint(other.Min);
+                AddPoint(other.Max);
+            }
+        }
+
+        public double Left { get { return Min.x; } }
+        public double Right { get { return Max.x; } }
+        public double Bottom { get { return Min.y; } }
+        public double Top { get { return Max.y; } }
+        public double Width { get { return Max.x - Min.x; } }
+        public double Height { get { return Max.y - Min.y; } }
+
         public void AddBox(Box other)
         {
             if (other == null || other.IsEmpty)
@@ -595,12 +644,35 @@ namespace MiviTro.Geometry
             get { return new MatrixProperties(this); }
         }
 
+        public void ScaleMatrix(double sx, double sy, double sz)
+        {
+            Apply(new double[,] { { sx, 0, 0, 0 }, { 0, sy, 0, 0 }, { 0, 0, sz, 0 }, { 0, 0, 0, 1 } });
+        }
+
+        public void TranslateMatrix(gPoint offset)
+        {
+            TranslateMatrix(offset.x, offset.y, offset.z);
+        }
+
+        /// <summary>Applies <paramref name="other"/> after this matrix.</summary>
+        public void Multiply(Matrix other)
+        {
+            Apply(other.ToArray());
+        }
+
         /// <summary>a then b: the matrix that applies <paramref name="a"/> first.</summary>
         public static Matrix operator *(Matrix a, Matrix b)
         {
             Matrix ret = new Matrix();
             ret.FromArray(a.ToArray());
             ret.Multiply(b);
+            return ret;
+        }
+
+        public gPoint Transform(gPoint point)
+        {
+            gPoint ret = new gPoint();
+            TransformPt(point, ret);
             return ret;
         }
 
