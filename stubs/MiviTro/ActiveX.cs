@@ -46,8 +46,11 @@ namespace MiviTro.Professional.vdObjects
         }
     }
 
+
     public partial class vdColor : vdBaseObject
     {
+
+
 
         /// <summary>Reads "(r,g,b)" or a colour name.</summary>
         public void FromString(string value)
@@ -194,6 +197,31 @@ namespace MiviTro.Professional.vdObjects
         public void Clear() { }
     }
 
+    public class vdValueStack<T> where T : struct
+    {
+        private readonly Stack<T> mValues = new Stack<T>();
+        private readonly Func<T> mGet;
+        private readonly Action<T> mSet;
+
+        public vdValueStack(Func<T> get, Action<T> set)
+        {
+            mGet = get;
+            mSet = set;
+        }
+
+        public void Push(T value)
+        {
+            mValues.Push(mGet());
+            mSet(value);
+        }
+
+        public void Pop()
+        {
+            if (mValues.Count > 0)
+                mSet(mValues.Pop());
+        }
+    }
+
     /// <summary>The classes of custom (proxy) figures a document was told about.</summary>
     public class vdProxyClasses : List<object>
     {
@@ -211,7 +239,6 @@ namespace MiviTro.Professional.vdObjects
         public object getUserRect(gPoint reference) { return null; }
         public object getUserAngle(gPoint reference) { return null; }
         public object getUserDist(gPoint reference) { return null; }
-        public string getUserString() { return null; }
 
         public MiviTro.Actions.StatusCode getUserPointDCS(out gPoint point)
         {
@@ -258,6 +285,20 @@ namespace MiviTro.Professional.vdObjects
     public partial class vdDocument
     {
 
+
+
+        [Flags]
+        public enum LockLayerMethodEnum
+        {
+            Default = 0, DoNotFreezeLocked = 1, DoNotLockFrozen = 2, LockReference = 4, FreezeReference = 8, LockOffMode = 16,
+            FreezeOffMode = 32, UnlockSelAble = 64, DONTLOCKPLOTS = 128, EnableGetObjects = 256, lmDocNoSelect = 512, lmDocSnap = 1024,
+            lmDocOffNoFade = 2048, lmDocFade = 4096, lmDocOff = 8192, All = 16383, EnableAll = 16383
+        }
+
+        public vdValueStack<LockLayerMethodEnum> LockLayerMethodStack { get; private set; }
+        public MiviTro.Serialize.ObjectActivator Activator { get; } = new MiviTro.Serialize.ObjectActivator();
+        public MiviTro.Professional.ActionUtilities.vdCommandAction CommandAction { get; private set; }
+
         public const string ClipboardVDMLFormat = "VDML";
         public const string ClipboardVDMLBytesFormat = "VDMLBytes";
 
@@ -269,22 +310,22 @@ namespace MiviTro.Professional.vdObjects
         {
             Model.SetUnRegisterDocument(this);
             Model.Name = "Model";
+            LockLayerMethodStack = new vdValueStack<LockLayerMethodEnum>(() => LockLayerMethod, v => LockLayerMethod = v);
             foreach (IvdDocumentCollection collection in new IvdDocumentCollection[] { Layers, TextStyles, DimStyles, LineTypes, Blocks, LayOuts, Selections, Images, HatchPatterns, Lights, Model.Entities })
                 collection.Document = this;
             Palette.Document = this;
+            CommandAction = new MiviTro.Professional.ActionUtilities.vdCommandAction(this);
         }
 
         public vdDocument Document { get { return this; } }
         public bool IsModified { get; set; }
 
-        public vdRender ActiveActionRender { get { return ActiveLayOut.Render; } }
-        public vdActionUtility ActionUtility { get; } = new vdActionUtility();
         public LockLayerMethodEnum LockLayerMethod { get; set; }
         public vdProxyClasses ProxyClasses { get; } = new vdProxyClasses();
 
+
         public Matrix World2ViewMatrix { get { return ActiveLayOut.World2ViewMatrix; } }
         public Matrix View2WorldMatrix { get { return ActiveLayOut.World2ViewMatrix.GetInvertion(); } }
-        public Matrix World2UserMatrix { get { return ActiveLayOut.World2UserMatrix; } }
         public Matrix User2WorldMatrix { get { return ActiveLayOut.User2WorldMatrix; } }
         public Matrix World2PixelMatrix { get { return ActiveLayOut.World2ViewMatrix; } }
 
@@ -304,12 +345,12 @@ namespace MiviTro.Professional.vdObjects
         public VdConstVerJust ActiveTextVerJustify { get; set; }
         public bool ExtendedDeletedCheck { get; set; }
         public System.Windows.Forms.Keys OsnapDialogKey { get; set; }
-        public bool DisableRedraw { get; set; }
         public bool EnableAutoFocus { get; set; }
         public bool DisableXrefToolTips { get; set; }
         public bool DisableShowPrinterPaper { get; set; }
         public bool EnableFullCircleArc { get; set; }
         public bool DisableZoomOnResize { get; set; }
+
 
         /// <summary>The stand-in reads no drawing file: it reports the error and keeps the document as it is.</summary>
         public bool Open(string fileName)
@@ -353,6 +394,7 @@ namespace MiviTro.Professional.vdObjects
 
         public static vdFileProperties GetFileProperties(string fileName) { return null; }
 
+
         public void GarbageCollector() { }
 
         /// <summary>Removes the tables no object refers to; the stand-in keeps no references, so it removes nothing.</summary>
@@ -362,9 +404,11 @@ namespace MiviTro.Professional.vdObjects
 
         public void ActionAdd(object action) { }
 
+
         public vdFigure GetGripFromPoint(gPoint point, ref int index) { return null; }
 
         public vdEntities Select3d(Point point, int pickSize) { return new vdEntities(); }
+
 
         public string GetEnvironmentVariable(string variable) { return Environment.GetEnvironmentVariable(variable); }
 

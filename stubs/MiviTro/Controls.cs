@@ -60,18 +60,6 @@ namespace MiviTro.Actions
     }
 }
 
-namespace MiviTro.Professional.ActionUtilities
-{
-    public partial class vdCommandAction
-    {
-        /// <summary>Hands the prompt to the document's OnPrompt handlers.</summary>
-        public void Prompt(string prompt)
-        {
-            Document.RaiseOnPrompt(ref prompt);
-        }
-    }
-}
-
 namespace MiviTro.Generics
 {
     /// <summary>Marks a property whose change needs the document redrawn.</summary>
@@ -112,7 +100,7 @@ namespace MiviTro.Serialize
     }
 
     /// <summary>The document's search for the engine's helper programs and libraries.</summary>
-    public partial class vdActivator
+    public partial class ObjectActivator
     {
         /// <summary>The full path of the file beside the engine or the program, or null.</summary>
         public string FindDllFileName(string filename)
@@ -228,6 +216,18 @@ namespace MiviTro.WinMessages
     }
 }
 
+namespace MiviTro.Professional.ActionUtilities
+{
+    public partial class vdCommandAction
+    {
+        /// <summary>Hands the prompt to the document's OnPrompt handlers.</summary>
+        public void Prompt(string prompt)
+        {
+            Document.RaiseOnPrompt(ref prompt);
+        }
+    }
+}
+
 namespace MiviTro.Professional.UndoRedo
 {
     public interface ISupportUndoStream
@@ -263,15 +263,8 @@ namespace MiviTro.Professional.vdObjects
         public event PromptEventHandler OnPrompt;
         public event ActionFinishEventHandler ActionFinish;
 
-        private MiviTro.Professional.ActionUtilities.vdCommandAction mCommandAction;
-
         /// <summary>The control that shows the document, when one does.</summary>
         public Control ActionControl { get; set; }
-
-        public MiviTro.Professional.ActionUtilities.vdCommandAction CommandAction
-        {
-            get { return mCommandAction ?? (mCommandAction = new MiviTro.Professional.ActionUtilities.vdCommandAction(this)); }
-        }
 
         internal void RaiseOnPrompt(ref string prompt)
         {
@@ -349,13 +342,13 @@ namespace MiviTro.Professional.vdCollections
         public enum AddItemCheck
         {
             Nochecking = 0,
+            None = 0,
             Object = 1,
             RemoveInVisibleEntities = 2,
             CanAddFilter = 3,
-            None = 4,
-            DoNotCheckDuplicate = 5,
-            Highlight = 6,
-            WITH_ADD_AND_REMOVE_EVENTS = 7
+            DoNotCheckDuplicate = 4,
+            Highlight = 5,
+            WITH_ADD_AND_REMOVE_EVENTS = 6
         }
 
         public vdSelection() { }
@@ -601,42 +594,15 @@ namespace MiviTro.Professional.vdObjects
 
     public partial class vdProgressMeter
     {
-        public double Percent { get; private set; }
-
         /// <summary>True when no task runs.</summary>
         public bool IsEmpty
         {
             get { return Task == null; }
         }
-
-        public void SetProgressBarPercent(double percent)
-        {
-            Percent = percent;
-        }
     }
 
     public partial class vdDocument
     {
-        public enum LockLayerMethodEnum
-        {
-            None = 0,
-            All = 1,
-            DoNotFreezeLocked = 2,
-            DoNotLockFrozen = 4,
-            LockReference = 8,
-            FreezeReference = 16,
-            LockOffMode = 32,
-            FreezeOffMode = 64,
-            UnlockSelAble = 128,
-            DONTLOCKPLOTS = 256,
-            lmDocNoSelect = 512,
-            lmDocSnap = 1024,
-            lmDocOffNoFade = 2048,
-            lmDocFade = 4096,
-            lmDocOff = 8192,
-            EnableAll = 16383
-        }
-
         private vdDocument mTopMostDocument;
 
         /// <summary>The document that holds this one (itself unless it is an external reference).</summary>
@@ -646,10 +612,8 @@ namespace MiviTro.Professional.vdObjects
             set { mTopMostDocument = value; }
         }
 
-        public MiviTro.Serialize.vdActivator Activator { get; } = new MiviTro.Serialize.vdActivator();
         public bool EnableAutoGripOn { get; set; } = true;
         public int ImageSaveSize { get; set; } = 600;
-        public System.Collections.Generic.Stack<LockLayerMethodEnum> LockLayerMethodStack { get; } = new System.Collections.Generic.Stack<LockLayerMethodEnum>();
 
         /// <summary>The layout the actions run on: the active layout.</summary>
         public vdLayout ActionLayout
@@ -689,7 +653,6 @@ namespace MiviTro.Professional.vdPrimaries
     /// each event is kept as the last one the layout got.</summary>
     public partial class vdLayout
     {
-        public vdRender Render { get; } = new vdRender();
         public string LastEvent { get; private set; }
 
         private void Got(string name) { LastEvent = name; }
@@ -773,24 +736,6 @@ namespace MiviTro.Professional.vdCollections
             }
         }
     }
-
-    public partial class StringArray
-    {
-        public bool Contains(string item, bool ignoreCase)
-        {
-            return FindIndex(s => string.Compare(s, item, ignoreCase) == 0) >= 0;
-        }
-    }
-}
-
-namespace MiviTro.Generics
-{
-    public partial class vdArray<T>
-    {
-        public vdArray() { }
-
-        public vdArray(int capacity) : base(capacity) { }
-    }
 }
 
 namespace MiviTro.Geometry
@@ -835,7 +780,6 @@ namespace MiviTro.Render
 {
     public partial class vdRender
     {
-        public System.Drawing.Color BkColor { get; set; } = System.Drawing.Color.White;
         public VdConstPerspectiveMod PerspectiveMod { get; set; } = VdConstPerspectiveMod.PerspectOFF;
         public double PerspectiveViewWidth { get; set; }
         public double PerspectiveViewHeight { get; set; }

@@ -42,7 +42,6 @@ namespace MiviTro.Professional.Constants
         vdMlineClosePath = 2,
         vdMlineHasMiterVertices = 4
     }
-
 }
 
 namespace MiviTro.Render
@@ -56,10 +55,7 @@ namespace MiviTro.Render
             PaperspaceLTScale = 1
         }
 
-    }
-
-    public partial class grTextStyle
-    {
+        public System.Drawing.Color BkColor { get; set; } = System.Drawing.Color.Black;
     }
 
     public partial class LineTypeSegment
@@ -73,17 +69,6 @@ namespace MiviTro.Render
     public partial class grTextStyle
     {
         public string Name { get; set; } = "";
-    }
-
-    public partial class grTextStyleExtra
-    {
-    }
-}
-
-namespace MiviTro.DrawElements
-{
-    public partial class grPatternLine
-    {
     }
 }
 
@@ -131,18 +116,20 @@ namespace MiviTro.Professional.vdObjects
             Denumerator = denumerator;
         }
     }
-
-    /// <summary>A layout's plot settings, as given.</summary>
-    public partial class vdPrint
-    {
-    }
 }
 
 namespace MiviTro.Professional.vdPrimaries
 {
     public partial class vdLayout
     {
+        public vdLayout()
+        {
+            Entities.Owner = this;
+        }
+
         public vdRender.ViewportLTScaleFlag ViewportLTScale { get; set; }
+        public vdRender Render { get; } = new vdRender();
+
         /// <summary>Takes the view and plot settings of <paramref name="other"/>; the entities stay.</summary>
         public void MatchPropertiesWithoutEntities(vdLayout other, vdDocument document)
         {
@@ -190,10 +177,10 @@ namespace MiviTro.Professional.vdPrimaries
 
     public partial class vdBlock
     {
-    }
-
-    public partial class vdImageDef
-    {
+        public vdBlock()
+        {
+            Entities.Owner = this;
+        }
     }
 
     public partial class vdGroup
@@ -228,7 +215,6 @@ namespace MiviTro.Professional.vdPrimaries
         public vdLineType ElementLineType { get; set; }
         public VdConstLineWeight ElementLineWeight { get; set; }
     }
-
 }
 
 namespace MiviTro.Professional.vdCollections
@@ -334,7 +320,6 @@ namespace MiviTro.Professional.vdCollections
         {
             return FindByName(name);
         }
-
     }
 
     public partial class vdLineTypes
@@ -407,7 +392,6 @@ namespace MiviTro.Professional.vdCollections
         {
             return FindByName(name);
         }
-
     }
 
     public partial class vdGroups
@@ -451,7 +435,6 @@ namespace MiviTro.Professional.vdCollections
         {
             return FindByName(name);
         }
-
     }
 
     public partial class vdLinetypeSegments
@@ -460,10 +443,6 @@ namespace MiviTro.Professional.vdCollections
         public void UpdateLength()
         {
         }
-    }
-
-    public partial class vdCurves
-    {
     }
 
     public partial class vdPolyCurves
@@ -495,6 +474,10 @@ namespace MiviTro.Professional.vdCollections
             Clear();
         }
 
+        public bool Contains(string item, bool ignoreCase)
+        {
+            return Exists(s => string.Equals(s, item, ignoreCase ? StringComparison.OrdinalIgnoreCase : StringComparison.Ordinal));
+        }
     }
 }
 

@@ -442,11 +442,12 @@ namespace MiviTro.Geometry
             return ret;
         }
 
+        /// <summary>Puts the transformed points in the list in place of the given ones (which stay as they are).</summary>
         public void Transform(gPoints points)
         {
-            foreach (gPoint point in points)
+            for (int i = 0; i < points.Count; i++)
             {
-                TransformPt(point, point);
+                points[i] = Transform(points[i]);
             }
         }
     }
@@ -474,14 +475,14 @@ namespace MiviTro.Geometry
             VdXor = 2,
             GPC_XOR = 2,
             VdUnion = 3,
-            VdRedif = 4,
-            DIFFERENCE = 0,
-            UNION = 3,
             GPC_UNION = 3,
             Union = 3,
+            VdRedif = 4,
             OpDiff = 0,
             OpXor = 2,
-            OpUnion = 3
+            OpUnion = 3,
+            DIFFERENCE = 0,
+            UNION = 3
         }
     }
 }
@@ -770,7 +771,8 @@ namespace MiviTro.Professional.vdObjects
 
         public void SetValueFromString(string hex)
         {
-            Value = string.IsNullOrEmpty(hex) ? 0 : Convert.ToUInt64(hex, 16);
+            ulong value;
+            Value = ulong.TryParse((hex ?? "").Trim(), System.Globalization.NumberStyles.HexNumber, null, out value) ? value : 0;
         }
 
         public override string ToString()
@@ -809,12 +811,6 @@ namespace MiviTro.Professional.vdObjects
             XTransfdisVector = 3,
             XTransfScale = 4,
             XTransfdisPoint = 5,
-            Standart = 0,
-            Rotation = 1,
-            Relative = 3,
-            Size = 4,
-            Absolute = 5,
-            Polar = 6,
             transform_none = 0,
             vdNone = 0,
             transform_ucs_direction = 1,
@@ -826,7 +822,13 @@ namespace MiviTro.Professional.vdObjects
             transform_wcs_direction = 4,
             vdScaling = 4,
             transform_wcs_displacement = 5,
-            vdTranslation = 5
+            vdTranslation = 5,
+            Standart = 0,
+            Rotation = 1,
+            Relative = 3,
+            Size = 4,
+            Absolute = 5,
+            Polar = 6,
         }
 
         public string Name { get; set; }
@@ -1127,6 +1129,7 @@ namespace MiviTro.Professional.vdObjects
             ActiveLayer = ActiveLayer ?? Layers.FindName("0");
             ActiveTextStyle = ActiveTextStyle ?? TextStyles.FindName("Standard");
             ActiveDimStyle = ActiveDimStyle ?? DimStyles.FindName("Standard");
+            ActiveDimStyle.TextStyle = ActiveDimStyle.TextStyle ?? TextStyles.FindName("Standard");
             ActiveLineType = ActiveLineType ?? LineTypes.ByLayer;
         }
     }
@@ -1806,6 +1809,31 @@ namespace MiviTro.Professional.vdFigures
             DimTmOverride = 4194304,
             DimLineColorOverride = 8388608,
             DimDumstrOverride = 16777216,
+            dimscalefactor = DimScalfOverride,
+            dimarrowsize = DimArrowSizeOverride,
+            dimtextheight = DimTextHeightOverride,
+            dimtextdist = DimTextDistOverride,
+            dimtextverjust = DimTextVerJustOverride,
+            dimtextrotation = DimTextHorAngleOverride,
+            dimtexthorjust = 33554432,
+            dimtextcolor = DimTextColorOverride,
+            dimextlinecolor = DimExtLineColorOverride,
+            dimextlinedist1 = DimExtLineDist1Override,
+            dimextlinedist2 = DimExtLineDist2Override,
+            dimextlinevisible = DimExtLineVisibleOverride,
+            dimadecprecision = DimPrecisionOverride,
+            dimlinerfscale = DimLfacOverride,
+            dimlineisnvisible = DimLineIsInvOverride,
+            dimlunitformat = DimlunitOverride,
+            dimaunit = DimAunitOverride,
+            dimtoleArnce = DimTolOverride,
+            dimToleranceUppervalue = DimtpOverride,
+            dimtolerancelowervalue = DimTmOverride,
+            dimzerosuppress = DimzinOverride,
+            dimAzerosuppress = DimazinOverride,
+            dimpostfix = DimDumstrOverride,
+            dimlinecolor = DimLineColorOverride,
+            dimblock = DimBlkOverride,
             Arrow = DimBlkOverride,
             ArrowSize = DimArrowSizeOverride,
             DimAdec = DimadecOverride,
@@ -1832,31 +1860,6 @@ namespace MiviTro.Professional.vdFigures
             TextHeightGridIndex = 33554432,
             TextHorRotation = DimTextHorAngleOverride,
             TextVerJust = DimTextVerJustOverride,
-            dimscalefactor = DimScalfOverride,
-            dimarrowsize = DimArrowSizeOverride,
-            dimtextheight = DimTextHeightOverride,
-            dimtextdist = DimTextDistOverride,
-            dimtextverjust = DimTextVerJustOverride,
-            dimtextrotation = DimTextHorAngleOverride,
-            dimtexthorjust = 33554432,
-            dimtextcolor = DimTextColorOverride,
-            dimextlinecolor = DimExtLineColorOverride,
-            dimextlinedist1 = DimExtLineDist1Override,
-            dimextlinedist2 = DimExtLineDist2Override,
-            dimextlinevisible = DimExtLineVisibleOverride,
-            dimadecprecision = DimPrecisionOverride,
-            dimlinerfscale = DimLfacOverride,
-            dimlineisnvisible = DimLineIsInvOverride,
-            dimlunitformat = DimlunitOverride,
-            dimaunit = DimAunitOverride,
-            dimtoleArnce = DimTolOverride,
-            dimToleranceUppervalue = DimtpOverride,
-            dimtolerancelowervalue = DimTmOverride,
-            dimzerosuppress = DimzinOverride,
-            dimAzerosuppress = DimazinOverride,
-            dimpostfix = DimDumstrOverride,
-            dimlinecolor = DimLineColorOverride,
-            dimblock = DimBlkOverride
         }
 
         public VdConstDimTextVerJust TextVerJust { get; set; }
