@@ -272,7 +272,7 @@ namespace MiviTro.Professional.vdObjects
         }
 
         /// <summary>Ends the action: it is taken off the active layout and the ActionFinish handlers get it.</summary>
-        public void FinishAction(BaseAction action)
+        private void FinishAction(BaseAction action)
         {
             ActiveLayOut.OverAllActiveActions.Remove(action);
             if (ActionFinish != null) ActionFinish(this, action);
