@@ -324,7 +324,7 @@ namespace MiviTro.Professional.vdObjects
         public vdProxyClasses ProxyClasses { get; } = new vdProxyClasses();
 
 
-        public Matrix World2ViewMatrix { get { return ActiveLayOut.World2ViewMatrix; } }
+        public Matrix World2ViewMatrix { get { return ActiveLayOut.World2ViewMatrix; } set { ActiveLayOut.World2ViewMatrix = value; } }
         public Matrix View2WorldMatrix { get { return ActiveLayOut.World2ViewMatrix.GetInvertion(); } }
         public Matrix User2WorldMatrix { get { return ActiveLayOut.User2WorldMatrix; } }
         public Matrix World2PixelMatrix { get { return ActiveLayOut.World2ViewMatrix; } }

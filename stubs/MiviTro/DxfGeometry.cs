@@ -142,6 +142,8 @@ namespace MiviTro.Geometry
 
         public gPoints(IEnumerable<gPoint> points) : base(points) { }
 
+        public gPoints(int capacity) : base(capacity) { }
+
         public bool AddItem(gPoint point)
         {
             Add(point);

@@ -73,6 +73,7 @@ namespace MiviTro.Professional.vdObjects
         public System.Drawing.Color SystemColor
         {
             get { return System.Drawing.Color.FromArgb(AlphaBlending, Red, Green, Blue); }
+            set { FromSystemColor(value); }
         }
     }
 

@@ -38,11 +38,14 @@ namespace GBLoadCBS {
         /// </summary>
         ULS = Fundamental,
         StrengthCombination = Fundamental,
+        基本组合 = Fundamental,
 
         /// <summary>
-        /// 标准组合(别名：标准变形组合)
+        /// 标准组合(别名：标准变形组合、基础荷载(地基承载力验算))
         /// </summary>
         NominalDeformationCombination = Nominal,
+        NormalCombination = Nominal,
+        基础荷载 = Nominal,
     }
 
     /// <summary>
@@ -68,6 +71,17 @@ namespace GBLoadCBS {
         /// 永久作用(别名：静态作用)
         /// </summary>
         Static = Permanent,
+
+        /// <summary>
+        /// 可变作用(别名：临时作用)
+        /// </summary>
+        Temporary = Variable,
+
+        /// <summary>
+        /// 偶然作用(别名：地震作用)
+        /// </summary>
+        Earthquake = Accidental,
+        Seismic = Accidental,
     }
 
     /// <summary>

@@ -138,5 +138,18 @@ namespace FEMModelUI
     {
         Beam,
         Link,
+
+        /// <summary>
+        /// 梁(别名：传递弯矩的构件)
+        /// </summary>
+        Transmissible = Beam,
+        /// <summary>
+        /// 二力杆(别名：支撑)
+        /// </summary>
+        Braceable = Link,
+        /// <summary>
+        /// 梁(别名：桁架或框架的构件)
+        /// </summary>
+        TrussOrFrame = Beam,
     }
 }
