@@ -14,18 +14,10 @@ namespace Designer.Tests
     /// <summary>The Designer's status as its pages use it: a file or folder chosen, opened and drawn, edited and saved.</summary>
     public class StatusTests
     {
-        /// <summary>The start's part, as MainWindow does it: the shipped default.qydb becomes the user's default.qydb and
-        /// conf.qydb, then the window reads the settings.</summary>
+        /// <summary>The start's part, as MainWindow does it (the settings installed and read), then a status.</summary>
         static Status NewStatus()
         {
-            string userDir = ReadDataFromSQLite.path();
-            Directory.CreateDirectory(userDir);
-            foreach (string name in new[] { "default.qydb", "conf.qydb" })
-            {
-                if (!File.Exists(Path.Combine(userDir, name)))
-                    File.Copy("default.qydb", Path.Combine(userDir, name));
-            }
-            LayerDictRead.LayerDictReadNew();
+            Drawing.Tests.Settings.Install();
             var status = new Status { VdDoc = new vdDocument(), Width = 500, Height = 400 };
             return status;
         }
@@ -73,6 +65,7 @@ namespace Designer.Tests
         [Fact]
         public void HeaderFileVariantIsOpenedAndDrawn()
         {
+            var status = NewStatus();
             var dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "Designer.Tests.header"));
             var variant = "Sample.qydb".SQLIteOpenData();
             variant.SQLIteSaveData(Path.Combine(dir.FullName, "a.qydb"));
@@ -83,7 +76,6 @@ namespace Designer.Tests
             for (int i = 0; i < cells.Length; i++)
                 header.Parameters.Add(new Parameter { Number = i + 1, Name = "p" + i, Type = "字符", Value = cells[i], Note = cells[i] });
             header.SQLIteSaveData(Path.Combine(dir.FullName, "head.qydb"));
-            var status = NewStatus();
             int changes = 0;
             status.ConfigurationChanged = () => changes++;
 
@@ -103,13 +95,13 @@ namespace Designer.Tests
         [Fact]
         public void FolderPreviewDrawsGridAndClickNamesFile()
         {
+            var status = NewStatus();
             var dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "Designer.Tests.folder"));
             foreach (var name in new[] { "a", "b", "c" })
             {
                 var model = new ComplexPrimitive { Thumbnail = "Drawing.DrawLine(0, 50, 100, 50, '0', 'CONTINUOUS', 1, -1, -1)" };
                 model.SQLIteSaveData(Path.Combine(dir.FullName, name + ".qydb"));
             }
-            var status = NewStatus();
 
             status.FileSystemInfo = dir;
 
