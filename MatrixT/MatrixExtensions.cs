@@ -57,11 +57,5 @@ namespace MatrixT
             foreach (var item in vertexes)
                 matrix.Transform(item);
         }
-
-        public static void Transform(this Matrix3D matrix, Graphics.Ray ray)
-        {
-            ray.Origin = matrix.Transform(ray.Origin);
-            ray.Delta = matrix.Transform(ray.Delta);
-        }
     }
 }

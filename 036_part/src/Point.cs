@@ -6,7 +6,7 @@ using MatrixT;
 
 namespace GUITAdapter
 {
-	using GUIT; // inside the namespace, so GUIT.ThreeTuple/SixTuple win over MatrixT's
+	using GUIT;
 	public static class Adapter
 	{
 		public static void Adapt(this TwoTuple<double> pointUI, ref Point point)

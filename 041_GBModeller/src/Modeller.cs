@@ -46,9 +46,9 @@ namespace Modeller
             #region Joints
             model.Sections = sectionsUI.Select(sectUI => Converter.ToSection(sectUI)).ToArray();
             model.Sections.SetMaterial(material);
-            model.Nodes = frameUI.Joints.Select(jointUI => Converter.ToNode(jointUI)).ToArray();
-            model.Nodes.ForAll(vertex => matrix.Transform(vertex));
-            Dictionary<Guid, Node> jointDict = model.Nodes.ToDictionary(joint => joint.Id);
+            model.Vertexes = frameUI.Joints.Select(jointUI => Converter.ToNode(jointUI)).ToArray();
+            model.Vertexes.ForAll(vertex => matrix.Transform(vertex));
+            Dictionary<Guid, Node> jointDict = model.Vertexes.ToDictionary(joint => joint.Id);
             #endregion
             #region Supports
             model.Supports = frameUI.Supports.Select(supportUI => Converter.ToSupport(supportUI, jointDict[supportUI.Joint.Id])).ToArray();
@@ -67,7 +67,7 @@ namespace Modeller
             model.Cases = modelUI.LoadCases.Select(caseUI => Converter.ToLoadCase(caseUI)).ToArray();
             model.Cases.ForAll(loadCase =>
             {
-                loadCase.NodeLoads = new LinkedList<NodeLoad>();
+                loadCase.VertexLoads = new LinkedList<NodeLoad>();
                 loadCase.BeamLoadsConc = new LinkedList<BeamLoadConc>();
                 loadCase.BeamLoadsDistr = new LinkedList<BeamLoadDistr>();
             });
@@ -96,7 +96,7 @@ namespace Modeller
                         matrixLoad = GUITAdapter.Converter.ToMatrix(load.CS.Matrix);
                         break;
                 }
-                ICollection<NodeLoad> loadsConc = (ICollection<NodeLoad>)loadCaseDict[loadItemUI.LoadCase.Id].NodeLoads;
+                ICollection<NodeLoad> loadsConc = (ICollection<NodeLoad>)loadCaseDict[loadItemUI.LoadCase.Id].VertexLoads;
                 Converter.ToForces(load, jointDict[loadItemUI.Member.Id]).ForAll(force =>
                 {
                     matrixLoad.TransformLoad(force);
@@ -165,7 +165,7 @@ namespace Modeller
             model.Cases = frameUI.JointStories.Last().Select(joint => new { joint, caseNum = ++index }).Select(g => new FEMModel.LoadCase()
             {
                 Name = g.caseNum.ToString(),
-                NodeLoads = new NodeLoad[] { new NodeLoad() { Name = g.caseNum.ToString(), Node = jointDict[g.joint.Id], Load = load } }
+                VertexLoads = new NodeLoad[] { new NodeLoad() { Name = g.caseNum.ToString(), Node = jointDict[g.joint.Id], Load = load } }
             }).ToArray();
         }
         #endregion

@@ -52,4 +52,13 @@ namespace MatrixT.Graphics
             return new Ray { Origin = GetPoint(start), Delta = (end - start) * Delta };
         }
     }
+
+    public static class RayExtensions
+    {
+        public static void Transform(this Matrix3D matrix, Ray ray)
+        {
+            ray.Origin = matrix.Transform(ray.Origin);
+            ray.Delta = matrix.Transform(ray.Delta);
+        }
+    }
 }

@@ -4,13 +4,9 @@ namespace MiviTro.Professional.Primitives { internal static class ActiveXNamespa
 namespace MiviTro.Professional.PrimaryObjects { internal static class ActiveXNamespaceMarker { } }
 namespace MiviTro.Professional.ConstantsValue { internal static class ActiveXNamespaceMarker { } }
 namespace MiviTro.Professional.Interop { internal static class ActiveXNamespaceMarker { } }
-namespace MiviTro.Professional.Components { internal static class ActiveXNamespaceMarker { } }
 namespace MiviTro.Professional.vdPrimaryCollection { internal static class ActiveXNamespaceMarker { } }
-namespace MiviTro.Professional.vdDelegates { internal static class ActiveXNamespaceMarker { } }
 namespace MiviTro.Professional.vdCollections.vdLightsClasses { internal static class ActiveXNamespaceMarker { } }
 namespace MiviTro.Professional.vdCollections._3DMesh { internal static class ActiveXNamespaceMarker { } }
 namespace MiviTro.Professional.GeometryCollections { internal static class ActiveXNamespaceMarker { } }
 namespace MiviTro.Professional.ErrorHandling { internal static class ActiveXNamespaceMarker { } }
-namespace MiviTro.Professional.Actions { internal static class ActiveXNamespaceMarker { } }
-namespace MiviTro.Professional.Serialize { internal static class ActiveXNamespaceMarker { } }
 namespace MiviTro.PrivateProfile { internal static class ActiveXNamespaceMarker { } }

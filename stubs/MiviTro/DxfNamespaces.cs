@@ -1,6 +1,5 @@
 // Stands in for the MiviTro CAD engine: namespaces the DXF reader and writer (019) import but take no member from.
 // A namespace reaches other assemblies only through a type in it, so each holds one empty marker type.
-namespace MiviTro.Professional.Utilities { internal static class DxfNamespaceMarker { } }
 namespace MiviTro.Professional.dSettings { internal static class DxfNamespaceMarker { } }
 namespace MiviTro.Professional.ImpExpUtils { internal static class DxfNamespaceMarker { } }
 namespace MiviTro.Professional.Utils { internal static class DxfNamespaceMarker { } }
@@ -19,7 +18,6 @@ namespace MiviTro.Professional.dPDFLib { internal static class DxfNamespaceMarke
 namespace MiviTro.Professional.dGraphics { internal static class DxfNamespaceMarker { } }
 namespace MiviTro.Professional.ThumbnailBuilder { internal static class DxfNamespaceMarker { } }
 namespace MiviTro.Professional.TextEditor { internal static class DxfNamespaceMarker { } }
-namespace MiviTro.Professional.Serialize { internal static class DxfNamespaceMarker { } }
 namespace MiviTro.Professional.ObjectSnaps { internal static class DxfNamespaceMarker { } }
 namespace MiviTro.Professional.ObjectSetter { internal static class DxfNamespaceMarker { } }
 namespace MiviTro.Professional.ModelSpace { internal static class DxfNamespaceMarker { } }
@@ -29,9 +27,6 @@ namespace MiviTro.Professional.Interfaces { internal static class DxfNamespaceMa
 namespace MiviTro.Professional.ConversionTools { internal static class DxfNamespaceMarker { } }
 namespace MiviTro.Professional.ControlObjects { internal static class DxfNamespaceMarker { } }
 namespace MiviTro.Professional.ConstructionTools { internal static class DxfNamespaceMarker { } }
-namespace MiviTro.Professional.Components { internal static class DxfNamespaceMarker { } }
-namespace MiviTro.Professional { internal static class DxfNamespaceMarker { } }
-namespace MiviTro.Actions { internal static class DxfNamespaceMarker { } }
 namespace MiviTro.AsciiFiles { internal static class DxfNamespaceMarker { } }
 namespace MiviTro.Types { internal static class DxfNamespaceMarker { } }
 namespace MiviTro.LinearSolver { internal static class DxfNamespaceMarker { } }

@@ -3,6 +3,4 @@
 namespace MiviTro.Professional.ComponentModel { internal static class NamespaceMarker { } }
 namespace MiviTro.Professional.Interface { internal static class NamespaceMarker { } }
 namespace MiviTro.Professional.vdDocumentComponents { internal static class NamespaceMarker { } }
-namespace MiviTro.Professional.ActionUtilities { internal static class NamespaceMarker { } }
 namespace MiviTro.Professional.vdSnap { internal static class NamespaceMarker { } }
-namespace MiviTro.Serialize { internal static class NamespaceMarker { } }

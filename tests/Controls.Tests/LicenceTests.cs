@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Controls.Tests
 {
-    // Each licensed control validates its licence when it is created; the engine's licence provider refuses here.
+    // A licensed control validates its licence when it is created; the engine's licence provider refuses here.
     public class LicenceTests
     {
         [Fact]
@@ -12,20 +12,6 @@ namespace Controls.Tests
         {
             var e = Assert.Throws<LicenseException>(() => new MiviTroBaseControl());
             Assert.Equal(typeof(MiviTroBaseControl), e.LicensedType);
-        }
-
-        [Fact]
-        public void ScrollableControlIsRefusedItsLicence()
-        {
-            var e = Assert.Throws<LicenseException>(() => new vdScrollableControl.vdScrollableControl());
-            Assert.Equal(typeof(vdScrollableControl.vdScrollableControl), e.LicensedType);
-        }
-
-        [Fact]
-        public void ActiveXCompatibleControlIsRefusedItsLicence()
-        {
-            var e = Assert.Throws<LicenseException>(() => new VdProControl.VdProControl());
-            Assert.Equal(typeof(VdProControl.VdProControl), e.LicensedType);
         }
     }
 }

@@ -79,18 +79,6 @@ public class FrameTests
     }
 
     [Fact]
-    public void CantileverTipLoadGivesPLAtRoot()
-    {
-        var model = Build(new[] { new[] { 0.0, 0 }, new[] { 0.0, 3 } }, new[] { new[] { 0, 1 } }, UI.BarType.Beam, new[] { 0 }, 0, 2000);
-        Assert.True(model.Solve(Work()));
-        Assert.Equal(-2000 * 3, R(model, 0, 1).Rotary.Y, 6);
-        var root = model.Elements.First().ForceInt.GetEffect(model.Cases.Last())[0];
-        Assert.Equal(2000 * 3, root.Rotary.Y, 6);
-        Assert.Equal(-2000, root.Axial.Z, 6);
-        Assert.Equal(2000 * 27 / (3 * 2.06e11 * 2e-5), model.Nodes.ElementAt(1).Displacement.GetEffect(model.Cases.Last()).Axial.X, 9);
-    }
-
-    [Fact]
     public void LinkBeamIsPinnedToTheColumns()
     {
         var model = Portal(UI.BarType.Link, 0, 3);

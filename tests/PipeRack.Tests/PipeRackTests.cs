@@ -60,6 +60,7 @@ public class PipeRackTests
 
     // Old model, longitudinal seismic force: with one fixed and one sliding rack of equal stiffness the fixed racks'
     // share λk is 1/2; the racks work together (μn/((1-λk)α) ≥ 1 for any α ≤ 0.3), so the force is shared by all.
+    // At intensity 9 (α > 0.3) they do not: the fixed rack takes its share λk·FEK and the sliding one none.
     [Fact]
     public void OldModelSharesTheLongitudinalSeismicForceByStiffness()
     {
@@ -73,7 +74,12 @@ public class PipeRackTests
         Assert.True(unity.EquivalentWork.Value);
         var shares = data.RackList.Select(rack => Tool.DistributeFEK(rack, data, unity, 1000)).ToArray();
         Assert.Equal(new[] { 500.0, 500.0 }, shares.Select(v => System.Math.Round(v, 6)));
-        Assert.False(new HdbkPipeSupports.UnityWork(0.5, 0.5, 0.31).Value);
+
+        data.Earthquake.Intensity = GBSeismicDB.SeismicIntensity.I9D40g;
+        unity = new UnityWork(data);
+        Assert.False(unity.EquivalentWork.Value);
+        shares = data.RackList.Select(rack => Tool.DistributeFEK(rack, data, unity, 1000)).ToArray();
+        Assert.Equal(new[] { 500.0, 0.0 }, shares.Select(v => System.Math.Round(v, 6)));
     }
 
     // A pipeline routed beside the racks (x = 20 m, beyond every beam) is supported nowhere: it gives no support

@@ -15,6 +15,10 @@ namespace FEMModel {
         /// </summary>
         public IEnumerable<NodeLoad> NodeLoads;
         /// <summary>
+        /// 节点荷载(别名)
+        /// </summary>
+        public IEnumerable<NodeLoad> VertexLoads { get { return NodeLoads; } set { NodeLoads = value; } }
+        /// <summary>
         /// 构件上的集中荷载
         /// </summary>
         public IEnumerable<BeamLoadConc> BeamLoadsConc;

@@ -12,6 +12,10 @@ namespace FEMModel {
         /// 节点（划分单元后含构件内的节点）
         /// </summary>
         public IEnumerable<Node> Nodes;
+        /// <summary>
+        /// 节点(别名)
+        /// </summary>
+        public IEnumerable<Node> Vertexes { get { return Nodes; } set { Nodes = value; } }
         public IEnumerable<Support> Supports;
         /// <summary>
         /// 刚域的连结（划分单元时生成）

@@ -15,5 +15,20 @@ namespace FEMModel {
         /// 忽略
         /// </summary>
         Ignore,
+
+        /// <summary>
+        /// 正常(别名：合格、规定值)
+        /// </summary>
+        Valid = Normal,
+        OK = Normal,
+        规定值 = Normal,
+
+        /// <summary>
+        /// 不能验算(别名：警告、算法问题)
+        /// </summary>
+        Warining = Error,
+        算法问题 = Error,
+
+        忽略 = Ignore,
     }
 }

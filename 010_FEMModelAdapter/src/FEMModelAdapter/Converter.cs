@@ -119,7 +119,7 @@ namespace FEMModelAdapter
 
         private static double PositionScale(this FEMModelUI.BarLoadPoly loadUI, FEMModel.Beam beam)
         {
-            var scalePosition = loadUI.PositionType == FEMModelUI.LoadPositionType.Scale ? 1 : 1 / beam.Length;
+            var scalePosition = loadUI.PositionType == FEMModelUI.LoadPositionType.Absolute ? 1 : 1 / beam.Length;
             return scalePosition;
         }
 

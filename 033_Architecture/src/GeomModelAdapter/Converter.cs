@@ -150,7 +150,7 @@ namespace GeomModelAdapter
         case ModelData.JointLoadDirection.RCS:
           transform = matrixRCS.Transform;
           break;
-        case ModelData.JointLoadDirection.SpecificRackCS:
+        case ModelData.JointLoadDirection.OCS:
           transform = load.CS.Matrix.ToMatrix().Transform;
           break;
         default:

@@ -102,8 +102,8 @@ namespace Modeller
 			var rackList = data.RackList;
 			// 构造节点
 			_jointUIDict    = rackList.SelectMany(rack       => rack       .JointList      ).Distinct().ToDictionary(jointUI   => jointUI   .Id);
-			model.Nodes    = rackList.SelectMany(rack       => rack       .JointList      ).Distinct().Select(joint => joint.ToNode()).ToArray();
-			_jointDict      = model.Nodes                                               .ToDictionary(joint    => joint    .Id);
+			model.Vertexes    = rackList.SelectMany(rack       => rack       .JointList      ).Distinct().Select(joint => joint.ToNode()).ToArray();
+			_jointDict      = model.Vertexes                                               .ToDictionary(joint    => joint    .Id);
 
 			//------------------------------------------------------
 			// (22) 支座(SupportList)

@@ -1148,7 +1148,7 @@ namespace Analysis
             {
                 Solver.SolveBase(pmax);
                 values[row, 0] = GetName(pmax);
-                if (pmax.State == RatingState.Normal)
+                if (pmax.State == RatingState.OK)
                 {
                     values[row, 1] = pmax.Comb.Name;
                     values[row, 2] = Format(effectBase.Fk);
@@ -1217,7 +1217,7 @@ namespace Analysis
                 {
                     var foundation = ModelAdapter.GetFounda(pn.Member);
                     valuesX[row, 0] = GetName(pn);
-                    if (pn.State == RatingState.Normal)
+                    if (pn.State == RatingState.OK)
                     {
                         int indexStep = pn.Step;
                         Solver.SolveBase(pn);
@@ -1270,7 +1270,7 @@ namespace Analysis
                 {
                     var foundation = ModelAdapter.GetFounda(pn.Member);
                     valuesY[row, 0] = GetName(pn);
-                    if (pn.State == RatingState.Normal)
+                    if (pn.State == RatingState.OK)
                     {
                         int indexStep = pn.Step;
                         Solver.SolveBase(pn);
@@ -1330,7 +1330,7 @@ namespace Analysis
                 {
                     var foundation = ModelAdapter.GetFounda(sX.Member);
                     valuesX[row, 0] = GetName(sX);
-                    if (sX.State == RatingState.Normal)
+                    if (sX.State == RatingState.OK)
                     {
                         int indexStep = sX.Step;
                         Solver.SolveBase(sX);
@@ -1383,7 +1383,7 @@ namespace Analysis
                 {
                     var foundation = ModelAdapter.GetFounda(sY.Member);
                     valuesY[row, 0] = GetName(sY);
-                    if (sY.State == RatingState.Normal)
+                    if (sY.State == RatingState.OK)
                     {
                         int indexStep = sY.Step;
                         Solver.SolveBase(sY);
@@ -1436,7 +1436,7 @@ namespace Analysis
             {
                 Solver.SolveBase(lc);
                 values[row, 0] = GetName(lc);
-                if (lc.State == RatingState.Normal)
+                if (lc.State == RatingState.OK)
                 {
                     values[row, 1] = lc.Comb.Name;
                     values[row, 2] = Format(effectBase.betal);
@@ -1476,7 +1476,7 @@ namespace Analysis
             {
                 var foundation = ModelAdapter.GetFounda(a.Member);
                 values[row, 0] = GetName(a);
-                if (a.State == RatingState.Normal)
+                if (a.State == RatingState.OK)
                 {
                     var indexStep = a.Step;
                     Solver.SolveBase(a);
@@ -1511,7 +1511,7 @@ namespace Analysis
             {
                 var foundation = ModelAdapter.GetFounda(a.Member);
                 values2[row, 0] = GetName(a);
-                if (a.State == RatingState.Normal)
+                if (a.State == RatingState.OK)
                 {
                     var indexStep = a.Step;
                     Solver.SolveBase(a);

@@ -838,7 +838,7 @@ namespace Report
                 table[row, 0] = py.Rack.Name;
                 table[row, 1] = py.Support.Number;
 
-                if (py.State == FEMModel.RatingState.Normal)
+                if (py.State == FEMModel.RatingState.Valid)
                 {
                     table[row, 2] = py.Comb.Name;
                     table[row, 3] = Format(fbase.Fk);
@@ -913,7 +913,7 @@ namespace Report
             {
                 table[row, 0] = patchx.Rack.Name;
                 table[row, 1] = patchx.Support.Number;
-                if (patchx.State == FEMModel.RatingState.Normal)
+                if (patchx.State == FEMModel.RatingState.Valid)
                 {
                     var step = patchx.Step;
                     Solver.SolveBase(patchx);
@@ -963,7 +963,7 @@ namespace Report
             {
                 table[row, 0] = patchy.Rack.Name;
                 table[row, 1] = patchy.Support.Number;
-                if (patchy.State == FEMModel.RatingState.Normal)
+                if (patchy.State == FEMModel.RatingState.Valid)
                 {
                     var step = patchy.Step;
                     Solver.SolveBase(patchy);
@@ -1019,7 +1019,7 @@ namespace Report
             {
                 table[row, 0] = shearX.Rack.Name;
                 table[row, 1] = shearX.Support.Number;
-                if (shearX.State == FEMModel.RatingState.Normal)
+                if (shearX.State == FEMModel.RatingState.Valid)
                 {
                     var step = shearX.Step;
 
@@ -1070,7 +1070,7 @@ namespace Report
             {
                 table[row, 0] = shearY.Rack.Name;
                 table[row, 1] = shearY.Support.Number;
-                if (shearY.State == FEMModel.RatingState.Normal)
+                if (shearY.State == FEMModel.RatingState.Valid)
                 {
                     var step = shearY.Step;
 
@@ -1123,7 +1123,7 @@ namespace Report
             {
                 table[row, 0] = comp.Rack.Name;
                 table[row, 1] = comp.Support.Number;
-                if (comp.State == FEMModel.RatingState.Normal)
+                if (comp.State == FEMModel.RatingState.Valid)
                 {
                     var step = comp.Step;
 
@@ -1170,7 +1170,7 @@ namespace Report
             {
                 table[row, 0] = flx.Rack.Name;
                 table[row, 1] = flx.Support.Number;
-                if (flx.State == FEMModel.RatingState.Normal)
+                if (flx.State == FEMModel.RatingState.Valid)
                 {
                     var step = flx.Step;
 
@@ -1208,7 +1208,7 @@ namespace Report
             {
                 table[row, 0] = fy.Rack.Name;
                 table[row, 1] = fy.Support.Number;
-                if (fy.State == FEMModel.RatingState.Normal)
+                if (fy.State == FEMModel.RatingState.Valid)
                 {
                     var step = fy.Step;
 

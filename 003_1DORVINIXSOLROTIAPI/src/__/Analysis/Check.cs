@@ -203,7 +203,7 @@ namespace Analysis
             Base baseWrapper = Solver.Base;
             step = -1;
             rating = baseWrapper.pkmin > 0 ? baseWrapper.pkmin : -baseWrapper.fZeroStressRatio;
-            return RatingState.Normal;//地基承载力不会不合格
+            return RatingState.Valid;//地基承载力不会不合格
         }
 
         //地基承载力
@@ -214,12 +214,12 @@ namespace Analysis
             if (baseWrapper.IsValidSubgrade)
             {
                 rating = Math.Min((baseWrapper.fa - baseWrapper.pk) / baseWrapper.fa, (baseWrapper.famax - baseWrapper.pkmax) / baseWrapper.famax);
-                return RatingState.Normal;
+                return RatingState.Valid;
             }
             else
             {
                 rating = 0;
-                return RatingState.Error;
+                return RatingState.Warining;
             }
         }
 
@@ -248,11 +248,11 @@ namespace Analysis
                     }
                 }
 
-                return baseWrapper.IsIgnorePunching ? RatingState.Ignore : RatingState.Normal;
+                return baseWrapper.IsIgnorePunching ? RatingState.Ignore : RatingState.Valid;
             }
             else
             {
-                return RatingState.Error;
+                return RatingState.Warining;
             }
         }
 
@@ -281,11 +281,11 @@ namespace Analysis
                     }
                 }
 
-                return baseWrapper.IsIgnorePunching ? RatingState.Ignore : RatingState.Normal;
+                return baseWrapper.IsIgnorePunching ? RatingState.Ignore : RatingState.Valid;
             }
             else
             {
-                return RatingState.Error;
+                return RatingState.Warining;
             }
         }
 
@@ -314,11 +314,11 @@ namespace Analysis
                     }
                 }
 
-                return baseWrapper.IsIgnoreShear ? RatingState.Ignore : RatingState.Normal;
+                return baseWrapper.IsIgnoreShear ? RatingState.Ignore : RatingState.Valid;
             }
             else
             {
-                return RatingState.Error;
+                return RatingState.Warining;
             }
         }
 
@@ -348,11 +348,11 @@ namespace Analysis
                     }
                 }
 
-                return baseWrapper.IsIgnoreShear ? RatingState.Ignore : RatingState.Normal;
+                return baseWrapper.IsIgnoreShear ? RatingState.Ignore : RatingState.Valid;
             }
             else
             {
-                return RatingState.Error;
+                return RatingState.Warining;
             }
         }
 
@@ -364,12 +364,12 @@ namespace Analysis
             if (baseWrapper.IsValidPunching)
             {
                 rating = (baseWrapper.Fc - baseWrapper.Fl) / baseWrapper.Fc;
-                return RatingState.Normal;
+                return RatingState.Valid;
             }
             else
             {
                 rating = 0;
-                return RatingState.Error;
+                return RatingState.Warining;
             }
         }
 
@@ -395,11 +395,11 @@ namespace Analysis
                     }
                 }
 
-                return RatingState.Normal;
+                return RatingState.Valid;
             }
             else
             {
-                return RatingState.Error;
+                return RatingState.Warining;
             }
         }
 
@@ -425,11 +425,11 @@ namespace Analysis
                     }
                 }
 
-                return RatingState.Normal;
+                return RatingState.Valid;
             }
             else
             {
-                return RatingState.Error;
+                return RatingState.Warining;
             }
         }
 
@@ -453,7 +453,7 @@ namespace Analysis
                     Bar = barUI,
                     Comb = pair.forceOfComb.Comb,
                     Effect = force,
-                    State = RatingState.Normal,
+                    State = RatingState.Valid,
                     RF = rate(force, pair.forceOfComb.Comb.IsSeismic()),
                 })
                 .ToArray().GetControlling() as BeamEffectRating;

@@ -8,7 +8,7 @@ using GeometryUI.Shape;
 
 namespace FEMModelUI
 {
-    using GUIT; // inside the namespace, so GUIT.ThreeTuple/SixTuple win over MatrixT's
+    using GUIT;
     [Serializable]
     public class Support :
         BusinessBase,

@@ -15,10 +15,6 @@ namespace ModelData {
         /// 指定管架坐标系(CS)
         /// </summary>
         SpecificRackCS = 2,
-        /// <summary>
-        /// 构件坐标系
-        /// </summary>
-        OCS = 3,
 
         /// <summary>
         /// 所在管架坐标系(别名；管架地震作用沿管架方向)
@@ -29,5 +25,6 @@ namespace ModelData {
         /// 指定管架坐标系(别名)
         /// </summary>
         LCS = SpecificRackCS,
+        OCS = SpecificRackCS,
     }
 }

@@ -3,7 +3,6 @@ using System.IO;
 using System.Linq;
 using Analysis;
 using CommonT;
-// using Decoder; (006_Decoder declares namespace Analysis, used above)
 using GUIT;
 using UIData;
 

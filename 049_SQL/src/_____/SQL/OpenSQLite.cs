@@ -5,7 +5,7 @@ using System.Data.Common;
 using System.Data.SQLite;
 
 using GUIT;
-using Analysis; // was: using Decoder; (006_Decoder declares namespace Analysis)
+using Analysis;
 using UIData;
 using CommonT;
 

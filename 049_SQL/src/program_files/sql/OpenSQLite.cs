@@ -3,7 +3,7 @@ using UIData;
 using CommonT;
 using System;
 using System.Data.SQLite;
-using Analysis; // was: using Decoder; (006_Decoder declares namespace Analysis)
+using Analysis;
 namespace SQL
 {
     public static partial class OpenSQLite

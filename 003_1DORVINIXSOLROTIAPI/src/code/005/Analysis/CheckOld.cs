@@ -137,18 +137,18 @@ namespace Analysis {
             var bas = Solver.Base;
             step = -1;
             rating = bas.pkmin > 0 ? bas.pkmin : -bas.fZeroStressRatio;
-            return RatingState.Normal;
+            return RatingState.规定值;
         }
         private static RatingState RatePmax(SixDouble force, out double rating, out int step) {
             step = -1;
             var bas = Solver.Base;
             if (bas.IsValidSubgrade) {
                 rating = Math.Min((bas.fa - bas.pk) / bas.fa, (bas.famax - bas.pkmax) / bas.famax);
-                return RatingState.Normal;
+                return RatingState.规定值;
             }
             else {
                 rating = 0;
-                return RatingState.Error;
+                return RatingState.算法问题;
             }
         }
         private static RatingState RatePunchingX(SixDouble force, out double rating, out int step) {
@@ -165,10 +165,10 @@ namespace Analysis {
                         isFirst = false;
                     }
                 }
-                return bas.IsIgnorePunching ? RatingState.Ignore : RatingState.Normal;
+                return bas.IsIgnorePunching ? RatingState.忽略 : RatingState.规定值;
             }
             else {
-                return RatingState.Error;
+                return RatingState.算法问题;
             }
         }
         private static RatingState RatePunchingY(SixDouble force, out double rating, out int step) {
@@ -185,10 +185,10 @@ namespace Analysis {
                         isFirst = false;
                     }
                 }
-                return bas.IsIgnorePunching ? RatingState.Ignore : RatingState.Normal;
+                return bas.IsIgnorePunching ? RatingState.忽略 : RatingState.规定值;
             }
             else {
-                return RatingState.Error;
+                return RatingState.算法问题;
             }
         }
         private static RatingState RateShearX(SixDouble force, out double rating, out int step) {
@@ -205,10 +205,10 @@ namespace Analysis {
                         isFirst = false;
                     }
                 }
-                return bas.IsIgnoreShear ? RatingState.Ignore : RatingState.Normal;
+                return bas.IsIgnoreShear ? RatingState.忽略 : RatingState.规定值;
             }
             else {
-                return RatingState.Error;
+                return RatingState.算法问题;
             }
         }
         private static RatingState RateShearY(SixDouble force, out double rating, out int step) {
@@ -225,10 +225,10 @@ namespace Analysis {
                         isFirst = false;
                     }
                 }
-                return bas.IsIgnoreShear ? RatingState.Ignore : RatingState.Normal;
+                return bas.IsIgnoreShear ? RatingState.忽略 : RatingState.规定值;
             }
             else {
-                return RatingState.Error;
+                return RatingState.算法问题;
             }
         }
         private static RatingState RateLocalCompression(SixDouble force, out double rating, out int step) {
@@ -236,11 +236,11 @@ namespace Analysis {
             var bas = Solver.Base;
             if (bas.IsValidPunching) {
                 rating = (bas.Fc - bas.Fl) / bas.Fc;
-                return RatingState.Normal;
+                return RatingState.规定值;
             }
             else {
                 rating = 0;
-                return RatingState.Error;
+                return RatingState.算法问题;
             }
         }
         private static RatingState RateFlexuralX(SixDouble force, out double rating, out int step) {
@@ -257,10 +257,10 @@ namespace Analysis {
                         isFirst = false;
                     }
                 }
-                return RatingState.Normal;
+                return RatingState.规定值;
             }
             else {
-                return RatingState.Error;
+                return RatingState.算法问题;
             }
         }
         private static RatingState RateFlexuralY(SixDouble force, out double rating, out int step) {
@@ -277,10 +277,10 @@ namespace Analysis {
                         isFirst = false;
                     }
                 }
-                return RatingState.Normal;
+                return RatingState.规定值;
             }
             else {
-                return RatingState.Error;
+                return RatingState.算法问题;
             }
         }
         #endregion
@@ -297,7 +297,7 @@ namespace Analysis {
                     Member = beam,
                     Comb = a.forceOfComb.Comb,
                     Effect = force,
-                    State = RatingState.Normal,
+                    State = RatingState.规定值,
                     RF = rate(force, a.forceOfComb.Comb.IsSeismic()),
                 }).ToArray();
             return (BeamEffectRatingOld)ret.GetControlling();
@@ -314,7 +314,7 @@ namespace Analysis {
             if (forceOfComb.Comb.GetCaseComb().Type == rater.Item1)
                 ret.State = rater.Item2(forceOfComb.Effect, out ret.RF, out ret.Step);
             else
-                ret.State = RatingState.Ignore;
+                ret.State = RatingState.忽略;
             return ret;
         }
 

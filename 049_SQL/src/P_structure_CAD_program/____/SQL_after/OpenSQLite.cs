@@ -1,7 +1,7 @@
 using System;
 using System.Data.SQLite;
 using UIData;
-using Analysis; // was: using Decoder; (006_Decoder declares namespace Analysis)
+using Analysis;
 using GUIT;
 using CommonT;
 namespace SQL

@@ -2,7 +2,7 @@ using System.Collections;
 using System.Data.SQLite;
 using UIData;
 using GUIT;
-using Analysis; // was: using Decoder; (006_Decoder declares namespace Analysis)
+using Analysis;
 using System.IO.Compression;
 using System;
 using System.IO;
@@ -52,7 +52,7 @@ namespace SQL
                     {
                         using (StreamWriter file = new StreamWriter(zip))
                         {
-                            file.NewLine = "\r\n"; // the readers split on "\r\n" on every platform
+                            file.NewLine = "\r\n";
                             for (int index = 0; index < newArr.Count; index++)
                             {
                                 file.WriteLine(newArr[index]);

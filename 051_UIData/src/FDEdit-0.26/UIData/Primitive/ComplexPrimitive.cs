@@ -1,4 +1,4 @@
-using GUIT; // was: using GUIT = GeneralUtilities.Text; (the namespace is GUIT)
+using GUIT;
 namespace UIData
 {
 	public partial class ComplexPrimitive : GUIT.BusinessBase, IPrimitive, IDetail

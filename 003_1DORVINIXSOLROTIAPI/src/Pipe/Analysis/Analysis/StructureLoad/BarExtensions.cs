@@ -30,7 +30,7 @@ namespace Analysis.StructureLoad
         public static Ray GetRay(this Bar bar, Matrix3D matrix)
         {
             var ray = Ray.CraeteRay(bar.Start.Position.ToPoint3D(), bar.End.Position.ToPoint3D());
-            MatrixT.MatrixExtensions.Transform(matrix, ray);
+            matrix.Transform(ray);
             return ray;
         }
 

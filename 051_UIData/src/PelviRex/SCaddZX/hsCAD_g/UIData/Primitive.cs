@@ -845,15 +845,15 @@ namespace UIData
         BACKWARD_UPSIDEDOWN = 1,
         LEFTTORIGHT = 2,
         UPSIDEDOWN = 3,
-        // 043 NPyServer 的名称 (其 ToVdFlag 映射到同值的 VdConstTextstyleFlag)
-        None = 0,
+        // 043 NPyServer 的名称 (None 即常规的从左到右, 同 TextStyle 的默认值; 其余映射到同值的 VdConstTextstyleFlag)
+        None = LEFTTORIGHT,
         Bold = 4,
         Italic = 8,
         BoldItalic = 12,
         // 044 Renderer 的名称
         Annotative = 16,
         AnnotativeIsText = 17,
-        Normal = 18,
+        Normal = LEFTTORIGHT,
         TextStyle = 19
     }
 

@@ -1,6 +1,6 @@
 using GUIT;
 
-using CommonT; // was: using CommonTool; (no such namespace; nothing from it is used)
+using CommonT;
 
 
 
