@@ -60,6 +60,24 @@ namespace Designer.Tests
             Assert.Equal("200", path.SQLIteOpenData().Parameters[0].Value);
         }
 
+        /// <summary>A drawing opened as Invoker.Initialize opens it (TankInvoke, SaveFileInvoke, a component) is first drawn
+        /// with the calling program's script; a later edit wins.</summary>
+        [Fact]
+        public void InvokedDrawingTakesScriptOnFirstDrawThenEdit()
+        {
+            var status = NewStatus();
+            status.IsFirstDraw = true;
+            status.ScriptComponent = "L = 300";
+            status.FileSystemInfo = new FileInfo("Sample.qydb");
+
+            var line = status.VdDoc.Model.Entities.OfType<vdLine>().ToList()[1];
+            Assert.Equal(new[] { 300d, 80 }, new[] { line.EndPoint.x, line.EndPoint.y });
+
+            status.Model.Parameters[0].Value = "200";
+
+            Assert.Equal(200, status.VdDoc.Model.Entities.OfType<vdLine>().ToList()[1].EndPoint.x);
+        }
+
         /// <summary>A header file (表头文件) opens the drawing of its first variant; choosing another variant on the
         /// parameter page (Sel1) opens and draws that one.</summary>
         [Fact]

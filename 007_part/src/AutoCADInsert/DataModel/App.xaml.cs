@@ -80,7 +80,7 @@ namespace Designer
                     else if (first == "CYNEVIK-PAAD")
                     {
                         status.IsAcadInvoke = true;
-                        var path = args[0];
+                        var path = args[1];
                         status.FileSystemInfo = System.IO.Path.HasExtension(path) ?
                                                 (System.IO.FileSystemInfo)new System.IO.FileInfo(path) :
                                                 (System.IO.FileSystemInfo)new System.IO.DirectoryInfo(path);

@@ -78,8 +78,19 @@ namespace Designer
             if (status.IsDirectory)
                 status.ModelsPreview.Draw(status.VdDoc, status.Width, status.Height);
             else
-                status.Model.Draw(status.VdDoc, status.View,
-                    status.Model.ScaleModel.Value);
+                status.DrawModel();
+        }
+        /// <summary>
+        /// 绘制当前图形：Invoker.Initialize 之后的第一次绘制先执行调用程序的脚本（在参数之后、PreScript 之前），以后以编辑为准
+        /// </summary>
+        static void DrawModel(this Status status)
+        {
+            var model = status.Model;
+            var preScript = model.PreScript;
+            if (status.IsFirstDraw)
+                model.PreScript = status.ScriptComponent + "\r\n" + preScript;
+            try { model.Draw(status.VdDoc, status.View, model.ScaleModel.Value); }
+            finally { model.PreScript = preScript; status.IsFirstDraw = false; }
         }
         public static void DrawOpen(this Status status)
         {
@@ -94,8 +105,7 @@ namespace Designer
             {
                 if (status.IsComponent || status.IsTankInvoke || status.IsAcadCallback || status.IsSaveFileInvoke)
                 {
-                    status.Model.Draw(status.VdDoc, status.View,
-                        status.Model.ScaleModel.Value);
+                    status.DrawModel();
 
                     if (status.IsSaveFileInvoke)
                     {
