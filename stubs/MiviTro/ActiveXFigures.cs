@@ -474,7 +474,17 @@ namespace MiviTro.Professional.vdCollections
 
         public new IEnumerator<vdFigure> GetEnumerator() { return this.OfType<vdFigure>().GetEnumerator(); }
 
-        public bool AddItem(object item) { return base.AddItem((vdObject)item); }
+        /// <summary>Adds the item; a figure added to a document's entities gets the document and its defaults.</summary>
+        public bool AddItem(object item)
+        {
+            vdPrimary primary = item as vdPrimary;
+            if (primary != null && Document != null)
+            {
+                primary.SetUnRegisterDocument(Document);
+                primary.setDocumentDefaults();
+            }
+            return base.AddItem((vdObject)item);
+        }
         public bool RemoveItem(object item) { return Remove(item as vdObject); }
         public void InsertAt(int index, object item) { Insert(index, (vdObject)item); }
         public bool FindItem(vdFigure item) { return Contains(item); }

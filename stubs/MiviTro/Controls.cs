@@ -721,10 +721,12 @@ namespace MiviTro.Professional.vdCollections
             }
         }
 
-        /// <summary>The stand-in computes no extents: an empty box.</summary>
+        /// <summary>The box around the figures' sample points, as the entities give it.</summary>
         public Box GetBoundingBox()
         {
-            return new Box();
+            vdEntities entities = new vdEntities();
+            entities.AddRange(this);
+            return entities.GetBoundingBox(true, true);
         }
 
         /// <summary>The stand-in draws nothing: the area is filled with the background colour.</summary>

@@ -138,9 +138,16 @@ namespace MiviTro.Professional.vdObjects
 
     public partial class vdColor
     {
-        /// <summary>The colour as the engine packs it: red, green and blue in the low bytes (0x00BBGGRR).</summary>
+        /// <summary>The colour as the engine packs it and <see cref="FromInt32"/> reads it: by layer, by block, an index
+        /// with its flag, or red, green and blue in the low bytes (0x00BBGGRR).</summary>
         public int ToInt32()
         {
+            if (ByLayer)
+                return ByLayerValue;
+            if (ByBlock)
+                return ByBlockValue;
+            if (ByColorIndex && ColorFlag == ColorType.vdcByEntity)
+                return IndexFlag | (ushort)ColorIndex;
             return Red | (Green << 8) | (Blue << 16);
         }
     }

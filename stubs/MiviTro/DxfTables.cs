@@ -282,7 +282,7 @@ namespace MiviTro.Professional.vdCollections
             AddRange(sorted);
         }
 
-        /// <summary>The box around the entities' defining points.</summary>
+        /// <summary>The box around the entities' sample points (a circle or an arc in 64 segments).</summary>
         public Box GetBoundingBox(bool useVisible, bool useFrozen)
         {
             var box = new Box();
@@ -290,7 +290,7 @@ namespace MiviTro.Professional.vdCollections
             {
                 var figure = item as vdFigure;
                 if (figure == null) continue;
-                foreach (var point in figure.GetSamplePoints(0, 0)) if (point != null) box.AddPoint(point);
+                foreach (var point in figure.GetSamplePoints(64, 0)) if (point != null) box.AddPoint(point);
             }
             return box;
         }
@@ -309,8 +309,7 @@ namespace MiviTro.Professional.vdCollections
             if (layer != null) return layer;
             layer = new vdLayer { Name = name };
             layer.InitializeProperties();
-            Add(layer);
-            return layer;
+            return AddNamed(layer);
         }
     }
 
@@ -343,7 +342,11 @@ namespace MiviTro.Professional.vdCollections
 
         public vdTextstyle Standard
         {
-            get { return FindName("Standard"); }
+            get
+            {
+                EnsureDefaults();
+                return FindName("Standard");
+            }
         }
     }
 

@@ -43,7 +43,7 @@ namespace MiviTro.Geometry
     {
         public void Add(gPoint point)
         {
-            base.Add(new Vertex(point.x, point.y, point.z, 0));
+            base.Add(point as Vertex ?? new Vertex(point.x, point.y, point.z, 0));
         }
 
         public void Add(double x, double y, double z, double bulge)

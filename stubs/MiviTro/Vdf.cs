@@ -850,7 +850,7 @@ namespace MiviTro.Professional.vdObjects
 
         public bool IsColorIndexOrTrueColor
         {
-            get { return ColorFlag == ColorType.vdcByEntity; }
+            get { return ColorFlag == ColorType.vdcByEntity || ColorFlag == ColorType.TRUECOLOR; }
         }
 
         /// <summary>The colour's red, green and blue packed as 0x00BBGGRR.</summary>
@@ -1287,6 +1287,7 @@ namespace MiviTro.Professional.vdCollections
             if (FindName("0") == null)
             {
                 Insert(0, new vdLayer { Name = "0" });
+                this[0].InitializeProperties();
             }
         }
     }
@@ -1593,15 +1594,6 @@ namespace MiviTro.Professional.vdPrimaries
 
 namespace MiviTro.Professional.vdFigures
 {
-    public partial class vdCurve : vdFigure
-    {
-        /// <summary>The points the stand-in holds for the curve (a polyline's vertices; none for others).</summary>
-        public virtual gPoints GetSamplePoints(int segments, double width)
-        {
-            return new gPoints();
-        }
-    }
-
     public partial class vdPolyline : IvdHatchFigure
     {
         public override gPoints GetSamplePoints(int segments, double width)

@@ -18,12 +18,14 @@ namespace Controls.Tests
             document.New();
             var doc = new cvdDocument(document);
 
-            var layer = (cvdLayer)((cvdLayers)doc.Layers).Add("Walls");
+            var layer = (cvdLayer)((cvdLayers)doc.Layers).Add("Wall");
+            layer.LayerName = "Walls";
             Assert.Same(layer.WrapperObject, ((cvdLayer)((cvdLayers)doc.Layers).FindName("walls")).WrapperObject);
 
             var entities = (cvdEntities)doc.Entities;
             var line = (cvdLine)entities.AddLine(new double[] { 0, 0, 0 }, new double[] { 3, 4, 0 });
             line.LayerName = "Walls";
+            Assert.Equal(5, line.Length);
 
             var back = (cvdLine)entities[0];
             Assert.Equal(1, entities.Count);

@@ -28,7 +28,7 @@ namespace Formats.Tests
                 new vdLine(new gPoint(100, 0), new gPoint(100, 50)),
                 new vdCircle { Center = new gPoint(50, 25), Radius = 10 },
                 new vdArc { Center = new gPoint(20, 20), Radius = 5, StartAngle = 0, EndAngle = Math.PI / 2 },
-                new vdPolyline { VertexList = { new gPoint(0, 60), new gPoint(30, 70), new gPoint(60, 60) } },
+                new vdPolyline { VertexList = { { 0, 60, 0, 0.5 }, new gPoint(30, 70), new gPoint(60, 60) } },
                 new vdText { TextString = "C1", InsertionPoint = new gPoint(5, 80), Height = 2.5, Style = doc.TextStyles.Standard },
             };
             foreach (var figure in figures)
@@ -54,7 +54,7 @@ namespace Formats.Tests
                 case vdArc a: geometry = $"{F(a.Center.x)},{F(a.Center.y)} r{F(a.Radius)} {F(a.StartAngle)}-{F(a.EndAngle)}"; break;
                 case vdCircle c: geometry = $"{F(c.Center.x)},{F(c.Center.y)} r{F(c.Radius)}"; break;
                 case vdLine l: geometry = $"{F(l.StartPoint.x)},{F(l.StartPoint.y)} {F(l.EndPoint.x)},{F(l.EndPoint.y)}"; break;
-                case vdPolyline p: geometry = string.Join(" ", p.VertexList.Select(v => $"{F(v.x)},{F(v.y)}")); break;
+                case vdPolyline p: geometry = string.Join(" ", p.VertexList.Select(v => $"{F(v.x)},{F(v.y)},{F(v.Bulge)}")); break;
                 case vdText t: geometry = $"{t.TextString} {F(t.InsertionPoint.x)},{F(t.InsertionPoint.y)} h{F(t.Height)}"; break;
                 default: geometry = ""; break;
             }
@@ -87,14 +87,35 @@ namespace Formats.Tests
         }
 
         // DXF: a document saved as DXF R12 and as DXF 2004 opens back into a new document with the same entities,
-        // layers and coordinates.
+        // layers, coordinates and bulges; its text, left without a style as in a hand-written file, opens with the
+        // standard style and the document saves again.
         [Theory]
         [InlineData("DXF12")]
         [InlineData("DXF2004")]
         public void DocumentSavedAsDxfOpensBackEqual(string version)
         {
             var doc = SampleDocument();
-            AssertSameDrawing(doc, SaveAndOpen(doc, version));
+            var read = SaveAndOpen(doc, version, WithoutTextStyle);
+            AssertSameDrawing(doc, read);
+            AssertSameDrawing(doc, SaveAndOpen(read, version));
+        }
+
+        /// <summary>Leaves the text styles out of the file as a hand-written file may: the STYLE table's entries
+        /// and the TEXT entities' style (group 7).</summary>
+        private static string WithoutTextStyle(string path)
+        {
+            string[] lines = File.ReadAllLines(path, Encoding.GetEncoding(1252));
+            var kept = new List<string>();
+            string record = "";
+            for (int i = 0; i + 1 < lines.Length; i += 2)
+            {
+                if (lines[i].Trim() == "0")
+                    record = lines[i + 1].Trim();
+                if (record != "STYLE" && (record != "TEXT" || lines[i].Trim() != "7"))
+                    kept.AddRange(new[] { lines[i], lines[i + 1] });
+            }
+            File.WriteAllLines(path, kept, Encoding.GetEncoding(1252));
+            return path;
         }
 
         // DXF: a binary DXF (the 2004 file written as binary records) opens into the same document.
