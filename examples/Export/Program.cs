@@ -123,7 +123,9 @@ namespace Export
             render.EndDraw();
         }
 
-        /// <summary>The draw calls for one entity: its pen, then lines, polylines (curves as points) or a string.</summary>
+        /// <summary>The draw calls for one entity: its pen, then lines, polylines (curves as points) or a string. The
+        /// renderers draw a string down from the top of its em (here 100 units, the font's ascent above the baseline):
+        /// its matrix lifts it by the ascent onto the insertion point and scales the em to the text's height.</summary>
         private static void Draw(vdRender render, vdFigure figure)
         {
             vdColor color = figure.PenColor.ByLayer && figure.Layer != null ? figure.Layer.PenColor : figure.PenColor;
@@ -135,12 +137,14 @@ namespace Export
             }
             else if (figure is vdText text)
             {
+                grTextStyle style = new grTextStyle { FontFile = text.Style == null ? "" : text.Style.FontFile, EmHeight = 100 };
+                style.Ascent = style.EmHeight * style.FontFamily.GetCellAscent(FontStyle.Regular) / style.FontFamily.GetEmHeight(FontStyle.Regular);
                 Matrix placement = new Matrix();
-                placement.ScaleMatrix(text.Height * text.WidthFactor, text.Height, 1);
+                placement.TranslateMatrix(0, style.Ascent, 0);
+                placement.ScaleMatrix(text.Height * text.WidthFactor / style.EmHeight, text.Height / style.EmHeight, 1);
                 placement.RotateZMatrix(text.Rotation);
                 placement.TranslateMatrix(text.InsertionPoint);
                 render.PushMatrix(placement);
-                grTextStyle style = new grTextStyle { FontFile = text.Style == null ? "" : text.Style.FontFile };
                 render.DrawString(figure, style, null, text.TextString, null);
                 render.PopMatrix();
             }

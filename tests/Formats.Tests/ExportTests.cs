@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Text.RegularExpressions;
 using System.Xml.Linq;
 using MiviTro.Geometry;
 using RenderFormats;
@@ -34,7 +35,8 @@ namespace Formats.Tests
             Assert.Equal("Column C1", svg.Descendants(ns + "text").Single().Value);
         }
 
-        // HP-GL export: the first line is a pen-up move to its start and a pen-down draw to its end, 40 units a mm.
+        // HP-GL export: the first line is a pen-up move to its start and a pen-down draw to its end, 40 units a mm;
+        // the text stands on its insertion point.
         [Fact]
         public void HpglHoldsTheEntitiesGeometry()
         {
@@ -46,8 +48,14 @@ namespace Formats.Tests
 
             Assert.StartsWith("IN;IP;SC;SP1;", hpgl);
             Assert.Contains($"PU,{at(0, 0)};PD;PA,{at(100, 0)};PU;", hpgl);
-            Assert.Contains($"PU,{at(0, 60)};PD;PA,{at(30, 70)};PA,{at(60, 60)};PU;", hpgl);
+            string polyline = $"PU,{at(0, 60)};PD;PA,{at(30, 70)};PA,{at(60, 60)};PU;";
+            Assert.Contains(polyline, hpgl);
             Assert.EndsWith("PU;PG;", hpgl);
+
+            // The text's glyphs follow; "Column C1" has no descenders: its lowest point is on the insertion point.
+            string glyphs = hpgl.Substring(hpgl.IndexOf(polyline) + polyline.Length);
+            int baseline = int.Parse(at(5, 80).Split(',')[1]);
+            Assert.InRange(Regex.Matches(glyphs, @",(\d+);").Cast<Match>().Min(m => int.Parse(m.Groups[1].Value)), baseline - 5, baseline + 5);
         }
 
         // PDF export: a complete PDF 1.4 file with one page and the layer as optional content.
