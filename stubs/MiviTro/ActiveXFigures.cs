@@ -21,12 +21,13 @@ namespace MiviTro.Professional.vdPrimaries
         public bool HighLight { get; set; }
         public bool ShowGrips { get; set; }
 
+        /// <summary>The box around the figure's sample points (a circle or an arc in 64 segments).</summary>
         public Box BoundingBox
         {
             get
             {
                 Box box = new Box();
-                foreach (gPoint p in DefiningPoints())
+                foreach (gPoint p in GetSamplePoints(64, 0))
                     if (p != null)
                         box.AddPoint(p);
                 return box;

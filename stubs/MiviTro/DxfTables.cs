@@ -282,7 +282,7 @@ namespace MiviTro.Professional.vdCollections
             AddRange(sorted);
         }
 
-        /// <summary>The box around the entities' sample points (a circle or an arc in 64 segments).</summary>
+        /// <summary>The box around the entities' boxes.</summary>
         public Box GetBoundingBox(bool useVisible, bool useFrozen)
         {
             var box = new Box();
@@ -290,7 +290,7 @@ namespace MiviTro.Professional.vdCollections
             {
                 var figure = item as vdFigure;
                 if (figure == null) continue;
-                foreach (var point in figure.GetSamplePoints(64, 0)) if (point != null) box.AddPoint(point);
+                box.AddBox(figure.BoundingBox);
             }
             return box;
         }
@@ -354,7 +354,11 @@ namespace MiviTro.Professional.vdCollections
     {
         public vdDimstyle Standard
         {
-            get { return FindName("Standard"); }
+            get
+            {
+                EnsureDefaults();
+                return FindName("Standard");
+            }
         }
     }
 

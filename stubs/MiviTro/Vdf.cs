@@ -887,7 +887,7 @@ namespace MiviTro.Professional.vdObjects
 
         public void FromRGB(byte red, byte green, byte blue)
         {
-            ColorFlag = ColorType.vdcByEntity;
+            ColorFlag = ColorType.TRUECOLOR;
             ByColorIndex = false;
             Red = red;
             Green = green;
@@ -1288,6 +1288,7 @@ namespace MiviTro.Professional.vdCollections
             {
                 Insert(0, new vdLayer { Name = "0" });
                 this[0].InitializeProperties();
+                this[0].SetUnRegisterDocument(Document);
             }
         }
     }
@@ -1474,10 +1475,10 @@ namespace MiviTro.Professional.vdPrimaries
             get { return new Matrix(); }
         }
 
-        /// <summary>The stand-in computes no exploded geometry.</summary>
+        /// <summary>The stand-in computes no exploded geometry: it makes none.</summary>
         public vdEntities Explode()
         {
-            return null;
+            return new vdEntities();
         }
 
         public void MatchProperties(vdFigure other, vdDocument document)

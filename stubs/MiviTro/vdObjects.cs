@@ -64,7 +64,7 @@ namespace MiviTro.Professional.vdObjects
             vdcByBlock = 1,
             vdcByEntity = 2,
             COL_BYENTITY = 2,
-            TRUECOLOR = 3,
+            TRUECOLOR = 194,
             ByColor = 2,
         }
 

@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using IxreNia;
 using MiviTro.Geometry;
@@ -33,6 +34,11 @@ namespace Controls.Tests
             Assert.Equal("Walls", back.LayerName);
             Assert.Same(document.Model.Entities[0], back.WrapperObject);
             Assert.Same(document, ((vdPrimary)back.WrapperObject).Document);
+
+            var layer0 = (cvdLayer)((cvdLayers)doc.Layers).FindName("0");
+            Assert.Equal(layer.PenStyle, layer0.PenStyle);
+            var circle = (cvdFigure)entities.AddCircle(new double[] { 40, 60, 0 }, 17.25);
+            Assert.Equal(new[] { 22.75, 42.75, 57.25, 77.25 }, ((double[])circle.GetBoundingBox()).Take(4).Select(v => Math.Round(v, 9)));
 
             var command = new cvdCommand(document.CommandAction);
             Assert.True(command.CmdCircle(new double[] { 1, 2 }, 2.5f));

@@ -58,7 +58,7 @@ namespace Formats.Tests
                 case vdText t: geometry = $"{t.TextString} {F(t.InsertionPoint.x)},{F(t.InsertionPoint.y)} h{F(t.Height)}"; break;
                 default: geometry = ""; break;
             }
-            return $"{figure.GetType().Name} {figure.Layer.Name} {geometry}";
+            return $"{figure.GetType().Name} {figure.Layer.Name} {figure.PenColor.ToInt32()} {geometry}";
         }
 
         private static vdDocument SaveAndOpen(vdDocument doc, string version, Func<string, string> convert = null)
@@ -86,23 +86,36 @@ namespace Formats.Tests
             Assert.Equal(doc.Layers.Select(l => l.Name + " " + l.PenColor.OldColorIndex), read.Layers.Select(l => l.Name + " " + l.PenColor.OldColorIndex));
         }
 
-        // DXF: a document saved as DXF R12 and as DXF 2004 opens back into a new document with the same entities,
-        // layers, coordinates and bulges; its text, left without a style as in a hand-written file, opens with the
-        // standard style and the document saves again.
+        // DXF: a document saved as DXF R12 and as DXF 2013 opens back into a new document with the same entities,
+        // layers, colours, coordinates and bulges; its text, left without a style as in a hand-written file, opens
+        // with the standard style and the document saves again. After R12 (which writes a dimension exploded) a
+        // line keeps its true colour, and a dimension whose style the file does not define opens with the standard
+        // style and saves again.
         [Theory]
         [InlineData("DXF12")]
-        [InlineData("DXF2004")]
+        [InlineData("DXF2013")]
         public void DocumentSavedAsDxfOpensBackEqual(string version)
         {
             var doc = SampleDocument();
-            var read = SaveAndOpen(doc, version, WithoutTextStyle);
+            if (version != "DXF12")
+            {
+                var line = new vdLine(new gPoint(0, 90), new gPoint(100, 90));
+                line.PenColor.FromRGB(200, 100, 50);
+                var dimension = new vdDimension { DefPoint1 = new gPoint(0, 0), DefPoint2 = new gPoint(100, 0), Style = new vdDimstyle { Name = "ISO-25" } };
+                foreach (var figure in new vdFigure[] { line, dimension })
+                {
+                    figure.Layer = doc.Layers.FindName("Steel");
+                    doc.Model.Entities.AddItem(figure);
+                }
+            }
+            var read = SaveAndOpen(doc, version, WithoutStyles);
             AssertSameDrawing(doc, read);
             AssertSameDrawing(doc, SaveAndOpen(read, version));
         }
 
-        /// <summary>Leaves the text styles out of the file as a hand-written file may: the STYLE table's entries
-        /// and the TEXT entities' style (group 7).</summary>
-        private static string WithoutTextStyle(string path)
+        /// <summary>Leaves the styles out of the file as a hand-written file may: the STYLE and DIMSTYLE tables'
+        /// entries and the TEXT entities' style (group 7).</summary>
+        private static string WithoutStyles(string path)
         {
             string[] lines = File.ReadAllLines(path, Encoding.GetEncoding(1252));
             var kept = new List<string>();
@@ -111,7 +124,7 @@ namespace Formats.Tests
             {
                 if (lines[i].Trim() == "0")
                     record = lines[i + 1].Trim();
-                if (record != "STYLE" && (record != "TEXT" || lines[i].Trim() != "7"))
+                if (record != "STYLE" && record != "DIMSTYLE" && (record != "TEXT" || lines[i].Trim() != "7"))
                     kept.AddRange(new[] { lines[i], lines[i + 1] });
             }
             File.WriteAllLines(path, kept, Encoding.GetEncoding(1252));
