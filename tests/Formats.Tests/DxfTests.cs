@@ -15,8 +15,9 @@ namespace Formats.Tests
 {
     public class DxfTests
     {
-        /// <summary>A document with a layer, lines, a circle, an arc, a polyline and a text.</summary>
-        private static vdDocument SampleDocument()
+        /// <summary>A document with a layer, lines, a circle, an arc, a polyline, a text and the figures given, all on
+        /// the layer.</summary>
+        private static vdDocument SampleDocument(params vdFigure[] more)
         {
             var doc = new vdDocument();
             doc.EnsureDefaults();
@@ -31,7 +32,7 @@ namespace Formats.Tests
                 new vdPolyline { VertexList = { { 0, 60, 0, 0.5 }, new gPoint(30, 70), new gPoint(60, 60) } },
                 new vdText { TextString = "C1", InsertionPoint = new gPoint(5, 80), Height = 2.5, Style = doc.TextStyles.Standard },
             };
-            foreach (var figure in figures)
+            foreach (var figure in figures.Concat(more))
             {
                 figure.Layer = layer;
                 figure.LineType = doc.LineTypes.ByLayer;
@@ -96,18 +97,10 @@ namespace Formats.Tests
         [InlineData("DXF2013")]
         public void DocumentSavedAsDxfOpensBackEqual(string version)
         {
-            var doc = SampleDocument();
-            if (version != "DXF12")
-            {
-                var line = new vdLine(new gPoint(0, 90), new gPoint(100, 90));
-                line.PenColor.FromRGB(200, 100, 50);
-                var dimension = new vdDimension { DefPoint1 = new gPoint(0, 0), DefPoint2 = new gPoint(100, 0), Style = new vdDimstyle { Name = "ISO-25" } };
-                foreach (var figure in new vdFigure[] { line, dimension })
-                {
-                    figure.Layer = doc.Layers.FindName("Steel");
-                    doc.Model.Entities.AddItem(figure);
-                }
-            }
+            var line = new vdLine(new gPoint(0, 90), new gPoint(100, 90));
+            line.PenColor.FromRGB(200, 100, 50);
+            var dimension = new vdDimension { DefPoint1 = new gPoint(0, 0), DefPoint2 = new gPoint(100, 0), Style = new vdDimstyle { Name = "ISO-25" } };
+            var doc = version == "DXF12" ? SampleDocument() : SampleDocument(line, dimension);
             var read = SaveAndOpen(doc, version, WithoutStyles);
             AssertSameDrawing(doc, read);
             AssertSameDrawing(doc, SaveAndOpen(read, version));
