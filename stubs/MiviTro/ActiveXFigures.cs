@@ -513,7 +513,12 @@ namespace MiviTro.Professional.vdCollections
 
     public partial class vdDimstyles
     {
-        public vdDimstyle Add(string name) { return AddNamed(new vdDimstyle { Name = name }); }
+        public vdDimstyle Add(string name)
+        {
+            vdDimstyle style = AddNamed(new vdDimstyle { Name = name });
+            style.setDocumentDefaults();
+            return style;
+        }
     }
 
     public partial class vdLineTypes

@@ -10,11 +10,24 @@ namespace MiviTro.Professional.vdObjects
 {
     public partial class vdPrimary : vdObject
     {
-        /// <summary>A figure with no layer or line type takes the document's active ones; the rest it keeps.</summary>
+        /// <summary>A figure with no layer or line type takes the document's active ones, a text or a dimension with no
+        /// style the active text or dimension style, and a dimension style with no text style the active text style;
+        /// the rest it keeps.</summary>
         public void setDocumentDefaults()
         {
+            if (Document == null)
+                return;
+            MiviTro.Professional.vdFigures.vdText text = this as MiviTro.Professional.vdFigures.vdText;
+            if (text != null)
+                text.Style = text.Style ?? Document.ActiveTextStyle;
+            MiviTro.Professional.vdFigures.vdDimension dimension = this as MiviTro.Professional.vdFigures.vdDimension;
+            if (dimension != null)
+                dimension.Style = dimension.Style ?? Document.ActiveDimStyle;
+            MiviTro.Professional.vdPrimaries.vdDimstyle dimstyle = this as MiviTro.Professional.vdPrimaries.vdDimstyle;
+            if (dimstyle != null)
+                dimstyle.TextStyle = dimstyle.TextStyle ?? Document.ActiveTextStyle;
             MiviTro.Professional.vdPrimaries.vdFigure figure = this as MiviTro.Professional.vdPrimaries.vdFigure;
-            if (figure == null || Document == null)
+            if (figure == null)
                 return;
             figure.Layer = figure.Layer ?? Document.ActiveLayer;
             figure.LineType = figure.LineType ?? Document.ActiveLineType;
