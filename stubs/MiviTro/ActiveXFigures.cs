@@ -464,6 +464,7 @@ namespace MiviTro.Professional.vdCollections
         protected TItem AddNamed<TItem>(TItem item) where TItem : vdPrimary, T
         {
             item.SetUnRegisterDocument(Document);
+            item.setDocumentDefaults();
             Add(item);
             return item;
         }
@@ -513,12 +514,7 @@ namespace MiviTro.Professional.vdCollections
 
     public partial class vdDimstyles
     {
-        public vdDimstyle Add(string name)
-        {
-            vdDimstyle style = AddNamed(new vdDimstyle { Name = name });
-            style.setDocumentDefaults();
-            return style;
-        }
+        public vdDimstyle Add(string name) { return AddNamed(new vdDimstyle { Name = name }); }
     }
 
     public partial class vdLineTypes
