@@ -155,6 +155,7 @@ namespace DAL
             if (cls != ParameterType.SingleSelection && cls != ParameterType.ExtendedSelection && cls != ParameterType.RebarLayoutCount && cls != ParameterType.RebarLayoutSpacing)
             {
                 paras1.Clear();
+                paras2.Clear();
             }
             switch (cls)
             {
