@@ -21,7 +21,13 @@ namespace Analysis
 
         public static void SetVariableStringByValue(this StringBuilder builder, string name, Expression<string> expression)
         {
-            builder.SetVariable(name, string.Format("'{0}'", expression.Value));
+            builder.SetVariable(name, string.Format("'{0}'", EscapePythonString(expression.Value)));
+        }
+
+        public static string EscapePythonString(string value)
+        {
+            if (value == null) return string.Empty;
+            return value.Replace("\\", "\\\\").Replace("'", "\\'").Replace("\r", "\\r").Replace("\n", "\\n");
         }
 
         /// <summary>
