@@ -98,7 +98,7 @@ namespace Analysis
                 #region 执行
                 string expression = para.Value;
 
-                builder.SetVariable(string.Format("{0}_{1}", name, index + 1), double.TryParse(expression, out result) ? expression : string.Format("'{0}'", expression));
+                builder.SetVariable(string.Format("{0}_{1}", name, index + 1), double.TryParse(expression, out result) ? expression : string.Format("'{0}'", ExpressionExtensions.EscapePythonString(expression)));
 
                 #endregion
             });
@@ -112,7 +112,7 @@ namespace Analysis
             {
                 #region 执行
                 string expression = para.Value;
-                builder.SetVariable(string.Format("{0}_{1}_{2}", name, 16, index + 1), double.TryParse(expression, out result) ? expression : string.Format("'{0}'", expression));
+                builder.SetVariable(string.Format("{0}_{1}_{2}", name, 16, index + 1), double.TryParse(expression, out result) ? expression : string.Format("'{0}'", ExpressionExtensions.EscapePythonString(expression)));
 
                 #endregion
             });
@@ -120,7 +120,7 @@ namespace Analysis
             {
                 #region 执行
                 string expression = para.Value;
-                builder.SetVariable(string.Format("{0}_{1}_{2}", name, 22, index + 1), double.TryParse(expression, out result) ? expression : string.Format("'{0}'", expression));
+                builder.SetVariable(string.Format("{0}_{1}_{2}", name, 22, index + 1), double.TryParse(expression, out result) ? expression : string.Format("'{0}'", ExpressionExtensions.EscapePythonString(expression)));
 
                 #endregion
             });
@@ -136,7 +136,7 @@ namespace Analysis
                 #region 执行
                 string expression = para.Value;
 
-                builder.SetVariable(string.Format("{0}_{1}_{2}", name, 14, index + 1), double.TryParse(expression, out result) ? expression : string.Format("'{0}'", expression));
+                builder.SetVariable(string.Format("{0}_{1}_{2}", name, 14, index + 1), double.TryParse(expression, out result) ? expression : string.Format("'{0}'", ExpressionExtensions.EscapePythonString(expression)));
 
                 #endregion
             });
@@ -145,7 +145,7 @@ namespace Analysis
                 #region 执行
                 string expression = para.Value;
 
-                builder.SetVariable(string.Format("{0}_{1}_{2}", name, 16, index + 1), double.TryParse(expression, out result) ? expression : string.Format("'{0}'", expression));
+                builder.SetVariable(string.Format("{0}_{1}_{2}", name, 16, index + 1), double.TryParse(expression, out result) ? expression : string.Format("'{0}'", ExpressionExtensions.EscapePythonString(expression)));
 
                 #endregion
             });
@@ -161,7 +161,7 @@ namespace Analysis
                 #region 执行
                 string expression = para.Value;               
 
-                builder.SetVariable(string.Format("{0}_{1}_{2}", name, 14, index + 1), double.TryParse(expression, out result) ? expression : string.Format("'{0}'", expression));
+                builder.SetVariable(string.Format("{0}_{1}_{2}", name, 14, index + 1), double.TryParse(expression, out result) ? expression : string.Format("'{0}'", ExpressionExtensions.EscapePythonString(expression)));
 
                 #endregion
             });
@@ -170,7 +170,7 @@ namespace Analysis
                 #region 执行
                 string expression = para.Value;                
 
-                builder.SetVariable(string.Format("{0}_{1}_{2}", name, 16, index + 1), double.TryParse(expression, out result) ? expression : string.Format("'{0}'", expression));
+                builder.SetVariable(string.Format("{0}_{1}_{2}", name, 16, index + 1), double.TryParse(expression, out result) ? expression : string.Format("'{0}'", ExpressionExtensions.EscapePythonString(expression)));
 
                 #endregion
             });
@@ -179,7 +179,7 @@ namespace Analysis
                 #region 执行
                 string expression = para.Value;                
 
-                builder.SetVariable(string.Format("{0}_{1}_{2}", name, 18, index + 1), double.TryParse(expression, out result) ? expression : string.Format("'{0}'", expression));
+                builder.SetVariable(string.Format("{0}_{1}_{2}", name, 18, index + 1), double.TryParse(expression, out result) ? expression : string.Format("'{0}'", ExpressionExtensions.EscapePythonString(expression)));
 
                 #endregion
             });
