@@ -146,7 +146,8 @@ namespace Analysis
                         {
                             string content = arrayContent[j];
                             string result = content.ToLower();
-                            expressionContent = expressionContent.Replace(content, result);
+                            if (content.Length > 0)
+                                expressionContent = expressionContent.Replace(content, result);
 
                             string methodType = "str";
                             if (arrayContent[j - 1] == "$0")
