@@ -236,7 +236,8 @@ namespace Designer
             count++;
             Item.Content = stringEmp[count];
             count++;
-            Item.Subparameters.Clear();
+            if (Item.Subparameters != null)
+                Item.Subparameters.Clear();
             if (stringEmp[count] == "1")
             {
                 count++;
