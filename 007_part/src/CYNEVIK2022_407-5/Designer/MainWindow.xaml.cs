@@ -70,8 +70,8 @@ namespace Designer
 				}
 				catch (Exception)
 				{
-					File.Copy(GetAssyPath("default.qydb"), "default.qydb");
-					File.Copy(GetAssyPath("default.qydb"), "conf.qydb");
+					File.Copy(GetAssyPath("default.qydb"), "default.qydb", true);
+					File.Copy(GetAssyPath("default.qydb"), "conf.qydb", true);
 					LayerDictRead.LayerDictReadNew();
 				}
 				var dict = DataServer.Status;
@@ -110,7 +110,7 @@ namespace Designer
 		void CopyUserDataifExists(string source, string dest)
 		{
 			var fileName = GetUserPath(dest);
-			System.IO.File.Copy(GetAssyPath(source), fileName, true);
+			if (File.Exists(GetAssyPath(source))) System.IO.File.Copy(GetAssyPath(source), fileName, true);
 		}
 
 		void CopyUserData(string source, string dest)
