@@ -33,7 +33,7 @@ namespace FEMModel {
             foreach (var element in Beam.Elements) {
                 double length = element.Length;
                 double posRelNext = posRelNow + length / beamLength;
-                if (posRelNext < posRel) {
+                if (posRelNext < posRel && !Common.IsSamePostionRel(posRelNext, posRel)) {
                     posRelNow = posRelNext;
                     continue;
                 }
