@@ -42,6 +42,8 @@ namespace FEMModelUI
             info.GetValue("_id", out _id);
             info.GetValue("_name", out _name);
             info.GetValue("_number", out _number);
+            foreach (SerializationEntry entry in info)
+                if (entry.Name == "_type") info.GetValue("_type", out _type);
 
             info.GetValue("_section", out _section);
             info.GetValue("_start", out _start);
@@ -58,6 +60,7 @@ namespace FEMModelUI
             info.AddValue("_id", _id);
             info.AddValue("_name", _name);
             info.AddValue("_number", _number);
+            info.AddValue("_type", _type);
             info.AddValue("_section", _section);
             info.AddValue("_start", _start);
             info.AddValue("_end", _end);
