@@ -64,7 +64,7 @@ namespace FEMModelUI
         public SixTuple<double> Force
         {
             get { return _force; }
-            set { if (value != _force) { _force = value; NotifyPropertyChanged("Force"); HandleValueChanged(); } }
+            set { if (value != _force) { MoveSubscribers(_force, value); _force = value; NotifyPropertyChanged("Force"); HandleValueChanged(); } }
         }
 
         public event Action ValueChanged
@@ -76,6 +76,17 @@ namespace FEMModelUI
         {
             var handler = _valueChanged;
             if (handler != null) handler();
+        }
+
+        private void MoveSubscribers(SixTuple<double> oldForce, SixTuple<double> newForce)
+        {
+            var handler = _valueChanged;
+            if (handler == null) return;
+            foreach (Action a in handler.GetInvocationList())
+            {
+                if (oldForce != null) oldForce.ValueChanged -= a;
+                if (newForce != null) newForce.ValueChanged += a;
+            }
         }
     }
 }
