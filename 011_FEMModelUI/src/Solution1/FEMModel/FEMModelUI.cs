@@ -496,7 +496,20 @@ namespace FEMModelUI
         }
 
         public string Name { get { return _name; } set { if (value != _name) { _name = value; NotifyPropertyChanged("Name"); HandleValueChanged(); } } }
-        public BusinessCollection<SixTuple<double>> Forces { get { return _forces; } set { if (value != _forces) { _forces = value; NotifyPropertyChanged("Forces"); HandleValueChanged(); } } }
+        public BusinessCollection<SixTuple<double>> Forces { get { return _forces; } set { if (value != _forces) { MoveDeepHandlers(value); _forces = value; NotifyPropertyChanged("Forces"); HandleValueChanged(); } } }
+
+        private void MoveDeepHandlers(BusinessCollection<SixTuple<double>> target)
+        {
+            if (_valueChanged == null)
+                return;
+            foreach (Action handler in _valueChanged.GetInvocationList())
+            {
+                if (_forces != null)
+                    _forces.UnsubscribeValueChangedDeepHandler(handler);
+                if (target != null)
+                    target.SubscribeValueChangedDeepHandler(handler);
+            }
+        }
 
     }
 
@@ -939,7 +952,20 @@ namespace FEMModelUI
         public bool IsConcentrated { get { return _distrMode == LoadDistrMode.Concentrated; } }
         public bool IsDistributed { get { return _distrMode == LoadDistrMode.Distributed; } }
         public LoadPositionType PositionType { get { return _positionType; } set { if (value != _positionType) { _positionType = value; NotifyPropertyChanged("PositionType"); HandleValueChanged(); } } }
-        public BusinessCollection<ForceConcLine> Forces { get { return _forces; } set { if (value != _forces) { _forces = value; NotifyPropertyChanged("Forces"); HandleValueChanged(); } } }
+        public BusinessCollection<ForceConcLine> Forces { get { return _forces; } set { if (value != _forces) { MoveDeepHandlers(value); _forces = value; NotifyPropertyChanged("Forces"); HandleValueChanged(); } } }
+
+        private void MoveDeepHandlers(BusinessCollection<ForceConcLine> target)
+        {
+            if (_valueChanged == null)
+                return;
+            foreach (Action handler in _valueChanged.GetInvocationList())
+            {
+                if (_forces != null)
+                    _forces.UnsubscribeValueChangedDeepHandler(handler);
+                if (target != null)
+                    target.SubscribeValueChangedDeepHandler(handler);
+            }
+        }
     }
 
 
