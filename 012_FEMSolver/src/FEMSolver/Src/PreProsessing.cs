@@ -5,8 +5,10 @@ namespace FEMSolver
     using MatrixT;
     using System;
     using System.Collections.Generic;
+    using System.Globalization;
     using System.IO;
     using System.Linq;
+    using System.Threading;
     using System.Windows.Media.Media3D;
 
     internal static class PreProsessing
@@ -17,6 +19,10 @@ namespace FEMSolver
 
         public static void Import(this Model model, string path)
         {
+            CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = CultureInfo.InvariantCulture;
+            try
+            {
             _lines.Clear();
 
             InitHeader();
@@ -33,6 +39,11 @@ namespace FEMSolver
             AddLine("END");
 
             WriteFile(path);
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = culture;
+            }
         }
 
         // Private Methods (33) 
