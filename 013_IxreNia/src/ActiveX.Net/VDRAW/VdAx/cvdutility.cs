@@ -138,7 +138,7 @@ namespace IxreNia
 			if (Document==null)
 				return null;
 
-			gPoint point = Variants.Variant2GPoint(referencePoint);
+			gPoint point = referencePoint != null ? Variants.Variant2GPoint(referencePoint) : Document.ActionUtility.getUserPoint() as gPoint;
             if (point == null)
                 return null;
             
@@ -512,8 +512,8 @@ namespace IxreNia
 			if (Document==null)
 				return null;
 			gPoint center = Variants.Variant2GPoint(Center);
-			double radius = (double)Radius;
-			double startAngle =  (double)StartAngle;
+			double radius = Convert.ToDouble(Radius);
+			double startAngle =  Convert.ToDouble(StartAngle);
 			StatusCode Code = StatusCode.Runing;
 			MiviTro.Professional.CommandActions.ActionArc action= new MiviTro.Professional.CommandActions.ActionArc(center,radius,startAngle,Document.ActiveLayOut);
 			
@@ -528,8 +528,8 @@ namespace IxreNia
 			if (Document==null)
 				return null;
 			gPoint center = Variants.Variant2GPoint(Center);
-			double radius = (double)Radius;
-			double startAngle =  (double)StartAngle;
+			double radius = Convert.ToDouble(Radius);
+			double startAngle =  Convert.ToDouble(StartAngle);
 			StatusCode Code = StatusCode.Runing;
 			MiviTro.Professional.CommandActions.ActionArcClockWise action= new MiviTro.Professional.CommandActions.ActionArcClockWise(center,radius,startAngle,Document.ActiveLayOut);
 			
