@@ -58,7 +58,7 @@ namespace IxreNia
 			{
 				System.IO.MemoryStream res=data as System.IO.MemoryStream;
 				if (res==null) return null;
-				return res.GetBuffer().Clone();
+				return res.ToArray();
 			}
 			if (cbform.Name.CompareTo(DataFormats.Bitmap)==0)
 			{
