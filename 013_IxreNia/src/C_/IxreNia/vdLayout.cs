@@ -175,6 +175,7 @@ namespace IxreNia
 		{
 			MiviTro.Professional.vdPrimaries.vdLayout o1=((cvdLayout)sourceObj).Wrapper;
 			MiviTro.Professional.vdPrimaries.vdLayout o2=((cvdLayout)destObj).Wrapper;
+			if (object.ReferenceEquals(o1,o2)) return true;
 
 			//get source object index
 			int source = GetItemIndex(sourceObj);
