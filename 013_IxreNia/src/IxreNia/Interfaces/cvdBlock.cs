@@ -341,6 +341,11 @@ namespace IxreNia
             int nindexOfSource = GetItemIndex(sourceObj);
             Wrapper.Entities.RemoveAt(nindexOfSource);
             int nindex = GetItemIndex(destObj);
+            if (nindex < 0)
+            {
+                Wrapper.Entities.InsertAt(nindexOfSource, item.WrapperObject);
+                return false;
+            }
             Wrapper.Entities.InsertAt(nindex, item.WrapperObject);
             return true;
         }
