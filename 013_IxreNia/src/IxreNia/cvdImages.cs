@@ -73,7 +73,7 @@ namespace IxreNia
             MiviTro.Professional.vdPrimaries.vdImageDef retVal = ((MiviTro.Professional.vdCollections.vdImages)this.Wrapper).Add(ImageFileName);
             if (retVal == null) return null;
 
-            return new cvdImageDef(((MiviTro.Professional.vdCollections.vdImages)this.Wrapper).Add(ImageFileName));
+            return new cvdImageDef(retVal);
         }
         public int Purge()
         {
