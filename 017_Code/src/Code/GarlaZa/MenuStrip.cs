@@ -58,9 +58,9 @@ namespace MiviTro.Professional.Control
         {
             try
             {
-                mIsImageResourceAssemply = true;
                 if (RaiseOnFileFind(ref imageAssemplyPath))
                     mImageResourceAssemply = Assembly.Load(AssemblyName.GetAssemblyName(imageAssemplyPath));
+                mIsImageResourceAssemply = mImageResourceAssemply != null;
             }
             catch
             {
@@ -95,7 +95,10 @@ namespace MiviTro.Professional.Control
                     icon.Dispose();
                 }
                 else
-                    image = Image.FromStream(stream);
+                {
+                    using (Image tmp = Image.FromStream(stream))
+                        image = new Bitmap(tmp);
+                }
 
                 stream.Dispose();
 
