@@ -439,7 +439,7 @@ namespace MiviTro.Professional.Control
         /// <param name="drgevent">A System.Windows.Forms.DragEventArgs that contains the event data.</param>
         protected override void OnDragEnter(DragEventArgs drgevent)
         {
-            drgevent.Effect = DropTarget.GetDefualtEffect(drgevent, mDocument.ActiveLayOut);
+            if (mDocument != null) drgevent.Effect = DropTarget.GetDefualtEffect(drgevent, mDocument.ActiveLayOut);
             base.OnDragEnter(drgevent);
             if (mDocument == null) return;
             if (RaiseDragEnter(drgevent))
