@@ -522,12 +522,12 @@ namespace talveRia
                             tempt.y = TryReadDouble(rec.ValueStr, Activator.GetNumberFormat());
                             break;
                         case 1030:
-                            tempt.x = TryReadDouble(rec.ValueStr, Activator.GetNumberFormat());
+                            tempt.z = TryReadDouble(rec.ValueStr, Activator.GetNumberFormat());
                             prop = entity.XProperties.Add(value);
                             prop.PropValue = new gPoint(tempt);
                             break;
                         case 1031:
-                            tempt.y = TryReadDouble(rec.ValueStr, Activator.GetNumberFormat());
+                            tempt.z = TryReadDouble(rec.ValueStr, Activator.GetNumberFormat());
                             prop = entity.XProperties.Add(value);
                             prop.PropValue = new gPoint(tempt);
                             prop.TransformID = vdXProperty.TransformationType.vdTranslation;
