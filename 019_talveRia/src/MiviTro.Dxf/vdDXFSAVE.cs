@@ -152,7 +152,7 @@ namespace talveRia
             {
                 flags++;
             }
-            AddRecord(74, flags.ToString());
+            AddRecord(74, (degree != 2 ? flags : 0).ToString());
             //42 Knot tolerance
             AddRecord(42, 1e-10);
             //43 Control-point tolerance
@@ -340,6 +340,7 @@ namespace talveRia
                 AddRecord(100, "AcDb2dVertex");
 
                 v = new MiviTro.Geometry.Vertex(samplevertices[i]);
+                v = m.Transform(v);
 
                 AddRecord(10, ((MiviTro.Geometry.gPoint)v).x);
                 AddRecord(20, ((MiviTro.Geometry.gPoint)v).y); ;
