@@ -225,7 +225,7 @@ namespace talveRia
             }
             foreach (string app in applist)
             {
-                if (!app.Equals("ACAD") && app != "" && app!=string.Empty)
+                if (app != "" && app!=string.Empty)
                 {
                     AddRecord(0, "APPID");
                     AddRecord(5, new vdHandle(MainDoc.CreateNewHandle()).ToStringValue());
@@ -427,7 +427,7 @@ namespace talveRia
                     else
                         AddRecord(70, "0");
                     AddRecord(41, ent.ArrowSize);
-                    if (ent.PostString == "")
+                    if (ent.PostString != "")
                         AddRecord(3, ent.PostString);
                     if (!ent.ExtLineColor.ByLayer)
                         AddRecord(177, fixColor(ent.ExtLineColor));
