@@ -63,7 +63,7 @@ namespace talveRia
                 case 41:
                 case 43:
                 case 100:
-                    if (code == 1004)
+                    if (code == 1004 || code / 10 == 31)
                         return 7;
                     else
                         return 2;
@@ -126,7 +126,7 @@ namespace talveRia
                 len++;
             }while(ch!=0);
             reader.BaseStream.Seek(pos, SeekOrigin.Begin);
-            string tst = new string(reader.ReadChars(len - 1));
+            string tst = System.Text.Encoding.UTF8.GetString(reader.ReadBytes(len - 1));
             reader.ReadByte();
             return tst;
         }
