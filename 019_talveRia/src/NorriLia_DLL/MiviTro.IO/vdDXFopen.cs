@@ -51,6 +51,8 @@ namespace talveRia
                     case 72:
                         flags = int.Parse(Current.ValueStr, NumberStyles.Any);
                         obj.Style = MainDoc.DimStyles.FindName(StyleName);
+                        if (obj.Style == null)
+                            obj.Style = MainDoc.DimStyles.Standard;
                         obj.TextOffset = obj.Style.TextDist;
                         break;
                     case 3:
@@ -400,7 +402,7 @@ namespace talveRia
                 bool teeklepoint = false;
                 for (int i = 0; i < 3; i++)
                 {
-                    if (angm - ent[i] < (ent[i + 1] - ent[i]))
+                    if (angm >= ent[i] && angm - ent[i] < (ent[i + 1] - ent[i]))
                     {
                         obj.DefPoint3 = gPoint.Polar(cpoint, ent[i], disml);
                         obj.DefPoint4 = gPoint.Polar(cpoint, ent[i + 1], disml);
@@ -502,7 +504,7 @@ namespace talveRia
                 VertexList.AddRange(LeaderText.TextBox);
                 LeaderText.ECSMatrix.Transform(VertexList);
                 double txtwd = VertexList[0].Distance2D(VertexList[1]);
-                if (dimtype > 64)//Vertical
+                if ((dimtype & 64) == 64)//Vertical
                 {
                     LeaderText.Rotation = 1.5707963267949;
                     if (arc1point.y < def1point.y)
