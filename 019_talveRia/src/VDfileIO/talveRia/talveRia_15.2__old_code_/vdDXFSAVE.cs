@@ -302,7 +302,7 @@ namespace talveRia
                         break;
                     case VdConstXPropType.propint:
                         int iv = int.Parse(prop.PropValue.ToString());
-                        AddRecord(1070, iv.ToString());
+                        AddRecord((iv >= Int16.MinValue && iv <= Int16.MaxValue) ? 1070 : 1071, iv.ToString());
                         break;
                     case VdConstXPropType.proplong:
                         Int64 iv64 = (Int64)prop.PropValue;
@@ -500,7 +500,7 @@ namespace talveRia
             if ((int)hatch.HatchProperties.FillColor.ColorFlag == 194)
                 if (version > 2003)
                     AddRecord(420, GetRGB(hatch.HatchProperties.FillColor));
-            if (version > 21)
+            if (version > 2007)
             {
                 if (hatch.HatchProperties.Solid2dTransparency != 0xff)
                     AddRecord(440, GetAlphaValue(hatch.HatchProperties.Solid2dTransparency));
