@@ -86,8 +86,8 @@ namespace talveRia
             else AddRecord(70, "4");
             AddRecord(40, pl.PenWidth);
             AddRecord(41, pl.PenWidth);
-            if (pl.SPlineFlag == VdConstSplineFlag.SFlagQUADRATIC) AddRecord(75, "6");
-            else AddRecord(75, "5");
+            if (pl.SPlineFlag == VdConstSplineFlag.SFlagQUADRATIC) AddRecord(75, "5");
+            else AddRecord(75, "6");
             if (!(dir.x.Equals(0) && dir.y.Equals(0) && dir.z.Equals(1)))
             {
                 AddRecord(210, dir.x);
