@@ -122,7 +122,7 @@ namespace talveRia
                             }
                             sa = sa*180.0/Math.PI;
                             ea = ea * 180.0 / Math.PI;
-                            ptstart = gPoint.Polar(arc.Center, ((360.0 - ea) / 180.0) * Math.PI, arc.Radius);
+                            ptstart = gPoint.Polar(arc.Center, isCounterClock == 1 ? arc.EndAngle : arc.StartAngle, arc.Radius);
                             if (ea < sa)
                                 ea += 360.0;
                             AddRecord(50, sa);
@@ -169,7 +169,7 @@ namespace talveRia
                             AddRecord(50, sa1);
                             AddRecord(51, ea2);
                             AddRecord(73, isCounterClock1.ToString());
-                            ptstart = ed2;
+                            ptstart = isCounterClock1 == 1 ? ed2 : st1;
                         break;
                         case figuretype.polyline:
                             if(haspolyline)
