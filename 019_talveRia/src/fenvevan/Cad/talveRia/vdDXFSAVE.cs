@@ -419,8 +419,10 @@ namespace talveRia
                             AddEntityViewport12(Item, owner, viewportcount, add67);
                             viewportcount += 1;
                             break;
+                        case vdDXFSAVE.figuretype.Proxy:
                         case vdDXFSAVE.figuretype.unknown:
-                            throw new Exception("uknown entity in read blocks entities");
+                            AddProxyEntity12(Item, owner, viewportcount, add67);
+                            break;
                     }
                 }
             }
@@ -837,7 +839,7 @@ namespace talveRia
 				AddRecord(30, dpoint.z);
 			}
 			AddRecord(40, attdef.Height);
-			AddRecord(1, attdef.ValueString);
+			AddRecord(1, attdef.ValueString.Replace("\r\n", " ").Replace("\n", " "));
 			rotingr = attdef.Rotation*180/3.1415926535898;
 
 			if (!MiviTro.Geometry.Globals.AreEqual(rotingr, 0, equality))
