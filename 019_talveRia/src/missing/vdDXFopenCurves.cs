@@ -153,7 +153,7 @@ namespace talveRia
                 if ((flag & 1) == 1)
                     pline.Flag = VdConstPlineFlag.PlFlagCLOSE;
                 if ((flag & 4) == 4)
-                    pline.SPlineFlag = curvetype == 6 ? VdConstSplineFlag.SFlagQUADRATIC : VdConstSplineFlag.SFlagCONTROLPOINTS;
+                    pline.SPlineFlag = curvetype == 5 ? VdConstSplineFlag.SFlagQUADRATIC : VdConstSplineFlag.SFlagCONTROLPOINTS;
                 if ((flag & (8 | 16)) == 0)
                 {
                     Matrix m = new Matrix();
