@@ -71,7 +71,7 @@ namespace talveRia
                 this.AddRecord(30, insPoint.z);
             }
             this.AddRecord(40, attrib.Height);
-            this.AddRecord(1, attrib.ValueString);
+            this.AddRecord(1, attrib.ValueString.Replace("\r\n", " ").Replace("\n", " "));
 
             double rot = attrib.Rotation * 180 / Math.PI;
             if (!Globals.AreEqual(rot, 0, equality)) this.AddRecord(50, rot);
@@ -244,9 +244,10 @@ namespace talveRia
             }
             this.AddRecord(40, text.Height);
             vdTextstyle tsyle = MainDoc.TextStyles.FindName(text.Style.Name);
-            if (tsyle != null && tsyle.Extra.IsUnderLine && !text.TextString.StartsWith("%%u"))
-                text.TextString = "%%u"+ text.TextString;
-            this.AddRecord(1, StringToDXF(text.TextString));
+            string textString = text.TextString;
+            if (tsyle != null && tsyle.Extra.IsUnderLine && !textString.StartsWith("%%u"))
+                textString = "%%u"+ textString;
+            this.AddRecord(1, StringToDXF(textString));
 
             double rot = text.Rotation * 180 / Math.PI;
             if (!Globals.AreEqual(rot, 0, equality)) this.AddRecord(50, rot);
@@ -506,7 +507,6 @@ namespace talveRia
             //writecommonproperies
             addcommonproperties12(ellipse, owner, add67);
             this.AddRecord(66, "1");//Vertex OK!
-            this.AddRecord(0, "POLYLINE");
             this.AddRecord(70, "1");
             this.AddRecord(10, 0.0);
             this.AddRecord(20, 0.0);
@@ -646,20 +646,6 @@ namespace talveRia
             this.AddRecord(0, "SEQEND");
             this.AddRecord(5, new vdHandle(this.MainDoc.CreateNewHandle()).ToStringValue());
             this.AddRecord(8, polyface.Layer.Name);
-
-            if (entity.XProperties.Count > 0)
-            {
-                this.Addxproperties(entity);
-            }
-            if (entity.URL != "" || entity.ToolTip != "")
-            {
-                //URl and tooltip
-                this.AddURLTool(entity);
-            }
-            if (polyface.Label != "" || !polyface.PenWidth.Equals(0))
-            {
-                this.AddVDEXTRAPARAM(entity, owner, add67);
-            }
         }
     }
 }
