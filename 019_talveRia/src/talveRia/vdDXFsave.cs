@@ -101,12 +101,15 @@ namespace talveRia
                 }
             }
 
-            AddRecord(0, "SEQEND");
-            AddRecord(5, new vdHandle(MainDoc.CreateNewHandle()).ToStringValue());
-            AddRecord(330, MyInsert.Handle.ToStringValue());
+            if (nbAttributesCount > 0) //entity has attributes
+            {
+                AddRecord(0, "SEQEND");
+                AddRecord(5, new vdHandle(MainDoc.CreateNewHandle()).ToStringValue());
+                AddRecord(330, MyInsert.Handle.ToStringValue());
 
-            AddRecord(100, "AcDbEntity");
-            AddRecord(8, StringToDXF(MyInsert.Layer.Name));
+                AddRecord(100, "AcDbEntity");
+                AddRecord(8, StringToDXF(MyInsert.Layer.Name));
+            }
         }
 
         private void AddHatchCurves(vdFigure entity, MiviTro.Geometry.Vector ev)
@@ -165,11 +168,11 @@ namespace talveRia
                     vdEllipse myellipse = entity as vdEllipse;
                     myellipse.fixMajorMinorLength();
                     int counter = 1;
-                    firstpoint = myellipse.Center;
+                    firstpoint = ECSMat.Transform(myellipse.Center);
                     gPoint start= new gPoint();
                     gPoint end1 = new gPoint();
 
-                    getEllipseStarts(myellipse.Center, myellipse.MajorAngle, myellipse.MajorLength, myellipse.MinorLength,  myellipse.StartAngle, myellipse.EndAngle, ref start, ref end1);
+                    getEllipseStarts(firstpoint, myellipse.MajorAngle, myellipse.MajorLength, myellipse.MinorLength,  myellipse.StartAngle, myellipse.EndAngle, ref start, ref end1);
                     
                     AddRecord(92, "0");
                     if(!myellipse.StartAngle.Equals(myellipse.EndAngle))
