@@ -115,6 +115,8 @@ namespace talveRia
                             vdimg.ClipBoundary.Add(new gPoint(clip2x, clip2y));
                             vdimg.ClipBoundary.Add(new gPoint(clip1x, clip2y));
                             vdimg.ClipBoundary.Add(new gPoint(clip1x, clip1y));
+                            if ((vdimg.ClipBoundary[0] != null && vdimg.ClipBoundary[0].x != -.5))
+                                vdimg.Display |= VdConstImg.ImgClipped;
                             break;
                         }
                         else
