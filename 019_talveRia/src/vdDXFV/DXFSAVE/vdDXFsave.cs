@@ -436,10 +436,10 @@ namespace talveRia {
 					Box _ext = vl.Entities.GetBoundingBox(true, false);
 					AddRecord(14, _ext.Left);
 					AddRecord(24, _ext.Bottom);
-					AddRecord(34, _ext.Right);
-					AddRecord(15, _ext.Top);
-					AddRecord(25, _ext.LowerRight.z);
-					AddRecord(35, _ext.UpperLeft.z);
+					AddRecord(34, _ext.Min.z);
+					AddRecord(15, _ext.Right);
+					AddRecord(25, _ext.Top);
+					AddRecord(35, _ext.Max.z);
 					AddRecord(146, 0.0);
 
 					AddRecord(13, 0.0);
@@ -525,10 +525,10 @@ namespace talveRia {
 			Box modelExt = MainDoc.Model.Entities.GetBoundingBox(true, false);
 			AddRecord(14, modelExt.Left);
 			AddRecord(24, modelExt.Bottom);
-			AddRecord(34, modelExt.Right);
-			AddRecord(15, modelExt.Top);
-			AddRecord(25, modelExt.LowerRight.z);
-			AddRecord(35, modelExt.UpperLeft.z);
+			AddRecord(34, modelExt.Min.z);
+			AddRecord(15, modelExt.Right);
+			AddRecord(25, modelExt.Top);
+			AddRecord(35, modelExt.Max.z);
 			AddRecord(146, 0.0);
 
 			AddRecord(13, 0.0);
