@@ -95,7 +95,7 @@ namespace talveRia
                 AddRecord(30, checkorigin.z);
             }
             AddRecord(40, ent.Height);
-            AddRecord(1, StringToDXF(ent.ValueString));
+            AddRecord(1, StringToDXF(ent.ValueString.Replace("\r\n", " ").Replace("\n", " ")));
             double rot = ent.Rotation * 180 / Math.PI;
             if (!Globals.AreEqual(rot, 0d, equality)) //dxf 50:Tables 17-4 and 17-5 DXF Group Codes for Common Entity Data
                 AddRecord(50, rot);
@@ -523,10 +523,8 @@ namespace talveRia
             {
                 int textlen = ttext.Length;
                 int offset=0;
-                string ajaks = ttext.Substring(0, 255);
-                AddRecord(1, ajaks);
-                offset += ajaks.Length;
-                while (offset < textlen)
+                string ajaks;
+                while (textlen - offset > 255)
                 {
                     
                    int length=Math.Min(255,textlen - offset);
@@ -534,6 +532,7 @@ namespace talveRia
                    AddRecord(3, ajaks);
                    offset += ajaks.Length;
                 }
+                AddRecord(1, ttext.Substring(offset));
             }
             AddRecord(7, StringToDXF(ent.Style.Name));
             if (normal.x != 0 || normal.y != 0 || normal.z != 1)
