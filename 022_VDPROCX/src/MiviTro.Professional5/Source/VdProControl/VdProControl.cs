@@ -1032,8 +1032,8 @@ namespace VdProControl {
                     vdFramedControl.SetStatusBarOption(vdControls.vdFramedControl.StatusBarOptions.Snap, StatusBarOptionSnap);
                     vdFramedControl.SetStatusBarOption(vdControls.vdFramedControl.StatusBarOptions.Menu, StatusBarMenu);
                     vdFramedControl.SetStatusBarOption(vdControls.vdFramedControl.StatusBarOptions.Paper, StatusBarPaper);
-                    UpdateResourcesDirectory();
                 }
+                UpdateResourcesDirectory();
             }
             catch { }
         }
@@ -2421,11 +2421,13 @@ namespace VdProControl {
         public bool VdShellExecute(string Operation, string ApplicationName, string Parameters, int ShowCmd) {
             bool success = false;
             System.Diagnostics.ProcessStartInfo pri = new System.Diagnostics.ProcessStartInfo(ApplicationName, Parameters);
-            pri.UseShellExecute = false;
+            pri.UseShellExecute = true;
+            pri.Verb = Operation;
             pri.WindowStyle = (ShowCmd != 0) ? System.Diagnostics.ProcessWindowStyle.Normal : System.Diagnostics.ProcessWindowStyle.Hidden;
 
             System.Diagnostics.Process p = System.Diagnostics.Process.Start(pri);
             success = !(p == null);
+            if (p != null) p.Dispose();
             return success;
         }
 
@@ -2727,7 +2729,7 @@ namespace VdProControl {
         private IVdProControlEvents mEventsExtra = null;
         public void SetInterfaceEvents(IVdProControlEvents IObj) {
             this.mEventsExtra = IObj;
-            if (this.mEventsExtra != null) MiviTro.Serialize.GlobalizedDictionary.Dictionary.UpdateGridPropertyDescriptors();
+            if (this.mEventsExtra != null && MiviTro.Serialize.GlobalizedDictionary.Dictionary != null) MiviTro.Serialize.GlobalizedDictionary.Dictionary.UpdateGridPropertyDescriptors();
         }
 
         bool IsCreateFire = false;
