@@ -91,6 +91,7 @@ namespace GBConcreteS
         {
           _diam = value;
           NotifyPropertyChanged("Diam");
+          NotifyPropertyChanged("Conclusion");
           NotifyPropertyChanged("AreaActual");
           NotifyPropertyChanged("IsOK");
           NotifyPropertyChanged("SymbolResult");
@@ -107,6 +108,7 @@ namespace GBConcreteS
         {
           _distanceLayout = value;
           NotifyPropertyChanged("DistanceLayout");
+          NotifyPropertyChanged("Conclusion");
           NotifyPropertyChanged("AreaActual");
           NotifyPropertyChanged("IsOK");
           NotifyPropertyChanged("SymbolResult");
@@ -123,6 +125,7 @@ namespace GBConcreteS
         {
           _spacing = value;
           NotifyPropertyChanged("Spacing");
+          NotifyPropertyChanged("Conclusion");
           NotifyPropertyChanged("AreaActual");
           NotifyPropertyChanged("IsOK");
           NotifyPropertyChanged("SymbolResult");
@@ -139,6 +142,8 @@ namespace GBConcreteS
         {
           _areaRequire = value;
           NotifyPropertyChanged("AreaRequire");
+          NotifyPropertyChanged("Conclusion");
+          NotifyPropertyChanged("SymbolResult");
           NotifyPropertyChanged("IsOK");
         }
       }
