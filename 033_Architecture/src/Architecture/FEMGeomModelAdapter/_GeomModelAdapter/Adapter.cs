@@ -58,6 +58,7 @@ namespace GeomModelAdapter
 					.Select(model => new { model = model, loadCase = model.GetCase(idCase) })
 					.Where(f => f.loadCase != null)
 					.Select(f => Tool.GetScaleIntForce(f.model.Elements, f.loadCase, component))
+					.DefaultIfEmpty()
 					.Min();
 			return modelsFEM
 					.Select(model => new { model = model, loadCase = model.GetCase(idCase) })
