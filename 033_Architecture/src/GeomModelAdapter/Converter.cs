@@ -58,12 +58,12 @@ namespace GeomModelAdapter
       ModelData.Pipe pipeData = pipelineUI.Pipe;
       if (pipeData != null)
         {
-        pipeline.Radius = 2 * pipeData.ThicknessInsulating;
+        pipeline.Radius = pipeData.ThicknessInsulating;
 
         HdbkBoilerRm.Pipe pipeStandard = pipeData.Standard;
         if (pipeStandard != null)
           {
-          pipeline.Radius += pipeStandard.DiamExt;
+          pipeline.Radius += 0.5 * pipeStandard.DiamExt;
           }
 
         pipeline.Radius *= 0.001;	// mm to m
