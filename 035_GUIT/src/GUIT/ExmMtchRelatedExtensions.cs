@@ -6,6 +6,7 @@ using System.Windows;
 using System.Windows.Data;
 using System.Windows.Media;
 using System.Collections.Specialized;
+using System.Runtime.CompilerServices;
 using CommonT;
 
 namespace GUIT
@@ -87,22 +88,60 @@ namespace GUIT
 
     public static class ValueChangedExtentions
     {
+        private static readonly ConditionalWeakTable<object, Dictionary<Action, List<NotifyCollectionChangedEventHandler>>> collectionHandlers = new ConditionalWeakTable<object, Dictionary<Action, List<NotifyCollectionChangedEventHandler>>>();
+
+        private static NotifyCollectionChangedEventHandler AddCollectionHandler(object items, Action handler)
+        {
+            NotifyCollectionChangedEventHandler collectionHandler = (sender, e) => CollectionChangedHandler(e, handler);
+            lock (collectionHandlers)
+            {
+                Dictionary<Action, List<NotifyCollectionChangedEventHandler>> map = collectionHandlers.GetOrCreateValue(items);
+                List<NotifyCollectionChangedEventHandler> list;
+                if (!map.TryGetValue(handler, out list))
+                {
+                    list = new List<NotifyCollectionChangedEventHandler>();
+                    map[handler] = list;
+                }
+                list.Add(collectionHandler);
+            }
+            return collectionHandler;
+        }
+
+        private static NotifyCollectionChangedEventHandler RemoveCollectionHandler(object items, Action handler)
+        {
+            lock (collectionHandlers)
+            {
+                Dictionary<Action, List<NotifyCollectionChangedEventHandler>> map;
+                List<NotifyCollectionChangedEventHandler> list;
+                if (!collectionHandlers.TryGetValue(items, out map) || !map.TryGetValue(handler, out list) || list.Count == 0)
+                {
+                    return null;
+                }
+                NotifyCollectionChangedEventHandler collectionHandler = list[list.Count - 1];
+                list.RemoveAt(list.Count - 1);
+                if (list.Count == 0)
+                {
+                    map.Remove(handler);
+                }
+                return collectionHandler;
+            }
+        }
         public static void SubscribeValueChangedDeepHandler<TItem, TCollection>(this TCollection items, Action handler) where TItem : IValueChanged where TCollection : IEnumerable<TItem>, INotifyCollectionChanged
         {
-            items.CollectionChanged += (sender, e) => CollectionChangedHandler(e, handler);
+            items.CollectionChanged += AddCollectionHandler(items, handler);
 
             items.ForAll(item => item.ValueChanged += handler);
         }
 
         public static void UnsubscribeValueChangedDeepHandler<TItem, TCollection>(this TCollection items, Action handler) where TItem : IValueChanged where TCollection : IEnumerable<TItem>, INotifyCollectionChanged
         {
-            items.CollectionChanged -= (sender, e) => CollectionChangedHandler(e, handler);
+            items.CollectionChanged -= RemoveCollectionHandler(items, handler);
             items.ForAll(item => item.ValueChanged -= handler);
         }
 
         public static void SubscribeValueChangedDeepHandler<TCollection>(this TCollection items, Action handler) where TCollection : IEnumerable, INotifyCollectionChanged
         {
-            items.CollectionChanged += (sender, e) => CollectionChangedHandler(e, handler);
+            items.CollectionChanged += AddCollectionHandler(items, handler);
 
             foreach (IValueChanged item in items)
             {
@@ -112,7 +151,7 @@ namespace GUIT
 
         public static void UnsubscribeValueChangedDeepHandler<TCollection>(this TCollection items, Action handler) where TCollection : IEnumerable, INotifyCollectionChanged
         {
-            items.CollectionChanged -= (sender, e) => CollectionChangedHandler(e, handler);
+            items.CollectionChanged -= RemoveCollectionHandler(items, handler);
 
             foreach (IValueChanged item in items)
             {
