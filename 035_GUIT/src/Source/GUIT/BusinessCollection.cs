@@ -174,7 +174,7 @@ namespace GUIT
 
         public void MoveDown(IEnumerable<T> items)
         {
-            this.Swap(items, 1);
+            this.Swap(items.OrderByDescending(item => this.IndexOf(item)).ToList(), 1);
         }
 
         #endregion
