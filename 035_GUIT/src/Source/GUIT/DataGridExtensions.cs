@@ -35,7 +35,7 @@ namespace GUIT
         {
             object currentItem = dataGrid.CurrentItem;
 
-            return ((currentItem != null) && dataGrid.GetCell(currentItem).IsEditing);
+            return ((currentItem != null) && (dataGrid.CurrentColumn != null) && dataGrid.GetCell(currentItem).IsEditing);
         }
 
         #endregion
@@ -189,7 +189,7 @@ namespace GUIT
             dataGrid.BeginEdit();
             dataGrid.CommitRowEdit();
 
-            if (canUserAddRows == false) dataGrid.CanUserAddRows = false;
+            if (canUserAddRows == false) dataGrid.Dispatcher.BeginInvoke(new Action(() => { dataGrid.CanUserAddRows = false; }));
         }
 
         #endregion
@@ -240,13 +240,14 @@ namespace GUIT
             IList selectedRows = dataGrid.SelectedItems;
 
             int rowsCount = rows.Count;
+            if ((rowsCount > 0) && (rows[rowsCount - 1].IsValidItem() == false)) --rowsCount;
             int selectedCount = selectedRows.Count;
             if ((selectedCount > 0) && (selectedCount < rowsCount))
             {
                 object firstOrLastRow = rows[isUp ? 0 : (rowsCount - 1)];
                 foreach (object selectedRow in selectedRows)
                 {
-                    if (selectedRow == firstOrLastRow) return false;
+                    if ((selectedRow == firstOrLastRow) || (selectedRow.IsValidItem() == false)) return false;
                 }
                 return true;
             }
