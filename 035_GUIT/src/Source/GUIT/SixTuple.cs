@@ -71,6 +71,7 @@ namespace GUIT
 			{
 				if (value != _axial)
 				{
+					MoveHandlers(_axial, value);
 					_axial = value;
 
 					NotifyPropertyChanged("Axial");
@@ -89,6 +90,7 @@ namespace GUIT
 			{ 
 				if (value != _rotary) 
 				{
+					MoveHandlers(_rotary, value);
 					_rotary = value;
 					NotifyPropertyChanged("Rotary");
 					HandleValueChanged();
@@ -119,6 +121,16 @@ namespace GUIT
 		private void HandleValueChanged()
 		{
 			if (_valueChanged != null) _valueChanged();
+		}
+
+		private void MoveHandlers(ThreeTuple<T> from, ThreeTuple<T> to)
+		{
+			if (_valueChanged == null) return;
+			foreach (Action handler in _valueChanged.GetInvocationList())
+			{
+				if (from != null) from.ValueChanged -= handler;
+				if (to != null) to.ValueChanged += handler;
+			}
 		}
 
 		public void Set(T value)
