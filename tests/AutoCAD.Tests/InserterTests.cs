@@ -73,8 +73,8 @@ namespace AutoCAD.Tests
             Controller(app).InsertDrawing(dwg, HandOver(dwg));
 
             var command = Commands(app).Single();
-            Assert.StartsWith("-INSERT " + Temp, command);
-            Assert.EndsWith(".dwg" + Suffix, command);
+            Assert.StartsWith("-INSERT \"" + Temp, command);
+            Assert.EndsWith(".dwg\"" + Suffix, command);
             Assert.False(File.Exists(dwg));
             var xml = ReadParameterXml();
             Assert.Equal(dwg, xml.DrawingPath);
@@ -90,7 +90,7 @@ namespace AutoCAD.Tests
             var dwg = Path.Combine(Temp, "InsertCYNEVIK.dwg");
             Controller(app).UpdateDrawing(dwg, 4711, HandOver(dwg));
 
-            Assert.Equal(new[] { "-INSERT " + dwg + Suffix, "CYNEVIKUpdateDrawingCommand" + Suffix }, Commands(app));
+            Assert.Equal(new[] { "-INSERT \"" + dwg + "\"" + Suffix, "CYNEVIKUpdateDrawingCommand" + Suffix }, Commands(app));
             var xml = ReadParameterXml();
             Assert.Equal(4711, xml.BlockReferenceHandle);
             Assert.Equal(new[] { "H", "B" }, xml.Parameters.Select(p => p.Name));

@@ -82,7 +82,7 @@ namespace CYNEVIK.Libacad
                     File.Copy(drawingFullPath, tempCopyFilePath);
                     SetForegroundWindow(acadHandle);
                     ShowWindowAsync(acadHandle, 3);
-                    string command = "-INSERT " + tempCopyFilePath;
+                    string command = "-INSERT \"" + tempCopyFilePath + "\"";
                     CallAutoCADCommand(command);
                     File.Delete(drawingFullPath);
                     File.Delete(tempCopyFilePath);
@@ -92,7 +92,7 @@ namespace CYNEVIK.Libacad
 
         public void UpdateDrawing(string drawingFullPath, long blockReferenceHandle, Dictionary<int, ParameterValue> parameters)
         {
-            string command = "-INSERT " + drawingFullPath;
+            string command = "-INSERT \"" + drawingFullPath + "\"";
             CallAutoCADCommand(command);
             Checker.Check<ArgumentException>(File.Exists(drawingFullPath), "drawingFulePath");
             Checker.Check<ArgumentNullException>(parameters != null, "parameters");
