@@ -76,6 +76,12 @@ namespace ModelData {
             get { return _size; }
             set {
                 if (value != _size) {
+                    if (_valueChanged != null) {
+                        foreach (Action handler in _valueChanged.GetInvocationList()) {
+                            _size.ValueChanged -= handler;
+                            value.ValueChanged += handler;
+                        }
+                    }
                     _size = value;
 
                     NotifyPropertyChanged("Size");
