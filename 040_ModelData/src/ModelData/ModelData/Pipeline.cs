@@ -117,6 +117,14 @@ namespace ModelData
             {
                 if (value != _position)
                 {
+                    if (_valueChanged != null)
+                    {
+                        foreach (Action handler in _valueChanged.GetInvocationList())
+                        {
+                            if (_position != null) _position.ValueChanged -= handler;
+                            if (value != null) value.ValueChanged += handler;
+                        }
+                    }
                     _position = value;
                     NotifyPropertyChanged("Position");
                     HandleValueChanged();
