@@ -32,6 +32,12 @@ namespace ModelData {
 		public Route Clone() {
 			Route melement = (Route)MemberwiseClone();
 			melement.Journeys = _journeys.CloneDeep();
+			melement.SubscribeJourneysChangedHandler();
+			if(melement._valueChanged != null) {
+				foreach(Action handler in melement._valueChanged.GetInvocationList()) {
+					melement._journeys.SubscribeValueChangedDeepHandler(handler);
+				}
+			}
 			return melement;
 		}
 
