@@ -210,7 +210,10 @@ namespace Modeller
             Model model = new Model();
             Dictionary<Guid, Node> jointDict = frameUI.AdaptStruction(model, modelUI.Sections, new Matrix3D());
             frameUI.AdaptLoadStiffnessModel(model, jointDict);
-            model.Solve();
+            if (!model.Solve())
+            {
+                throw new InvalidOperationException("Stiffness model could not be solved.");
+            }
             IEnumerable<double>[] topDeformUnit = frameUI.JointStories.Last().Select(joint => jointDict[joint.Id].GetDisplacements()).ToArray();
             return topDeformUnit.SolveK();
         }
