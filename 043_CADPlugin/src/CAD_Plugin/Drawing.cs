@@ -551,6 +551,7 @@ namespace NPyServer
             style.TextHorRotation = VdConstDimTextHorRot.Horizontal;
             style.TextMovement = VdConstDimTextMovement.MoveWithOutLeaderAddLeaderWriteAbove;
             style.TextVerJust = VdConstDimTextVerJust.JustAbove;
+            doc.DimStyles.AddItem(style);
             return style;
         }
         private static vdBlock AddBlock(vdDocument doc)
@@ -896,9 +897,9 @@ namespace NPyServer
                 for (int j = Infos.Count; j > 0; j--)
                 {
                     double rotate = Infos[j - 1].Ratation;     //块旋转角度
-                    ellipse.StartAngle = ellipse.StartAngle + (rotate);
-                    ellipse.EndAngle = ellipse.EndAngle + (rotate);
-                    ellipse.MajorAngle = ellipse.MajorAngle + (rotate);
+                    ellipse.StartAngle = ellipse.StartAngle + (rotate * Math.PI / 180);
+                    ellipse.EndAngle = ellipse.EndAngle + (rotate * Math.PI / 180);
+                    ellipse.MajorAngle = ellipse.MajorAngle + (rotate * Math.PI / 180);
                 }
             }
             ellipse.MajorLength = majorLength;
@@ -1012,6 +1013,7 @@ namespace NPyServer
                             {
                                 if (x3 != (x1 + startPiontX))
                                 {
+                                    sxpoint = new List<double>();
                                     sxpoint.Add(x3);
                                     sxpoint.Add(y3);
                                     RowLinePiont.Add(sxpoint);
@@ -1020,7 +1022,7 @@ namespace NPyServer
                                     sxpoint.Add(y3);
                                     RowLinePiont.Add(sxpoint);
 
-                                    x3 += x2_1;
+                                    x3 = x2 + x2_1;
                                 }
                                 else
                                 {
@@ -1130,7 +1132,7 @@ namespace NPyServer
                                 }
                                 else
                                 {
-                                    y3 -= y1;
+                                    y3 = y2 - y2_1;
                                 }
                             }
                             else
@@ -1263,7 +1265,7 @@ namespace NPyServer
                     poinList.Add(poin);
                     //通过 找出与线段起点重合的线，确定搜索开始
                     int coloumStarter = 0;
-                    double coloumDistance = 0;
+                    double coloumDistance = RowLinePiont[0][0];
                     //横线起点不是表格的绝对起点时，检索从那一点开始的后续点
                     if (x0 > RowLinePiont[0][0])
                     {
@@ -1302,7 +1304,7 @@ namespace NPyServer
                     poinList2.Add(poin);
                     //通过 找出与竖线起点重合的线，确定搜索开始
                     int ColStarter = 0;
-                    double ColDistance = 0;
+                    double ColDistance = RowLinePiont[0][1];
                     //竖线起点不是表格的绝对起点时，检索从那一点开始的后续点
                     if (y0 < RowLinePiont[0][1])
                     {
@@ -1596,6 +1598,7 @@ namespace NPyServer
                 }
                 //取出左下角点，正好是当前单元格正上方的x点
                 List<double> point1 = poinList3[index];
+                index = 0;
 
                 for (int i = 0; i < poinList4.Count; i++)
                 {
