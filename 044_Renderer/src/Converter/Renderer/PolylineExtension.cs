@@ -24,9 +24,10 @@ namespace Renderer
             }
             vdPolyLine.Flag = polyline.IsClosed ? vdConst.VdConstPlineFlag.VdPline_Closed : vdConst.VdConstPlineFlag.VdPline_Open;
             polyline.HantchPropertise = new Hatch();
-            vdPolyLine.HatchProperties = new MiviTro.Professional.vdObjects.vdHatchProperties();
+            vdPolyLine.HatchProperties = null;
             if (polyline.IsSelect && polyline.Fillmode != ConstFill.FillModeNone && polyline.HatchPattern != null)
             {
+                vdPolyLine.HatchProperties = new MiviTro.Professional.vdObjects.vdHatchProperties();
                 vdPolyLine.HatchProperties.HatchPattern = polyline.HatchPattern.ToVdHatchPattern(context);
                 vdPolyLine.HatchProperties.FillMode = polyline.Fillmode.ToVdFillMode();
                 vdPolyLine.HatchProperties.HatchAngle = polyline.HatchAngle.Value;
@@ -99,7 +100,7 @@ namespace Renderer
                 };
                 polyline.HatchScale = new Expression<double>
                 {
-                    Content = vdPolyLine.HatchProperties.HatchScale.ToString(),
+                    Content = (vdPolyLine.HatchProperties.HatchScale * context.scaleHeight).ToString(),
                     Value = vdPolyLine.HatchProperties.HatchScale * context.scaleHeight,
                     ResultState = ExpressionResultState.Valid
                 };
