@@ -238,7 +238,7 @@ namespace Renderer
                             context.TextStyleDict.Add(textStyle.Name, vdTextstyle);
                         }
                     }
-                    else
+                    else if (!LayerDictRead.TextStyles.Any(s => s.Name == textStyle.Name))
                     {
                         textStyle.Name = LayerDictRead.TextStyles[0].Name;
                         if (!context.TextStyleDict.ContainsKey(textStyle.Name))
