@@ -1385,7 +1385,7 @@ namespace RenderFormats
                 {
                     double mOne = 0.0;
                     double fontscale = CharDesriptor.GetFontScale(style);
-                    int matrix_index = CharDesriptor.getcharMap255(str[0], style);
+                    int matrix_index = str.Length > 0 ? CharDesriptor.getcharMap255(str[0], style) : -1;
 
 
                     if (matrix_index >= 0 && mShapes.ContainsKey(fontfile))
@@ -1642,6 +1642,8 @@ namespace RenderFormats
                     float precission = (float)((double)render.PixelSize / render.CurrentMatrix.Properties.Scales.y) * render.DpiY * 0.025f / 25.4F;//in inches
                     precission = Math.Max(0.25f, precission);
                     path1.Flatten(new System.Drawing.Drawing2D.Matrix(), precission);
+                    tps = path1.PathTypes;
+                    pts = path1.PathPoints;
                     for (int k = 0; k < tps.Length; k++)
                     {
                         Byte type = tps[k];
