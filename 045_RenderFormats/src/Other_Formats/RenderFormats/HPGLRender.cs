@@ -168,7 +168,7 @@ namespace RenderFormats
                         return;
             }
             double mWidth = mpixelWidth * (25.4f / DpiY);
-            mStream.Write("PW" + DoubleToString(mWidth) + ";");
+            mStream.Write("PW" + mWidth.ToString("0.####", System.Globalization.CultureInfo.InvariantCulture) + ";");
         }
         public override void OnUpdateClipping(bool ispop)
         {
