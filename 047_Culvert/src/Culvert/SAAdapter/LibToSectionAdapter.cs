@@ -74,7 +74,7 @@ namespace SAAdapter
 			//Design sectiont to 拉弯曲杆几何刚度矩阵program(.f90) of FEGB
 			double p_margxt = sectLib.H * 0.5;
 			double p_marzyt = sectLib.B * 0.5;
-			double p_htt = sectLib.t1;
+			double p_htt = sectLib.t1 * 0.5;
 			double p_etaat = sectLib.t2;
 			sect.VertexList = new BusinessCollection<TwoTuple<double>>(new TwoTuple<double>[]{ 
 				new TwoTuple<double>(p_marzyt,-p_margxt),
@@ -160,9 +160,9 @@ namespace SAAdapter
 			var tw = sectLib.t1;
 			var tf = sectLib.t2;
 
-			sect.J = (2 * b * Math.Pow(tf, 3) + (h - 2 * tf) * Math.Pow(tw, 3)) / 3;
+			sect.J = (b * Math.Pow(tf, 3) + (h - tf) * Math.Pow(tw, 3)) / 3;
 
-			sect.Asx = 5.0 / 3.0 * b * tf;
+			sect.Asx = 5.0 / 6.0 * b * tf;
 			sect.Asy = h * tw;
 
 			//Design sectiont to 拉弯曲杆几何刚度矩阵program(.f90) of FEGB
@@ -204,7 +204,7 @@ namespace SAAdapter
 			sect.Iy = sectLib.I;
 
 			var d = sectLib.d;
-			double t = 0;
+			double t = d * 0.5;
 			sect.J = Math.PI * Math.Pow(d, 4) / 32 * (1 - Math.Pow((d - 2 * t) / d, 4));
 
 			sect.Asx = Math.PI * (d - t) / 2 * t;
@@ -276,7 +276,7 @@ namespace SAAdapter
 			sect.Iy = sectLib.I;
 
 			var a = sectLib.A;
-			double t = 0;
+			double t = sectLib.h * 0.5;
 			var d = sectLib.h;
 			sect.J = a * t * t / 3;
 			sect.Asx = 2 * d * t;
@@ -338,7 +338,7 @@ namespace SAAdapter
 
 			var a = sectLib.A;
 			var t = sectLib.t1;
-			var d = sectLib.t2;
+			var d = sectLib.H;
 
 			sect.J = a * t * t / 3;
 			sect.Asx = 2 * d * t;
