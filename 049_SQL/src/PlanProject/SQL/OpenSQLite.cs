@@ -311,6 +311,7 @@ namespace SQL
             var index = 1;
             var basePrimitive = new ComplexPrimitive();
             var versionNumber =stringEmp[index];
+            _fileVersion = Convert.ToInt32(versionNumber);
             index++;
             if (Convert.ToDouble(versionNumber) < 7)
             {
@@ -366,6 +367,10 @@ namespace SQL
             }
             else
             {
+                if (Convert.ToDouble(versionNumber) > 19)
+                {
+                    index = basePrimitive.ConvertThumbnail(stringEmp, index);
+                }
                 index = basePrimitive.ConvertConfiguration2(stringEmp, index);
                 index = basePrimitive.ConvertModelOther2(stringEmp, index);
                 index = basePrimitive.ConvertParameter2(stringEmp, index);
@@ -374,7 +379,14 @@ namespace SQL
                 index = basePrimitive.ConvertPoint2(stringEmp, index);
                 index = basePrimitive.ConvertLayer(stringEmp, index);
                 index = basePrimitive.ConvertTextStyle(stringEmp, index);
-                index = basePrimitive.ConvertFigure2(stringEmp, index);
+                if (Convert.ToDouble(versionNumber) > 20)
+                {
+                    index = basePrimitive.ConvertFigure3(stringEmp, index);
+                }
+                else
+                {
+                    index = basePrimitive.ConvertFigure2(stringEmp, index);
+                }
                 if (Convert.ToDouble(versionNumber) > 3 && Convert.ToDouble(versionNumber) < 8)
                 {
                     index = basePrimitive.ConvertHatchPatterns1(stringEmp, index);
@@ -383,6 +395,15 @@ namespace SQL
                 {
                     index = basePrimitive.ConvertpreScript(stringEmp, index);
                     index = basePrimitive.ConvertpostScript(stringEmp, index);
+                }
+                if (Convert.ToDouble(versionNumber) > 19)
+                {
+                    index = basePrimitive.ConvertmapScript(stringEmp, index);
+                    index = basePrimitive.ConvertScript2(stringEmp, index);
+                    index = basePrimitive.ConvertScript6(stringEmp, index);
+                    index = basePrimitive.ConvertScript8(stringEmp, index);
+                    index = basePrimitive.ConvertScript10(stringEmp, index);
+                    index = basePrimitive.ConvertParameterCheck(stringEmp, index);
                 }
             }
             if (Convert.ToDouble(stringEmp[1]) < 11)
