@@ -402,7 +402,8 @@ namespace SQL
                                 count++;
                                 for (int j = 0; j < num; j++)
                                 {
-                                    polyline.Knots[j] = Convert.ToDouble(stringEmp[count]);
+                                    polyline.Knots.Add(Convert.ToDouble(stringEmp[count]));
+                                    count++;
 
                                 }
                             }
@@ -626,7 +627,7 @@ namespace SQL
 
                             count = ConvertInsertPoint(dimension.DefPoint3, stringEmp, count);
 
-                            if (dimension.DefPoint3.Name != "")
+                            if (dimension.DefPoint3.Name != "" && dicPoint.ContainsKey(dimension.DefPoint3.Name) == true)
                             {
                                 dimension.DefPoint3 = dicPoint[dimension.DefPoint3.Name];
                             }
