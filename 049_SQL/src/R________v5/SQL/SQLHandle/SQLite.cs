@@ -1234,16 +1234,17 @@ namespace SQL
                 newArr.Add(temp[i].Content);
                 newArr.Add(temp[i].Note);
                 string[] str;
-                if (temp[i].Value.ToString().Contains("."))
+                double tempValue = temp[i].Value;
+                if (tempValue.ToString().Contains(".") && !tempValue.ToString().Contains("E"))
                 {
-                    str = temp[i].Value.ToString().Split('.');
+                    str = tempValue.ToString().Split('.');
                     if (str[1].Length > 3)
                     {
                         str[1] = str[1].Remove(3);
                     }
-                    temp[i].Value = Convert.ToDouble(str[0] + "." + str[1]);
+                    tempValue = Convert.ToDouble(str[0] + "." + str[1]);
                 }
-                newArr.Add(temp[i].Value);
+                newArr.Add(tempValue);
             }
         }
 
@@ -1313,28 +1314,30 @@ namespace SQL
                 }
                 newArr.Add(temp[i].X.Content);
                 string[] str;
-                if (temp[i].X.Value.ToString().Contains("."))
+                double tempX = temp[i].X.Value;
+                if (tempX.ToString().Contains(".") && !tempX.ToString().Contains("E"))
                 {
-                    str = temp[i].X.Value.ToString().Split('.');
+                    str = tempX.ToString().Split('.');
                     if (str[1].Length > 3)
                     {
                         str[1] = str[1].Remove(3);
                     }
-                    temp[i].X.Value = Convert.ToDouble(str[0] + "." + str[1]);
+                    tempX = Convert.ToDouble(str[0] + "." + str[1]);
                 }
-                newArr.Add(temp[i].X.Value);
+                newArr.Add(tempX);
                 newArr.Add(temp[i].Y.Content);
                 string[] str1;
-                if (temp[i].Y.Value.ToString().Contains("."))
+                double tempY = temp[i].Y.Value;
+                if (tempY.ToString().Contains(".") && !tempY.ToString().Contains("E"))
                 {
-                    str1 = temp[i].Y.Value.ToString().Split('.');
+                    str1 = tempY.ToString().Split('.');
                     if (str1[1].Length > 3)
                     {
                         str1[1] = str1[1].Remove(3);
                     }
-                    temp[i].Y.Value = Convert.ToDouble(str1[0] + "." + str1[1]);
+                    tempY = Convert.ToDouble(str1[0] + "." + str1[1]);
                 }
-                newArr.Add(temp[i].Y.Value);
+                newArr.Add(tempY);
             }
         }
 
