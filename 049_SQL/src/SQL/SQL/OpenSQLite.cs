@@ -260,7 +260,7 @@ namespace SQL
                             dim.DefPoint2 = points[dim.DefPoint2.Name];
                         }
                         count = ConvertInsertPoint2(dim.DefPoint3, stringEmp, count);
-                        if (dim.DefPoint3.Name != "")
+                        if (dim.DefPoint3.Name != "" && points.ContainsKey(dim.DefPoint3.Name))
                         {
                             dim.DefPoint3 = points[dim.DefPoint3.Name];
                         }
