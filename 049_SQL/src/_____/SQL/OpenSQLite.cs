@@ -227,7 +227,7 @@ namespace SQL
                         temp.DefPoint2 = points[temp.DefPoint2.Name];
                     }
                     count = ConvertInsertPoint2(temp.DefPoint3, stringEmp, count);
-                    if (!temp.DefPoint3.Name.Equals(""))
+                    if (!temp.DefPoint3.Name.Equals("") && (points).ContainsKey(temp.DefPoint3.Name))
                     {
                         temp.DefPoint3 = points[temp.DefPoint3.Name];
                     }                    
