@@ -294,7 +294,8 @@ namespace SQL
                                 count++;
                                 for (int j = 0; j < count0; j++)
                                 {
-                                    polyline.Knots[j] = Convert.ToDouble(stringEmp[count]);
+                                    polyline.Knots.Add(Convert.ToDouble(stringEmp[count]));
+                                    count++;
                                 }
                             }
                             else
