@@ -51,6 +51,7 @@ namespace UIData
         protected RectArray(SerializationInfo info, StreamingContext context) : base(info, context)
         {
             int read_version = CheckVersion(info, "Version", _version);
+            _handles = new List<object>();
 
             info.GetValue("_primitive", out _primitive);
             info.GetValue("_recrtInsertPoint", out _recrtInsertPoint);
