@@ -32,6 +32,11 @@ namespace UIData
             info.GetValue("_r", out this._r);
             info.GetValue("_g", out this._g);
             info.GetValue("_b", out this._b);
+            foreach (System.Runtime.Serialization.SerializationEntry entry in info)
+            {
+                if (entry.Name == "_colorIndex")
+                    this._colorIndex = info.GetInt16("_colorIndex");
+            }
         }
 
         [SecurityPermissionAttribute(SecurityAction.Demand, SerializationFormatter = true)]
@@ -44,6 +49,7 @@ namespace UIData
             info.AddValue("_r", this._r);
             info.AddValue("_g", this._g);
             info.AddValue("_b", this._b);
+            info.AddValue("_colorIndex", this._colorIndex);
         }
 
         public ColorType Type
