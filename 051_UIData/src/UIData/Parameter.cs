@@ -72,6 +72,13 @@ namespace UIData
     {
       int t = CheckVersion(info, "Version", _version);
       info.GetValue<bool>("_isAdvanced", out _isAdvanced);
+      foreach (SerializationEntry entry in info)
+      {
+        if (entry.Name == "_group")
+        {
+          _group = entry.Value as string;
+        }
+      }
 
       if (t > 0)
       {
@@ -185,6 +192,7 @@ namespace UIData
       info.AddValue("Version", _version);
       info.AddValue("_type", _type);
       info.AddValue("_isAdvanced", _isAdvanced);
+      info.AddValue("_group", _group);
       info.AddValue("_countCol", _countCol);
       info.AddValue("_subValues", _subValues);
       info.AddValue("_subparameters", _subparameters);
