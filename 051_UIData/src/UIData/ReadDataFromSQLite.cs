@@ -396,9 +396,9 @@ namespace UIData
                          DbTransaction transaction = null;
                          transaction = conn.BeginTransaction();
                          #region 创建表
-                         cmd.CommandText = "create table SteelConfig (id int,LinLen double,CirLen double,CirRad double,DotDia double,ProThk double,RibWth double,StrWth double,PlaWth double,wgxs int,gjjjfh int,dimnot int)";
+                         cmd.CommandText = "create table if not exists SteelConfig (id int,LinLen double,CirLen double,CirRad double,DotDia double,ProThk double,RibWth double,StrWth double,PlaWth double,wgxs int,gjjjfh int,dimnot int)";
                          cmd.ExecuteNonQuery();
-                         cmd.CommandText = "insert into SteelConfig(id,LinLen,CirLen,CirRad,DotDia,ProThk,RibWth,StrWth,PlaWth,wgxs,gjjjfh,dimnot) values (1,1.5,1.2,0.5,1.0,0.5,0.6,0.3,0.3,0,0,0)";
+                         cmd.CommandText = "insert into SteelConfig(id,LinLen,CirLen,CirRad,DotDia,ProThk,RibWth,StrWth,PlaWth,wgxs,gjjjfh,dimnot) select 1,1.5,1.2,0.5,1.0,0.5,0.6,0.3,0.3,0,0,0 where not exists (select 1 from SteelConfig)";
                          cmd.ExecuteNonQuery();
                          #endregion
                          cmd.CommandText = "select * from SteelConfig ";
@@ -929,7 +929,7 @@ namespace UIData
                                     };
             lineType.Segments.Add(new LineTypeSegment
                                       {
-                                          DashLen = -0.25,
+                                          DashLen = 0.25,
                                           Flag = LineTypeElementType.Dot
                                       });
             lineType.Segments.Add(new LineTypeSegment
