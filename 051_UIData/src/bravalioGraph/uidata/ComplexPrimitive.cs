@@ -205,10 +205,11 @@ namespace UIData {
 			info.GetValue("_isHeaderFile", out _isHeaderFile);
 
 			if (fileVersion < 3) {
-				if (fileVersion < 2) {
+				if (fileVersion < 3) {
 					_rotationAngle = new Expression<double>() { Value = 0 };
 				}
 				_isRotate = false;
+				_lineTypes = new ComplexPrimitive()._lineTypes;
 			} else {
 				info.GetValue("_lineTypes", out _lineTypes);
 				info.GetValue("_rotationAngle", out _rotationAngle);
