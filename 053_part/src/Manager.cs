@@ -255,7 +255,8 @@ namespace VDHelper
         {
             var lineType = _lineTypeStack.Pop();
 
-            Doc.ActiveLineType = _lineTypeStack.Peek();
+            if (_lineTypeStack.Count > 0)
+                Doc.ActiveLineType = _lineTypeStack.Peek();
 
             return lineType;
         }
