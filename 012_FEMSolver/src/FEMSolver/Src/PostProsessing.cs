@@ -4,6 +4,7 @@ namespace FEMSolver
     using FEMModel;
     using MatrixT;
     using System;
+    using System.Globalization;
     using System.IO;
     using System.Linq;
     using System.Text.RegularExpressions;
@@ -70,12 +71,12 @@ namespace FEMSolver
                                          Enumerable.Range(0, ElementLine.CountStop)
                                          .Select(stop =>
                                          {
-                                             double n1 = double.Parse(captures[index++].Value);
-                                             double q2 = double.Parse(captures[index++].Value);
-                                             double q3 = double.Parse(captures[index++].Value);
-                                             double t1 = double.Parse(captures[index++].Value);
-                                             double m2 = double.Parse(captures[index++].Value);
-                                             double m3 = double.Parse(captures[index++].Value);
+                                             double n1 = double.Parse(captures[index++].Value, CultureInfo.InvariantCulture);
+                                             double q2 = double.Parse(captures[index++].Value, CultureInfo.InvariantCulture);
+                                             double q3 = double.Parse(captures[index++].Value, CultureInfo.InvariantCulture);
+                                             double t1 = double.Parse(captures[index++].Value, CultureInfo.InvariantCulture);
+                                             double m2 = double.Parse(captures[index++].Value, CultureInfo.InvariantCulture);
+                                             double m3 = double.Parse(captures[index++].Value, CultureInfo.InvariantCulture);
                                              return new SixDouble(
                                                  n1, q2, q3, t1, m2, m3);
                                          }))
@@ -114,13 +115,13 @@ namespace FEMSolver
                             Effect = new SixDoubleEffect
                             {
                                 Axial = new Vector3D(
-                                    double.Parse(captures[index++].Value),
-                                    double.Parse(captures[index++].Value),
-                                    double.Parse(captures[index++].Value)),
+                                    double.Parse(captures[index++].Value, CultureInfo.InvariantCulture),
+                                    double.Parse(captures[index++].Value, CultureInfo.InvariantCulture),
+                                    double.Parse(captures[index++].Value, CultureInfo.InvariantCulture)),
                                 Rotary = new Vector3D(
-                                    double.Parse(captures[index++].Value),
-                                    double.Parse(captures[index++].Value),
-                                    double.Parse(captures[index++].Value))
+                                    double.Parse(captures[index++].Value, CultureInfo.InvariantCulture),
+                                    double.Parse(captures[index++].Value, CultureInfo.InvariantCulture),
+                                    double.Parse(captures[index++].Value, CultureInfo.InvariantCulture))
                             }
                         }).ToList()
                     };
@@ -157,13 +158,13 @@ namespace FEMSolver
                             Effect = new SixDoubleEffect
                             {
                                 Axial = new Vector3D(
-                                    double.Parse(captures[index++].Value),
-                                    double.Parse(captures[index++].Value),
-                                    double.Parse(captures[index++].Value)),
+                                    double.Parse(captures[index++].Value, CultureInfo.InvariantCulture),
+                                    double.Parse(captures[index++].Value, CultureInfo.InvariantCulture),
+                                    double.Parse(captures[index++].Value, CultureInfo.InvariantCulture)),
                                 Rotary = new Vector3D(
-                                    double.Parse(captures[index++].Value),
-                                    double.Parse(captures[index++].Value),
-                                    double.Parse(captures[index++].Value))
+                                    double.Parse(captures[index++].Value, CultureInfo.InvariantCulture),
+                                    double.Parse(captures[index++].Value, CultureInfo.InvariantCulture),
+                                    double.Parse(captures[index++].Value, CultureInfo.InvariantCulture))
                             }
                         }).ToList()
                     };
