@@ -1,5 +1,7 @@
+using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Threading;
 using FEMModel;
 using FEMModelAdapter;
 using FEMSolver;
@@ -14,9 +16,9 @@ public class FrameTests
     static ThreeTuple<T> V<T>(T x, T y, T z) => new ThreeTuple<T>(x, y, z);
     static SixTuple<double> F(double x, double z) => new SixTuple<double>(V(x, 0, z), V(0.0, 0, 0));
 
-    // joints (x, z); bars (start, end), the last of beamType; supports fixed; case D: P down at the middle of the
-    // last bar (actual position); case W: H along X at joint 1; combination 1.2 D + 1.4 W
-    static Model Build(double[][] xz, int[][] bars, UI.BarType beamType, int[] supports, double p, double h)
+    // joints (x, z); bars (start, end), the last of beamType; supports fixed; case D: P down at pAt of the length of
+    // the last bar (actual position); case W: H along X at joint 1; combination 1.2 D + 1.4 W
+    static Model Build(double[][] xz, int[][] bars, UI.BarType beamType, int[] supports, double p, double h, double pAt)
     {
         var sectUI = new UI.Section("S") { Area = 0.005, Ix = 8e-5, Iy = 2e-5, J = 1e-6, VertexList = new BusinessCollection<TwoTuple<double>>() };
         var jointsUI = xz.Select(c => new UI.Joint("J", V(c[0], 0, c[1]))).ToArray();
@@ -32,7 +34,7 @@ public class FrameTests
             .ToBeam(nodes, model.Sections.ToDictionary(s => s.Id))).ToArray();
         model.Cases = new[] { new UI.LoadCase("D").ToLoadCase(), new UI.LoadCase("W").ToLoadCase() };
         var loadP = new UI.BarLoadPoly("P") { DistrMode = UI.LoadDistrMode.Concentrated, PositionType = UI.LoadPositionType.Actual };
-        loadP.Forces.Add(new UI.ForceConcLine(model.Beams.Last().Length / 2, F(0, -p)));
+        loadP.Forces.Add(new UI.ForceConcLine(model.Beams.Last().Length * pAt, F(0, -p)));
         model.Cases.First().BeamLoadsConc = loadP.ToForcesConc(model.Beams.Last()).ToList();
         var loadH = new UI.NodeLoadPoly("H");
         loadH.Forces.Add(F(h, 0));
@@ -46,7 +48,7 @@ public class FrameTests
     // columns 4 m at x = 0 and 6 m, beam 6 m; P = 10 kN, H = 1 kN
     static Model Portal(UI.BarType beamType, params int[] supports) =>
         Build(new[] { new[] { 0.0, 0 }, new[] { 0.0, 4 }, new[] { 6.0, 4 }, new[] { 6.0, 0 } },
-              new[] { new[] { 0, 1 }, new[] { 3, 2 }, new[] { 1, 2 } }, beamType, supports, 10000, 1000);
+              new[] { new[] { 0, 1 }, new[] { 3, 2 }, new[] { 1, 2 } }, beamType, supports, 10000, 1000, 0.5);
 
     static string Work()
     {
@@ -88,6 +90,33 @@ public class FrameTests
         // each column a cantilever taking H/2 (the link's axial strain shifts a little)
         Assert.Equal(-1000 / 2 * 4, R(model, 0, 1).Rotary.Y, 0.002 * 2000);
         Assert.Equal(-1000 / 2 * 4, R(model, 1, 1).Rotary.Y, 0.002 * 2000);
+    }
+
+    [Fact]
+    public void LoadAtTheEndOfAMeshedCantileverReachesTheSupport()
+    {
+        var model = Build(new[] { new[] { 0.0, 0 }, new[] { 5.0, 0 } }, new[] { new[] { 0, 1 } }, UI.BarType.Beam, new[] { 0 }, 10000, 1000, 1);
+        Assert.True(model.Solve(Work()));
+        Assert.Equal(10000, R(model, 0, 0).Axial.Z, 6);
+        Assert.Equal(50000, System.Math.Abs(R(model, 0, 0).Rotary.Y), 6);
+    }
+
+    [Fact]
+    public void CommaDecimalCultureSolvesAlike()
+    {
+        var culture = Thread.CurrentThread.CurrentCulture;
+        Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+        try
+        {
+            var model = Portal(UI.BarType.Beam, 0, 3);
+            Assert.True(model.Solve(Work()));
+            Assert.Equal(5000, R(model, 0, 0).Axial.Z, 6);
+            Assert.Equal(-1000, R(model, 0, 1).Axial.X + R(model, 1, 1).Axial.X, 6);
+        }
+        finally
+        {
+            Thread.CurrentThread.CurrentCulture = culture;
+        }
     }
 
     [Fact]
