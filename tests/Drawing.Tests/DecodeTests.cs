@@ -56,6 +56,21 @@ namespace Drawing.Tests
         }
 
         [Fact]
+        public void TextParameterWithQuotesDraws()
+        {
+            Settings.Install();
+            var doc = new vdDocument();
+            NPyServer.Drawing.VdDoc = doc;
+            var model = Model("L / 4 + 5");
+            model.Parameters.Add(new Parameter { Number = 2, Name = "s", Type = "字符", Value = "5'-0\"", Content = "5'-0\"" });
+            ((ScriptPrimitive)model.Figures[0].Primitive).Script += "\r\nDrawing.DrawText(0, 0, 0, 0, 0, s, 'STANDARD', 3.5, 0.7, 0, 0, '默认图层', 'CONTINUOUS', 1, -1, -1)";
+
+            model.Decoder(model.ScaleModel, model.ScalePaper, 0);
+
+            Assert.Contains(doc.Model.Entities.OfType<vdText>(), text => text.TextString == "5'-0\"");
+        }
+
+        [Fact]
         public void ExpressionErrorIsReported()
         {
             NPyServer.Drawing.VdDoc = new vdDocument();

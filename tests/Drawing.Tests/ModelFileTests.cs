@@ -20,6 +20,8 @@ namespace Drawing.Tests
             model.Points.Add(start);
             model.Points.Add(end);
             model.Figures.Add(new Figure { Number = 2, Name = "f2", Primitive = new Line { Start = start, End = end } });
+            start.X.Value = 6.123233995736766E-17;
+            start.Y.Value = 1.5E-05;
             var path = Path.Combine(Path.GetTempPath(), "Drawing.Tests.qydb");
 
             model.SQLIteSaveData(path);
@@ -31,6 +33,8 @@ namespace Drawing.Tests
             var line = (Line)read.Figures[1].Primitive;
             Assert.Equal(read.Points, new[] { line.Start, line.End });
             Assert.Equal(("h", "L"), (line.Start.Y.Content, line.End.X.Content));
+            Assert.Equal(0, line.Start.X.Value, 9);
+            Assert.Equal(1.5E-05, line.Start.Y.Value, 12);
 
             model.Thumbnail = "Drawing.DrawLine(0, 0, 1, 1, '0', 'CONTINUOUS', 1, -1, -1)\r\nx = 1";
             model.SQLIteSaveData(path);
