@@ -716,9 +716,9 @@ namespace MiviTro.DrawElements
     {
         public grPatternLine() { }
 
-        public grPatternLine(double angle, double x0, double y0, double dx, double dy, double[] dashes, bool radians)
+        public grPatternLine(double angle, double x0, double y0, double dx, double dy, double[] dashes, bool degrees)
         {
-            Angle = angle;
+            Angle = degrees ? MiviTro.Geometry.Globals.DegreesToRadians(angle) : angle;
             Origin = new gPoint(x0, y0);
             Offset = new gPoint(dx, dy);
             if (dashes != null)
