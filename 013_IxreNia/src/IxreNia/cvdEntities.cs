@@ -559,6 +559,11 @@ namespace IxreNia
             int startIndex = GetItemIndex(sourceObj);
             Wrapper.RemoveAt(startIndex);
             int endIndex = GetItemIndex(destObj); //this is updated after deletion
+            if (endIndex < 0)
+            {
+                Wrapper.InsertAt(startIndex, source.WrapperObject);
+                return false;
+            }
             Wrapper.InsertAt(endIndex, source.WrapperObject);
             return true;
         }
