@@ -5,6 +5,7 @@ using System.IO;
 using System.Linq;
 using System.Text;
 using MiviTro.Geometry;
+using MiviTro.Professional.Constants;
 using MiviTro.Professional.vdFigures;
 using MiviTro.Professional.vdObjects;
 using MiviTro.Professional.vdPrimaries;
@@ -55,7 +56,7 @@ namespace Formats.Tests
                 case vdArc a: geometry = $"{F(a.Center.x)},{F(a.Center.y)} r{F(a.Radius)} {F(a.StartAngle)}-{F(a.EndAngle)}"; break;
                 case vdCircle c: geometry = $"{F(c.Center.x)},{F(c.Center.y)} r{F(c.Radius)}"; break;
                 case vdLine l: geometry = $"{F(l.StartPoint.x)},{F(l.StartPoint.y)} {F(l.EndPoint.x)},{F(l.EndPoint.y)}"; break;
-                case vdPolyline p: geometry = string.Join(" ", p.VertexList.Select(v => $"{F(v.x)},{F(v.y)},{F(v.Bulge)}")); break;
+                case vdPolyline p: geometry = p.SPlineFlag + " " + string.Join(" ", p.VertexList.Select(v => $"{F(v.x)},{F(v.y)},{F(v.Bulge)}")); break;
                 case vdText t: geometry = $"{t.TextString} {F(t.InsertionPoint.x)},{F(t.InsertionPoint.y)} h{F(t.Height)}"; break;
                 default: geometry = ""; break;
             }
@@ -88,10 +89,10 @@ namespace Formats.Tests
         }
 
         // DXF: a document saved as DXF R12 and as DXF 2013 opens back into a new document with the same entities,
-        // layers, colours, coordinates and bulges; its text, left without a style as in a hand-written file, opens
-        // with the standard style and the document saves again. After R12 (which writes a dimension exploded) a
-        // line keeps its true colour, and a dimension whose style the file does not define opens with the standard
-        // style and saves again.
+        // layers, colours, coordinates, bulges and spline kinds; its text, left without a style as in a hand-written
+        // file, opens with the standard style, an attribute whose value holds a line break opens, and the document
+        // saves again. After R12 (which writes a dimension exploded) a line keeps its true colour, and a dimension
+        // and a leader whose style the file does not define open with the standard style and save again.
         [Theory]
         [InlineData("DXF12")]
         [InlineData("DXF2013")]
@@ -100,7 +101,10 @@ namespace Formats.Tests
             var line = new vdLine(new gPoint(0, 90), new gPoint(100, 90));
             line.PenColor.FromRGB(200, 100, 50);
             var dimension = new vdDimension { DefPoint1 = new gPoint(0, 0), DefPoint2 = new gPoint(100, 0), Style = new vdDimstyle { Name = "ISO-25" } };
-            var doc = version == "DXF12" ? SampleDocument() : SampleDocument(line, dimension);
+            var leader = new vdLeader { Style = new vdDimstyle { Name = "ISO-25" }, VertexList = { new Vertex(0, 0, 0), new Vertex(10, 10, 0), new Vertex(20, 10, 0) } };
+            var attribute = new vdAttribDef { TagString = "TAG", TextString = "Prompt", ValueString = "a\nb", InsertionPoint = new gPoint(1, 1), Height = 2 };
+            var spline = new vdPolyline { VertexList = { new gPoint(0, 100), new gPoint(10, 110), new gPoint(20, 100), new gPoint(30, 110) }, SPlineFlag = VdConstSplineFlag.SFlagQUADRATIC };
+            var doc = version == "DXF12" ? SampleDocument(attribute, spline) : SampleDocument(line, dimension, leader, attribute, spline);
             var read = SaveAndOpen(doc, version, WithoutStyles);
             AssertSameDrawing(doc, read);
             AssertSameDrawing(doc, SaveAndOpen(read, version));
@@ -124,12 +128,19 @@ namespace Formats.Tests
             return path;
         }
 
-        // DXF: a binary DXF (the 2004 file written as binary records) opens into the same document.
+        // DXF: a binary DXF (the 2004 file written as binary records, a line's with a binary chunk) opens into the
+        // same document.
         [Fact]
         public void BinaryDxfOpens()
         {
             var doc = SampleDocument();
-            AssertSameDrawing(doc, SaveAndOpen(doc, "DXF2004", ToBinaryDxf));
+            AssertSameDrawing(doc, SaveAndOpen(doc, "DXF2004", path =>
+            {
+                var lines = File.ReadAllLines(path, Encoding.GetEncoding(1252)).ToList();
+                lines.InsertRange(lines.FindIndex(l => l.Trim() == "AcDbLine") + 1, new[] { "310", "0102030405060708" });
+                File.WriteAllLines(path, lines, Encoding.GetEncoding(1252));
+                return ToBinaryDxf(path);
+            }));
         }
 
         /// <summary>Writes the records of an ASCII DXF file as a binary DXF file (R2000 layout: 2-byte group codes).</summary>
