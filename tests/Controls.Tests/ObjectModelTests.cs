@@ -39,6 +39,8 @@ namespace Controls.Tests
             Assert.Equal(layer.PenStyle, layer0.PenStyle);
             var circle = (cvdFigure)entities.AddCircle(new double[] { 40, 60, 0 }, 17.25);
             Assert.Equal(new[] { 22.75, 42.75, 57.25, 77.25 }, ((double[])circle.GetBoundingBox()).Take(4).Select(v => Math.Round(v, 9)));
+            Assert.False(entities.MoveBefore(circle, circle));
+            Assert.Same(circle.WrapperObject, document.Model.Entities[1]);
             Assert.Equal("Standard", ((cvdText)doc.CreateNewVdFigure("vdText")).StyleName);
             Assert.Equal("Standard", ((cvdDimstyle)((cvdDimstyles)doc.DimStyles).Add("RACK-DIM")).TextStyle);
 
