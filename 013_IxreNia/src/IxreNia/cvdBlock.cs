@@ -337,16 +337,15 @@ namespace IxreNia
         }
         public bool MoveBefore(vdFigure sourceObj, vdFigure destObj)
         {
-            vdFigure item = sourceObj;
             int nindexOfSource = GetItemIndex(sourceObj);
             Wrapper.Entities.RemoveAt(nindexOfSource);
             int nindex = GetItemIndex(destObj);
             if (nindex < 0)
             {
-                Wrapper.Entities.InsertAt(nindexOfSource, item.WrapperObject);
+                Wrapper.Entities.InsertAt(nindexOfSource, sourceObj.WrapperObject);
                 return false;
             }
-            Wrapper.Entities.InsertAt(nindex, item.WrapperObject);
+            Wrapper.Entities.InsertAt(nindex, sourceObj.WrapperObject);
             return true;
         }
         private int GetItemIndex(vdFigure item)
@@ -363,11 +362,10 @@ namespace IxreNia
         }
         public bool MoveAfter(vdFigure sourceObj, vdFigure destObj)
         {
-            vdFigure item = sourceObj;
             int nindexOfSource = GetItemIndex(sourceObj);
             Wrapper.Entities.RemoveAt(nindexOfSource);
             int nindex = GetItemIndex(destObj);
-            Wrapper.Entities.InsertAt(nindex + 1, item.WrapperObject);
+            Wrapper.Entities.InsertAt(nindex + 1, sourceObj.WrapperObject);
             return true;
         }
         public void XrefLayerControl()

@@ -555,16 +555,15 @@ namespace IxreNia
 
         public bool MoveBefore(VDrawI5.vdFigure sourceObj, VDrawI5.vdFigure destObj)
         {
-            VDrawI5.vdFigure source = sourceObj;
             int startIndex = GetItemIndex(sourceObj);
             Wrapper.RemoveAt(startIndex);
             int endIndex = GetItemIndex(destObj); //this is updated after deletion
             if (endIndex < 0)
             {
-                Wrapper.InsertAt(startIndex, source.WrapperObject);
+                Wrapper.InsertAt(startIndex, sourceObj.WrapperObject);
                 return false;
             }
-            Wrapper.InsertAt(endIndex, source.WrapperObject);
+            Wrapper.InsertAt(endIndex, sourceObj.WrapperObject);
             return true;
         }
 
@@ -584,11 +583,10 @@ namespace IxreNia
 
         public bool MoveAfter(VDrawI5.vdFigure sourceObj, VDrawI5.vdFigure destObj)
         {
-            VDrawI5.vdFigure source = sourceObj;
             int startIndex = GetItemIndex(sourceObj);
             Wrapper.RemoveAt(startIndex);
             int endIndex = GetItemIndex(destObj); //this is updated after deletion
-            Wrapper.InsertAt(endIndex+1, source.WrapperObject);
+            Wrapper.InsertAt(endIndex+1, sourceObj.WrapperObject);
             return true;
         }
 

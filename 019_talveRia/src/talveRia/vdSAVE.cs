@@ -225,7 +225,7 @@ namespace talveRia
             }
             foreach (string app in applist)
             {
-                if (app != "" && app!=string.Empty)
+                if (app != "")
                 {
                     AddRecord(0, "APPID");
                     AddRecord(5, new vdHandle(MainDoc.CreateNewHandle()).ToStringValue());
