@@ -166,27 +166,27 @@ namespace talveRia
                     break;
                 case 4:
                     ft.HorJustify = VdConstHorJust.Left;
-                    ft.VerJustify = VdConstVerJust.Top;
+                    ft.VerJustify = VdConstVerJust.Middle;
                     break;
                 case 5:
                     ft.HorJustify = VdConstHorJust.Center;
-                    ft.VerJustify = VdConstVerJust.Top;
+                    ft.VerJustify = VdConstVerJust.Middle;
                     break;
                 case 6:
                     ft.HorJustify = VdConstHorJust.Right;
-                    ft.VerJustify = VdConstVerJust.Top;
+                    ft.VerJustify = VdConstVerJust.Middle;
                     break;
                 case 7:
                     ft.HorJustify = VdConstHorJust.Left;
-                    ft.VerJustify = VdConstVerJust.Middle;
+                    ft.VerJustify = VdConstVerJust.Top;
                     break;
                 case 8:
                     ft.HorJustify = VdConstHorJust.Center;
-                    ft.VerJustify = VdConstVerJust.Middle;
+                    ft.VerJustify = VdConstVerJust.Top;
                     break;
                 case 9:
                     ft.HorJustify = VdConstHorJust.Right;
-                    ft.VerJustify = VdConstVerJust.Middle;
+                    ft.VerJustify = VdConstVerJust.Top;
                     break;
             }
             ft.Style = this.MainDoc.TextStyles.FindName(sValue7);
