@@ -419,8 +419,8 @@ namespace talveRia
             pnts = new Vertexes();
             pnts.Add(p0);
             pnts.Add(p1);
-            pnts.Add(p2);
             pnts.Add(p3);
+            pnts.Add(p2);
             twoD.Flag = VdConstPlineFlag.PlFlagCLOSE;
             twoD.VertexList = pnts;
             vdLayout lay = MainDoc.LayOuts.FindName(plName);
