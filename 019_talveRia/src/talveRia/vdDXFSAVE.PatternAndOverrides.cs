@@ -476,9 +476,9 @@ namespace talveRia
                     valueadded = true;
                 }
                 AddRecord(1070, "75");
-                AddRecord(1070, mydim.ExtLineVisible.GetHashCode().ToString());
+                AddRecord(1070, (!mydim.ExtLineVisible).GetHashCode().ToString());
                 AddRecord(1070, "76");
-                AddRecord(1070, mydim.ExtLineVisible.GetHashCode().ToString());
+                AddRecord(1070, (!mydim.ExtLineVisible).GetHashCode().ToString());
             }
             if (mydim.HasOverwritevalue(vdDimension.DimOverWrite.dimadecprecision))
             {
@@ -532,7 +532,7 @@ namespace talveRia
                 AddRecord(1070, "275");
                 AddRecord(1070,mydim.DimAunit.GetHashCode().ToString());
             }
-            if (mydim.HasOverwritevalue(vdDimension.DimOverWrite.dimadecprecision))
+            if (mydim.HasOverwritevalue(vdDimension.DimOverWrite.DimAdec))
             {
                 if (valueadded == false)
                 {
@@ -540,8 +540,6 @@ namespace talveRia
                     valueadded = true;
                 }
                 AddRecord(1070, "179");
-                AddRecord(1070, mydim.DimAdec.ToString());
-                AddRecord(1070, "272");
                 AddRecord(1070, mydim.DimAdec.ToString());
             }
             if (mydim.HasOverwritevalue(vdDimension.DimOverWrite.dimtoleArnce))
