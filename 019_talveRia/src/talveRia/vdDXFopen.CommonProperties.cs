@@ -145,7 +145,7 @@ namespace talveRia
                                             dimension.ExtLineDist1 = ReadDouble(rec.ValueStr, Activator.GetNumberFormat());
                                             break;
                                         case 75:
-                                            dimension.ExtLineVisible = int.Parse(rec.ValueStr, NumberStyles.Any) == 1;
+                                            dimension.ExtLineVisible = int.Parse(rec.ValueStr, NumberStyles.Any) == 0;
                                             break;
                                         case 144:
                                             dimension.LinearScaleFactor = ReadDouble(rec.ValueStr, Activator.GetNumberFormat());
