@@ -503,11 +503,13 @@ namespace talveRia
                     nextgpoint = vlist[counter + 1];
                     v = new MiviTro.Geometry.Vector(gpoint, nextgpoint);
                 }
-                else
+                else if (counter > 0)
                 {
                     prevgpoint = vlist[counter - 1];
                     v = new MiviTro.Geometry.Vector(gpoint, prevgpoint) * -1;
                 }
+                else
+                    v = new MiviTro.Geometry.Vector(1.0, 0.0, 0.0);
 
                 v.Normalize();
                 AddRecord(12, ((MiviTro.Geometry.gPoint)v).x);
