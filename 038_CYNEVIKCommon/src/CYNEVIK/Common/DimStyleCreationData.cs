@@ -127,7 +127,7 @@ namespace CYNEVIK.Common
             set { _frac.SetValue(value); }
         }
 
-        public int Gap
+        public double Gap
         {
             set { _gap.SetValue(value); }
         }
