@@ -92,10 +92,10 @@ namespace CYNEVIK.Libacad
 
         public void UpdateDrawing(string drawingFullPath, long blockReferenceHandle, Dictionary<int, ParameterValue> parameters)
         {
-            string command = "-INSERT \"" + drawingFullPath + "\"";
-            CallAutoCADCommand(command);
             Checker.Check<ArgumentException>(File.Exists(drawingFullPath), "drawingFulePath");
             Checker.Check<ArgumentNullException>(parameters != null, "parameters");
+            string command = "-INSERT \"" + drawingFullPath + "\"";
+            CallAutoCADCommand(command);
 
             bool succeeded = WriteDrawingPathAndParamsToTempFile(drawingFullPath, parameters, blockReferenceHandle);
             if (succeeded)
