@@ -92,7 +92,12 @@ namespace GUIT
 
         private static NotifyCollectionChangedEventHandler AddCollectionHandler(object items, Action handler)
         {
-            NotifyCollectionChangedEventHandler collectionHandler = (sender, e) => CollectionChangedHandler(e, handler);
+            List<IValueChanged> subscribed = ((IEnumerable)items).OfType<IValueChanged>().ToList();
+            NotifyCollectionChangedEventHandler collectionHandler = (sender, e) =>
+            {
+                CollectionChangedHandler(e, handler, subscribed, (IEnumerable)items);
+                subscribed = ((IEnumerable)items).OfType<IValueChanged>().ToList();
+            };
             lock (collectionHandlers)
             {
                 Dictionary<Action, List<NotifyCollectionChangedEventHandler>> map = collectionHandlers.GetOrCreateValue(items);
@@ -159,7 +164,7 @@ namespace GUIT
             }
         }
 
-        private static void CollectionChangedHandler(NotifyCollectionChangedEventArgs e, Action handler)
+        private static void CollectionChangedHandler(NotifyCollectionChangedEventArgs e, Action handler, IEnumerable<IValueChanged> subscribed, IEnumerable items)
         {
             switch (e.Action)
             {
@@ -194,6 +199,9 @@ namespace GUIT
                     break;
 
                 case NotifyCollectionChangedAction.Reset:
+                    handler();
+                    subscribed.ForAll(item => item.ValueChanged -= handler);
+                    items.OfType<IValueChanged>().ForAll(item => item.ValueChanged += handler);
                     break;
             }
         }
