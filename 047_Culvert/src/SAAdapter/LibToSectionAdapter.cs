@@ -119,8 +119,8 @@ namespace SAAdapter
 
 			//Design sectiont to 拉弯曲杆几何刚度矩阵program(.f90) of FEGB
 			double p_margxt = sectLib.H * 0.5;
-			double p_marzyt = sectLib.B * 0.5;
-			double p_htt = sectLib.t1;
+			double p_marzyt = sectLib.B - sectLib.x0;
+			double p_htt = sectLib.t1 - sectLib.x0;
 			double p_etaat = sectLib.t2;
 			sect.VertexList = new BusinessCollection<TwoTuple<double>>(new TwoTuple<double>[]{ 
 				new TwoTuple<double>(p_marzyt,-p_margxt),
@@ -129,12 +129,8 @@ namespace SAAdapter
 				new TwoTuple<double>(p_htt,p_margxt-p_etaat),
 				new TwoTuple<double>(p_marzyt,p_margxt-p_etaat),
 				new TwoTuple<double>(p_marzyt,p_margxt),
-				new TwoTuple<double>(-p_marzyt,p_margxt),
-				new TwoTuple<double>(-p_marzyt,p_margxt-p_etaat),
-				new TwoTuple<double>(-p_htt,p_margxt-p_etaat),
-				new TwoTuple<double>(-p_htt,-p_margxt+p_etaat),
-				new TwoTuple<double>(-p_marzyt,-p_margxt+p_etaat),
-				new TwoTuple<double>(-p_marzyt,-p_margxt)
+				new TwoTuple<double>(-sectLib.x0,p_margxt),
+				new TwoTuple<double>(-sectLib.x0,-p_margxt)
 			});
 			sect.Shape = new CShape()
 			{
@@ -166,23 +162,19 @@ namespace SAAdapter
 			sect.Asy = h * tw;
 
 			//Design sectiont to 拉弯曲杆几何刚度矩阵program(.f90) of FEGB
-			double p_margxt = sectLib.H * 0.5;
+			double p_margxt = sectLib.Cx;
 			double p_marzyt = sectLib.B * 0.5;
-			double p_htt = sectLib.t1;
+			double p_htt = sectLib.t1 * 0.5;
 			double p_etaat = sectLib.t2;
 			sect.VertexList = new BusinessCollection<TwoTuple<double>>(new TwoTuple<double>[]{ 
-				new TwoTuple<double>(p_marzyt,-p_margxt),
-				new TwoTuple<double>(p_marzyt,-p_margxt+p_etaat),
-				new TwoTuple<double>(p_htt,-p_margxt+p_etaat),
+				new TwoTuple<double>(p_htt,p_margxt-sectLib.H),
 				new TwoTuple<double>(p_htt,p_margxt-p_etaat),
 				new TwoTuple<double>(p_marzyt,p_margxt-p_etaat),
 				new TwoTuple<double>(p_marzyt,p_margxt),
 				new TwoTuple<double>(-p_marzyt,p_margxt),
 				new TwoTuple<double>(-p_marzyt,p_margxt-p_etaat),
 				new TwoTuple<double>(-p_htt,p_margxt-p_etaat),
-				new TwoTuple<double>(-p_htt,-p_margxt+p_etaat),
-				new TwoTuple<double>(-p_marzyt,-p_margxt+p_etaat),
-				new TwoTuple<double>(-p_marzyt,-p_margxt)
+				new TwoTuple<double>(-p_htt,p_margxt-sectLib.H)
 			});
 			sect.Shape = new TShape()
 			{
