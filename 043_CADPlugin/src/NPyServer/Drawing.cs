@@ -823,7 +823,7 @@ namespace NPyServer
 
                 vdDimStyle.Name = item.Name;
 
-                AddTextStyle(figure, dimStyleName);
+                vdDimStyle.TextStyle = ToVdTextstyle(item.TextStyle ?? UIData.LayerDictRead.TextStyles[0]);
                 vdDimStyle.TextColor.ColorIndex = item.TextColor.ColorIndex;
                 vdDimStyle.TextDist = item.TextDist;
                 vdDimStyle.TextHeight = item.TextHeight;
