@@ -7,6 +7,7 @@ namespace Renderer
         public static void Adapt(this UIData.Block block, vdBlock vdblock, ToVDAssist context)
         {
             vdblock.Name = block.Name;
+            vdblock.Origin = block.Origin.TogPoints(context);
             vdblock.Deleted = block.Deleted;
             vdblock.ExternalReferencePath = block.ExternalReferencePath;
             vdblock.IsXrefUnloaded = block.IsXrefUnloaded;
