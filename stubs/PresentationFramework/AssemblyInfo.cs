@@ -1,4 +1,4 @@
-// Stands in for WPF PresentationFramework (the types the converters load): same name and version as the assembly the code was compiled against.
+// Stands in for WPF PresentationFramework (the types the converters and the deep change handlers load): same name and version as the assembly the code was compiled against.
 using System.Reflection;
 
 [assembly: AssemblyVersion("4.0.0.0")]

@@ -35,4 +35,20 @@ public class BusinessBaseTests
         var ex = Assert.Throws<TargetInvocationException>(() => ctor.Invoke(new object[] { info, new StreamingContext() }));
         Assert.IsType<SerializationException>(ex.InnerException);
     }
+
+    // Change tracking: a handler on a collection and its items hears the collection cleared, and no more from the
+    // items that left it.
+    [Fact]
+    public void DeepHandlerHearsClearAndLeavesClearedItems()
+    {
+        var items = new BusinessCollection<SixTuple<double>> { new SixTuple<double>(), new SixTuple<double>() };
+        var cleared = items[0];
+        int heard = 0;
+        items.SubscribeValueChangedDeepHandler(() => heard++);
+
+        items.Clear();
+        Assert.Equal(1, heard);
+        cleared.Axial.X = 1;
+        Assert.Equal(1, heard);
+    }
 }
