@@ -110,6 +110,37 @@ namespace Formats.Tests
             AssertSameDrawing(doc, SaveAndOpen(read, version));
         }
 
+        // DXF: the codes mean what DXF says. An MTEXT's attachment rows (1-3, 4-6, 7-9) open as the justification they
+        // were saved from; a TRACE's four corners open as an outline, the third and fourth swapped as in a SOLID; a
+        // dimension's overrides write 75/76 = 1 for suppressed extension lines, and its linear precision (271/272)
+        // without the angular one (179), which it does not override; both open back.
+        [Fact]
+        public void MTextTraceAndDimensionOverridesKeepTheirMeaning()
+        {
+            var texts = new[] { VdConstVerJust.Bottom, VdConstVerJust.Middle, VdConstVerJust.Top }
+                .Select(v => new vdMText { TextString = "M", Style = new vdTextstyle { Name = "Standard" }, HorJustify = VdConstHorJust.Left, VerJustify = v }).ToArray();
+            var dimension = new vdDimension { DefPoint1 = new gPoint(0, 0), DefPoint2 = new gPoint(100, 0), Style = new vdDimstyle { Name = "ISO-25" }, DecimalPrecision = 3, DimAdec = 1, ExtLineVisible = false };
+            dimension.SetOverwritevalue(vdDimension.DimOverWrite.DimPrecision);
+            dimension.SetOverwritevalue(vdDimension.DimOverWrite.ExtLineVisible);
+            string overrides = null;
+            var read = SaveAndOpen(SampleDocument(texts.Concat(new vdFigure[] { dimension }).ToArray()), "DXF2013", path =>
+            {
+                var lines = File.ReadAllLines(path, Encoding.GetEncoding(1252)).Select(l => l.Trim()).ToList();
+                int start = lines.IndexOf("DSTYLE");
+                overrides = string.Join(" ", lines.Skip(start + 3).Take(lines.IndexOf("}", start) - start - 3).Where((l, i) => i % 2 == 1));
+                lines.InsertRange(lines.IndexOf("ENTITIES") + 1, new[] { "0", "TRACE", "8", "Steel", "10", "0", "20", "0", "11", "10", "21", "0", "12", "0", "22", "5", "13", "10", "23", "5" });
+                File.WriteAllLines(path, lines, Encoding.GetEncoding(1252));
+                return path;
+            });
+
+            Assert.Equal("75 1 76 1 271 3 272 3", overrides);
+            Assert.Equal(texts.Select(t => t.VerJustify), read.Model.Entities.OfType<vdMText>().Select(t => t.VerJustify));
+            Assert.Equal("0,0 10,0 10,5 0,5", string.Join(" ", read.Model.Entities.OfType<vdPolyline>().First().VertexList.Select(v => $"{F(v.x)},{F(v.y)}")));
+            var opened = read.Model.Entities.OfType<vdDimension>().Single();
+            Assert.Equal(3, opened.DecimalPrecision);
+            Assert.False(opened.ExtLineVisible);
+        }
+
         /// <summary>Leaves the styles out of the file as a hand-written file may: the STYLE and DIMSTYLE tables'
         /// entries and the TEXT entities' style (group 7).</summary>
         private static string WithoutStyles(string path)
