@@ -95,6 +95,10 @@ namespace AutoCAD.Tests
             Assert.Equal(4711, xml.BlockReferenceHandle);
             Assert.Equal(new[] { "H", "B" }, xml.Parameters.Select(p => p.Name));
             Assert.Equal(new[] { 9999, 3 }, xml.Parameters.Select(p => p.Id));
+
+            var other = new AcadApplication(1, "22.0");
+            Assert.Throws<ArgumentException>(() => Controller(other).UpdateDrawing(Path.Combine(Temp, "NoSuchCYNEVIK.dwg"), 4711, HandOver(dwg)));
+            Assert.Empty(Commands(other));
         }
 
         [Fact]
@@ -112,12 +116,14 @@ namespace AutoCAD.Tests
             controller.AddLayer("柱", true, false, false, 1);
             controller.DrawHatch(new List<Point2d> { new Point2d(0, 0), new Point2d(1, 0), new Point2d(1, 1), new Point2d(0, 0) }, "SOLID", "柱");
             controller.RemoveLayer("梁");
+            controller.AddDimStyle("GB", new DimStyleCreationData { Gap = 0.625 });
             Assert.Single(Commands(app));
             controller.EndDrawing();
             Assert.Equal("CYNEVIKBatchOperationCommand" + Suffix, Commands(app).Last());
             var xml = File.ReadAllText(operations);
             Assert.True(xml.IndexOf("Layer") < xml.IndexOf("Hatch"));
-            Assert.Equal(3, xml.Split(new[] { "<Operation>" }, StringSplitOptions.None).Length - 1);
+            Assert.Equal(4, xml.Split(new[] { "<Operation>" }, StringSplitOptions.None).Length - 1);
+            Assert.Contains("<string>0.625</string>", xml);
 
             var open = new List<Point2d> { new Point2d(0, 0), new Point2d(1, 0), new Point2d(1, 1) };
             Assert.Throws<ArgumentException>(() => controller.DrawHatch(open, "SOLID"));
