@@ -28,6 +28,10 @@ public class CulvertTests
         var beam = new SectionEntry<string> { Name = "S2", Content = "顶梁截面" };
         culvert.SectionExpressions.Add(leg);
         culvert.SectionExpressions.Add(beam);
+        culvert.Parameters.Add(LibSection("T截面", "宽翼缘T型钢", "TW100x200x8x12", 100, 200, 8, 12, 13, 31.76, 24.9, 184, 2.41, 22.3, 801, 5.02, 80.1, 1.73));
+        culvert.Parameters.Add(LibSection("槽钢截面", "热轧普通槽钢", "[16a", 160, 63, 6.5, 10, 10, 5, 17.23, 21.95, 6.28, 1.80, 866, 108, 16.3, 1.83, 73.3));
+        culvert.SectionExpressions.Add(new SectionEntry<string> { Name = "S3", Content = "T截面" });
+        culvert.SectionExpressions.Add(new SectionEntry<string> { Name = "S4", Content = "槽钢截面" });
 
         var joints = new[] { new[] { 0.0, 0 }, new[] { 0.0, 3000 }, new[] { 4000.0, 3000 }, new[] { 4000.0, 0 } }
             .Select((p, i) => new Join { Name = "J" + (i + 1), X = { Value = p[0] }, Y = { Value = p[1] } }).ToArray();
@@ -55,6 +59,17 @@ public class CulvertTests
         Assert.Equal(845.2e-8, sections["S1"].Ix, 12);
         Assert.Equal(4720e-8, sections["S2"].Ix, 12);
         Assert.True(sections["S2"].J > 0 && sections["S2"].Asy > 0);
+        // the tee and the channel outline as Geometry's TShape and CShape: the tee's flange on top at Cx, the
+        // channel's web at -x0
+        System.Func<string, double> area = name =>
+        {
+            var p = sections[name].VertexList;
+            return System.Math.Abs(p.Select((v, i) => v.X * p[(i + 1) % p.Count].Y - p[(i + 1) % p.Count].X * v.Y).Sum()) / 2;
+        };
+        Assert.Equal(0.2 * 0.012 + 0.088 * 0.008, area("S3"), 9);
+        Assert.Equal(0.0173, sections["S3"].VertexList.Max(v => v.Y), 9);
+        Assert.Equal(2 * 0.063 * 0.010 + 0.140 * 0.0065, area("S4"), 9);
+        Assert.Equal(-0.018, sections["S4"].VertexList.Min(v => v.X), 9);
         Assert.Equal(4, model.Racks.Single().Frame.Joints.Single(j => j.Name == "J3").Position.X, 9);
 
         var fem = new FEMModel.Model();
