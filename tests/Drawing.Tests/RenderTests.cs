@@ -49,7 +49,7 @@ namespace Drawing.Tests
             Assert.Equal(new object[] { line.Handle }, model.Figures[0].Handles);
         }
 
-        /// <summary>The settings' layers and dimension styles reach the document under the engine's own values.</summary>
+        /// <summary>The settings' layers and dimension styles, with their text styles, reach the document under the engine's own values.</summary>
         [Fact]
         public void SettingsLineWeightAndDimensionUnitsReachTheDocument()
         {
@@ -57,7 +57,9 @@ namespace Drawing.Tests
             var doc = new vdDocument();
             NPyServer.Drawing.VdDoc = doc;
             LayerDictRead.LayersNew.Single(l => l.Name == "CENTER").LineWeight = LineWeight.W9;
-            LayerDictRead.DimStyles = new BusinessCollection<DimStyle> { new DimStyle { Name = "GB", DimLunit = LinearUnit.Decimal, DimZin = ZeroSuppressionLinear.DecimalTrailing } };
+            var dimText = new TextStyle { Name = "DIM", FontFile = "romans.shx", BigFontFile = "gbcbig.shx" };
+            LayerDictRead.TextStyles.Add(dimText);
+            LayerDictRead.DimStyles = new BusinessCollection<DimStyle> { new DimStyle { Name = "GB", TextStyle = dimText, DimLunit = LinearUnit.Decimal, DimZin = ZeroSuppressionLinear.DecimalTrailing } };
             var line = new vdLine();
             var dimension = new vdDimension();
 
@@ -68,6 +70,7 @@ namespace Drawing.Tests
             Assert.Equal(VdConstLineWeight.Lineweight009, line.Layer.LineWeight);
             Assert.Equal(LUnits.LUnitType.Decimal, dimension.Style.DimLunit);
             Assert.Equal(LUnits.LZeroSuppression.TrailingSuppress, dimension.Style.DimZin);
+            Assert.Equal(new[] { "DIM", "romans.shx" }, new[] { dimension.Style.TextStyle.Name, dimension.Style.TextStyle.FontFile });
         }
     }
 }
